@@ -1,0 +1,6 @@
+public class ClothesConfig
+{
+    public int DressID;
+    public string DressImgName;
+    public string DressHeadPos;
+}

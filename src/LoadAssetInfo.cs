@@ -1,0 +1,5 @@
+public class LoadAssetInfo
+{
+	public LoadAsset asset; //下载器
+	public float progress; //进度
+}

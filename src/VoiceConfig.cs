@@ -1,0 +1,6 @@
+public class VoiceConfig
+{
+    public int          ID           ;
+    public string       VoiceName    ;
+    public int          Type         ;
+}
