@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ProtoDailyEvent;
-using ProtoPerfect;
 
 public class CalendarBtn : MonoBehaviour
 {

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ProtoPerfect;
-using ProtoDrawCardActivity;
-using ProtoWareHouse;
-using ProtoDailyEvent;
 using PribeZa.UI;
 using LitJson;
 

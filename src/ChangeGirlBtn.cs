@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoPerfect;
 
 /// <summary>
 /// 更换女孩按钮

@@ -7,7 +7,6 @@ using LitJson;
 using System;
 using System.IO;
 using System.Text;
-using twelve;
 using Utility;
 using ProtoMain;
 using PribeZa.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoClass;
 
 public class DataDetal : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoClass;
 
 public class DataDetals : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using ProtoDate;
-using SQLiteEx;
 using ProtocolBuffer;
 using LitJson;
 using System;

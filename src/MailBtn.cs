@@ -1,6 +1,5 @@
 using LitJson;
 using ProtoMail;
-using ProtoPerfect;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -4,12 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using PribeZa.UI;
-using List_Tool;
 using Utility;
-using cfg;
-using datas;
-using social;
-using PureMVC.Patterns;
 
 /// <summary>
 /// Drives the main-screen feature buttons: which ones show per chapter day, the unlock particle

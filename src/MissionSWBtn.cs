@@ -1,5 +1,4 @@
 using System;
-using Assets.Script.Common;
 using ProtoTask;
 using UnityEngine;
 using UnityEngine.EventSystems;

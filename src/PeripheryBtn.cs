@@ -2,7 +2,6 @@ using PribeZa.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using cfg;
 
 public class PeripheryBtn : MonoBehaviour, IPointerClickHandler
 {

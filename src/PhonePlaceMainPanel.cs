@@ -1,4 +1,3 @@
-using ProtoGame;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

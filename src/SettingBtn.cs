@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GameSystem;
-using GameData;
-using HighlightingSystem;
 using LitJson;
 
 /// <summary>

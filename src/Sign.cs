@@ -4,7 +4,6 @@ using Mono.Data.Sqlite;
 using ProtoSignIn;
 using ProtoKeys;
 using Utility;
-using TalkingdataForU3d;
 using UnityEngine.EventSystems;
 
 public class Sign : MonoBehaviour,IPointerClickHandler, IPointerDownHandler, IPointerUpHandler

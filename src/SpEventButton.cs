@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 using Mono.Data.Sqlite;

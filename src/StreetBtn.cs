@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using StreetData;
 using PribeZa.UI;
 /// <summary>
 /// Street button. Street unlocks once any girl's Day is above 9; below that, a message is shown

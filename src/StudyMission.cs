@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Data;
 using Mono.Data.Sqlite;
 using ProtoStudy;
-using HotelBattleProtocol;
 
 public class StudyMission : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoClass;
 //微信接收回复计时器
 public class TimeCount : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using PribeZa.UI;
 using LitJson;
-using PribeZa.ModuleMgr;
 using UnityEngine.Events;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PribeZa.Tween;
 using PribeZa.UI;
 using UnityEngine;
 

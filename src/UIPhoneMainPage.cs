@@ -4,7 +4,6 @@ using System.Linq;
 using PribeZa.UI;
 using Utility;
 using LitJson;
-using NetLinker;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using WxClient;
 
 //当前客户端资源库管理器
 public class UIResourceLoadMgr

@@ -7,8 +7,6 @@ using System;
 using Utility;
 using System.Linq;
 using PribeZa.UI;
-using TinyUtility.ResUpdate;
-using TinyUtility;
 
 /// <summary>
 /// Dialogue page for one street event: plays a scripted conversation loaded from the event's dialog

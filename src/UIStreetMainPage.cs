@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using PribeZa.UI;
 using UnityEngine.UI;
 using Mono.Data.Sqlite;
-using Protocol;
 
 public class UIStreetMainPage : TTUIPage 
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vow;
 using UnityEngine.Advertisements;
 
 

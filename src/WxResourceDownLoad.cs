@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
-using Game;
-using Global_Define;
 using JsonConfig;
 using LitJson;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Resources_moudle;
 using System;
 using UnityEngine;
 
