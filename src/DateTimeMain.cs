@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using ProtoDate;
-using SQLiteEx;
 using ProtocolBuffer;
 using LitJson;
 using System;
@@ -186,12 +185,12 @@ public class DateTimeMain : MonoBehaviour
         if (m_bPlus)
         {
             chat.type = 1;
-            ManagerScript.Instance.m_ClientNetwork.Send(chat, (byte)CS_PROTO_TYPE.CS_PROTO_DATE, (byte)DATE_PROTO_TYPE.DATE_PROTO_CLITENT_SELECT_CHAT);
+            ManagerScript.Instance.m_ClientNetwork.Send(chat, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_SelectChat);
         }
         else
         {
             chat.type = 0;
-            ManagerScript.Instance.m_ClientNetwork.Send(chat, (byte)CS_PROTO_TYPE.CS_PROTO_DATE, (byte)DATE_PROTO_TYPE.DATE_PROTO_CLITENT_SELECT_CHAT);
+            ManagerScript.Instance.m_ClientNetwork.Send(chat, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_SelectChat);
         }
         if (m_bPlus)
         {
@@ -343,7 +342,7 @@ public class DateTimeMain : MonoBehaviour
             {
                 matchchat.type = 0;
             }
-            ManagerScript.Instance.m_ClientNetwork.Send(matchchat, (byte)CS_PROTO_TYPE.CS_PROTO_DATE, (byte)DATE_PROTO_TYPE.DATE_PROTO_CLITENT_MATCH_CHAT);
+            ManagerScript.Instance.m_ClientNetwork.Send(matchchat, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_MatchChat);
 
             // A check shows nothing, so it advances and moves straight on to the next entry.
             DateTimeProgress++;

@@ -97,7 +97,7 @@ public class FriendLveWord : MonoBehaviour
 		pakct.girlid = FriendCircle.Instance.PYMesFrameScript.NowFrendMessageScript.GirlID;
 		// The server receives the choice as 1-based, so index 0 is sent as 1.
 		pakct.num = (byte)(FriendCircle.Instance.BySelectOrderId+1);
-		ManagerScript.Instance.m_ClientNetwork.Send(pakct,(byte)PROTOCAL.CTS_FRIEND,(byte)FriendSubProtocal.CTS_FRIEND,false);//发送留言选择
+		ManagerScript.Instance.m_ClientNetwork.Send(pakct,(byte)Network_Cmd.Friend,(byte)Network_Friend.CTS_Friend,false);//发送留言选择
 	}
 
 	public void InitAnswer(string word,string recv,ushort order,string womanName)

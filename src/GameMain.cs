@@ -131,9 +131,9 @@ public class GameMain : MonoBehaviour
             // The download request carries only the first two '_' parts of the name, so a movie
             // name needs at least two parts.
             string[] name = movie.Split('_');
-            SResource.type = (byte)ResourcesType.Movie;
+            SResource.type = (byte)1;
             SResource.name = string.Format("{0}_{1}", name[0], name[1]);//影片的名字
-            ManagerScript.Instance.m_ClientNetwork.Send(SResource, (byte)GSTCMsgIds.GST_DownLoadPath, (byte)GSTSMsgIds.GST_DownLoadPath, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(SResource, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath, false);
         }
 
     }

@@ -95,7 +95,7 @@ public class MemoryHuiYi : MonoBehaviour
         CTS_CollectSend.girlid = (ushort)( 1001+MemoryPanel.Instance.byNowGirlOrder);
         CTS_CollectSend.type = 1;
         CTS_CollectSend.id = (ushort)id;
-        ManagerScript.Instance.m_ClientNetwork.Send(CTS_CollectSend, (byte)ProtoDate.TCPServerSign.COLLECT, (byte)ProtoDate.MsgCollect.MSG_COLLECT, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(CTS_CollectSend, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_Collect, false);
         MemoryPanel.Instance.bUnLockSend = true;
 
         MemoryPanel.Instance.isShaking = true;
@@ -367,8 +367,8 @@ public class MemoryHuiYi : MonoBehaviour
             // The name rebuilt from the first two "_" parts asks the server for this clip's
             // download path.
             CTS_PathSend.name = string.Format("{0}_{1}", m_currResName[0], m_currResName[1]);
-            ManagerScript.Instance.m_ClientNetwork.Send(CTS_PathSend, (byte)ProtoMain.TCPServerSignEnum.RESOURCE,
-                (byte)ProtoMain.MsgEnum2.MSG_DOWNLOAD_PATH, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(CTS_PathSend, (byte)Network_Cmd.Main,
+                (byte)Network_Main.CTS_DownLoadPath, false);
             //下载成功
             Utility.EventManager.OnEventCallBack call = null;
             call = (obj) => 
@@ -435,7 +435,7 @@ public class MemoryHuiYi : MonoBehaviour
         // Type 100 tells the server the ad was watched for this clip; type 1 is a coin unlock.
         CTS_CollectSend.type = 100;
         CTS_CollectSend.id = (ushort)id;
-        ManagerScript.Instance.m_ClientNetwork.Send(CTS_CollectSend, (byte)ProtoDate.TCPServerSign.COLLECT, (byte)ProtoDate.MsgCollect.MSG_COLLECT, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(CTS_CollectSend, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_Collect, false);
         TalkingDataCtr.Instance.GuangGao();
     }
     /// <summary>

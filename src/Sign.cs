@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Mono.Data.Sqlite;
 using ProtoSignIn;
-using ProtoKeys;
 using Utility;
-using TalkingdataForU3d;
 using UnityEngine.EventSystems;
 
 public class Sign : MonoBehaviour,IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
@@ -140,7 +138,7 @@ public class Sign : MonoBehaviour,IPointerClickHandler, IPointerDownHandler, IPo
         EventManager.Instance.RemoveEventListener(EventID.AdShow, SendVedioToServer);
         CTS_SignIn cts = new CTS_SignIn();
         cts.type = 1;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)PROTO_ID.PROTO_SIGNIN, (byte)SIGNIN_TYPE.CTS_SIGNIN, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Signin, (byte)Network_Signin.CTS_SignIn, false);
         TalkingDataCtr.Instance.GuangGao();
         // Stores the count as it was before the server replies, so a mismatch on a later click
         // shows the reply has arrived.
@@ -151,7 +149,7 @@ public class Sign : MonoBehaviour,IPointerClickHandler, IPointerDownHandler, IPo
     {
         CTS_SignIn cts = new CTS_SignIn();
         cts.type = 0;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)PROTO_ID.PROTO_SIGNIN, (byte)SIGNIN_TYPE.CTS_SIGNIN, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Signin, (byte)Network_Signin.CTS_SignIn, false);
         PlayerPrefs.SetInt("SignCount", GameMain.m_RoleData.BinaryData.SigninCount);
     }
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 using Mono.Data.Sqlite;
@@ -96,7 +95,7 @@ public class SpEventButton : MonoBehaviour, IPointerClickHandler, IPointerDownHa
         {
             CTS_Calendar calendarCTS = new CTS_Calendar();
             // Sent only from the download callback, so the request waits until the voice is ready.
-            ManagerScript.Instance.m_ClientNetwork.Send(calendarCTS, (byte)CalendarCommand.SingleCalendar, (byte)Global_Command.COMMAND_CALENDAR, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(calendarCTS, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_Calendar, false);
 
             if (Commons.Instance.GuideCanvasScript != null && Commons.Instance.GuideCanvasScript.byWitchBlock == 1)
             {

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Data;
 using Mono.Data.Sqlite;
 using ProtoStudy;
-using HotelBattleProtocol;
 
 public class StudyMission : MonoBehaviour {
 
@@ -555,7 +554,7 @@ public class StudyMission : MonoBehaviour {
 		CTS_FilishStudy msg = new CTS_FilishStudy ();
 		msg.type = 0;
 		msg.num = this.by_id;
-        ManagerScript.Instance.m_ClientNetwork.Send((ProtocolBuffer.IExtensible)msg, (byte)MainProtoCmd.Study, (byte)StudyCmd.FilishStudy, false);
+        ManagerScript.Instance.m_ClientNetwork.Send((ProtocolBuffer.IExtensible)msg, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_FilishStudy, false);
         StudyPanel.Instance.bClickStudyBtn = false;
 
          TalkingDataCtr.Instance.PurchaseUse("学习立即完成", 1, StudyPanel.Instance.StudyMissionsScript.iImmAddMissPay);
@@ -718,7 +717,7 @@ public class StudyMission : MonoBehaviour {
 		CTS_FilishStudy msg = new CTS_FilishStudy ();
 		msg.type = 1;
 		msg.num = this.by_id;
-		ManagerScript.Instance.m_ClientNetwork.Send((ProtocolBuffer.IExtensible)msg, (byte)MainProtoCmd.Study, (byte)StudyCmd.FilishStudy, false);
+		ManagerScript.Instance.m_ClientNetwork.Send((ProtocolBuffer.IExtensible)msg, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_FilishStudy, false);
         TalkingDataCtr.Instance.GuangGao();
 	}
 

@@ -33,8 +33,8 @@ public class StudyPerfectLearn : MonoBehaviour, IPointerDownHandler, IPointerUpH
             ProtoStudy.CTS_StartStudy send_ctshp = new ProtoStudy.CTS_StartStudy();
             send_ctshp.type = StudyPanel.Instance.byStudyType;
             send_ctshp.num = StudyPanel.Instance._nowStudyMission.ID;
-            ManagerScript.Instance.m_ClientNetwork.Send(send_ctshp, (byte)ProtocolDefine.EGamePro.EDBModule,
-                (byte)ModDB.GameProto.EStudyProReq.CTS_StartStudy);
+            ManagerScript.Instance.m_ClientNetwork.Send(send_ctshp, (byte)Network_Cmd.Study,
+                (byte)Network_Study.CTS_StartStudy);
             // iImmAddMissPay holds the gem cost that TheStudy.PayStudy stored when the dialog
             // opened.
             TalkingDataCtr.Instance.PurchaseUse("完美学习", 1, 

@@ -677,7 +677,7 @@ public class WorkMission : MonoBehaviour {
         ProtoWork.CTS_FilishWork tempData = new ProtoWork.CTS_FilishWork();
         tempData.type = 0;
         tempData.num = by_id;
-        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)MSType.MSTYPE_SYSTEM, (int)MSWork_sJob.MSWORK_FILISHWORK);
+        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)Network_Cmd.Work, (int)Network_Work.CTS_FilishWork);
 
         #region --新手教程--
         // During guide step 68 a gem finish also saves guide progress as 70.
@@ -685,7 +685,7 @@ public class WorkMission : MonoBehaviour {
         {
             ProtoMain.CTS_SaveNewbie tempData1 = new ProtoMain.CTS_SaveNewbie();
             tempData1.value = 70;
-            ManagerScript.Instance.m_ClientNetwork.Send(tempData1, (int)MSType.MSTYPE_MAIN, (int)MSMain_sSubType.MSMAIN_SAVENEWBIE);
+            ManagerScript.Instance.m_ClientNetwork.Send(tempData1, (int)Network_Cmd.Main, (int)Network_Main.CTS_SaveNewbie);
         }
         #endregion
 
@@ -719,7 +719,7 @@ public class WorkMission : MonoBehaviour {
         }
         ProtoWork.CTS_PayWork tempData = new ProtoWork.CTS_PayWork();
         tempData.num = (byte)ID;
-        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)MSType.MSTYPE_SYSTEM, (int)MSWork_sJob.MSWORK_PAYWORK);
+        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)Network_Cmd.Work, (int)Network_Work.CTS_PayWork);
     }
 
     public void CheckVedio()
@@ -754,7 +754,7 @@ public class WorkMission : MonoBehaviour {
         // type 1 reports an ad finish; ImmiditlyPay sends type 0 for a gem finish.
         tempData.type = 1;
         tempData.num = by_id;
-        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)MSType.MSTYPE_SYSTEM, (int)MSWork_sJob.MSWORK_FILISHWORK);
+        ManagerScript.Instance.m_ClientNetwork.Send(tempData, (int)Network_Cmd.Work, (int)Network_Work.CTS_FilishWork);
 
         TalkingDataCtr.Instance.GuangGao();
     }

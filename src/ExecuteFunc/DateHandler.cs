@@ -1,5 +1,4 @@
 using System;
-using ProtoMsg;
 using ProtocolBuffer;
 using ProtoMain;
 using ProtoDate;

@@ -2,7 +2,6 @@ using System;
 using ProtocolBuffer;
 using UnityEngine;
 using ProtoLogin;
-using GameMsg;
 using System.Collections.Generic;
 using System.Threading;
 using ExecuteFunc;
