@@ -3,6 +3,7 @@ namespace UnityEngine
 {
 	public static class Player
 	{
+		internal static bool quitRequested;
 		public static void Run(string[] args)
 		{
 		}
