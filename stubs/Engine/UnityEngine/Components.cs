@@ -6,6 +6,7 @@ namespace UnityEngine
 	// Plays fire the animation events views.txt wires to the object (one frame later, as at a clip's end).
 	public class Animation : Behaviour
 	{
+		internal Events.UnityEvent events = new Events.UnityEvent();
 		public bool isPlaying { get; private set; }
 		public bool playAutomatically = true;
 		public bool Play() { return Play(""); }
@@ -21,6 +22,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
+		internal Events.UnityEvent events = new Events.UnityEvent();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
 		public void Play(string stateName) { Play(stateName, -1, 0f); }

@@ -83,7 +83,7 @@ namespace UnityEngine
 		{
 			switch (co.waitingFor)
 			{
-				case WaitForSeconds _: return Time.time >= co.resumeAt;
+				case WaitForSeconds _: return Time.time + 1e-4f >= co.resumeAt;
 				case Coroutine child: return child.done;
 				case AsyncOperation op: return op.isDone;
 				case WWW www: return www.isDone;

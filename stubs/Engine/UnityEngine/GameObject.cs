@@ -27,7 +27,6 @@ namespace UnityEngine
 			this.name = name;
 			transform = new RectTransform();
 			transform.gameObject = this;
-			transform.name = name;
 			this.components.Add(transform);
 			if (inScene) Frames.AddRoot(this);
 		}
@@ -60,7 +59,6 @@ namespace UnityEngine
 		{
 			if (typeof(Transform).IsAssignableFrom(type)) return transform;
 			Component c = (Component)Activator.CreateInstance(type, true);
-			c.name = name;
 			c.gameObject = this;
 			components.Add(c);
 			if (activeInHierarchy) Frames.Wake(c);

@@ -9,7 +9,13 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; }
+		string nameField;
+		// A component is named as its object.
+		public string name
+		{
+			get { return this is Component c && !ReferenceEquals(c.gameObjectField, null) ? c.gameObjectField.nameField : nameField; }
+			set { if (this is Component c && !ReferenceEquals(c.gameObjectField, null)) c.gameObjectField.nameField = value; else nameField = value; }
+		}
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -113,7 +119,6 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.name = from.name;
 				copy.gameObject = to;
 				to.components.Add(copy);
 				map[c] = copy;

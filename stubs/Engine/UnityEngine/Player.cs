@@ -1,11 +1,167 @@
-// Stand-in for the Unity player: builds the first scene and runs frames and typed commands.
+// Stand-in for the Unity player: builds the first scene from views.txt, runs frames, and turns typed commands into touches.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Threading;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
 namespace UnityEngine
 {
+	// Commands, one a line: show | click NAME|PATH | type NAME|PATH TEXT | wait SECONDS | quit.
+	// Each command but wait is followed by FramesAfterCommand frames (10, about 0.2 s of game time) so its results show.
+	// A frame takes at least FrameMilliseconds of real time (the setting ENGINE_FRAME_MS, default 22, as on the device),
+	// so replies from servers arrive in the game time they would take.
 	public static class Player
 	{
 		internal static bool quitRequested;
+		public static int FramesAfterCommand = 10;
+		public static int FrameMilliseconds = int.TryParse(Environment.GetEnvironmentVariable("ENGINE_FRAME_MS"), out int ms) ? ms : 1000 / Frames.FramesPerSecond;
+		public static bool Running { get; private set; }
+
 		public static void Run(string[] args)
 		{
+			Start();
+			string line;
+			while (!quitRequested && (line = Console.In.ReadLine()) != null)
+			{
+				string output = Execute(line);
+				if (output.Length > 0) Console.Out.Write(output);
+				Console.Out.Flush();
+			}
+			Stop();
 		}
+
+		// Builds the first scene (the views.txt entry "scene") and runs the first frames.
+		public static void Start()
+		{
+			if (Running) Stop();
+			Frames.Reset();
+			Application.ResetPaths();
+			quitRequested = false;
+			Running = true;
+			Views.LoadScene("scene");
+			RunFrames(FramesAfterCommand);
+		}
+
+		// Quits as the device does: OnApplicationQuit, then every object is destroyed.
+		public static void Stop()
+		{
+			if (!Running) return;
+			Frames.Quit();
+			Resources.Forget();
+			Views.Forget();
+			PlayerPrefs.Forget();
+			Running = false;
+		}
+
+		public static void RunFrames(int count)
+		{
+			for (int i = 0; i < count && !quitRequested; i++)
+			{
+				DateTime start = DateTime.UtcNow;
+				Frames.Step();
+				int left = FrameMilliseconds - (int)(DateTime.UtcNow - start).TotalMilliseconds;
+				if (left > 0) Thread.Sleep(left);
+			}
+		}
+
+		// Runs one command and returns what it prints (show's listing, or a line saying what went wrong).
+		public static string Execute(string command)
+		{
+			string[] words = command.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) return "";
+			string rest = words.Length > 1 ? words[1].Trim() : "";
+			string output = "";
+			switch (words[0])
+			{
+				case "show": return Show();
+				case "quit": quitRequested = true; return "";
+				case "wait":
+					if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "wait needs seconds\n";
+					RunFrames((int)Math.Round(seconds * Frames.FramesPerSecond));
+					return "";
+				case "click":
+					output = Click(rest);
+					break;
+				case "type":
+					output = Type(rest);
+					break;
+				default:
+					return "unknown command " + words[0] + " (show, click, type, wait, quit)\n";
+			}
+			RunFrames(FramesAfterCommand);
+			return output;
+		}
+
+		// An active object by path (with '/') or by name, the first found depth-first from the scene's roots.
+		static GameObject Target(string nameOrPath)
+		{
+			if (nameOrPath.Contains("/")) return GameObject.Find(nameOrPath);
+			foreach (GameObject go in Frames.AllActive()) if (go.name == nameOrPath) return go;
+			return null;
+		}
+
+		static string Click(string nameOrPath)
+		{
+			GameObject go = Target(nameOrPath);
+			if (go == null) return "no active object " + nameOrPath + "\n";
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go, rawPointerPress = go };
+			Input.mousePosition = go.transform.position;
+			Input.downFrame = Time.frameCount + 1;
+			Input.upFrame = Time.frameCount + 2;
+			foreach (IPointerDownHandler h in ExecuteEvents.Handlers<IPointerDownHandler>(go)) Handle(() => h.OnPointerDown(data));
+			foreach (IPointerUpHandler h in ExecuteEvents.Handlers<IPointerUpHandler>(go)) Handle(() => h.OnPointerUp(data));
+			foreach (IPointerClickHandler h in ExecuteEvents.Handlers<IPointerClickHandler>(go)) Handle(() => h.OnPointerClick(data));
+			return "";
+		}
+
+		static void Handle(Action action)
+		{
+			try { action(); } catch (Exception e) { Debug.LogException(e); }
+		}
+
+		static string Type(string rest)
+		{
+			int space = rest.IndexOf(' ');
+			string name = space < 0 ? rest : rest.Substring(0, space);
+			GameObject go = Target(name);
+			InputField field = go == null ? null : go.GetComponentInChildren<InputField>();
+			if (field == null) return "no active input field " + name + "\n";
+			EventSystem.current.SetSelectedGameObject(field.gameObject);
+			Handle(() => field.Type(space < 0 ? "" : rest.Substring(space + 1)));
+			return "";
+		}
+
+		// The active objects, indented by depth: name, [game scripts, Button, Toggle state], and the Text's or InputField's text.
+		public static string Show()
+		{
+			StringBuilder s = new StringBuilder();
+			foreach (GameObject root in Frames.roots.ToArray()) Show(root, 0, s);
+			return s.ToString();
+		}
+
+		static void Show(GameObject go, int depth, StringBuilder s)
+		{
+			if (!go.activeSelfField || go.destroyed) return;
+			s.Append(' ', depth * 2).Append(go.name);
+			List<string> marks = new List<string>();
+			foreach (Component c in go.components)
+			{
+				if (c is Behaviour b && !b.enabledField) continue;
+				if (c.GetType().Assembly != typeof(Object).Assembly || c is Button) marks.Add(c.GetType().Name);
+				else if (c is Toggle t) marks.Add(t.isOn ? "Toggle on" : "Toggle off");
+			}
+			if (marks.Count > 0) s.Append(" [").Append(string.Join(", ", marks)).Append(']');
+			Text text = go.GetComponent<Text>();
+			InputField input = go.GetComponent<InputField>();
+			if (input != null) s.Append(" input \"").Append(Escape(input.text)).Append('"');
+			else if (text != null && text.enabled) s.Append(" \"").Append(Escape(text.text)).Append('"');
+			s.Append('\n');
+			foreach (Transform child in go.transform.children.ToArray()) Show(child.gameObject, depth + 1, s);
+		}
+
+		static string Escape(string text) { return (text ?? "").Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\"", "\\\""); }
 	}
 }

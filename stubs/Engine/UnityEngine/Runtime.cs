@@ -21,9 +21,10 @@ namespace UnityEngine
 	{
 		// Game time: each frame is 1/45 of a second, scaled by timeScale; nothing here reads the wall clock.
 		public static float timeScale = 1f;
+		static double scaled, unscaled;
 		public static int frameCount { get; private set; }
-		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float time { get { return (float)scaled; } }
+		public static float unscaledTime { get { return (float)unscaled; } }
 		public static float deltaTime { get { return timeScale / Frames.FramesPerSecond; } }
 		public static float unscaledDeltaTime { get { return 1f / Frames.FramesPerSecond; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
@@ -32,10 +33,10 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			frameCount++;
-			time += deltaTime;
-			unscaledTime += unscaledDeltaTime;
+			scaled += (double)timeScale / Frames.FramesPerSecond;
+			unscaled += 1.0 / Frames.FramesPerSecond;
 		}
-		internal static void Reset() { frameCount = 0; time = 0; unscaledTime = 0; timeScale = 1f; }
+		internal static void Reset() { frameCount = 0; scaled = 0; unscaled = 0; timeScale = 1f; }
 	}
 
 	public static class Application
