@@ -108,23 +108,23 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
 
 		// The first method of that name from the class up through its bases, public or not.
-		internal static MethodInfo Find(Type type, string name)
+		internal static MethodInfo Find(Type type, string name, bool withoutParameters = false)
 		{
-			string key = type.FullName + ":" + name;
+			string key = type.FullName + ":" + name + withoutParameters;
 			lock (cache)
 			{
 				if (cache.TryGetValue(key, out MethodInfo found)) return found;
 				for (Type t = type; t != null && found == null && t != typeof(Object); t = t.BaseType)
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) { found = m; break; }
+						if (m.Name == name && m.GetParameters().Length <= (withoutParameters ? 0 : 1) && !m.IsGenericMethodDefinition) { found = m; break; }
 				cache[key] = found;
 				return found;
 			}
 		}
 
-		internal static object Invoke(object target, string name, object value, out bool found)
+		internal static object Invoke(object target, string name, object value, out bool found, bool withoutParameters = false)
 		{
-			MethodInfo method = Find(target.GetType(), name);
+			MethodInfo method = Find(target.GetType(), name, withoutParameters);
 			found = method != null;
 			if (method == null) return null;
 			object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
@@ -135,9 +135,9 @@ namespace UnityEngine
 		}
 
 		// Calls the method by name; a method that returns IEnumerator runs as a coroutine.
-		internal static bool Call(Component target, string name, object value, bool startCoroutine = true)
+		internal static bool Call(Component target, string name, object value, bool startCoroutine = true, bool withoutParameters = false)
 		{
-			object result = Invoke(target, name, value, out bool found);
+			object result = Invoke(target, name, value, out bool found, withoutParameters);
 			if (startCoroutine && result is IEnumerator e && target is MonoBehaviour m) Coroutines.Start(m, e, name);
 			return found;
 		}

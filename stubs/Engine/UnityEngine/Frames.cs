@@ -64,7 +64,8 @@ namespace UnityEngine
 
 		internal static bool IsAwake(Component c) { return c.awoken; }
 
-		internal static void Call(Component c, string method) { Messages.Call(c, method, null, true); }
+		// A lifecycle message: only a method without parameters answers it.
+		internal static void Call(Component c, string method) { Messages.Call(c, method, null, true, true); }
 
 		internal static void Wake(Component c)
 		{
@@ -183,7 +184,7 @@ namespace UnityEngine
 		static void Run(List<Behaviour> live, string method)
 		{
 			foreach (Behaviour b in live)
-				if (!b.destroyed && b.enabledField && b.gameObject.activeInHierarchy && Messages.Find(b.GetType(), method) != null)
+				if (!b.destroyed && b.enabledField && b.gameObject.activeInHierarchy && Messages.Find(b.GetType(), method, true) != null)
 					Call(b, method);
 		}
 

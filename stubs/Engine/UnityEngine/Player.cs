@@ -33,15 +33,15 @@ namespace UnityEngine
 			Stop();
 		}
 
-		// Builds the first scene (the views.txt entry "scene") and runs the first frames.
-		public static void Start()
+		// Builds the first scene (the views.txt entry "scene", or the one named) and runs the first frames.
+		public static void Start(string scene = "scene")
 		{
 			if (Running) Stop();
 			Frames.Reset();
 			Application.ResetPaths();
 			quitRequested = false;
 			Running = true;
-			Views.LoadScene("scene");
+			Views.LoadScene(scene);
 			RunFrames(FramesAfterCommand);
 		}
 
