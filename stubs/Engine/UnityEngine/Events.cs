@@ -49,7 +49,7 @@ namespace UnityEngine.Events
 				MethodInfo method = Messages.Find(w.target.GetType(), w.method);
 				if (method == null) { Debug.LogError("Wired call has no method " + w.target.GetType().Name + "." + w.method); continue; }
 				ParameterInfo[] parameters = method.GetParameters();
-				object[] values = parameters.Length == 0 ? null : w.hasArgument ? new[] { Convert.ChangeType(w.argument, parameters[0].ParameterType) } : args.Length > 0 ? new[] { args[0] } : new object[] { null };
+				object[] values = parameters.Length == 0 ? null : w.hasArgument ? new[] { w.argument } : args.Length > 0 ? new[] { args[0] } : new object[] { null };
 				try { method.Invoke(w.target, values); }
 				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			}

@@ -25,7 +25,7 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && !this); }
+		public override bool Equals(object other) { return other is Object ? ReferenceEquals(this, other) : other == null && !this; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public int GetInstanceID() { return base.GetHashCode(); }

@@ -83,7 +83,8 @@ namespace UnityEngine.UI
 		public Transition transition = Transition.ColorTint;
 		public SpriteState spriteState;
 		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+		// As the editor sets it: the Graphic on the same object unless another is given.
+		public Image image { get { return (targetGraphic ?? GetComponent<Graphic>()) as Image; } set { targetGraphic = value; } }
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
 		public virtual bool IsInteractable() { return interactable; }

@@ -18,7 +18,8 @@ namespace UnityEngine
 	// The request runs on a worker thread, so isDone turns true without frames (a caller may spin on it).
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		// No proxy: the game's server names resolve to this machine.
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 		readonly Task task;
 		byte[] data;
 		string failure;
