@@ -24,19 +24,19 @@ INSERT INTO role_grow_up VALUES
 CREATE TABLE movie1001 (id INTEGER PRIMARY KEY, chapter TEXT NOT NULL, title TEXT NOT NULL, site TEXT NOT NULL,
  movie TEXT NOT NULL, choose INTEGER NOT NULL, yes TEXT NOT NULL, yes_char TEXT NOT NULL, no TEXT NOT NULL, no_char TEXT NOT NULL);
 INSERT INTO movie1001 VALUES
- (1, '第一章', '初次相遇', '街角咖啡店', '["1001_d1_main"]', 1, '["1001_d1_yes"]', '帮她捡起书', '["1001_d1_no"]', '假装没看见'),
- (2, '第二章', '雨天的伞', '公交车站', '["1001_d2_main"]', 0, '', '', '', ''),
- (3, '第三章', '图书馆', '市图书馆', '["1001_d3_main"]', 1, '["1001_d3_yes"]', '一起复习', '["1001_d3_no"]', '各自看书'),
- (4, '第四章', '海边', '海滨步道', '["1001_d4_main"]', 0, '', '', '', ''),
- (5, '第五章', '告白', '天台', '["1001_d5_main"]', 0, '', '', '', '');
+ (1, '第一章', '初次相遇', '街角咖啡店', '["1001_m1_main"]', 1, '["1001_m1_yes"]', '帮她捡起书', '["1001_m1_no"]', '假装没看见'),
+ (2, '第二章', '雨天的伞', '公交车站', '["1001_m2_main"]', 0, '', '', '', ''),
+ (3, '第三章', '图书馆', '市图书馆', '["1001_m3_main"]', 1, '["1001_m3_yes"]', '一起复习', '["1001_m3_no"]', '各自看书'),
+ (4, '第四章', '海边', '海滨步道', '["1001_m4_main"]', 0, '', '', '', ''),
+ (5, '第五章', '告白', '天台', '["1001_m5_main"]', 0, '', '', '', '');
 CREATE TABLE movie1002 (id INTEGER PRIMARY KEY, chapter TEXT NOT NULL, title TEXT NOT NULL, site TEXT NOT NULL,
  movie TEXT NOT NULL, choose INTEGER NOT NULL, yes TEXT NOT NULL, yes_char TEXT NOT NULL, no TEXT NOT NULL, no_char TEXT NOT NULL);
 INSERT INTO movie1002 VALUES
- (1, '第一章', '新同事', '公司前台', '["1002_d1_main"]', 1, '["1002_d1_yes"]', '主动打招呼', '["1002_d1_no"]', '点头示意'),
- (2, '第二章', '加班夜', '办公室', '["1002_d2_main"]', 0, '', '', '', ''),
- (3, '第三章', '团建', '郊外营地', '["1002_d3_main"]', 0, '', '', '', ''),
- (4, '第四章', '生病', '她的公寓', '["1002_d4_main"]', 1, '["1002_d4_yes"]', '去探望她', '["1002_d4_no"]', '发消息问候'),
- (5, '第五章', '烟火', '河边', '["1002_d5_main"]', 0, '', '', '', '');
+ (1, '第一章', '新同事', '公司前台', '["1002_m1_main"]', 1, '["1002_m1_yes"]', '主动打招呼', '["1002_m1_no"]', '点头示意'),
+ (2, '第二章', '加班夜', '办公室', '["1002_m2_main"]', 0, '', '', '', ''),
+ (3, '第三章', '团建', '郊外营地', '["1002_m3_main"]', 0, '', '', '', ''),
+ (4, '第四章', '生病', '她的公寓', '["1002_m4_main"]', 1, '["1002_m4_yes"]', '去探望她', '["1002_m4_no"]', '发消息问候'),
+ (5, '第五章', '烟火', '河边', '["1002_m5_main"]', 0, '', '', '', '');
 
 -- Item names (Commons.AddBuyShowList/ArrayShowList, ShopMenuButton). The id is also the icon sprite name.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT NOT NULL);
