@@ -2,7 +2,7 @@
 -- `sqlite3 heartshore.db < heartshore.sql`; SqLiteConnector opens heartshore.db.
 -- Each table holds exactly the columns the code reads (declared types follow the reader calls:
 -- INTEGER for GetInt32/GetInt16/GetByte, TEXT for GetString). Rows are invented sample data for
--- two heroines (1001, 1002) whose last day is 5 (Resources/GirlDays.json).
+-- two heroines (1001, 1002) whose last day is 12 (Resources/GirlDays.json).
 
 -- SetName.RandName: one random row from each.
 CREATE TABLE firstname (name TEXT NOT NULL);
@@ -17,7 +17,8 @@ INSERT INTO shield_font VALUES ('管理员'), ('客服'), ('系统'), ('admin'),
 -- Affection needed to leave each day (level = day): exp for girl 1001, exp2 for girl 1002.
 CREATE TABLE role_grow_up (level INTEGER PRIMARY KEY, exp INTEGER NOT NULL, exp2 INTEGER NOT NULL);
 INSERT INTO role_grow_up VALUES
- (1, 100, 120), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420);
+ (1, 100, 120), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420), (6, 500, 520),
+ (7, 610, 630), (8, 730, 750), (9, 860, 880), (10, 1000, 1020), (11, 1150, 1170), (12, 1310, 1330);
 
 -- SystemChangeDay and GameMain.Prestrain: the movie of day id (the day a girl enters).
 -- movie/yes/no are JSON arrays, [0] is the video name (at least two '_' parts).
@@ -28,7 +29,14 @@ INSERT INTO movie1001 VALUES
  (2, '第二章', '雨天的伞', '公交车站', '["1001_m2_main"]', 0, '', '', '', ''),
  (3, '第三章', '图书馆', '市图书馆', '["1001_m3_main"]', 1, '["1001_m3_yes"]', '一起复习', '["1001_m3_no"]', '各自看书'),
  (4, '第四章', '海边', '海滨步道', '["1001_m4_main"]', 0, '', '', '', ''),
- (5, '第五章', '告白', '天台', '["1001_m5_main"]', 0, '', '', '', '');
+ (5, '第五章', '海边的约定', '天台', '["1001_m5_main"]', 0, '', '', '', ''),
+ (6, '第六章', '家长会', '学校礼堂', '["1001_m6_main"]', 0, '', '', '', ''),
+ (7, '第七章', '误会', '林荫道', '["1001_m7_main"]', 0, '', '', '', ''),
+ (8, '第八章', '生日', '她的宿舍', '["1001_m8_main"]', 1, '["1001_m8_yes"]', '答应她', '["1001_m8_no"]', '再想想'),
+ (9, '第九章', '和好', '操场', '["1001_m9_main"]', 0, '', '', '', ''),
+ (10, '第十章', '新的街区', '商业街', '["1001_m10_main"]', 0, '', '', '', ''),
+ (11, '第十一章', '烟火大会', '河堤', '["1001_m11_main"]', 0, '', '', '', ''),
+ (12, '第十二章', '约定', '天台', '["1001_m12_main"]', 0, '', '', '', '');
 CREATE TABLE movie1002 (id INTEGER PRIMARY KEY, chapter TEXT NOT NULL, title TEXT NOT NULL, site TEXT NOT NULL,
  movie TEXT NOT NULL, choose INTEGER NOT NULL, yes TEXT NOT NULL, yes_char TEXT NOT NULL, no TEXT NOT NULL, no_char TEXT NOT NULL);
 INSERT INTO movie1002 VALUES
@@ -36,7 +44,14 @@ INSERT INTO movie1002 VALUES
  (2, '第二章', '加班夜', '办公室', '["1002_m2_main"]', 0, '', '', '', ''),
  (3, '第三章', '团建', '郊外营地', '["1002_m3_main"]', 0, '', '', '', ''),
  (4, '第四章', '生病', '她的公寓', '["1002_m4_main"]', 1, '["1002_m4_yes"]', '去探望她', '["1002_m4_no"]', '发消息问候'),
- (5, '第五章', '烟火', '河边', '["1002_m5_main"]', 0, '', '', '', '');
+ (5, '第五章', '烟火', '河边', '["1002_m5_main"]', 0, '', '', '', ''),
+ (6, '第六章', '出差', '机场', '["1002_m6_main"]', 0, '', '', '', ''),
+ (7, '第七章', '雨夜', '便利店', '["1002_m7_main"]', 0, '', '', '', ''),
+ (8, '第八章', '升职', '公司天台', '["1002_m8_main"]', 0, '', '', '', ''),
+ (9, '第九章', '旧友', '酒吧', '["1002_m9_main"]', 0, '', '', '', ''),
+ (10, '第十章', '新的街区', '商业街', '["1002_m10_main"]', 1, '["1002_m10_yes"]', '答应她', '["1002_m10_no"]', '再想想'),
+ (11, '第十一章', '告白', '海边', '["1002_m11_main"]', 0, '', '', '', ''),
+ (12, '第十二章', '未来', '她的公寓', '["1002_m12_main"]', 0, '', '', '', '');
 
 -- Item names (Commons.AddBuyShowList/ArrayShowList, ShopMenuButton). The id is also the icon sprite name.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT NOT NULL);
