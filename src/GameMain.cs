@@ -40,7 +40,7 @@ public class GameMain : MonoBehaviour
     public static short Girl_Feeling;
 
     public RoleData_Ex m_RoleDataEx = new RoleData_Ex();
-    public static List<GirlInfo> m_GirlInfo = new List<GirlInfo>();//姑娘的信息结构
+    public static List<ProtoLogin.GirlInfo> m_GirlInfo = new List<ProtoLogin.GirlInfo>();//姑娘的信息结构
     public static RoleData m_RoleData = new RoleData();//玩家的信息结构
     public static GirlBinaryData m_GirlBinaryData = new GirlBinaryData();//姑娘的当前状态结构
     public delegate void OnHideUI();
@@ -63,7 +63,7 @@ public class GameMain : MonoBehaviour
     /// <param name="feeling"></param>
     public static void UpDataCurGilrFeeling(short feeling)
     {
-        List<GirlInfo> _tmp = GameMain.m_GirlInfo;
+        List<ProtoLogin.GirlInfo> _tmp = GameMain.m_GirlInfo;
         for (int i = 0; i < _tmp.Count; i++)
         {
             // Girl ids start at 1001, so list index i matches girl 1001 + i.

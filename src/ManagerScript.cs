@@ -75,7 +75,7 @@ public class ManagerScript : MonoBehaviour
         GetMacAddress();
         // Requests the server time every 60 seconds; -1 is passed as the repeat count, and
         // OnDestroy removes the timer.
-        ClockTools.Add("ServerTimeTick", o => ServerTime.RequestServerTime(), 60, -1);
+        ClockTools.Add("ServerTimeTick", o => ServerTime.RequestServerTime(null), 60, -1);
     }
 
     void OnDestroy()

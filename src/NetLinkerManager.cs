@@ -97,7 +97,7 @@ public class NetLinkerManager:MonoBehaviour
     /// <summary>
     /// get请求并且按照固定格式解析
     /// </summary>
-    public static void Http_Get_Bytes_Sign(string url, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc, int RetryCount = 0)
+    public static void Http_Get_Bytes_Sign(string url, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc = null, int RetryCount = 0)
     {
         url = StringPool.StringConcat(CurrentBundleVersion.webGameServerIp, url, string.Empty);
         HttpManager.GetInstance().Http_Get_Bytes(url, true, (string st) =>

@@ -50,6 +50,11 @@ public class SystemMessage : MonoBehaviour
         CancelButtonName.text = name;
     }
 
+    public void SetMessage(string Title, string text1, string text2 = "", SystemMsgHandler OkEvent = null, SystemMsgHandler NoEvent = null)
+    {
+        SetMessage(Title, text1, text2, OkEvent, NoEvent, false);
+    }
+
     public void SetMessage(string Title, string text1, string text2, SystemMsgHandler OkEvent, SystemMsgHandler NoEvent, bool bCancelButton)
     {
         // This overload shows no close button and leaves no close handler.

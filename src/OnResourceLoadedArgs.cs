@@ -1,0 +1,6 @@
+/// <summary>
+/// Arguments handed back unchanged to an OnResourceLoaded callback.
+/// </summary>
+public class OnResourceLoadedArgs
+{
+}
