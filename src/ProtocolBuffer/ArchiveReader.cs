@@ -54,10 +54,7 @@ namespace ProtocolBuffer
                 return null;
             int length = BinaryPrimitives.ReadUInt16LittleEndian(m_Buffer.AsSpan(start));
             if (!Take(length))
-            {
-                m_Position = m_Buffer.Length;
                 return null;
-            }
             return Encoding.UTF8.GetString(m_Buffer, start + 2, length);
         }
 
