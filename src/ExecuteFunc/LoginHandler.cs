@@ -134,7 +134,7 @@ namespace ExecuteFunc
             if (Commons.Instance.byGuideStep == 19 && GameMain.m_GirlInfo[Commons.Instance.byGirlOrder].Day == 2)
             {
                 Commons.Instance.byGuideStep = 23;
-                CTS_SaveNewbie newbie = new CTS_SaveNewbie();
+                ProtoMain.CTS_SaveNewbie newbie = new ProtoMain.CTS_SaveNewbie();
                 newbie.value = 23;
                 ManagerScript.Instance.m_ClientNetwork.Send(newbie, (byte)3, (byte)16, false);
             }
