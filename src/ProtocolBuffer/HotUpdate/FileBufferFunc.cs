@@ -34,7 +34,7 @@ namespace ProtocolBuffer.HotUpdate
                 }
                 catch (Exception e)
                 {
-                    Console.Error.WriteLine("UnPackage {0}: {1}", name, e.Message);
+                    UnityEngine.Debug.LogErrorFormat("UnPackage {0}: {1}", name, e.Message);
                 }
                 finally
                 {
