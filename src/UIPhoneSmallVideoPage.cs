@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using PribeZa;
 using PribeZa.UI;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using Utility;
 
 /// <summary>
