@@ -28,7 +28,7 @@ namespace DG.Tweening
             TweenRunner.Enqueue(this);
         }
 
-        public bool IsActive { get; private set; } = true;
+        private bool mActive = true;
 
         public Tween SetEase(Ease ease)
         {
@@ -50,16 +50,16 @@ namespace DG.Tweening
             {
                 Complete();
             }
-            IsActive = false;
+            mActive = false;
         }
 
         internal void Complete()
         {
-            if (!IsActive)
+            if (!mActive)
             {
                 return;
             }
-            IsActive = false;
+            mActive = false;
             if (mFinish != null)
             {
                 mFinish();
