@@ -1,10 +1,18 @@
-// Stand-in for the game's servers: TCP game server and HTTP hosts on loopback.
+// Stand-in for the game's servers: the program. Usage: GameServer [tcpPort [httpPort]] (default 6677 and 80).
+using System;
+using System.Threading;
+
 namespace GameServer
 {
 	public static class Program
 	{
 		public static void Main(string[] args)
 		{
+			int tcpPort = args.Length > 0 ? int.Parse(args[0]) : 6677;
+			int httpPort = args.Length > 1 ? int.Parse(args[1]) : 80;
+			Server.Start(tcpPort, httpPort);
+			Console.Error.WriteLine("server: game server on 127.0.0.1:{0}, web hosts on 127.0.0.1:{1}", tcpPort, httpPort);
+			Thread.Sleep(Timeout.Infinite);
 		}
 	}
 }

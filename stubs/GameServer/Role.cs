@@ -1,0 +1,136 @@
+// Stand-in for the game's servers: the accounts and roles, kept in memory. One role per account; the state
+// is held in the game's own message classes (RoleData, GirlInfo, GirlBinaryData) so replies write it as is.
+using System;
+using System.Collections.Generic;
+using ProtoLogin;
+
+namespace GameServer
+{
+	public class Role
+	{
+		public uint Uid;
+		public uint Ticket;
+		public string Encrypt;
+		/// <summary>The guide step saved by (3,16); 0 starts the guide.</summary>
+		public byte Newbie;
+		/// <summary>RoleBinaryData keeps StudyType private, so the server holds it here.</summary>
+		public byte StudyType;
+		public RoleData Data = new RoleData();
+		/// <summary>Index i is girl 1001 + i.</summary>
+		public List<GirlInfo> Girls = new List<GirlInfo>();
+		public List<GirlBinaryData> GirlData = new List<GirlBinaryData>();
+		/// <summary>The girl chosen by (2,6); 0 while on the girl choice.</summary>
+		public ushort CurrentGirl;
+		public Session Session;
+		/// <summary>Mails in the order the client lists them.</summary>
+		public List<ProtoMail.Mail_Data> Mails = new List<ProtoMail.Mail_Data>();
+		/// <summary>Unix day of the last sign-in.</summary>
+		public long SignInDay = -1;
+
+		public const int GirlCount = 2;
+
+		public Role(uint uid, Random random)
+		{
+			Uid = uid;
+			Encrypt = random.Next().ToString("x8") + random.Next().ToString("x8");
+			Data.Uid = uid;
+			Data.Name = string.Empty;
+			Data.Gold = 1000;
+			Data.Gem = 50;
+			Data.BinaryData.Head = 1;
+			for (int i = 0; i < 6; i++)
+				Data.Shop_List.Add(1);
+			for (int i = 0; i < GirlCount; i++)
+			{
+				Girls.Add(new GirlInfo { Head = 1 });
+				Data.Collect_List.Add(new Collect_Data());
+				GirlBinaryData girl = new GirlBinaryData { GirlId = (ushort)(1001 + i), Girl_Progress = 1, Girl_Path = "0" };
+				// Entry i of the feed list belongs to day i + 1; the day change appends the next one.
+				girl.Girl_pylist.Add(new PY_Data { day = 1, path = "0" });
+				GirlData.Add(girl);
+			}
+		}
+
+		public GirlInfo Girl(ushort girlId)
+		{
+			int index = girlId - 1001;
+			return index >= 0 && index < Girls.Count ? Girls[index] : null;
+		}
+
+		/// <summary>The client's rule: 1001 is always open; 1002 once 1001 reached day 20 or was bought.</summary>
+		public bool GirlOpen(ushort girlId)
+		{
+			if (girlId == 1001)
+				return true;
+			GirlInfo girl = Girl(girlId);
+			return girl != null && (girl.Lock == 1 || Girls[0].Day >= 20);
+		}
+
+		public GirlBinaryData Current
+		{
+			get { return CurrentGirl == 0 ? null : GirlData[CurrentGirl - 1001]; }
+		}
+
+		public GirlInfo CurrentInfo
+		{
+			get { return CurrentGirl == 0 ? null : Girls[CurrentGirl - 1001]; }
+		}
+	}
+
+	public class Account
+	{
+		public string Mobile;
+		public string Password;
+		public Role Role;
+	}
+
+	/// <summary>All server state. Every request runs under a lock on it.</summary>
+	public class Store
+	{
+		public readonly Dictionary<uint, Role> Roles = new Dictionary<uint, Role>();
+		/// <summary>Visitors by their device id (the channel_uid of a visitor login).</summary>
+		public readonly Dictionary<string, Role> Visitors = new Dictionary<string, Role>();
+		/// <summary>Phone accounts by mobile number.</summary>
+		public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+		/// <summary>The last code "texted" to each mobile number by pollcode.php.</summary>
+		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
+		public readonly Random Random = new Random();
+		private uint m_NextUid = 10001;
+
+		public Role NewRole()
+		{
+			Role role = new Role(m_NextUid++, Random);
+			Roles.Add(role.Uid, role);
+			return role;
+		}
+
+		public Role VisitorRole(string deviceId)
+		{
+			Role role;
+			if (!Visitors.TryGetValue(deviceId, out role))
+			{
+				role = NewRole();
+				Visitors.Add(deviceId, role);
+			}
+			return role;
+		}
+
+		public bool NameTaken(string name, Role except)
+		{
+			foreach (Role role in Roles.Values)
+				if (role != except && role.Data.Name == name)
+					return true;
+			return false;
+		}
+
+		/// <summary>The code pollcode.php sent to this number, if any.</summary>
+		public string SmsCode(string mobile)
+		{
+			lock (this)
+			{
+				string code;
+				return SmsCodes.TryGetValue(mobile, out code) ? code : null;
+			}
+		}
+	}
+}

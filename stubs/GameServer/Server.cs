@@ -1,0 +1,52 @@
+// Stand-in for the game's servers: starts the TCP game server and the web hosts on loopback, in this
+// process, with one shared in-memory state.
+using System;
+using System.IO;
+
+namespace GameServer
+{
+	public class Server
+	{
+		public readonly Store Store = new Store();
+		private readonly TcpHost m_Tcp;
+		private readonly HttpHost m_Http;
+
+		private Server(int tcpPort, int httpPort)
+		{
+			string baseDir = AppContext.BaseDirectory;
+			Sites sites = new Sites(Store, new[]
+			{
+				Path.Combine(baseDir, "www"),
+				Path.Combine(baseDir, "StreamingAssets", "SyncFolder"),
+			});
+			m_Tcp = new TcpHost(tcpPort, Store);
+			try
+			{
+				m_Http = new HttpHost(httpPort, sites);
+			}
+			catch
+			{
+				m_Tcp.Stop();
+				throw;
+			}
+		}
+
+		/// <summary>Starts both servers on 127.0.0.1; Stop ends them.</summary>
+		public static Server Start(int tcpPort = 6677, int httpPort = 80)
+		{
+			return new Server(tcpPort, httpPort);
+		}
+
+		/// <summary>Drops every game connection (the client sees the server go away); roles stay.</summary>
+		public void DropConnections()
+		{
+			m_Tcp.DropAll();
+		}
+
+		public void Stop()
+		{
+			m_Tcp.Stop();
+			m_Http.Stop();
+		}
+	}
+}

@@ -1,0 +1,168 @@
+// Stand-in for the game's servers: the web hosts the game calls, one handler set per Host header: the sms
+// and register pages, the game's JSON API (envelope {"code":0,"data":...}, "message" on errors) and the
+// file hosts.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+
+namespace GameServer
+{
+	public partial class Sites
+	{
+		private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+		private readonly Store m_Store;
+		private readonly string[] m_FileRoots;
+
+		/// <param name="fileRoots">A folder holding one folder per file host (www/), then folders served to every
+		/// file host (the game's SyncFolder).</param>
+		public Sites(Store store, string[] fileRoots)
+		{
+			m_Store = store;
+			m_FileRoots = fileRoots;
+		}
+
+		public Response Handle(Request request)
+		{
+			lock (m_Store)
+			{
+				switch (request.Host)
+				{
+					case "www.studio.example":
+						return Sms(request);
+					case "s2.studio.example":
+						return GameApi(request);
+					case "api.studio.example":
+						return WebApi(request);
+					case "subscribe.s6.studio.example":
+						return Subscribe(request);
+					case "data.example":
+						// The base URL of the data files, on this host.
+						if (request.Path == "/nsjd_game_dataurl.txt")
+							return Response.Text("http://" + request.HostHeader + "/");
+						return File(request);
+					default:
+						return File(request);
+				}
+			}
+		}
+
+		public static Response Ok(object data)
+		{
+			return Response.Json(JsonSerializer.Serialize(new { code = 0, data = data }, JsonOptions));
+		}
+
+		public static Response Error(int code, string message)
+		{
+			return Response.Json(JsonSerializer.Serialize(new { code = code, message = message }, JsonOptions));
+		}
+
+		private Response File(Request request)
+		{
+			string relative = request.Path.TrimStart('/');
+			if (relative.Length == 0 || relative.Contains(".."))
+				return Response.NotFound();
+			for (int i = 0; i < m_FileRoots.Length; i++)
+			{
+				string path = i == 0 ? Path.Combine(m_FileRoots[0], request.Host, relative) : Path.Combine(m_FileRoots[i], relative);
+				if (System.IO.File.Exists(path))
+				{
+					Response response = new Response { Body = System.IO.File.ReadAllBytes(path) };
+					if (path.EndsWith(".json"))
+						response.ContentType = "application/json; charset=utf-8";
+					else if (!path.EndsWith(".txt"))
+						response.ContentType = "application/octet-stream";
+					return response;
+				}
+			}
+			return Response.NotFound();
+		}
+
+		// www.studio.example/platform_heart_en/sms/: replies "1" done, "0" wrong code, "-1" number taken,
+		// "-2" visitor already bound.
+		private Response Sms(Request request)
+		{
+			string page = request.Path.Substring(request.Path.LastIndexOf('/') + 1);
+			string mobile = request["mobile"];
+			if (page == "pollcode.php")
+			{
+				if (mobile.Length == 0)
+					return Response.Text("0");
+				string code = m_Store.Random.Next(100000, 1000000).ToString();
+				m_Store.SmsCodes[mobile] = code;
+				// The stand-in's text message.
+				Console.Error.WriteLine("server: sms to +{0} {1}: your code is {2}", request["nationcode"], mobile, code);
+				return Response.Text("1");
+			}
+			if (page != "register.php" && page != "password.php")
+				return Response.NotFound();
+			string sent;
+			if (mobile.Length == 0 || !m_Store.SmsCodes.TryGetValue(mobile, out sent) || sent != request["code"])
+				return Response.Text("0");
+			Account account;
+			m_Store.Accounts.TryGetValue(mobile, out account);
+			if (page == "password.php")
+			{
+				if (account == null)
+					return Response.Text("0");
+				account.Password = request["password"];
+				m_Store.SmsCodes.Remove(mobile);
+				return Response.Text("1");
+			}
+			if (account != null)
+				return Response.Text("-1");
+			Role role = null;
+			if (request["type"] != "0")
+			{
+				// Register with (1) or bind (2) this device's visitor role.
+				string visitor = "internal:" + request["mac"];
+				m_Store.Visitors.TryGetValue(visitor, out role);
+				foreach (Account other in m_Store.Accounts.Values)
+					if (role != null && other.Role == role)
+						return Response.Text("-2");
+				if (role == null)
+				{
+					role = m_Store.NewRole();
+					m_Store.Visitors[visitor] = role;
+				}
+			}
+			m_Store.Accounts[mobile] = new Account { Mobile = mobile, Password = request["password"], Role = role ?? m_Store.NewRole() };
+			m_Store.SmsCodes.Remove(mobile);
+			return Response.Text("1");
+		}
+
+		/// <summary>The role a signed request belongs to (uid and the encrypt of its login), or null.</summary>
+		private Role Signed(Request request)
+		{
+			uint uid;
+			Role role;
+			if (uint.TryParse(request.Query.GetValueOrDefault("uid"), out uid) && m_Store.Roles.TryGetValue(uid, out role)
+				&& role.Encrypt == request.Query.GetValueOrDefault("encrypt"))
+				return role;
+			return null;
+		}
+
+		// s2.studio.example: the game's JSON API.
+		private Response GameApi(Request request)
+		{
+			string path = request.Path.Trim('/');
+			if (path == "current_time")
+				return Ok(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			if (path == "current_version_Android")
+				return Ok(new { Version = "1.1.10.0", BundleVersionCode = (int)Handlers.MinimumVersion, updateAddress = "market://details?id=studio.example" });
+			if (path == "user/serverid")
+			{
+				// 1 while the game server holds a session for this uid, 0 once it was lost.
+				uint uid;
+				Role role;
+				bool online = uint.TryParse(request["uid"], out uid) && m_Store.Roles.TryGetValue(uid, out role) && role.Session != null;
+				return Ok(online ? 1 : 0);
+			}
+			Role signed = Signed(request);
+			if (signed == null)
+				return Error(418, "请重新登录");
+			return SignedApi(request, signed, path);
+		}
+	}
+}
