@@ -3,7 +3,6 @@ using PribeZa.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Type = ProtoTalk.ChatMessage.Types.Type;
 
 public class BtnUse : MonoBehaviour, BtnUseInterface
 {

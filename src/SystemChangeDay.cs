@@ -172,7 +172,7 @@ public class SystemChangeDay : MonoBehaviour
             CTS_ChangeDay buffer = new CTS_ChangeDay();
             buffer.select = 0;
             ManagerScript.Instance.m_ClientNetwork.Send(buffer, (byte)3, (byte)5);
-            TalkingDataCtr.Instance.DayCompleted((int)(Commons.Instance.byGirlOrder), (GameMain.m_GirlInfo[Commons.Instance.byGirlOrder].Day).ToString());
+            TalkingDataCtr.Instance.DayCompleted(Commons.Instance.byGirlOrder, (GameMain.m_GirlInfo[Commons.Instance.byGirlOrder].Day).ToString());
             if (Commons.Instance.byGuideStep < 210)
             {
                 Commons.Instance.GuideCanvasScript.JugmentSaveStep();
