@@ -2,7 +2,7 @@
 -- `sqlite3 heartshore.db < heartshore.sql`; SqLiteConnector opens heartshore.db.
 -- Each table holds exactly the columns the code reads (declared types follow the reader calls:
 -- INTEGER for GetInt32/GetInt16/GetByte, TEXT for GetString). Rows are invented sample data for
--- two heroines (1001, 1002) whose last day is 5 (Resources/GirlDays.json).
+-- two heroines (1001, 1002) whose last day is 12 (Resources/GirlDays.json).
 
 -- SetName.RandName: one random row from each.
 CREATE TABLE firstname (name TEXT NOT NULL);
@@ -17,26 +17,41 @@ INSERT INTO shield_font VALUES ('管理员'), ('客服'), ('系统'), ('admin'),
 -- Affection needed to leave each day (level = day): exp for girl 1001, exp2 for girl 1002.
 CREATE TABLE role_grow_up (level INTEGER PRIMARY KEY, exp INTEGER NOT NULL, exp2 INTEGER NOT NULL);
 INSERT INTO role_grow_up VALUES
- (1, 100, 120), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420);
+ (1, 100, 120), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420), (6, 500, 520),
+ (7, 610, 630), (8, 730, 750), (9, 860, 880), (10, 1000, 1020), (11, 1150, 1170), (12, 1310, 1330);
 
 -- SystemChangeDay and GameMain.Prestrain: the movie of day id (the day a girl enters).
 -- movie/yes/no are JSON arrays, [0] is the video name (at least two '_' parts).
 CREATE TABLE movie1001 (id INTEGER PRIMARY KEY, chapter TEXT NOT NULL, title TEXT NOT NULL, site TEXT NOT NULL,
  movie TEXT NOT NULL, choose INTEGER NOT NULL, yes TEXT NOT NULL, yes_char TEXT NOT NULL, no TEXT NOT NULL, no_char TEXT NOT NULL);
 INSERT INTO movie1001 VALUES
- (1, '第一章', '初次相遇', '街角咖啡店', '["g1001_d1_main"]', 1, '["g1001_d1_yes"]', '帮她捡起书', '["g1001_d1_no"]', '假装没看见'),
- (2, '第二章', '雨天的伞', '公交车站', '["g1001_d2_main"]', 0, '', '', '', ''),
- (3, '第三章', '图书馆', '市图书馆', '["g1001_d3_main"]', 1, '["g1001_d3_yes"]', '一起复习', '["g1001_d3_no"]', '各自看书'),
- (4, '第四章', '海边', '海滨步道', '["g1001_d4_main"]', 0, '', '', '', ''),
- (5, '第五章', '告白', '天台', '["g1001_d5_main"]', 0, '', '', '', '');
+ (1, '第一章', '初次相遇', '街角咖啡店', '["1001_m1_main"]', 1, '["1001_m1_yes"]', '帮她捡起书', '["1001_m1_no"]', '假装没看见'),
+ (2, '第二章', '雨天的伞', '公交车站', '["1001_m2_main"]', 0, '', '', '', ''),
+ (3, '第三章', '图书馆', '市图书馆', '["1001_m3_main"]', 1, '["1001_m3_yes"]', '一起复习', '["1001_m3_no"]', '各自看书'),
+ (4, '第四章', '海边', '海滨步道', '["1001_m4_main"]', 0, '', '', '', ''),
+ (5, '第五章', '海边的约定', '天台', '["1001_m5_main"]', 0, '', '', '', ''),
+ (6, '第六章', '家长会', '学校礼堂', '["1001_m6_main"]', 0, '', '', '', ''),
+ (7, '第七章', '误会', '林荫道', '["1001_m7_main"]', 0, '', '', '', ''),
+ (8, '第八章', '生日', '她的宿舍', '["1001_m8_main"]', 1, '["1001_m8_yes"]', '答应她', '["1001_m8_no"]', '再想想'),
+ (9, '第九章', '和好', '操场', '["1001_m9_main"]', 0, '', '', '', ''),
+ (10, '第十章', '新的街区', '商业街', '["1001_m10_main"]', 0, '', '', '', ''),
+ (11, '第十一章', '烟火大会', '河堤', '["1001_m11_main"]', 0, '', '', '', ''),
+ (12, '第十二章', '约定', '天台', '["1001_m12_main"]', 0, '', '', '', '');
 CREATE TABLE movie1002 (id INTEGER PRIMARY KEY, chapter TEXT NOT NULL, title TEXT NOT NULL, site TEXT NOT NULL,
  movie TEXT NOT NULL, choose INTEGER NOT NULL, yes TEXT NOT NULL, yes_char TEXT NOT NULL, no TEXT NOT NULL, no_char TEXT NOT NULL);
 INSERT INTO movie1002 VALUES
- (1, '第一章', '新同事', '公司前台', '["g1002_d1_main"]', 1, '["g1002_d1_yes"]', '主动打招呼', '["g1002_d1_no"]', '点头示意'),
- (2, '第二章', '加班夜', '办公室', '["g1002_d2_main"]', 0, '', '', '', ''),
- (3, '第三章', '团建', '郊外营地', '["g1002_d3_main"]', 0, '', '', '', ''),
- (4, '第四章', '生病', '她的公寓', '["g1002_d4_main"]', 1, '["g1002_d4_yes"]', '去探望她', '["g1002_d4_no"]', '发消息问候'),
- (5, '第五章', '烟火', '河边', '["g1002_d5_main"]', 0, '', '', '', '');
+ (1, '第一章', '新同事', '公司前台', '["1002_m1_main"]', 1, '["1002_m1_yes"]', '主动打招呼', '["1002_m1_no"]', '点头示意'),
+ (2, '第二章', '加班夜', '办公室', '["1002_m2_main"]', 0, '', '', '', ''),
+ (3, '第三章', '团建', '郊外营地', '["1002_m3_main"]', 0, '', '', '', ''),
+ (4, '第四章', '生病', '她的公寓', '["1002_m4_main"]', 1, '["1002_m4_yes"]', '去探望她', '["1002_m4_no"]', '发消息问候'),
+ (5, '第五章', '烟火', '河边', '["1002_m5_main"]', 0, '', '', '', ''),
+ (6, '第六章', '出差', '机场', '["1002_m6_main"]', 0, '', '', '', ''),
+ (7, '第七章', '雨夜', '便利店', '["1002_m7_main"]', 0, '', '', '', ''),
+ (8, '第八章', '升职', '公司天台', '["1002_m8_main"]', 0, '', '', '', ''),
+ (9, '第九章', '旧友', '酒吧', '["1002_m9_main"]', 0, '', '', '', ''),
+ (10, '第十章', '新的街区', '商业街', '["1002_m10_main"]', 1, '["1002_m10_yes"]', '答应她', '["1002_m10_no"]', '再想想'),
+ (11, '第十一章', '告白', '海边', '["1002_m11_main"]', 0, '', '', '', ''),
+ (12, '第十二章', '未来', '她的公寓', '["1002_m12_main"]', 0, '', '', '', '');
 
 -- Item names (Commons.AddBuyShowList/ArrayShowList, ShopMenuButton). The id is also the icon sprite name.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT NOT NULL);
