@@ -9,7 +9,13 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; }
+		string nameField;
+		// A component is named as its object.
+		public string name
+		{
+			get { return this is Component c && !ReferenceEquals(c.gameObjectField, null) ? c.gameObjectField.nameField : nameField; }
+			set { if (this is Component c && !ReferenceEquals(c.gameObjectField, null)) c.gameObjectField.nameField = value; else nameField = value; }
+		}
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -19,7 +25,7 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && !this); }
+		public override bool Equals(object other) { return other is Object ? ReferenceEquals(this, other) : other == null && !this; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public int GetInstanceID() { return base.GetHashCode(); }
@@ -113,7 +119,6 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.name = from.name;
 				copy.gameObject = to;
 				to.components.Add(copy);
 				map[c] = copy;
