@@ -7,6 +7,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		internal Events.UnityEvent events = new Events.UnityEvent();
+		internal Dictionary<string, Events.UnityEvent> clipEvents = new Dictionary<string, Events.UnityEvent>();
 		public bool isPlaying { get; private set; }
 		public bool playAutomatically = true;
 		public bool Play() { return Play(""); }
@@ -23,6 +24,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal Events.UnityEvent events = new Events.UnityEvent();
+		internal Dictionary<string, Events.UnityEvent> clipEvents = new Dictionary<string, Events.UnityEvent>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
 		public void Play(string stateName) { Play(stateName, -1, 0f); }

@@ -155,6 +155,12 @@ namespace UnityEngine
 				return copy;
 			}
 			if (value is Events.UnityEventBase e) return e.CopyWired(map);
+			if (value is Dictionary<string, Events.UnityEvent> clips)
+			{
+				var copy = new Dictionary<string, Events.UnityEvent>();
+				foreach (var pair in clips) copy[pair.Key] = (Events.UnityEvent)pair.Value.CopyWired(map);
+				return copy;
+			}
 			return value;
 		}
 	}
