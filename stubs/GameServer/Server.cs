@@ -13,12 +13,7 @@ namespace GameServer
 
 		private Server(int tcpPort, int httpPort)
 		{
-			string baseDir = AppContext.BaseDirectory;
-			Sites sites = new Sites(Store, new[]
-			{
-				Path.Combine(baseDir, "www"),
-				Path.Combine(baseDir, "StreamingAssets", "SyncFolder"),
-			});
+			Sites sites = new Sites(Store, Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "SyncFolder"));
 			m_Tcp = new TcpHost(tcpPort, Store);
 			try
 			{

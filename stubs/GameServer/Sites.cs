@@ -13,14 +13,13 @@ namespace GameServer
 	{
 		private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 		private readonly Store m_Store;
-		private readonly string[] m_FileRoots;
+		private readonly string m_Files;
 
-		/// <param name="fileRoots">A folder holding one folder per file host (www/), then folders served to every
-		/// file host (the game's SyncFolder).</param>
-		public Sites(Store store, string[] fileRoots)
+		/// <param name="files">The folder the file hosts serve: the game's SyncFolder, which holds them.</param>
+		public Sites(Store store, string files)
 		{
 			m_Store = store;
-			m_FileRoots = fileRoots;
+			m_Files = files;
 		}
 
 		public Response Handle(Request request)
@@ -37,11 +36,6 @@ namespace GameServer
 						return WebApi(request);
 					case "subscribe.s6.studio.example":
 						return Subscribe(request);
-					case "data.example":
-						// The base URL of the data files, on this host.
-						if (request.Path == "/nsjd_game_dataurl.txt")
-							return Response.Text("http://" + request.HostHeader + "/");
-						return File(request);
 					default:
 						return File(request);
 				}
@@ -63,20 +57,15 @@ namespace GameServer
 			string relative = request.Path.TrimStart('/');
 			if (relative.Length == 0 || relative.Contains(".."))
 				return Response.NotFound();
-			for (int i = 0; i < m_FileRoots.Length; i++)
-			{
-				string path = i == 0 ? Path.Combine(m_FileRoots[0], request.Host, relative) : Path.Combine(m_FileRoots[i], relative);
-				if (System.IO.File.Exists(path))
-				{
-					Response response = new Response { Body = System.IO.File.ReadAllBytes(path) };
-					if (path.EndsWith(".json"))
-						response.ContentType = "application/json; charset=utf-8";
-					else if (!path.EndsWith(".txt"))
-						response.ContentType = "application/octet-stream";
-					return response;
-				}
-			}
-			return Response.NotFound();
+			string path = Path.Combine(m_Files, relative);
+			if (!System.IO.File.Exists(path))
+				return Response.NotFound();
+			Response response = new Response { Body = System.IO.File.ReadAllBytes(path) };
+			if (path.EndsWith(".json"))
+				response.ContentType = "application/json; charset=utf-8";
+			else if (!path.EndsWith(".txt"))
+				response.ContentType = "application/octet-stream";
+			return response;
 		}
 
 		// www.studio.example/platform_heart_en/sms/: replies "1" done, "0" wrong code, "-1" number taken,
