@@ -56,6 +56,7 @@ namespace GameServer
 					if (!role.GirlOpen(girlId))
 						return;
 					role.CurrentGirl = girlId;
+					NewDay(role);
 					session.Send(2, 7, PlayerInfo(role));
 					session.Send(2, 8, GirlData(role.Current));
 					break;

@@ -49,6 +49,11 @@ namespace GameServer
 				girl.Girl_pylist.Add(new PY_Data { day = 1, path = "0" });
 				GirlData.Add(girl);
 			}
+			Mails.Add(new ProtoMail.Mail_Data
+			{
+				id = 1, title = "欢迎", content = "欢迎来到游戏，送上见面礼。", time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				itemlist = { new ProtoMail.MailItem { id = 1, count = 500 }, new ProtoMail.MailItem { id = 2, count = 10 } },
+			});
 		}
 
 		public GirlInfo Girl(ushort girlId)
@@ -95,6 +100,7 @@ namespace GameServer
 		/// <summary>The last code "texted" to each mobile number by pollcode.php.</summary>
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		public readonly Random Random = new Random();
+		public GameData Data;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()

@@ -13,7 +13,8 @@ namespace GameServer
 
 		private Server(int tcpPort, int httpPort)
 		{
-			Sites sites = new Sites(Store, Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "SyncFolder"));
+			Store.Data = new GameData(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
+			Sites sites = new Sites(Store, Store.Data.Files);
 			m_Tcp = new TcpHost(tcpPort, Store);
 			try
 			{

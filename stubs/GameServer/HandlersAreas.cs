@@ -1,0 +1,357 @@
+// Stand-in for the game's servers: the requests of the areas: chat (4,x), feed (5,x), dates (6,x), work (7,x),
+// study (8,x), jobs (9,x), bag (10,x), shop (11,x), sign-in (12,x), mail (13,x).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using ProtoLogin;
+
+namespace GameServer
+{
+	public static partial class Handlers
+	{
+		/// <summary>Seconds a work job takes; its pay in gold is a tenth of that.</summary>
+		public const int WorkSeconds = 600;
+		private static readonly int[] StudyLevels = { 0, 50, 100, 150, 200, 300, 400, 500, 600, 700, 800, 900 };
+
+		private static void AreaRequest(Session session, Role role, Store store, byte main, byte sub, byte[] body)
+		{
+			GirlBinaryData girl = role.Current;
+			RoleBinaryData binary = role.Data.BinaryData;
+			switch (main * 100 + sub)
+			{
+				case 401: // a chat line: kept with the day, path and chat it answers
+					if (girl == null)
+						return;
+					girl.Girl1_wxlist.Add(new WX_Data { day = role.CurrentInfo.Day, path = girl.Girl_Path, chat = girl.Girl_Progress, choose = Read<ProtoWei.CTS_WeiLiao>(body).num, timestamp = Now });
+					session.Send(4, 2, new ProtoWei.STC_WeiLiao());
+					break;
+				case 403: // the answer at once, for a gem
+					if (Spend(session, role, true, 1))
+						session.Send(4, 4, new ProtoWei.STC_RightNow { timeStamp = Now });
+					break;
+				case 501: // a reply to a feed post
+					ProtoFriend.CTS_Friend reply = Read<ProtoFriend.CTS_Friend>(body);
+					PY_Data post = FeedPost(role, reply.girlid, reply.day);
+					if (post == null)
+						return;
+					post.choose = reply.num;
+					session.Send(5, 2, new ProtoFriend.STC_Friend());
+					break;
+				case 503: // a like
+					ProtoFriend.CTS_FriendGood good = Read<ProtoFriend.CTS_FriendGood>(body);
+					post = FeedPost(role, good.girlid, good.day);
+					if (post == null)
+						return;
+					post.good = 1;
+					session.Send(5, 4, new ProtoFriend.STC_FriendGood());
+					break;
+				case 505:
+					if (Spend(session, role, true, 1))
+						session.Send(5, 6, new ProtoFriend.STC_FrRightNow());
+					break;
+				case 601: // invite: 1 when the dates of the day are used up (an extra date)
+					ProtoDate.CTS_InviteGirl invite = Read<ProtoDate.CTS_InviteGirl>(body);
+					binary.Girl_DatePlace = invite.placid;
+					session.Send(6, 2, new ProtoDate.STC_InviteGirl { result = (byte)(binary.yh_count >= VipValue(store, role, "yh") ? 1 : 0) });
+					break;
+				case 603: // go out: the place's price in gold
+					ProtoDate.CTS_GoStreet street = Read<ProtoDate.CTS_GoStreet>(body);
+					string[] place = store.Data.Row("date_place", street.placeid);
+					if (girl == null || !Spend(session, role, false, place == null ? 0 : int.Parse(place[3])))
+						return;
+					binary.yh_count++;
+					binary.Girl_DatePlace = street.placeid;
+					binary.Girl_DatePath = (byte)(role.CurrentInfo.Day % 2);
+					role.CurrentInfo.Activity = 1;
+					session.Send(6, 4, new ProtoDate.STC_GoStreet { placeid = street.placeid, path = binary.Girl_DatePath });
+					break;
+				case 606: // unlock a memory (type 1 date memories; 2.. the other collections)
+					ProtoDate.CTS_Collect collect = Read<ProtoDate.CTS_Collect>(body);
+					if (role.Girl(collect.girlid) == null)
+						return;
+					Collect_Data memories = role.Data.Collect_List[collect.girlid - 1001];
+					List<Collect_Item> list = new[] { memories.hy, memories.yy, memories.xz, memories.zp, memories.zc, memories.zl }[Math.Min(5, Math.Max(0, collect.type - 1))];
+					if (!list.Exists(c => c.id == collect.id))
+						list.Add(new Collect_Item { id = collect.id, type = 1, count = 1 });
+					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = collect.type, id = collect.id, value = 1 });
+					break;
+				case 608:
+					session.Send(6, 9, new ProtoDate.STC_Calendar { placeid = binary.Girl_DatePlace, id = binary.Girl_DatePath });
+					break;
+				case 701: // open a work job
+					byte work = Read<ProtoWork.CTS_OpenWork>(body).num;
+					if (!binary.Work_List.Exists(w => w.worknum == work))
+						binary.Work_List.Add(new GZ_Data { worknum = work });
+					session.Send(7, 2, new ProtoWork.STC_OpenWork { num = work });
+					break;
+				case 703:
+					GZ_Data job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_StartWork>(body).num);
+					if (job == null || job.starttime != 0)
+						return;
+					job.starttime = Now;
+					binary.Work_Count++;
+					session.Send(7, 4, new ProtoWork.STC_StartWork { num = job.worknum, timeStamp = job.starttime });
+					break;
+				case 705:
+					ProtoWork.CTS_FilishWork finishWork = Read<ProtoWork.CTS_FilishWork>(body);
+					job = binary.Work_List.Find(w => w.worknum == finishWork.num);
+					if (job == null || !Finish(session, role, job, finishWork.type, WorkSeconds))
+						return;
+					session.Send(7, 6, new ProtoWork.STC_FilishWork { type = finishWork.type, num = finishWork.num });
+					break;
+				case 707: // collect the pay
+					job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_PayWork>(body).num);
+					if (job == null || !Done(job, WorkSeconds))
+						return;
+					job.starttime = 0;
+					Grant(session, role, 1, WorkSeconds / 10 * job.worknum);
+					session.Send(7, 8, new ProtoWork.STC_PayWork { num = job.worknum });
+					break;
+				case 801: // study one of the four skills: gold (0) or gems (1, perfect) by the skill's level
+					ProtoStudy.CTS_StartStudy study = Read<ProtoStudy.CTS_StartStudy>(body);
+					string[] level = store.Data.Row("studyValue", StudyLevel(role, study.num));
+					if (level == null || binary.StudyData.starttime != 0 || !Spend(session, role, study.type == 1, int.Parse(level[study.type == 1 ? 3 : 1])))
+						return;
+					role.StudyType = study.type;
+					if (study.type == 0)
+						role.Data.StudyCount++;
+					binary.StudyData.worknum = study.num;
+					binary.StudyData.starttime = Now;
+					session.Send(8, 2, new ProtoStudy.STC_StartStudy { num = study.num, timeStamp = Now });
+					break;
+				case 803:
+					ProtoStudy.CTS_FilishStudy finishStudy = Read<ProtoStudy.CTS_FilishStudy>(body);
+					level = store.Data.Row("studyValue", StudyLevel(role, binary.StudyData.worknum));
+					if (binary.StudyData.worknum != finishStudy.num || !Finish(session, role, binary.StudyData, finishStudy.type, level == null ? 0 : int.Parse(level[2])))
+						return;
+					session.Send(8, 4, new ProtoStudy.STC_FilishStudy { type = finishStudy.type, num = finishStudy.num });
+					break;
+				case 805: // the skill grows by 10, 20 for a perfect study
+					byte skill = Read<ProtoStudy.CTS_GetStudy>(body).num;
+					level = store.Data.Row("studyValue", StudyLevel(role, skill));
+					if (binary.StudyData.worknum != skill || skill < 1 || skill > 4 || !Done(binary.StudyData, level == null ? 0 : int.Parse(level[2])))
+						return;
+					short gain = (short)(role.StudyType == 1 ? 20 : 10);
+					short value = (short)Math.Min(999, Skill(binary, skill) + gain);
+					if (skill == 1) binary.wh_value = value;
+					else if (skill == 2) binary.ys_value = value;
+					else if (skill == 3) binary.tn_value = value;
+					else binary.rz_value = value;
+					binary.StudyData.worknum = 0;
+					binary.StudyData.starttime = 0;
+					session.Send(8, 6, new ProtoStudy.STC_GetStudy { num = skill, value = gain });
+					break;
+				case 901: // a job (task table: time, heart)
+					ProtoTask.CTS_StartTask task = Read<ProtoTask.CTS_StartTask>(body);
+					string[] row = store.Data.Row("task", task.num);
+					if (girl == null || row == null || girl.TaskData.starttime != 0)
+						return;
+					girl.TaskData.worknum = task.num;
+					girl.TaskData.starttime = Now;
+					session.Send(9, 2, new ProtoTask.STC_StartTask { type = task.type, num = task.num, timestamp = Now });
+					break;
+				case 903:
+					ProtoTask.CTS_FilishTask finishTask = Read<ProtoTask.CTS_FilishTask>(body);
+					row = store.Data.Row("task", finishTask.num);
+					if (girl == null || row == null || girl.TaskData.worknum != finishTask.num || !Finish(session, role, girl.TaskData, finishTask.type, int.Parse(row[2])))
+						return;
+					session.Send(9, 4, new ProtoTask.STC_FilishTask { type = finishTask.type, num = finishTask.num });
+					break;
+				case 905: // the reward is the job's heart, added to the girl's feeling
+					byte taskNum = Read<ProtoTask.CTS_GetTask>(body).num;
+					row = store.Data.Row("task", taskNum);
+					if (girl == null || row == null || girl.TaskData.worknum != taskNum || !Done(girl.TaskData, int.Parse(row[2])))
+						return;
+					girl.TaskData.worknum = 0;
+					girl.TaskData.starttime = 0;
+					short heart = short.Parse(row[3]);
+					session.Send(9, 6, new ProtoTask.STC_GetTask { num = taskNum, feel = heart });
+					SetFeeling(session, role, girl.GirlId, role.CurrentInfo.Girl_Feeling + heart);
+					break;
+				case 1001: // use, sell (for half the shop's gold price, at least 1), wear, take off
+				case 1003:
+				case 1005:
+				case 1007:
+					byte index = Read<ProtoBag.CTS_Use>(body).index;
+					if (index >= binary.Bag_List.Count)
+						return;
+					Bag_Data item = binary.Bag_List[index];
+					if (sub == 1 || sub == 3)
+					{
+						if (--item.count == 0)
+							binary.Bag_List.RemoveAt(index);
+						if (sub == 3)
+						{
+							role.Data.Gold += (uint)Math.Max(1, ShopGoldPrice(store, item.id) / 2);
+							session.Send(3, 9, new ProtoMain.STC_UpdateGold { Gold = (int)role.Data.Gold });
+						}
+					}
+					else
+						item.equip = (byte)(sub == 5 ? 1 : 0);
+					session.Send(10, (byte)(sub + 1), new ProtoBag.STC_Use { index = index });
+					break;
+				case 1101: // buy from the shop page and item of Shop/shop.json, in gold or gems
+					ProtoShop.CTS_ShopBuy buy = Read<ProtoShop.CTS_ShopBuy>(body);
+					JsonElement pages = store.Data.Json(Path.Combine("Shop", "shop.json"));
+					if (buy.menu_index >= pages.GetArrayLength() || buy.item_index >= pages[buy.menu_index].GetProperty("items").GetArrayLength())
+						return;
+					JsonElement offer = pages[buy.menu_index].GetProperty("items")[buy.item_index];
+					JsonElement unit;
+					if (!offer.TryGetProperty("unit", out unit) || unit.GetString() == "现金")
+						return; // paid with money: only the billing service sells it
+					if (!Spend(session, role, unit.GetString() == "宝石", (int)offer.GetProperty("price").GetDouble()))
+						return;
+					uint bought = (uint)offer.GetProperty("id").GetInt32();
+					Grant(session, role, bought, 1);
+					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = 1 });
+					break;
+				case 1103: // the VIP 6 and VIP 7 gifts, once each, from that level on
+					byte vip = Read<ProtoShop.CTS_VipGift>(body).vip;
+					if ((vip != 6 && vip != 7) || VipLevel(store, role) < vip || (vip == 6 ? binary.vip6_gift : binary.vip7_gift) == 1)
+						return;
+					if (vip == 6) binary.vip6_gift = 1; else binary.vip7_gift = 1;
+					Grant(session, role, 2, vip * 10);
+					session.Send(11, 4, new ProtoShop.STC_VipGift { vip = vip });
+					break;
+				case 1108: // unlock girl n (1-based) for 200 gems
+					byte order = Read<ProtoShop.CTS_BuyGirl>(body).girlid;
+					if (order < 1 || order > role.Girls.Count || role.Girls[order - 1].Lock == 1 || !Spend(session, role, true, 200))
+						return;
+					role.Girls[order - 1].Lock = 1;
+					session.Send(11, 9, new ProtoShop.STC_BuyGirl { girlid = order });
+					break;
+				case 1201: // sign in once a day: the prize of the next sign row, doubled after an ad on double rows
+					byte how = Read<ProtoSignIn.CTS_SignIn>(body).type;
+					List<string[]> signs = store.Data.Table("sign");
+					if (binary.SigninActivity == 1 || binary.SigninCount >= signs.Count)
+						return;
+					string[] sign = signs[binary.SigninCount];
+					int count = int.Parse(sign[2]) * (how == 1 && sign[0] == "1" ? 2 : 1);
+					binary.SigninActivity = 1;
+					binary.SigninCount++;
+					role.SignInDay = Today;
+					Grant(session, role, uint.Parse(sign[1]), count);
+					session.Send(12, 2, new ProtoSignIn.STC_SignIn { id = uint.Parse(sign[1]), count = (ushort)count });
+					break;
+				case 1301:
+					session.Send(13, 2, new Packet().List(role.Mails, (p, mail) => p.Str(mail.title).Str(mail.content).U32(mail.time).I8(mail.read).Messages(mail.itemlist)));
+					break;
+				case 1303:
+					index = Read<ProtoMail.CTS_MailRead>(body).index;
+					if (index >= role.Mails.Count)
+						return;
+					role.Mails[index].read = 1;
+					session.Send(13, 4, new ProtoMail.STC_MailRead { index = index });
+					break;
+				case 1305:
+					index = Read<ProtoMail.CTS_GetMailItem>(body).index;
+					if (index >= role.Mails.Count)
+						return;
+					ReceiveMail(session, role, role.Mails[index]);
+					session.Send(13, 6, new ProtoMail.STC_GetMailItem { index = index });
+					break;
+				default:
+					Console.Error.WriteLine("server: no handler for ({0},{1})", main, sub);
+					break;
+			}
+		}
+
+		public static long Today
+		{
+			get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
+		}
+
+		/// <summary>A new day opens the sign-in again (and is checked when the player info is sent).</summary>
+		public static void NewDay(Role role)
+		{
+			if (role.SignInDay != Today)
+				role.Data.BinaryData.SigninActivity = 0;
+		}
+
+		/// <summary>Takes a mail's attachments and removes it.</summary>
+		public static void ReceiveMail(Session session, Role role, ProtoMail.Mail_Data mail)
+		{
+			foreach (ProtoMail.MailItem item in mail.itemlist)
+				Grant(session, role, item.id, item.count);
+			role.Mails.Remove(mail);
+		}
+
+		private static PY_Data FeedPost(Role role, int girlId, ushort day)
+		{
+			if (role.Girl((ushort)girlId) == null)
+				return null;
+			List<PY_Data> posts = role.GirlData[girlId - 1001].Girl_pylist;
+			return day >= 1 && day <= posts.Count ? posts[day - 1] : null;
+		}
+
+		private static bool Done(GZ_Data timer, int seconds)
+		{
+			return timer.starttime == 1 || (timer.starttime > 1 && Now >= timer.starttime + (long)seconds);
+		}
+
+		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (half the time left),
+		/// 2 for subscribers.</summary>
+		private static bool Finish(Session session, Role role, GZ_Data timer, byte how, int seconds)
+		{
+			if (timer.starttime <= 1)
+				return false;
+			if (how == 1)
+			{
+				long left = timer.starttime + (long)seconds - Now;
+				timer.starttime = (uint)(timer.starttime - Math.Max(0, left / 2));
+				return true;
+			}
+			if (how == 0 && !Spend(session, role, true, FinishPrice(timer.starttime, seconds)))
+				return false;
+			timer.starttime = 1;
+			return true;
+		}
+
+		private static short Skill(RoleBinaryData binary, byte skill)
+		{
+			return skill == 1 ? binary.wh_value : skill == 2 ? binary.ys_value : skill == 3 ? binary.tn_value : binary.rz_value;
+		}
+
+		/// <summary>The client's study level (1-12) of a skill's value.</summary>
+		private static int StudyLevel(Role role, byte skill)
+		{
+			short value = Skill(role.Data.BinaryData, skill);
+			int level = 1;
+			for (int i = 1; i < StudyLevels.Length; i++)
+				if (value >= StudyLevels[i])
+					level = i + 1;
+			return level;
+		}
+
+		private static int ShopGoldPrice(Store store, uint id)
+		{
+			foreach (JsonElement page in store.Data.Json(Path.Combine("Shop", "shop.json")).EnumerateArray())
+				foreach (JsonElement offer in page.GetProperty("items").EnumerateArray())
+				{
+					JsonElement itemId, unit;
+					if (offer.TryGetProperty("id", out itemId) && itemId.GetInt32() == id && offer.TryGetProperty("unit", out unit) && unit.GetString() == "金币")
+						return (int)offer.GetProperty("price").GetDouble();
+				}
+			return 0;
+		}
+
+		/// <summary>The VIP level of the money paid, by the thresholds of viptimes.json.</summary>
+		public static int VipLevel(Store store, Role role)
+		{
+			int level = 0;
+			JsonElement levels = store.Data.Json("viptimes.json");
+			for (int i = 0; i < levels.GetArrayLength(); i++)
+				if (role.Data.BinaryData.Money >= levels[i].GetProperty("money").GetInt32())
+					level = i;
+			return level;
+		}
+
+		private static int VipValue(Store store, Role role, string name)
+		{
+			JsonElement levels = store.Data.Json("viptimes.json");
+			JsonElement value;
+			return levels.GetArrayLength() > 0 && levels[VipLevel(store, role)].TryGetProperty(name, out value) ? value.GetInt32() : 0;
+		}
+	}
+}
