@@ -70,6 +70,11 @@ namespace GameServer
 			new Thread(Accept) { IsBackground = true, Name = "http server" }.Start();
 		}
 
+		public int Port
+		{
+			get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; }
+		}
+
 		public void Stop()
 		{
 			m_Listener.Stop();

@@ -27,7 +27,10 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Starts both servers on 127.0.0.1; Stop ends them.</summary>
+		public int TcpPort { get { return m_Tcp.Port; } }
+		public int HttpPort { get { return m_Http.Port; } }
+
+		/// <summary>Starts both servers on 127.0.0.1 (port 0 takes a free one: see TcpPort, HttpPort); Stop ends them.</summary>
 		public static Server Start(int tcpPort = 6677, int httpPort = 80)
 		{
 			return new Server(tcpPort, httpPort);

@@ -158,6 +158,11 @@ namespace GameServer
 					session.Close();
 		}
 
+		public int Port
+		{
+			get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; }
+		}
+
 		public void Stop()
 		{
 			m_Listener.Stop();
