@@ -24,6 +24,8 @@ namespace GameServer
 		public Session Session;
 		/// <summary>Mails in the order the client lists them.</summary>
 		public List<ProtoMail.Mail_Data> Mails = new List<ProtoMail.Mail_Data>();
+		/// <summary>The outfit each girl wears, by girl id.</summary>
+		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
 

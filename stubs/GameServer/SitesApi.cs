@@ -52,6 +52,24 @@ namespace GameServer
 				role.Data.BinaryData.Head = head;
 				return Ok(head);
 			}
+			if (path == "street")
+			{
+				// What each girl wears (set by npc/clothes); no street girls are met yet.
+				List<object> clothes = new List<object>();
+				foreach (KeyValuePair<int, int> worn in role.Clothes)
+					clothes.Add(new { id = worn.Key, clothes_id = worn.Value });
+				return Ok(new { clothes = clothes, npc = new object[0] });
+			}
+			if (path == "npc/clothes" && request.Method == "POST")
+			{
+				int npc, clothesId;
+				if (!int.TryParse(request["npc_id"], out npc) || !int.TryParse(request["clothes_id"], out clothesId))
+					return Error(400, "参数错误");
+				role.Clothes[npc] = clothesId;
+				return Ok(clothesId);
+			}
+			if (path == "mobile/trigger_events")
+				return Ok(new { messages = new object[0], missed_call = 0 });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
 			return Error(404, "未知的请求: " + path);
