@@ -61,6 +61,7 @@ namespace GameServer
 	{
 		private readonly TcpListener m_Listener;
 		private readonly Sites m_Sites;
+		private readonly List<TcpClient> m_Clients = new List<TcpClient>();
 
 		public HttpHost(int port, Sites sites)
 		{
@@ -75,9 +76,13 @@ namespace GameServer
 			get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; }
 		}
 
+		/// <summary>Stops listening and closes the kept-alive connections, so no request reaches the old state.</summary>
 		public void Stop()
 		{
 			m_Listener.Stop();
+			lock (m_Clients)
+				foreach (TcpClient client in m_Clients)
+					client.Close();
 		}
 
 		private void Accept()
@@ -87,7 +92,14 @@ namespace GameServer
 				while (true)
 				{
 					TcpClient client = m_Listener.AcceptTcpClient();
-					new Thread(() => Serve(client)) { IsBackground = true }.Start();
+					lock (m_Clients)
+						m_Clients.Add(client);
+					new Thread(() =>
+					{
+						Serve(client);
+						lock (m_Clients)
+							m_Clients.Remove(client);
+					}) { IsBackground = true }.Start();
 				}
 			}
 			catch (SocketException) { }
