@@ -103,11 +103,13 @@ namespace GameServer
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		public readonly Random Random = new Random();
 		public GameData Data;
+		/// <summary>The guide step a new role starts at (0: the whole guide; 210: past it).</summary>
+		public byte StartingGuideStep;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
 		{
-			Role role = new Role(m_NextUid++, Random);
+			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
 			Roles.Add(role.Uid, role);
 			return role;
 		}
