@@ -24,6 +24,8 @@ namespace GameServer
 		public Session Session;
 		/// <summary>Mails in the order the client lists them.</summary>
 		public List<ProtoMail.Mail_Data> Mails = new List<ProtoMail.Mail_Data>();
+		/// <summary>The outfit each girl wears, by girl id.</summary>
+		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
 
@@ -49,6 +51,11 @@ namespace GameServer
 				girl.Girl_pylist.Add(new PY_Data { day = 1, path = "0" });
 				GirlData.Add(girl);
 			}
+			Mails.Add(new ProtoMail.Mail_Data
+			{
+				id = 1, title = "欢迎", content = "欢迎来到游戏，送上见面礼。", time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				itemlist = { new ProtoMail.MailItem { id = 1, count = 500 }, new ProtoMail.MailItem { id = 2, count = 10 } },
+			});
 		}
 
 		public GirlInfo Girl(ushort girlId)
@@ -95,11 +102,14 @@ namespace GameServer
 		/// <summary>The last code "texted" to each mobile number by pollcode.php.</summary>
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		public readonly Random Random = new Random();
+		public GameData Data;
+		/// <summary>The guide step a new role starts at (0: the whole guide; 210: past it).</summary>
+		public byte StartingGuideStep;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
 		{
-			Role role = new Role(m_NextUid++, Random);
+			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
 			Roles.Add(role.Uid, role);
 			return role;
 		}

@@ -13,12 +13,8 @@ namespace GameServer
 
 		private Server(int tcpPort, int httpPort)
 		{
-			string baseDir = AppContext.BaseDirectory;
-			Sites sites = new Sites(Store, new[]
-			{
-				Path.Combine(baseDir, "www"),
-				Path.Combine(baseDir, "StreamingAssets", "SyncFolder"),
-			});
+			Store.Data = new GameData(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
+			Sites sites = new Sites(Store, Store.Data.Files);
 			m_Tcp = new TcpHost(tcpPort, Store);
 			try
 			{
@@ -31,7 +27,10 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Starts both servers on 127.0.0.1; Stop ends them.</summary>
+		public int TcpPort { get { return m_Tcp.Port; } }
+		public int HttpPort { get { return m_Http.Port; } }
+
+		/// <summary>Starts both servers on 127.0.0.1 (port 0 takes a free one: see TcpPort, HttpPort); Stop ends them.</summary>
 		public static Server Start(int tcpPort = 6677, int httpPort = 80)
 		{
 			return new Server(tcpPort, httpPort);
