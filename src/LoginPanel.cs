@@ -251,7 +251,6 @@ public class LoginPanel : MonoBehaviour
             mRegister = Instantiate<GameObject>(Resources.Load("Login/register") as GameObject);
             mRegister.transform.SetParent(mLoginGroup.transform, false);
             mRegister.transform.SetSiblingIndex(0);
-            mLoginGroupElem.getText(0).text = "注册账号";
             mRegisterCtr = mRegister.GetComponent<RegisterCtr>();
         }
         else

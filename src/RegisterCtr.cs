@@ -464,8 +464,7 @@ public class RegisterCtr : MonoBehaviour
             return;
         }
 
-        // Both checks test the same condition, so only an empty password is caught here.
-        if (password.Equals(string.Empty) || password.Equals(string.Empty))
+        if (password.Equals(string.Empty) || !Util.PassWordRegex(password))
         {
             errorTips.text = "*密码格式错误，请重新输入";
             return;

@@ -106,8 +106,9 @@ public class LoginTests : IDisposable
 		Register("0911444555");
 		Launch();
 		Run("click ChangeAccountButton", "click AccountLoginButton", "click ForgotButton", "type PhoneInput 0911444555", "click GetCodeButton", "wait 1");
-		Assert.Contains("\"重置并登录\"", Player.Execute("show"));
-		Assert.Contains("SetNameButton", Run("type CodeInput " + Code("0911444555"), "type PasswordInput new456", "click PactToggle", "click SubmitButton", "wait 3"));
+		Assert.Contains("\"找回您的密码\"", Player.Execute("show"));
+		Assert.DoesNotContain("SetNameButton", Run("type CodeInput " + Code("0911444555"), "type PasswordInput ab1", "click PactToggle", "click SubmitButton", "wait 3"));
+		Assert.Contains("SetNameButton", Run("type PasswordInput new456", "click SubmitButton", "wait 3"));
 		Assert.Equal("new456", server.Store.Accounts["0911444555"].Password);
 	}
 
