@@ -73,7 +73,7 @@ namespace ExecuteFunc
                 }
 
                 MainBtnsCtr.Instance.MailBtnScript.MailCount();
-            }, null, HttpCmd.user_mails);
+            }, null, 5);
 
 
 
