@@ -1,4 +1,3 @@
-using JsonConfig;
 public class WorkMissionReader 
 {
 	public byte byId;
