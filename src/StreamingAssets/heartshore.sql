@@ -95,6 +95,17 @@ INSERT INTO studyValue VALUES
  (1, 100, 300, 5), (2, 150, 450, 6), (3, 200, 600, 8), (4, 280, 900, 10), (5, 360, 1200, 12), (6, 450, 1500, 14),
  (7, 550, 1800, 16), (8, 660, 2400, 18), (9, 780, 3000, 20), (10, 900, 3600, 24), (11, 1050, 4800, 28), (12, 1200, 6000, 32);
 
+-- Work (WorkMissions): time in seconds, reward in gold, zjf = the agent fee to unlock the job;
+-- typeN/valueN = a required stat (1 wh, 2 ys, 3 tn, 4 rz; 0 none) and its minimum.
+CREATE TABLE work (id INTEGER PRIMARY KEY, name TEXT NOT NULL, pic TEXT NOT NULL, time INTEGER NOT NULL, reward INTEGER NOT NULL,
+ zjf INTEGER NOT NULL, type1 INTEGER NOT NULL, value1 INTEGER NOT NULL, type2 INTEGER NOT NULL, value2 INTEGER NOT NULL);
+INSERT INTO work VALUES
+ (1, '发传单', 'work_1', 600, 100, 50, 0, 0, 0, 0),
+ (2, '餐厅服务员', 'work_2', 1800, 300, 150, 3, 20, 0, 0),
+ (3, '书店店员', 'work_3', 3600, 600, 300, 1, 50, 0, 0),
+ (4, '钢琴伴奏', 'work_4', 7200, 1200, 600, 2, 100, 1, 60),
+ (5, '平面模特', 'work_5', 14400, 2400, 1200, 4, 200, 2, 120);
+
 -- Outfits (ClothGirls, ClothGirlShow, ClothSelect): belong = girl id (BaseInfo.json id), level 1-4,
 -- canget 1 unobtainable / 3 hidden unless owned / 4 and 5 limited; 0 = normal.
 CREATE TABLE clothes (id INTEGER PRIMARY KEY, name TEXT NOT NULL, level INTEGER NOT NULL, how INTEGER NOT NULL,
