@@ -237,7 +237,7 @@ public class WorkMission : MonoBehaviour {
                 {
                     SystemMessage.Instance.SystemMessageObj.SetActive(false);
                 }
-                Commons.Instance.byGuideStep = 70;
+                Commons.Instance.byGuideStep = 69;
                 Commons.Instance.GuideCanvasScript.CloseOther();
                 Commons.Instance.GuideCanvasScript.NextStep();
             }
