@@ -14,7 +14,7 @@ public class StudyNormalLearn : MonoBehaviour ,IPointerDownHandler, IPointerUpHa
 	}
 
     /// <summary>
-    /// Ignored while a session is running (nonzero starttime) or when VipNSutdyCount is zero.
+    /// Ignored while a session is running (nonzero starttime) or when no ordinary study is left.
     /// </summary>
     public void Click()
     {
@@ -22,7 +22,7 @@ public class StudyNormalLearn : MonoBehaviour ,IPointerDownHandler, IPointerUpHa
         {
             return;
         }
-        if (StudyPanel.Instance.VipNSutdyCount == 0)
+        if (StudyPanel.Instance.VipNSutdyCount <= 0)
             return;
 
         // uiPay is converted to int, so a value above int.MaxValue throws.
