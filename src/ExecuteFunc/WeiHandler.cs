@@ -34,7 +34,7 @@ namespace ExecuteFunc
         //立即送达回复
         public static void STC_RightNow(byte[] buffer)
         {
-            STC_WeiLiao mess = new STC_WeiLiao();
+            ProtoWei.STC_RightNow mess = new ProtoWei.STC_RightNow();
             Serializer.Deserialize(mess, buffer);
 
             // Sending at once costs one gem, taken off locally. It is not taken from the message.
