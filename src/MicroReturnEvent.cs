@@ -38,7 +38,7 @@ public class MicroReturnEvent : MonoBehaviour {
         }
         if (Commons.Instance.LoadBarScript != null)
         {
-            Commons.Instance.LoadBarScript.CloseLoading(0);
+            Commons.Instance.StartCoroutine(Commons.Instance.LoadBarScript.CloseLoading(0));
         }
         // Score particles belong to this panel and are destroyed here so they do not outlive it.
         if (MicroChatTwoPanel.Instance.ICParitcl != null)
