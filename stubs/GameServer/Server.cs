@@ -13,12 +13,8 @@ namespace GameServer
 
 		private Server(int tcpPort, int httpPort)
 		{
-			string baseDir = AppContext.BaseDirectory;
-			Sites sites = new Sites(Store, new[]
-			{
-				Path.Combine(baseDir, "www"),
-				Path.Combine(baseDir, "StreamingAssets", "SyncFolder"),
-			});
+			Store.Data = new GameData(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
+			Sites sites = new Sites(Store, Store.Data.Files);
 			m_Tcp = new TcpHost(tcpPort, Store);
 			try
 			{
