@@ -4,7 +4,7 @@ using System;
 public class Help
 {
 	//颜色转换
-	public static Color ParseColor(string text, int offset, float alpha)
+	public static Color ParseColor(string text, int offset = 0, float alpha = 1f)
 	{
 		int r = HexToDecimal(text[offset    ]) << 4 | HexToDecimal(text[offset + 1]);
 		int g = HexToDecimal(text[offset + 2]) << 4 | HexToDecimal(text[offset + 3]);

@@ -73,7 +73,7 @@ public class MagnetScrollRect : ComplateScrollRect
         Matrix4x4 localToLocalMatrix = this.content.worldToLocalMatrix * this.viewport.localToWorldMatrix;
         Rect viewportLocalRect = this.viewport.rect;
         Rect contentRect = this.content.rect;
-        Vector2 pos = localToLocalMatrix.MultiplyPoint(viewportLocalRect.center) - contentRect.min;
+        Vector2 pos = (Vector2)localToLocalMatrix.MultiplyPoint(viewportLocalRect.center) - contentRect.min;
 
         row = Mathf.FloorToInt(pos.y * this.mDivMagnetSize.y);
         col = Mathf.FloorToInt(pos.x * this.mDivMagnetSize.x);
@@ -138,7 +138,7 @@ public class MagnetScrollRect : ComplateScrollRect
         Rect contentRect = this.content.rect;
         Vector2 magnet_size = this.mMagnetSize;
         // Starts as the distance to page 0. The loop keeps whichever page start is closer.
-        Vector2 needMove = viewportLocalCenter - contentRect.min;
+        Vector2 needMove = (Vector2)viewportLocalCenter - contentRect.min;
 
         Vector2 normalized = this.normalizedPosition;
         if (contentRect.height > magnet_size.y)

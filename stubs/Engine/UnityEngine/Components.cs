@@ -28,6 +28,7 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
+		public void Play(int stateNameHash) { Play(stateNameHash.ToString(), -1, 0f); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 		public void Play(string stateName, int layer, float normalizedTime) { Views.FireAnimationEvents(this, stateName, null); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
