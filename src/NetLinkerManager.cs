@@ -159,7 +159,7 @@ public class NetLinkerManager:MonoBehaviour
     /// <summary>
     /// post携带数据
     /// </summary>
-    public static void Http_Post_Bytes_Sign(string url, WWWForm param, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc, int RetryCount = 0)
+    public static void Http_Post_Bytes_Sign(string url, WWWForm param, DELE_VOID_JsonData succeedFunc, DELE_VOID_STRING errorFunc = null, int RetryCount = 0)
     {
         url = StringPool.StringConcat(CurrentBundleVersion.webGameServerIp, url, string.Empty);
         HttpManager.GetInstance().Http_Post_Bytes(url, param, true, (string text) =>
