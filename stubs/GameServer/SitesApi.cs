@@ -54,7 +54,7 @@ namespace GameServer
 			}
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
-			return Error(404, "未知的请求: " + path);
+			return GirlClothApi(request, role, path) ?? Error(404, "未知的请求: " + path);
 		}
 
 		// api.studio.example: video comments (barrage) and feedback; signed with the client's sign only.
