@@ -72,7 +72,7 @@ namespace GameServer
 				return Ok(new { messages = new object[0], missed_call = 0 });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
-			return Error(404, "未知的请求: " + path);
+			return GirlClothApi(request, role, path) ?? Error(404, "未知的请求: " + path);
 		}
 
 		// api.studio.example: video comments (barrage) and feedback; signed with the client's sign only.
