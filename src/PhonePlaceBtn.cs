@@ -1,4 +1,3 @@
-using GamePlot;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
