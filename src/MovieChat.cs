@@ -155,14 +155,14 @@ public class MovieChat : MonoBehaviour
             else
                 MyName.text = "我";
 
-            Dialogue.color = Help.ParseColor("454545");
+            Dialogue.color = Help.ParseColor("454545", 0, 1f);
         }
         else
         {
             Other.SetActive(true);
             My.SetActive(false);
             OtherName.text = name;
-            Dialogue.color = Help.ParseColor("F0829B");
+            Dialogue.color = Help.ParseColor("F0829B", 0, 1f);
         }
         if (GameMain.Instance != null && GameMain.m_RoleData != null)
             Dialogue.text = chat.Replace("@我", GameMain.m_RoleData.Name);

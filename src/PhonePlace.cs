@@ -113,7 +113,7 @@ public class PhonePlace : MonoBehaviour
         {
             ProtoDate.CTS_InviteGirl cTS_InviteGirl = new ProtoDate.CTS_InviteGirl();
             cTS_InviteGirl.type = 0;
-            cTS_InviteGirl.placid = (uint)this.bySenceOrder;
+            cTS_InviteGirl.placid = this.bySenceOrder;
             ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, 6, 1, false);
             PhonePanel.Instance.byWitchPlace = this.bySenceOrder;
             PhonePlaceMainPanel.Instance.strAction = this.strPhoneCont;
@@ -149,7 +149,7 @@ public class PhonePlace : MonoBehaviour
         {
             ProtoDate.CTS_InviteGirl cTS_InviteGirl = new ProtoDate.CTS_InviteGirl();
             cTS_InviteGirl.type = 1;
-            cTS_InviteGirl.placid = (uint)this.bySenceOrder;
+            cTS_InviteGirl.placid = this.bySenceOrder;
             ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, 6, 1, false);
             PhonePanel.Instance.byWitchPlace = this.bySenceOrder;
             PhonePlaceMainPanel.Instance.strAction = this.strPhoneCont;

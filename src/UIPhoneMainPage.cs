@@ -1299,7 +1299,7 @@ public class UIPhoneMainPage : TTUIPage
             UIStreetMainPage t_uiStreetMainPage = GetPage<UIStreetMainPage>();
             if (t_uiStreetMainPage != null)
             {
-                t_uiStreetMainPage.CallRefresh();
+                t_uiStreetMainPage.CallRefresh(null);
             }
         }
     }
