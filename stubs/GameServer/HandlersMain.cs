@@ -18,7 +18,7 @@ namespace GameServer
 
 		private static void MainRequest(Session session, Role role, Store store, byte sub, byte[] body)
 		{
-			GirlInfo info = role.CurrentInfo;
+			ProtoLogin.GirlInfo info = role.CurrentInfo;
 			GirlBinaryData girl = role.Current;
 			switch (sub)
 			{
@@ -123,7 +123,7 @@ namespace GameServer
 		/// <summary>Sets the current feeling of a girl and tells the client.</summary>
 		public static void SetFeeling(Session session, Role role, ushort girlId, int feeling)
 		{
-			GirlInfo info = role.Girl(girlId);
+			ProtoLogin.GirlInfo info = role.Girl(girlId);
 			if (info == null)
 				return;
 			info.Girl_Feeling = (short)Math.Max(short.MinValue, Math.Min(short.MaxValue, feeling));

@@ -17,7 +17,7 @@ namespace GameServer
 		public byte StudyType;
 		public RoleData Data = new RoleData();
 		/// <summary>Index i is girl 1001 + i.</summary>
-		public List<GirlInfo> Girls = new List<GirlInfo>();
+		public List<ProtoLogin.GirlInfo> Girls = new List<ProtoLogin.GirlInfo>();
 		public List<GirlBinaryData> GirlData = new List<GirlBinaryData>();
 		/// <summary>The girl chosen by (2,6); 0 while on the girl choice.</summary>
 		public ushort CurrentGirl;
@@ -44,7 +44,7 @@ namespace GameServer
 				Data.Shop_List.Add(1);
 			for (int i = 0; i < GirlCount; i++)
 			{
-				Girls.Add(new GirlInfo { Head = 1 });
+				Girls.Add(new ProtoLogin.GirlInfo { Head = 1 });
 				Data.Collect_List.Add(new Collect_Data());
 				GirlBinaryData girl = new GirlBinaryData { GirlId = (ushort)(1001 + i), Girl_Progress = 1, Girl_Path = "0" };
 				// Entry i of the feed list belongs to day i + 1; the day change appends the next one.
@@ -58,7 +58,7 @@ namespace GameServer
 			});
 		}
 
-		public GirlInfo Girl(ushort girlId)
+		public ProtoLogin.GirlInfo Girl(ushort girlId)
 		{
 			int index = girlId - 1001;
 			return index >= 0 && index < Girls.Count ? Girls[index] : null;
@@ -69,7 +69,7 @@ namespace GameServer
 		{
 			if (girlId == 1001)
 				return true;
-			GirlInfo girl = Girl(girlId);
+			ProtoLogin.GirlInfo girl = Girl(girlId);
 			return girl != null && (girl.Lock == 1 || Girls[0].Day >= 20);
 		}
 
@@ -78,7 +78,7 @@ namespace GameServer
 			get { return CurrentGirl == 0 ? null : GirlData[CurrentGirl - 1001]; }
 		}
 
-		public GirlInfo CurrentInfo
+		public ProtoLogin.GirlInfo CurrentInfo
 		{
 			get { return CurrentGirl == 0 ? null : Girls[CurrentGirl - 1001]; }
 		}

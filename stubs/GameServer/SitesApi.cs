@@ -20,7 +20,7 @@ namespace GameServer
 				foreach (Mail_Data mail in role.Mails)
 				{
 					List<object> items = new List<object>();
-					foreach (MailItem item in mail.itemlist)
+					foreach (ProtoMail.MailItem item in mail.itemlist)
 						items.Add(new { id = item.id, count = item.count });
 					mails.Add(new { id = mail.id, title = mail.title, content = mail.content, time = mail.time, read = mail.read, itemlist = items });
 				}
@@ -72,7 +72,7 @@ namespace GameServer
 				return Ok(new { messages = new object[0], missed_call = 0 });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
-			return GirlClothApi(request, role, path) ?? Error(404, "未知的请求: " + path);
+			return GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? Error(404, "未知的请求: " + path);
 		}
 
 		// api.studio.example: video comments (barrage) and feedback; signed with the client's sign only.

@@ -148,6 +148,7 @@ namespace GameServer
 			}
 			catch (SocketException) { }
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }
 		}
 
 		/// <summary>Drops every connection, as a server restart would; the roles stay.</summary>
