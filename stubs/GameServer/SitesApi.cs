@@ -13,6 +13,9 @@ namespace GameServer
 
 		private Response SignedApi(Request request, Role role, string path)
 		{
+			Response street = StreetApi(request, role, path);
+			if (street != null)
+				return street;
 			string[] parts = path.Split('/');
 			if (path == "user/mails")
 			{
