@@ -13,9 +13,6 @@ namespace GameServer
 
 		private Response SignedApi(Request request, Role role, string path)
 		{
-			Response street = StreetApi(request, role, path);
-			if (street != null)
-				return street;
 			string[] parts = path.Split('/');
 			if (path == "user/mails")
 			{
@@ -55,14 +52,6 @@ namespace GameServer
 				role.Data.BinaryData.Head = head;
 				return Ok(head);
 			}
-			if (path == "street")
-			{
-				// What each girl wears (set by npc/clothes); no street girls are met yet.
-				List<object> clothes = new List<object>();
-				foreach (KeyValuePair<int, int> worn in role.Clothes)
-					clothes.Add(new { id = worn.Key, clothes_id = worn.Value });
-				return Ok(new { clothes = clothes, npc = new object[0] });
-			}
 			if (path == "npc/clothes" && request.Method == "POST")
 			{
 				int npc, clothesId;
@@ -75,7 +64,7 @@ namespace GameServer
 				return Ok(new { messages = new object[0], missed_call = 0 });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
-			return GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? Error(404, "未知的请求: " + path);
+			return StreetApi(request, role, path) ?? GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? Error(404, "未知的请求: " + path);
 		}
 
 		// api.studio.example: video comments (barrage) and feedback; signed with the client's sign only.
