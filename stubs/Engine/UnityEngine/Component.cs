@@ -42,6 +42,7 @@ namespace UnityEngine
 				enabledField = value;
 				if (gameObjectField != null && gameObjectField.activeInHierarchy && Frames.IsAwake(this))
 					Frames.Call(this, value ? "OnEnable" : "OnDisable");
+				if (value && this is Animator && gameObjectField != null && gameObjectField.activeInHierarchy) Views.FireAnimationEvents(this, "", null);
 			}
 		}
 		public bool isActiveAndEnabled { get { return enabledField && gameObjectField.activeInHierarchy; } }

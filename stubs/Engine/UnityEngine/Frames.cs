@@ -76,7 +76,7 @@ namespace UnityEngine
 				Call(c, "Awake");
 				toStart.Add(c);
 			}
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
+			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) { Call(c, "OnEnable"); if (c is Animator an) Views.FireAnimationEvents(an, "", null); }
 		}
 
 		// The object (now active in the hierarchy) wakes or re-enables the components of its active subtree.
@@ -159,6 +159,7 @@ namespace UnityEngine
 			foreach (GameObject go in AllActive())
 				foreach (Component c in go.components)
 					if (c is Behaviour b && c.started) live.Add(b);
+			Run(live, "FixedUpdate");
 			Run(live, "Update");
 			foreach (MonoBehaviour m in new List<MonoBehaviour>(invoking))
 			{
