@@ -95,9 +95,17 @@ namespace UnityEngine
 			return output;
 		}
 
-		// An active object by path (with '/') or by name, the first found depth-first from the scene's roots.
+		// An active object by path (with '/') or by name, the first found depth-first from the scene's roots;
+		// NAME#N is the N-th active object of that name (as listed by show), for rows made from one prefab.
 		static GameObject Target(string nameOrPath)
 		{
+			int mark = nameOrPath.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(nameOrPath.Substring(mark + 1), out int nth))
+			{
+				string name = nameOrPath.Substring(0, mark);
+				foreach (GameObject go in Frames.AllActive()) if (go.name == name && --nth == 0) return go;
+				return null;
+			}
 			if (nameOrPath.Contains("/")) return GameObject.Find(nameOrPath);
 			foreach (GameObject go in Frames.AllActive()) if (go.name == nameOrPath) return go;
 			return null;
