@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// A visitor's game on the main screen, started as a fresh process would: the server stand-in in this process,
+// a data folder of its own; Prepare sets the role on the server before the game shows the main screen.
+public class GameSession : IDisposable
+{
+	public GameServer.Server Server;
+	public GameServer.Role Role;
+	readonly string data = Path.Combine(Path.GetTempPath(), "gamesession-" + Guid.NewGuid().ToString("N"));
+
+	public GameSession(Action<GameServer.Role> prepare = null)
+	{
+		Server = GameServer.Server.Start();
+		Server.Store.StartingGuideStep = 210;
+		Launch();
+		Run("click VisitorButton", "wait 3", "click SetNameButton", "wait 2");
+		foreach (GameServer.Role role in Server.Store.Visitors.Values) Role = role;
+		if (prepare != null)
+		{
+			lock (Server.Store) prepare(Role);
+			Launch();
+			Run("click AgreementToggle", "click QuickLoginButton", "wait 5");
+		}
+		Run("click Girl(Clone)", "wait 2", "click StartGameBtn", "wait 6");
+	}
+
+	public void Dispose()
+	{
+		Player.Stop();
+		Server.Stop();
+		Directory.Delete(data, true);
+	}
+
+	// Starts the game as a fresh process would (the device's data folder is kept).
+	public void Launch()
+	{
+		Player.Stop();
+		ResetStatics();
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
+		Player.FrameMilliseconds = 0;
+		Player.Start();
+		Run("wait 4");
+	}
+
+	// The game's static state starts over, as in a new process: values as first seen, collections made anew.
+	static Dictionary<FieldInfo, object> initial;
+
+	static void ResetStatics()
+	{
+		if (initial == null)
+		{
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(LoginMain).Assembly.GetTypes())
+				foreach (Type t in new[] { type, type.BaseType })
+					if (t != null && !t.ContainsGenericParameters && t.Assembly == type.Assembly)
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in initial)
+		{
+			object value = field.Value;
+			if (value != null && !(value is ValueType || value is string || value is Delegate || value is UnityEngine.Object))
+				try { value = Activator.CreateInstance(value.GetType(), true); } catch (MissingMethodException) { }
+			field.Key.SetValue(null, value);
+		}
+	}
+
+	// Runs the commands as typed, then shows the screen.
+	public string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string command in commands) output += Player.Execute(command);
+		return output + Player.Execute("show");
+	}
+}
