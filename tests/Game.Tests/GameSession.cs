@@ -17,15 +17,23 @@ public class GameSession : IDisposable
 		Server = GameServer.Server.Start();
 		Server.Store.StartingGuideStep = 210;
 		Launch();
-		Run("click VisitorButton", "wait 3", "click SetNameButton", "wait 2");
+		Run("click VisitorButton");
+		Await("SetNameButton");
+		Run("click SetNameButton");
+		Await("Girl(Clone) [Girl]");
 		foreach (GameServer.Role role in Server.Store.Visitors.Values) Role = role;
 		if (prepare != null)
 		{
 			lock (Server.Store) prepare(Role);
 			Launch();
-			Run("click AgreementToggle", "click QuickLoginButton", "wait 5");
+			Run("click AgreementToggle", "click QuickLoginButton");
+			Await("Girl(Clone) [Girl]");
 		}
-		Run("click Girl(Clone)", "wait 2", "click StartGameBtn", "wait 6");
+		Run("wait 1", "click Girl(Clone)");
+		Await("StartGameBtn");
+		Run("click StartGameBtn");
+		Await("PlayerInfo [PlayerInfo]");
+		Run("wait 2");
 	}
 
 	public void Dispose()
@@ -41,9 +49,9 @@ public class GameSession : IDisposable
 		Player.Stop();
 		ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		Player.FrameMilliseconds = 0;
+		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Run("wait 4");
+		Await("LoginGroup");
 	}
 
 	// The game's static state starts over, as in a new process: values as first seen, collections made anew.
@@ -69,11 +77,20 @@ public class GameSession : IDisposable
 		}
 	}
 
+	// Lets the game run until the screen shows the text (at most 20 seconds of game time), and returns the screen.
+	public string Await(string text)
+	{
+		string shown = "";
+		for (int i = 0; i < 40 && !shown.Contains(text); i++) shown = Run("wait 0.5");
+		return shown;
+	}
+
 	// Runs the commands as typed, then shows the screen.
 	public string Run(params string[] commands)
 	{
 		string output = "";
 		foreach (string command in commands) output += Player.Execute(command);
-		return output + Player.Execute("show");
+		output += Player.Execute("show");
+		return output;
 	}
 }
