@@ -36,6 +36,8 @@ namespace UnityEngine
 		public void SetTrigger(string name) { Views.FireAnimationEvents(this, name, null); }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
+		// An enabled Animator plays its default state.
+		void OnEnable() { Views.FireAnimationEvents(this, "", null); }
 	}
 
 	public class AudioSource : Behaviour
