@@ -32,6 +32,12 @@ namespace GameServer
 					info.Girl_Feeling = girl.Girl_Feeling = 0;
 					girl.Girl_Progress = 1;
 					girl.Girl_Path = change.select.ToString();
+					// The day's movie joins the girl's memories (a new one: the client shows the unlock).
+					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day, count = 1 });
+					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 1, id = info.Day });
+					// The first day (from the opening movie) is set by the client itself and has its feed entry already.
+					if (info.Day == 1)
+						break;
 					girl.PassTime.Add(Now);
 					girl.Girl_pylist.Add(new PY_Data { day = (ushort)(girl.Girl_pylist[girl.Girl_pylist.Count - 1].day + 1), path = girl.Girl_Path });
 					session.Send(3, 6, new STC_ChangeDay { passtime = Now, path = girl.Girl_Path });

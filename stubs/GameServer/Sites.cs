@@ -58,6 +58,8 @@ namespace GameServer
 			if (relative.Length == 0 || relative.Contains(".."))
 				return Response.NotFound();
 			string path = Path.Combine(m_Files, relative);
+			if (relative.StartsWith("mymovie/") && relative.EndsWith(".o"))
+				return MovieArchive(relative.Substring(8, relative.Length - 10));
 			if (!System.IO.File.Exists(path))
 				return Response.NotFound();
 			Response response = new Response { Body = System.IO.File.ReadAllBytes(path) };
@@ -66,6 +68,23 @@ namespace GameServer
 			else if (!path.EndsWith(".txt"))
 				response.ContentType = "application/octet-stream";
 			return response;
+		}
+
+		// cdn: mymovie/{girl}_{m}.o, a zip archive of a day's movies (main, and yes/no on a choice day) as the
+		// client unpacks them into its SyncFolder; the movies are blank placeholders named in the movie tables.
+		private Response MovieArchive(string name)
+		{
+			MemoryStream archive = new MemoryStream();
+			int count = 0;
+			using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
+				foreach (string[] row in m_Store.Data.Table("movie" + name.Split('_')[0]))
+					foreach (string column in new[] { row[4], row[6], row[8] })
+						foreach (System.Text.RegularExpressions.Match video in System.Text.RegularExpressions.Regex.Matches(column, "\"(" + System.Text.RegularExpressions.Regex.Escape(name) + "_[^\"]*)\""))
+						{
+							zip.CreateEntry("Memory/Resource/Movie/" + video.Groups[1].Value + ".mp4");
+							count++;
+						}
+			return count == 0 ? Response.NotFound() : new Response { Body = archive.ToArray(), ContentType = "application/octet-stream" };
 		}
 
 		// www.studio.example/platform_heart_en/sms/: replies "1" done, "0" wrong code, "-1" number taken,
