@@ -71,6 +71,9 @@ namespace GameServer
 					if (!Handlers.Spend(role.Session, role, cost[0].GetString() != "0", cost[1].GetInt32()))
 						return Error(402, "货币不足");
 					return Ok(new { gold = role.Data.Gold, gem = role.Data.Gem });
+				case "activities":
+					// No timed activity runs on this server: the list is empty (the street's promotion stays closed).
+					return Ok(new object[0]);
 				case "bounce":
 					// The promotion pop-up was shown: it does not open by itself again.
 					return Ok(0);

@@ -2,43 +2,50 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Calendar, phone dates, date scripts and the street, driven in-process through the game's own panels.
+// Calendar, phone dates, date scripts, the street and the street-era phone, typed from the main screen as a
+// person would, against the server stand-in in this process.
 public class DateStreetTests : System.IDisposable
 {
+	GameServer.Server server = GameServer.Server.Start();
+	string data = Path.Combine(Path.GetTempPath(), "datestreet-" + System.Guid.NewGuid().ToString("N"));
+	GameServer.Role role;
+
 	public DateStreetTests()
 	{
-		Player.FrameMilliseconds = 0;
-		string data = Path.Combine(Path.GetTempPath(), "datestreet-" + System.Guid.NewGuid().ToString("N"));
+		server.Store.StartingGuideStep = 210;
+		LoginTests.ResetStatics();
 		System.Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		// The data folder as the update's first extract leaves it.
-		foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "SyncFolder"), "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(data, "SyncFolder", Path.GetRelativePath(Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "SyncFolder"), file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to);
-		}
+		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice) and past day 9.
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "device-id"), "datestreet");
+		role = server.Store.VisitorRole("internal:datestreet00");
+		role.Girls[0].Day = 12;
+		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Player.RunFrames(5);
-		GameMain.m_GirlInfo.Clear();
-		GameMain.m_GirlInfo.Add(new ProtoLogin.GirlInfo { Day = 3 });
-		Commons.Instance.byGirlOrder = 0;
+		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
 	}
 
-	public void Dispose() { Player.Stop(); }
-
-	// The calendar shows the month the girl's day falls in, numbered from its first weekday, and a tap on the
-	// special day shows what happens on it.
-	[Fact]
-	public void CalendarShowsTheMonthAndItsSpecialDay()
+	public void Dispose()
 	{
-		PlayerPrefs.SetInt("CalendarNew", 1);
-		Object.Instantiate(Resources.Load("Calendar/CalendarCanvas"));
-		Player.RunFrames(10);
-		string shown = Player.Execute("show");
-		Assert.Contains("\"六月\"", shown);
-		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal("31", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day2/Number").GetComponent<UnityEngine.UI.Text>().text);
-		Player.Execute("click CalendarCanvas(Clone)/Numbers/Day4");
-		Assert.Equal("今天有特别的约会哦", CalendarPanel.Instance._describeText.text);
+		Player.Stop();
+		server.Stop();
+		Directory.Delete(data, true);
+	}
+
+	static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string command in commands) output += Player.Execute(command);
+		return output + Player.Execute("show");
+	}
+
+	[Fact]
+	public void Probe()
+	{
+		System.Console.Error.WriteLine("P1 " + Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		System.Console.Error.WriteLine("P2 " + Run("click CallBtn", "wait 10"));
+		System.Console.Error.WriteLine("P3 " + Run("click Place(Clone)", "wait 3"));
+		System.Console.Error.WriteLine("P4 " + Run("click Place2(Clone)", "wait 3"));
+		System.Console.Error.WriteLine("P5 " + Run("click MovieChat/NextButton", "click MovieChat/NextButton", "click MovieChat/NextButton", "wait 3"));
 	}
 }

@@ -39,7 +39,7 @@ public class LoginTests : IDisposable
 	// objects made anew.
 	static Dictionary<FieldInfo, object> initial;
 
-	static void ResetStatics()
+	internal static void ResetStatics()
 	{
 		if (initial == null)
 		{
