@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text.Json;
 using ProtoLogin;
 
@@ -10,8 +11,10 @@ namespace GameServer
 {
 	public static partial class Handlers
 	{
-		/// <summary>Seconds a work job takes; its pay in gold is a tenth of that.</summary>
-		public const int WorkSeconds = 600;
+		/// <summary>Seconds an ad takes off a running task, study or work job, as the client's VedioDown.</summary>
+		private const int AdSeconds = 1800;
+		/// <summary>The daily count key of viptimes.json of tasks 1..7, as Mission pairs them.</summary>
+		private static readonly string[] TaskKeys = { null, "ds", "zf", "wg", "hc", "hylg", "yy", "dl" };
 		private static readonly int[] StudyLevels = { 0, 50, 100, 150, 200, 300, 400, 500, 600, 700, 800, 900 };
 
 		private static void AreaRequest(Session session, Role role, Store store, byte main, byte sub, byte[] body)
@@ -79,15 +82,25 @@ namespace GameServer
 				case 608:
 					session.Send(6, 9, new ProtoDate.STC_Calendar { placeid = binary.Girl_DatePlace, id = binary.Girl_DatePath });
 					break;
-				case 701: // open a work job
+				case 701: // open a work job (work table: id,name,pic,time,reward,zjf,type1,value1,type2,value2): its stats, then its agent fee in gold
 					byte work = Read<ProtoWork.CTS_OpenWork>(body).num;
-					if (!binary.Work_List.Exists(w => w.worknum == work))
-						binary.Work_List.Add(new GZ_Data { worknum = work });
+					string[] workRow = store.Data.Row("work", work);
+					if (workRow == null || binary.Work_List.Exists(w => w.worknum == work))
+						return;
+					for (int i = 6; i <= 8; i += 2)
+					{
+						byte stat = byte.Parse(workRow[i]);
+						if (stat >= 1 && stat <= 4 && Skill(binary, stat) < int.Parse(workRow[i + 1]))
+							return;
+					}
+					if (!Spend(session, role, false, int.Parse(workRow[5])))
+						return;
+					binary.Work_List.Add(new GZ_Data { worknum = work });
 					session.Send(7, 2, new ProtoWork.STC_OpenWork { num = work });
 					break;
-				case 703:
+				case 703: // one job at a time, and the VIP level's works a day ("dg")
 					GZ_Data job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_StartWork>(body).num);
-					if (job == null || job.starttime != 0)
+					if (job == null || binary.Work_List.Exists(w => w.starttime != 0) || binary.Work_Count >= VipValue(store, role, "dg"))
 						return;
 					job.starttime = Now;
 					binary.Work_Count++;
@@ -96,22 +109,22 @@ namespace GameServer
 				case 705:
 					ProtoWork.CTS_FilishWork finishWork = Read<ProtoWork.CTS_FilishWork>(body);
 					job = binary.Work_List.Find(w => w.worknum == finishWork.num);
-					if (job == null || !Finish(session, role, job, finishWork.type, WorkSeconds))
+					if (job == null || !Finish(session, role, job, finishWork.type, WorkTime(store, job)))
 						return;
 					session.Send(7, 6, new ProtoWork.STC_FilishWork { type = finishWork.type, num = finishWork.num });
 					break;
 				case 707: // collect the pay
 					job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_PayWork>(body).num);
-					if (job == null || !Done(job, WorkSeconds))
+					if (job == null || !Done(job, WorkTime(store, job)))
 						return;
 					job.starttime = 0;
-					Grant(session, role, 1, WorkSeconds / 10 * job.worknum);
+					Grant(session, role, 1, int.Parse(store.Data.Row("work", job.worknum)[4]));
 					session.Send(7, 8, new ProtoWork.STC_PayWork { num = job.worknum });
 					break;
-				case 801: // study one of the four skills: gold (0) or gems (1, perfect) by the skill's level
+				case 801: // study one of the four skills: gold (0, the VIP level's studies a day "xx") or gems (1, perfect) by the skill's level
 					ProtoStudy.CTS_StartStudy study = Read<ProtoStudy.CTS_StartStudy>(body);
 					string[] level = store.Data.Row("studyValue", StudyLevel(role, study.num));
-					if (level == null || binary.StudyData.starttime != 0 || !Spend(session, role, study.type == 1, int.Parse(level[study.type == 1 ? 3 : 1])))
+					if (level == null || binary.StudyData.starttime != 0 || (study.type == 0 && role.Data.StudyCount >= VipValue(store, role, "xx")) || !Spend(session, role, study.type == 1, int.Parse(level[study.type == 1 ? 3 : 1])))
 						return;
 					role.StudyType = study.type;
 					if (study.type == 0)
@@ -142,11 +155,17 @@ namespace GameServer
 					binary.StudyData.starttime = 0;
 					session.Send(8, 6, new ProtoStudy.STC_GetStudy { num = skill, value = gain });
 					break;
-				case 901: // a job (task table: time, heart)
+				case 901: // a job (task table: id,name,time,heart,pic,day1,day2) from the girl's unlock day: one of the
+					// day's attempts (0), or a bought one (1) for three fifths of the heart plus 10 gems per one bought before
 					ProtoTask.CTS_StartTask task = Read<ProtoTask.CTS_StartTask>(body);
 					string[] row = store.Data.Row("task", task.num);
-					if (girl == null || row == null || girl.TaskData.starttime != 0)
+					if (girl == null || row == null || task.num > 7 || girl.TaskData.starttime != 0 || role.CurrentInfo.Day < int.Parse(row[4 + role.CurrentGirl - 1000]))
 						return;
+					FieldInfo counter = typeof(RoleBinaryData).GetField(TaskKeys[task.num] + (task.type == 0 ? "_count" : "_add"));
+					int used = Convert.ToInt32(counter.GetValue(binary));
+					if (task.type == 0 ? used >= VipValue(store, role, TaskKeys[task.num]) : !Spend(session, role, true, int.Parse(row[3]) / 5 * 3 + 10 * used))
+						return;
+					counter.SetValue(binary, Convert.ChangeType(used + 1, counter.FieldType));
 					girl.TaskData.worknum = task.num;
 					girl.TaskData.starttime = Now;
 					session.Send(9, 2, new ProtoTask.STC_StartTask { type = task.type, num = task.num, timestamp = Now });
@@ -290,7 +309,7 @@ namespace GameServer
 			return timer.starttime == 1 || (timer.starttime > 1 && Now >= timer.starttime + (long)seconds);
 		}
 
-		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (half the time left),
+		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less),
 		/// 2 for subscribers.</summary>
 		private static bool Finish(Session session, Role role, GZ_Data timer, byte how, int seconds)
 		{
@@ -299,13 +318,18 @@ namespace GameServer
 			if (how == 1)
 			{
 				long left = timer.starttime + (long)seconds - Now;
-				timer.starttime = (uint)(timer.starttime - Math.Max(0, left / 2));
+				timer.starttime = left <= AdSeconds ? 1 : timer.starttime - AdSeconds;
 				return true;
 			}
 			if (how == 0 && !Spend(session, role, true, FinishPrice(timer.starttime, seconds)))
 				return false;
 			timer.starttime = 1;
 			return true;
+		}
+
+		private static int WorkTime(Store store, GZ_Data job)
+		{
+			return int.Parse(store.Data.Row("work", job.worknum)[3]);
 		}
 
 		private static short Skill(RoleBinaryData binary, byte skill)
