@@ -41,7 +41,7 @@ public class GameSession : IDisposable
 		Player.Stop();
 		ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		Player.FrameMilliseconds = 0;
+		Player.FrameMilliseconds = 4;
 		Player.Start();
 		Run("wait 4");
 	}
