@@ -76,12 +76,7 @@ namespace UnityEngine
 				Call(c, "Awake");
 				toStart.Add(c);
 			}
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy)
-			{
-				Call(c, "OnEnable");
-				// An Animator that comes on plays its default state, whose events then fire.
-				if (c is Animator) Views.FireAnimationEvents((Animator)c, "", null);
-			}
+			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
 		}
 
 		// The object (now active in the hierarchy) wakes or re-enables the components of its active subtree.
