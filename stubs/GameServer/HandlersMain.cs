@@ -33,7 +33,7 @@ namespace GameServer
 					girl.Girl_Progress = 1;
 					girl.Girl_Path = change.select.ToString();
 					// The day's movie joins the girl's memories (a new one: the client shows the unlock).
-					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day, count = 1 });
+					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 1, id = info.Day });
 					// The first day (from the opening movie) is set by the client itself and has its feed entry already.
 					if (info.Day == 1)
