@@ -8,7 +8,7 @@ using System;
 /// One clip cell: shows lock state and price, handles coin, free and ad unlocks, the slide-in
 /// animation, and playback.
 /// </summary>
-public class MemoryHuiYi : MonoBehaviour 
+public class MemoryHuiYi : MonoBehaviour, RayInterface
 {
     public RawImage _mainImg;
     public Text _zjText;

@@ -7,7 +7,7 @@ using Utility;
 /// Treasured-video card: shows its lock state, unlocks with gems after a confirmation, then
 /// downloads the video if needed and plays it.
 /// </summary>
-public class MemoryZhenCang : MonoBehaviour{
+public class MemoryZhenCang : MonoBehaviour, RayInterface{
     public RawImage _mainImg;
     public Text _zjText;
     public Image _playImg;

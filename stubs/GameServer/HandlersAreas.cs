@@ -14,6 +14,15 @@ namespace GameServer
 		public const int WorkSeconds = 600;
 		private static readonly int[] StudyLevels = { 0, 50, 100, 150, 200, 300, 400, 500, 600, 700, 800, 900 };
 
+		/// <summary>The price (money) of an item of the girl's memory album (GirlMemory/sc_{girl}.json).</summary>
+		private static int MemoryPrice(Store store, ushort girlId, string kind, int id)
+		{
+			foreach (JsonElement item in store.Data.Json(Path.Combine("GirlMemory", "sc_" + girlId + ".json")).GetProperty(kind).EnumerateArray())
+				if (item.GetProperty("id").GetInt32() == id)
+					return item.GetProperty("money").GetInt32();
+			return 0;
+		}
+
 		private static void AreaRequest(Session session, Role role, Store store, byte main, byte sub, byte[] body)
 		{
 			GirlBinaryData girl = role.Current;
@@ -71,8 +80,24 @@ namespace GameServer
 					if (role.Girl(collect.girlid) == null)
 						return;
 					Collect_Data memories = role.Data.Collect_List[collect.girlid - 1001];
+					Collect_Item memory = memories.hy.Find(c => c.id == collect.id);
+					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price
+					{
+						if (memory == null)
+							return;
+						memory.count++;
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+						break;
+					}
+					// A memory costs its price in gold (500 less for each ad watched), a treasured video its price in gems.
+					int price = collect.type == 1 ? MemoryPrice(store, collect.girlid, "hy", collect.id) - 500 * (memory == null ? 0 : memory.count)
+						: collect.type == 5 ? MemoryPrice(store, collect.girlid, "zc", collect.id) : 0;
 					List<Collect_Item> list = new[] { memories.hy, memories.yy, memories.xz, memories.zp, memories.zc, memories.zl }[Math.Min(5, Math.Max(0, collect.type - 1))];
-					if (!list.Exists(c => c.id == collect.id))
+					if ((collect.type == 1 ? memory == null || memory.type == 1 : list.Exists(c => c.id == collect.id)) || !Spend(session, role, collect.type == 5, Math.Max(0, price)))
+						return;
+					if (collect.type == 1)
+						memory.type = 1;
+					else
 						list.Add(new Collect_Item { id = collect.id, type = 1, count = 1 });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = collect.type, id = collect.id, value = 1 });
 					break;

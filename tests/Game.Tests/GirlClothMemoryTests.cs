@@ -55,15 +55,52 @@ public class GirlClothMemoryTests : IDisposable
 		Run("wait 4");
 	}
 
+	static ProtoLogin.Collect_Item Item(ushort id, byte type) { return new ProtoLogin.Collect_Item { id = id, type = type }; }
+
+	// The girl's memory book with chapter 1 unlocked and chapters 2 and 3 reached but locked.
+	string MemoryBook(Action<GameServer.Role> setUp)
+	{
+		MainScreen(r =>
+		{
+			r.Girls[0].Day = 10;
+			r.Data.Collect_List[0].hy.AddRange(new[] { Item(1, 1), Item(2, 0), Item(3, 0) });
+			setUp(r);
+		});
+		return Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4");
+	}
+
+	[Fact]
+	public void ProfileCardShowsTheGirlAndCloses()
+	{
+		MainScreen(r => r.Girls[0].Day = 10);
+		string shown = Run("click DataBtn", "wait 3");
+		Assert.Contains("\"林夏\"", shown);
+		Assert.Contains("165cm", shown);
+		Assert.DoesNotContain("DataCanvas", Run("click NextMask", "click NextMask", "click ReturnBtn", "wait 2"));
+	}
+
+	[Fact]
+	public void MemoryUnlocksForItsGoldAndIsRefusedWhenGoldIsShort()
+	{
+		Assert.Contains("\"第3章\"", MemoryBook(r => r.Data.Gold = 700));
+		Assert.Contains("\"需要600金币解锁\"", Run("click Memorys(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(100u, role.Data.Gold);
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].hy[2].type);
+		Assert.Contains("\"金币不足\"", Run("wait 6", "click Memorys(Clone)/Card1", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(0, role.Data.Collect_List[0].hy[1].type);
+		Assert.Equal(100u, GameMain.m_RoleData.Gold);
+	}
+
 	[Fact]
 	public void Explore()
 	{
 		var err = new StringWriter(); Console.SetError(err);
-		MainScreen(r => { r.Girls[0].Day = 10; r.Data.Collect_List[0].hy.Add(new ProtoLogin.Collect_Item { id = 1, type = 1 }); r.Data.Collect_List[0].hy.Add(new ProtoLogin.Collect_Item { id = 2 }); });
-		string shown = Run("click DataBtn", "wait 3", "click NextMask", "click NextMask", "click ReturnBtn", "wait 2") + "\n=====\n" + Run("click MemoryBtn", "wait 4") + "\n=====\n" + Run("click MemoryGirl(Clone)", "wait 4");
+		string shown = MemoryBook(r => r.Data.Collect_List[0].zp.Add(Item(1, 1)));
+		shown += "\n=====\n" + Run("click Tab4", "wait 3") + "\n=====\n" + Run("click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("click OkButton", "wait 3") + "\n=====\n" + Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("wait 3") + "\n=====\n" + Run("click Tab2", "wait 3") + "\n=====\n" + Run("click ZiPai(Clone)", "wait 2");
 		File.WriteAllText("/tmp/explore.err", err.ToString());
-		var mp = MemoryPanel.Instance;
-		File.WriteAllText("/tmp/explore.dbg", mp.MemorHuiYisScript.List_MemoryMems.Count + " " + (mp.MemorHuiYisScript.List_MemoryMems.Count > 0 ? mp.MemorHuiYisScript.List_MemoryMems[0].arr_mhy.Length : -1) + " " + (mp.MemoryMainScript.arr_MMZS[0].arr_HuiYi == null ? -1 : mp.MemoryMainScript.arr_MMZS[0].arr_HuiYi.Length) + " hy=" + string.Join(",", GameMain.m_RoleData.Collect_List[0].hy.ConvertAll(h => h.id + ":" + h.type)) + " order=" + mp.byNowGirlOrder);
-		File.WriteAllText("/tmp/explore.txt", shown);
+		File.WriteAllText("/tmp/explore.txt", shown + "\ngem=" + role.Data.Gem + " head=" + role.Girls[0].Head + " zc=" + role.Data.Collect_List[0].zc.Count);
 	}
 }

@@ -117,6 +117,7 @@ namespace UnityEngine
 			if (go == null) return "no active object " + nameOrPath + "\n";
 			PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go, rawPointerPress = go };
 			Input.mousePosition = go.transform.position;
+			Input.pressed = go;
 			Input.downFrame = Time.frameCount + 1;
 			Input.upFrame = Time.frameCount + 2;
 			foreach (IPointerDownHandler h in ExecuteEvents.Handlers<IPointerDownHandler>(go)) Handle(() => h.OnPointerDown(data));

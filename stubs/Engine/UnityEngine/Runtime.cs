@@ -92,6 +92,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static int downFrame = -1, upFrame = -1;
+		internal static GameObject pressed;
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
@@ -167,8 +168,13 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
+		// A ray hits the collider of the object a typed click pressed, while it is active.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit { hit = Input.pressed && Input.pressed.activeInHierarchy ? Input.pressed.GetComponent<Collider>() : null };
+			return hitInfo.hit;
+		}
 	}
 
 	public struct LayerMask

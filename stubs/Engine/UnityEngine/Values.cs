@@ -143,8 +143,9 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Collider collider { get { return null; } }
-		public Transform transform { get { return null; } }
+		internal Collider hit;
+		public Collider collider { get { return hit; } }
+		public Transform transform { get { return hit ? hit.transform : null; } }
 		public Vector3 point { get { return Vector3.zero; } }
 	}
 
