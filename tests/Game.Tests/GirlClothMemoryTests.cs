@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The girl's profile, the memory album, the wardrobe, the culture center and the clothes customization, typed
+// as a person would from the main screen, against the server stand-in in this process.
+public class GirlClothMemoryTests : IDisposable
+{
+	GameServer.Server server;
+	string data = Path.Combine(Path.GetTempPath(), "girlclothmemory-" + Guid.NewGuid().ToString("N"));
+
+	public GirlClothMemoryTests()
+	{
+		server = GameServer.Server.Start();
+		server.Store.StartingGuideStep = 210;
+	}
+
+	public void Dispose()
+	{
+		Player.Stop();
+		server.Stop();
+		Directory.Delete(data, true);
+	}
+
+	static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string command in commands) output += Player.Execute(command);
+		return output + Player.Execute("show");
+	}
+
+	GameServer.Role role;
+
+	// A visitor at the main screen with the first girl; setUp changes the role on the server, then the game starts
+	// again and logs in with it.
+	string MainScreen(Action<GameServer.Role> setUp)
+	{
+		Launch();
+		Run("click VisitorButton", "wait 3");
+		foreach (GameServer.Role visitor in server.Store.Visitors.Values) role = visitor;
+		role.Data.Name = "小明";
+		setUp(role);
+		Launch();
+		return Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
+	}
+
+	void Launch()
+	{
+		Player.Stop();
+		LoginTests.ResetStatics();
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
+		Player.FrameMilliseconds = 4;
+		Player.Start();
+		Run("wait 4");
+	}
+
+	static ProtoLogin.Collect_Item Item(ushort id, byte type) { return new ProtoLogin.Collect_Item { id = id, type = type }; }
+
+	// The girl's memory book with chapter 1 unlocked and chapters 2 and 3 reached but locked.
+	string MemoryBook(Action<GameServer.Role> setUp)
+	{
+		MainScreen(r =>
+		{
+			r.Girls[0].Day = 10;
+			r.Data.Collect_List[0].hy.AddRange(new[] { Item(1, 1), Item(2, 0), Item(3, 0) });
+			setUp(r);
+		});
+		return Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4");
+	}
+
+	[Fact]
+	public void ProfileCardShowsTheGirlAndCloses()
+	{
+		MainScreen(r => r.Girls[0].Day = 10);
+		string shown = Run("click DataBtn", "wait 3");
+		Assert.Contains("\"林夏\"", shown);
+		Assert.Contains("165cm", shown);
+		Assert.DoesNotContain("DataCanvas", Run("click NextMask", "click NextMask", "click ReturnBtn", "wait 2"));
+	}
+
+	[Fact]
+	public void MemoryUnlocksForItsGoldAndIsRefusedWhenGoldIsShort()
+	{
+		Assert.Contains("\"第3章\"", MemoryBook(r => r.Data.Gold = 700));
+		Assert.Contains("\"需要600金币解锁\"", Run("click Memorys(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(100u, role.Data.Gold);
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].hy[2].type);
+		Assert.Contains("\"金币不足\"", Run("wait 6", "click Memorys(Clone)/Card1", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(0, role.Data.Collect_List[0].hy[1].type);
+		Assert.Equal(100u, GameMain.m_RoleData.Gold);
+	}
+
+	[Fact]
+	public void Explore()
+	{
+		var err = new StringWriter(); Console.SetError(err);
+		string shown = MemoryBook(r => r.Data.Collect_List[0].zp.Add(Item(1, 1)));
+		shown += "\n=====\n" + Run("click Tab4", "wait 3") + "\n=====\n" + Run("click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("click OkButton", "wait 3") + "\n=====\n" + Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("wait 3") + "\n=====\n" + Run("click Tab2", "wait 3") + "\n=====\n" + Run("click ZiPai(Clone)", "wait 2");
+		File.WriteAllText("/tmp/explore.err", err.ToString());
+		File.WriteAllText("/tmp/explore.txt", shown + "\ngem=" + role.Data.Gem + " head=" + role.Girls[0].Head + " zc=" + role.Data.Collect_List[0].zc.Count);
+	}
+}
