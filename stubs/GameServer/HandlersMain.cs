@@ -100,6 +100,8 @@ namespace GameServer
 				if (item.count == 0)
 					bag.Remove(item);
 				session.Send(3, 13, new Packet().Messages(bag));
+				if (id >= 1400 && id <= 1404 && count > 0) // a blessing card of the five-blessing event
+					session.Send(10, 100, new ProtoBag.STC_NotifyFudai { itemid = id });
 			}
 		}
 

@@ -69,10 +69,10 @@ namespace GameServer
 				return Ok(clothesId);
 			}
 			if (path == "mobile/trigger_events")
-				return Ok(new { messages = new object[0], missed_call = 0 });
+				return Ok(new { messages = new object[0], missed_call = 0, events = new object[0] });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
-			return GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? Error(404, "未知的请求: " + path);
+			return GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? ActivitiesApi(request, role, path) ?? Error(404, "未知的请求: " + path);
 		}
 
 		// api.studio.example: video comments (barrage) and feedback; signed with the client's sign only.
