@@ -1,8 +1,8 @@
 // Stand-in for the DOTween tweening library: DOTween.To, the Tween handle with SetEase, OnComplete
-// and Kill, and the Ease values the game names. A tween has nothing to draw here, so it finishes at
-// once: on the next frame it sets its end value and runs its completion callback. The frame's wait
-// keeps the callers' order (a tween is stored before it completes, and a completion may start the
-// next tween without recursing).
+// and Kill, and the Ease values the game names. A tween has nothing to draw here, so it only lasts:
+// once its duration has passed in game time (at the earliest on the next frame) it sets its end value
+// and runs its completion callback. The wait keeps the callers' order (a tween is stored before it
+// completes, and a completion may start the next tween without recursing).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,10 +21,12 @@ namespace DG.Tweening
     {
         private readonly Action mFinish;
         private TweenCallback mOnComplete;
+        internal readonly float mEndTime;
 
-        internal Tween(Action finish)
+        internal Tween(Action finish, float duration = 0f)
         {
             mFinish = finish;
+            mEndTime = Time.time + duration;
             TweenRunner.Enqueue(this);
         }
 
@@ -78,12 +80,13 @@ namespace DG.Tweening
         /// </summary>
         public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return new Tween(() => setter(endValue));
+            return new Tween(() => setter(endValue), duration);
         }
     }
 
     /// <summary>
-    /// Completes the tweens made in earlier frames; tweens made while completing wait for the next.
+    /// Completes the tweens made in earlier frames whose time is up; tweens made while completing wait
+    /// for the next frame.
     /// A runner that missed a frame (its scene was torn down and a new game started) is replaced,
     /// and the old game's tweens are dropped with it.
     /// </summary>
@@ -113,8 +116,8 @@ namespace DG.Tweening
                 return;
             }
             sLastFrame = Time.frameCount;
-            List<Tween> due = sPending;
-            sPending = new List<Tween>();
+            List<Tween> due = sPending.FindAll(t => t.mEndTime <= Time.time);
+            sPending.RemoveAll(t => t.mEndTime <= Time.time);
             foreach (Tween tween in due)
             {
                 tween.Complete();

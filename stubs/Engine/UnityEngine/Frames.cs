@@ -139,7 +139,8 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		// One frame: Start, Update, Invoke, coroutines, LateUpdate, then the destroys that are due.
+		// One frame: Start, FixedUpdate (the fixed step runs once a frame), Update, Invoke, coroutines,
+		// LateUpdate, then the destroys that are due.
 		internal static void Step()
 		{
 			Time.Advance();
@@ -159,6 +160,7 @@ namespace UnityEngine
 			foreach (GameObject go in AllActive())
 				foreach (Component c in go.components)
 					if (c is Behaviour b && c.started) live.Add(b);
+			Run(live, "FixedUpdate");
 			Run(live, "Update");
 			foreach (MonoBehaviour m in new List<MonoBehaviour>(invoking))
 			{
