@@ -76,7 +76,7 @@ namespace UnityEngine
 				Call(c, "Awake");
 				toStart.Add(c);
 			}
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
+			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) { Call(c, "OnEnable"); if (c is Animator an) Views.FireAnimationEvents(an, "", null); }
 		}
 
 		// The object (now active in the hierarchy) wakes or re-enables the components of its active subtree.
