@@ -62,14 +62,14 @@ public class ActivityTests : IDisposable
 	{
 		Reconnect();
 		new GameObject("ClothCardsBtn").AddComponent<ClothCardsBtn>();
-		return Until("UIDrawMain(Clone)", "click ClothCardsBtn");
+		return Until("UIDrawMain", "click ClothCardsBtn");
 	}
 
-	// Runs the commands, then frames until the game shows the text (replies come in real time).
-	string Until(string text, params string[] commands)
+	// Runs the commands, then frames until what the game shows matches the pattern (replies come in real time).
+	string Until(string pattern, params string[] commands)
 	{
 		string shown = Run(commands);
-		for (int i = 0; i < 100 && !shown.Contains(text); i++)
+		for (int i = 0; i < 100 && !Regex.IsMatch(shown, pattern); i++)
 		{
 			System.Threading.Thread.Sleep(20);
 			shown = Run("wait 0.1");
@@ -81,7 +81,7 @@ public class ActivityTests : IDisposable
 	public void DrawOnceAndOpenTheBox()
 	{
 		Assert.Contains("\"使用甜点劵兑换\\n剩余1个\"", OpenDraw());
-		Assert.Contains("\"获得甜点一个，获得礼物盒一个\"", Until("UIDrawGetPropShow(Clone)", "click OneButton"));
+		Assert.Contains("\"获得甜点一个，获得礼物盒一个\"", Until("UIDrawGetPropShow", "click OneButton"));
 		string shown = Run("click OpenButton", "wait 2");
 		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+\"", shown);
 		Assert.Contains("\"购买一个甜点\\n20钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton"));
@@ -91,7 +91,7 @@ public class ActivityTests : IDisposable
 	public void DrawTenTimesOpensTenBoxesThenIsRefusedWithoutVoucher()
 	{
 		OpenDraw();
-		Assert.Contains("\"获得甜点十个，获得礼物盒十个\"", Until("UIDrawGetPropShow(Clone)", "click TenButton"));
+		Assert.Contains("\"获得甜点十个，获得礼物盒十个\"", Until("UIDrawGetPropShow", "click TenButton"));
 		string shown = Run("click OpenButton", "wait 6");
 		Assert.Equal(10, Regex.Matches(shown, "Prize \\[ItemSetProvideData\\]").Count);
 		Assert.Contains("\"购买10个甜点\\n180钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton"));
@@ -113,8 +113,34 @@ public class ActivityTests : IDisposable
 	public void ABlessingCardIsRevealed()
 	{
 		OpenDraw();
-		Assert.Contains("\"点击翻开\"", Until("UIActivityGetFelicity(Clone)", "click OneButton"));
+		Assert.Contains("\"点击翻开\"", Until("UIActivityGetFelicity", "click OneButton"));
 		Assert.Matches("Title \"恭喜获得 \\w+福\"", Run("click Cover"));
 		Assert.DoesNotContain("UIActivityGetFelicity", Run("wait 4"));
+	}
+
+	// The culture center as the street opens it, once its ranking and likes arrived.
+	string OpenCultureCenter()
+	{
+		Reconnect();
+		GameMain.m_RoleData.Gold = role.Data.Gold = 5000;
+		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
+		return Until("Praises \"\\d", "wait 0.1");
+	}
+
+	[Fact]
+	public void ALikeShowsTheFragmentItWon()
+	{
+		OpenCultureCenter();
+		string shown = Until("UIGetPropShowListPage", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn");
+		Assert.Matches("Name \"\\w+碎片\"", shown);
+		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));
+	}
+
+	[Fact]
+	public void TheRulePopupOpensAndCloses()
+	{
+		OpenCultureCenter();
+		Assert.Contains("\"点赞规则\"", Run("click RuleBtn"));
+		Assert.DoesNotContain("点赞规则", Run("click UIMoraGameRule(Clone)/Frame/CloseButton"));
 	}
 }
