@@ -49,10 +49,7 @@ public class ActivityTests : IDisposable
 		GameMain.m_encrypt = role.Encrypt;
 		ManagerScript.Instance.ReLogin_Quick();
 		for (int i = 0; i < 100 && role.Session == null; i++)
-		{
-			System.Threading.Thread.Sleep(20);
-			Run("wait 0.1");
-		}
+			Pause();
 		GameObject camera = new GameObject("GameMainCamera");
 		new GameObject("Canvas").transform.SetParent(camera.transform);
 	}
@@ -71,10 +68,17 @@ public class ActivityTests : IDisposable
 		string shown = Run(commands);
 		for (int i = 0; i < 100 && !Regex.IsMatch(shown, pattern); i++)
 		{
-			System.Threading.Thread.Sleep(20);
-			shown = Run("wait 0.1");
+			Pause();
+			shown = Player.Execute("show");
 		}
 		return shown;
+	}
+
+	// A tenth of a second of game time, after a pause for what comes in real time.
+	static void Pause()
+	{
+		System.Threading.Thread.Sleep(20);
+		Player.Execute("wait 0.1");
 	}
 
 	[Fact]
@@ -142,5 +146,20 @@ public class ActivityTests : IDisposable
 		OpenCultureCenter();
 		Assert.Contains("\"点赞规则\"", Run("click RuleBtn"));
 		Assert.DoesNotContain("点赞规则", Run("click UIMoraGameRule(Clone)/Frame/CloseButton"));
+	}
+
+	// During a VIP level-up the card waits until the level-up screen hands over.
+	[Fact]
+	public void ABlessingCardWaitsForTheVipLevelUp()
+	{
+		OpenDraw();
+		VipUpCanvas.isLevelUp = true;
+		Until("UIDrawGetPropShow", "click OneButton");
+		for (int i = 0; i < 100 && VipUpCanvas.mCallFun == null; i++)
+			Pause();
+		Assert.DoesNotContain("UIActivityGetFelicity", Run("wait 0.1"));
+		VipUpCanvas.isLevelUp = false;
+		VipUpCanvas.mCallFun();
+		Assert.Contains("\"点击翻开\"", Run("wait 0.1"));
 	}
 }
