@@ -139,7 +139,8 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		// One frame: Start, Update, Invoke, coroutines, LateUpdate, then the destroys that are due.
+		// One frame: Start, FixedUpdate (the fixed step runs once a frame), Update, Invoke, coroutines,
+		// LateUpdate, then the destroys that are due.
 		internal static void Step()
 		{
 			Time.Advance();
