@@ -160,6 +160,7 @@ namespace UnityEngine
 			foreach (GameObject go in AllActive())
 				foreach (Component c in go.components)
 					if (c is Behaviour b && c.started) live.Add(b);
+			Run(live, "FixedUpdate");
 			Run(live, "Update");
 			foreach (MonoBehaviour m in new List<MonoBehaviour>(invoking))
 			{
