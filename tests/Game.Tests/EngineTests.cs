@@ -88,7 +88,7 @@ public class EngineTests : System.IDisposable
 		Assert.Same(clone.transform.Find("_scoreText").GetComponent<UnityEngine.UI.Text>(), heart._scoreText);
 		Assert.Same(GameObject.Find("Heart(Clone)/Label"), clone.transform.GetChild(0).gameObject);
 		Assert.Contains("Heart(Clone) [HeartDestroy, Button]\n  Label \"tap\"", Player.Execute("show"));
-		Player.Execute("click Label");
+		Player.Execute("click Heart(Clone)/Label");
 		Assert.False(clone.activeSelf);
 		Assert.True(prefab.activeSelf);
 	}
