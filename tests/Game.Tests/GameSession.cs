@@ -5,7 +5,8 @@ using System.Reflection;
 using UnityEngine;
 
 // A visitor's game on the main screen, started as a fresh process would: the server stand-in in this process,
-// a data folder of its own; Prepare sets the role on the server before the game shows the main screen.
+// a data folder of its own. The role is set on the server (its girl on day 5, when the main buttons used here
+// show, and what prepare sets) before the game is started again and shows the main screen.
 public class GameSession : IDisposable
 {
 	public GameServer.Server Server;
@@ -22,13 +23,14 @@ public class GameSession : IDisposable
 		Run("click SetNameButton");
 		Await("Girl(Clone) [Girl]");
 		foreach (GameServer.Role role in Server.Store.Visitors.Values) Role = role;
-		if (prepare != null)
+		lock (Server.Store)
 		{
-			lock (Server.Store) prepare(Role);
-			Launch();
-			Run("click AgreementToggle", "click QuickLoginButton");
-			Await("Girl(Clone) [Girl]");
+			Role.Girls[0].Day = 5;
+			if (prepare != null) prepare(Role);
 		}
+		Launch();
+		Run("click AgreementToggle", "click QuickLoginButton");
+		Await("Girl(Clone) [Girl]");
 		Run("wait 1", "click Girl(Clone)");
 		Await("StartGameBtn");
 		Run("click StartGameBtn");

@@ -3,7 +3,7 @@ using Xunit;
 // The shop jobs from the main screen, typed as a person would; the girl is on day 5, when the shop opens.
 public class ShopTests : System.IDisposable
 {
-	readonly GameSession game = new GameSession(role => role.Girls[0].Day = 5);
+	readonly GameSession game = new GameSession();
 
 	public void Dispose() { game.Dispose(); }
 
