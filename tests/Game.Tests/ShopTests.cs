@@ -1,6 +1,6 @@
 using Xunit;
 
-// The shop jobs from the main screen, typed as a person would; the girl is on day 5, when the shop opens.
+// The shop jobs from the main screen, typed as a person would.
 public class ShopTests : System.IDisposable
 {
 	readonly GameSession game = new GameSession();
