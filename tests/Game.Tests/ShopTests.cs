@@ -3,13 +3,14 @@ using Xunit;
 // The shop jobs from the main screen, typed as a person would.
 public class ShopTests : System.IDisposable
 {
-	readonly GameSession game = new GameSession();
+	GameSession game;
 
 	public void Dispose() { game.Dispose(); }
 
 	[Fact]
 	public void BuysWithGoldAndGemsRefusesTooLittleGoldAndCloses()
 	{
+		game = new GameSession();
 		game.Run("click ShopButton", "wait 2", "click ClothButton");
 		string shown = game.Run("click ItemButton(Clone)#1", "wait 1");
 		Assert.Contains("ShopGold [ShopGold] \"500\"", shown);
@@ -24,9 +25,27 @@ public class ShopTests : System.IDisposable
 	[Fact]
 	public void RealMoneyIsAnsweredUnpaidAndMembersOnlyRefusesOthers()
 	{
+		game = new GameSession();
 		game.Run("click ShopButton", "wait 2", "click MenuButton(Clone)#3");
 		Assert.DoesNotContain("BuyEffCanvas(Clone)", game.Run("click ItemButton(Clone)#1", "wait 2"));
 		Assert.Equal(50u, game.Role.Data.Gem);
 		Assert.Contains("\"非会员无法购买\"", game.Run("click MenuButton(Clone)#4", "click ItemButton(Clone)#1", "wait 1"));
+	}
+
+	[Fact]
+	public void VipPagesThroughLevelsAndClaimsTheLevelSixGiftOnce()
+	{
+		game = new GameSession(role => role.Data.BinaryData.Money = 700);
+		string shown = game.Run("click VipBtn", "wait 2");
+		Assert.Contains("Level \"当前等级六级\"", shown);
+		for (int page = 2; page <= 6; page++) shown = game.Run("click VipFanYeLeft", "wait 2");
+		Assert.Contains("PageLevel \"会员6级\"", shown);
+		shown = game.Run("click VipGetRewardBtn", "wait 2");
+		Assert.Equal(110u, game.Role.Data.Gem);
+		Assert.DoesNotContain("VipGetRewardBtn", shown);
+		shown = game.Run("click VipFanYeLeft", "wait 2");
+		Assert.Contains("PageLevel \"会员7级\"", shown);
+		Assert.DoesNotContain("VipGetRewardBtn", shown);
+		Assert.DoesNotContain("VipCanvas", game.Run("click VipReturn", "wait 1"));
 	}
 }
