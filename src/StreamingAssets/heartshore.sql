@@ -145,4 +145,4 @@ INSERT INTO scdescribe1002 VALUES (2001, '和她去咖啡店约会后解锁'), (
 
 -- Player heads (SettingHeads): row order = head index, day = unlock day.
 CREATE TABLE heads (des TEXT NOT NULL, day INTEGER NOT NULL);
-INSERT INTO heads VALUES ('默认头像', 0), ('阳光少年', 1), ('文艺青年', 3), ('霸道总裁', 5);
+INSERT INTO heads VALUES ('默认头像', 0), ('阳光少年', 1), ('文艺青年', 3), ('霸道总裁', 5), ('第10天解锁', 10);

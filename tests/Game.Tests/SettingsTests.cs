@@ -1,0 +1,51 @@
+using System;
+using Xunit;
+
+// The settings jobs from the main screen, typed as a person would.
+public class SettingsTests : IDisposable
+{
+	readonly GameSession game = new GameSession();
+
+	public void Dispose() { game.Dispose(); }
+
+	[Fact]
+	public void ALockedHeadOnlyShowsWhyAnOpenOneBecomesTheAvatar()
+	{
+		game.Run("click SettingBtn", "wait 2", "click SettingSelectHead", "wait 1");
+		Assert.Contains("Des \"第10天解锁\"", game.Run("click HeaBack(Clone)#5", "wait 1"));
+		Assert.Equal(1, game.Role.Data.BinaryData.Head);
+		Assert.Contains("Des \"已解锁\"", game.Run("click HeaBack(Clone)#3", "wait 2"));
+		Assert.Equal(2, game.Role.Data.BinaryData.Head);
+		Assert.Equal(2, GameMain.m_RoleData.BinaryData.Head);
+	}
+
+	[Fact]
+	public void MusicAndSoundSwitchesAreKeptAcrossARestart()
+	{
+		string shown = game.Run("click SettingBtn", "wait 2", "click SettingMUBtn", "click SettingMUCSwitch", "click SettingMUESwitch", "wait 2");
+		Assert.Contains("SettingMUCSwitch", shown);
+		Assert.DoesNotContain("SettingSelectHead", shown);
+		game.Launch();
+		Assert.Equal(1, Commons.MusicSwitch);
+		Assert.Equal(1, Commons.MusEffSwitch);
+	}
+
+	[Fact]
+	public void FeedbackRefusesAnEmptyTextAndASecondWithinTheCooldown()
+	{
+		game.Run("click SettingBtn", "wait 2", "click SettingPJBtn");
+		Assert.Contains("\"请输入反馈内容！\"", game.Run("click SettingSMBtn", "wait 1"));
+		Assert.Contains("\"反馈成功！\"", game.Run("click OkButton", "type Input 很好玩", "click SettingSMBtn", "wait 2"));
+		Assert.Contains("\"发送间隔限制，剩余时间：", game.Run("click OkButton", "type Input 再来一条", "click SettingSMBtn", "wait 1"));
+	}
+
+	[Fact]
+	public void BindsTheGuestToAPhoneNumber()
+	{
+		game.Run("click SettingBtn", "wait 2", "click SettingBDBtn", "type PhoneInput 0911555666", "click GetCodeButton", "wait 2");
+		string shown = game.Run("type CodeInput " + game.Server.Store.SmsCode("0911555666"), "type PasswordInput abc123", "click SubmitButton", "wait 3");
+		Assert.Contains("\"绑定成功！\"", shown);
+		Assert.DoesNotContain("SettingCanvas", shown);
+		Assert.Same(game.Role, game.Server.Store.Accounts["0911555666"].Role);
+	}
+}
