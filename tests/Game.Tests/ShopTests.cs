@@ -48,4 +48,15 @@ public class ShopTests : System.IDisposable
 		Assert.DoesNotContain("VipGetRewardBtn", shown);
 		Assert.DoesNotContain("VipCanvas", game.Run("click VipReturn", "wait 1"));
 	}
+
+	[Fact]
+	public void TheUpdateGiftAfterAnUpdateIsClaimedOnce()
+	{
+		game = new GameSession(role => { role.Data.Update_Gift = 1; UnityEngine.PlayerPrefs.SetInt("Update", 1); });
+		Assert.Contains("Count \"2000\"", game.Run("click UpGiftBtn", "wait 2"));
+		string shown = game.Run("click UPGiftRewardBtn", "wait 2");
+		Assert.Equal(3000u, game.Role.Data.Gold);
+		Assert.DoesNotContain("UpGiftBtn", shown);
+		Assert.Equal(0, game.Role.Data.Update_Gift);
+	}
 }
