@@ -203,6 +203,8 @@ namespace GameServer
 					if (!Spend(session, role, unit.GetString() == "宝石", (int)offer.GetProperty("price").GetDouble()))
 						return;
 					uint bought = (uint)offer.GetProperty("id").GetInt32();
+					if (buy.menu_index == MerchandiseMenu)
+						role.MerchandiseBought++;
 					Grant(session, role, bought, 1);
 					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = 1 });
 					break;
@@ -256,6 +258,9 @@ namespace GameServer
 					break;
 			}
 		}
+
+		/// <summary>The shop menu the merchandise page opens (UIPeripheryPage: ShopMain.OpenShop(null, 2)).</summary>
+		public const int MerchandiseMenu = 2;
 
 		public static long Today
 		{

@@ -16,7 +16,7 @@ namespace GameServer
 		{
 			string[] parts = path.Split('/');
 			if (path == "user/convert_times")
-				return Ok(new { buy_times = Orders(role).Count + 1, convert_times = Orders(role).Count });
+				return Ok(new { buy_times = role.MerchandiseBought, convert_times = role.MerchandiseBought - Orders(role).Count });
 			if (path == "user/convert/waybills")
 				return Ok(Orders(role));
 			if (path == "user/convert" || (parts.Length == 3 && parts[0] == "user" && parts[2] == "address"))
@@ -30,6 +30,8 @@ namespace GameServer
 				}
 				if (path == "user/convert")
 				{
+					if (Orders(role).Count >= role.MerchandiseBought)
+						return Error(1, "没有可兑换的次数");
 					order["convert_id"] = Orders(role).Count + 1;
 					order["is_send"] = 0;
 					Orders(role).Add(order);

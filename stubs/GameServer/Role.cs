@@ -28,6 +28,8 @@ namespace GameServer
 		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
+		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
+		public int MerchandiseBought;
 
 		public const int GirlCount = 2;
 

@@ -48,4 +48,17 @@ public class SettingsTests : IDisposable
 		Assert.DoesNotContain("SettingCanvas", shown);
 		Assert.Same(game.Role, game.Server.Store.Accounts["0911555666"].Role);
 	}
+
+	[Fact]
+	public void RedeemsBoughtMerchandiseWithAFullAddressAndListsTheOrder()
+	{
+		game.Run("click PeripheryBtn", "wait 2", "click BuyButton", "wait 2", "click ClothButton", "click ItemButton(Clone)#1", "wait 1", "click CloseButton", "wait 1");
+		Assert.Contains("Times \"已购买1次\\n还可兑换1次\"", game.Run("click PeripheryBtn", "wait 2"));
+		game.Run("click RedeemButton", "wait 1", "type NameInput 王小明", "type CountryInput 台湾", "type PostcodeInput 100", "type PhoneInput 0911000222");
+		Assert.Contains("\"地址不能为空，请重新输入！\"", game.Run("click SubmitButton", "wait 1"));
+		Assert.Contains("\"兑换成功，请联系客服确认购买信息！\"", game.Run("click OkButton", "type AddressInput 台北市信义路1号", "click SubmitButton", "wait 2"));
+		string shown = game.Run("click OkButton", "wait 1", "click OrdersButton", "wait 2");
+		Assert.Contains("Times \"已购买1次\\n还可兑换0次\"", shown);
+		Assert.Contains("Address \"台北市信义路1号\"", shown);
+	}
 }
