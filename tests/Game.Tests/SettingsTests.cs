@@ -61,4 +61,12 @@ public class SettingsTests : IDisposable
 		Assert.Contains("Times \"已购买1次\\n还可兑换0次\"", shown);
 		Assert.Contains("Address \"台北市信义路1号\"", shown);
 	}
+
+	[Fact]
+	public void AnAffectionRiseShowsTheScorePopupForTwoSeconds()
+	{
+		lock (game.Server.Store) GameServer.Handlers.SetFeeling(game.Role.Session, game.Role, 1001, game.Role.Girls[0].Girl_Feeling + 30);
+		Assert.Matches("Increase \\[ScoreShow\\]\\s+Score \"\\+30\"", game.Run("wait 1"));
+		Assert.DoesNotContain("Increase [ScoreShow]", game.Run("wait 2"));
+	}
 }
