@@ -1,4 +1,5 @@
-// Stand-in for the game's servers: the program. Usage: GameServer [tcpPort [httpPort]] (default 6677 and 80).
+// Stand-in for the game's servers: the program. Usage: GameServer [tcpPort [httpPort]] (default 6677 and 80);
+// settings for new roles from the environment (below).
 using System;
 using System.Threading;
 
@@ -10,7 +11,10 @@ namespace GameServer
 		{
 			int tcpPort = args.Length > 0 ? int.Parse(args[0]) : 6677;
 			int httpPort = args.Length > 1 ? int.Parse(args[1]) : 80;
-			Server.Start(tcpPort, httpPort);
+			Server server = Server.Start(tcpPort, httpPort);
+			// Settings for new roles: GAMESERVER_GUIDE_STEP (210 skips the tutorial), GAMESERVER_DAY (the first girl's day).
+			server.Store.StartingGuideStep = byte.Parse(Environment.GetEnvironmentVariable("GAMESERVER_GUIDE_STEP") ?? "0");
+			server.Store.StartingDay = byte.Parse(Environment.GetEnvironmentVariable("GAMESERVER_DAY") ?? "0");
 			Console.Error.WriteLine("server: game server on 127.0.0.1:{0}, web hosts on 127.0.0.1:{1}", tcpPort, httpPort);
 			Thread.Sleep(Timeout.Infinite);
 		}
