@@ -77,7 +77,7 @@ public class UIPeripheryPage : TTUIPage
                     if (mClone != null) GameObject.Destroy(mClone);
                 });
 
-            }), 1.5f);
+            }), 1.5f, -1f, 0f, 1);
             MainAudioSources.Instance.PlayEffectSound(eButtons.begin);
         });
     }
