@@ -9,7 +9,7 @@ public class MailSignTests : IDisposable
 	public void Dispose() { game.Dispose(); }
 
 	[Fact]
-	public void MailboxShowsReadsCollectsOnceAndCloses()
+	public void MailboxShowsReadsCollectsOnceClosesAndReopensWithoutIt()
 	{
 		game = new GameSession();
 		string shown = game.Run("click MailBtn", "wait 2");
@@ -22,6 +22,8 @@ public class MailSignTests : IDisposable
 		Assert.Contains("Count \"0/20\"", shown);
 		Assert.DoesNotContain("GetItemBtn", shown);
 		Assert.DoesNotContain("MailCanvas", game.Run("click ReturnBtn", "wait 1"));
+		Assert.Contains("Count \"0/20\"", game.Run("click MailBtn", "wait 2"));
+		Assert.Equal(1500u, game.Role.Data.Gold);
 	}
 
 	[Fact]
