@@ -61,10 +61,24 @@ namespace GameServer
 					if (girl == null || !Spend(session, role, false, place == null ? 0 : int.Parse(place[3])))
 						return;
 					binary.yh_count++;
+					DateChoices.Remove(role);
 					binary.Girl_DatePlace = street.placeid;
 					binary.Girl_DatePath = (byte)(role.CurrentInfo.Day % 2);
 					role.CurrentInfo.Activity = 1;
 					session.Send(6, 4, new ProtoDate.STC_GoStreet { placeid = street.placeid, path = binary.Girl_DatePath });
+					break;
+				case 605: // a choice of the date script: its price (score type 2 gold, 3 gems) is paid
+					ProtoDate.CTS_SelectChat select = Read<ProtoDate.CTS_SelectChat>(body);
+					int answered = DateChoices.TryGetValue(role, out answered) ? answered : 0;
+					DateChoices[role] = answered + 1;
+					JsonElement choice = DateChoice(store, role, select.type == 1, answered);
+					if (choice.ValueKind != JsonValueKind.Array || select.num >= choice.GetArrayLength())
+						return;
+					int kind = choice[select.num].GetProperty("type").GetInt32();
+					if (kind == 2 || kind == 3)
+						Spend(session, role, kind == 3, choice[select.num].GetProperty("value").GetInt32());
+					break;
+				case 610: // a judged line: the client picks the branch from the role's skills; nothing is kept
 					break;
 				case 606: // unlock a memory (type 1 date memories; 2.. the other collections)
 					ProtoDate.CTS_Collect collect = Read<ProtoDate.CTS_Collect>(body);
@@ -77,6 +91,7 @@ namespace GameServer
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = collect.type, id = collect.id, value = 1 });
 					break;
 				case 608:
+					DateChoices.Remove(role);
 					session.Send(6, 9, new ProtoDate.STC_Calendar { placeid = binary.Girl_DatePlace, id = binary.Girl_DatePath });
 					break;
 				case 701: // open a work job
@@ -345,6 +360,29 @@ namespace GameServer
 				if (role.Data.BinaryData.Money >= levels[i].GetProperty("money").GetInt32())
 					level = i;
 			return level;
+		}
+
+		/// <summary>The choices answered in each role's current date script.</summary>
+		private static readonly Dictionary<Role, int> DateChoices = new Dictionary<Role, int>();
+
+		/// <summary>The prices (score) of the date script's choice after the given number of answered ones: the script of
+		/// the girl's place and path (textfiles_yh), or of the calendar's special date (textfiles_yhplus).</summary>
+		private static JsonElement DateChoice(Store store, Role role, bool special, int answered)
+		{
+			RoleBinaryData date = role.Data.BinaryData;
+			if (role.Current == null)
+				return default(JsonElement);
+			JsonElement script = store.Data.Json(special
+				? string.Format("textfiles_yhplus/{0}_p{1}_{2}.json", role.Current.GirlId, date.Girl_DatePlace, date.Girl_DatePath)
+				: string.Format("textfiles_yh/{0}_p{1}.json", role.Current.GirlId, date.Girl_DatePlace));
+			JsonElement chats;
+			if (script.ValueKind != JsonValueKind.Object || !script.TryGetProperty("chat", out chats) || chats.GetArrayLength() == 0)
+				return default(JsonElement);
+			JsonElement path = chats[special || date.Girl_DatePath >= chats.GetArrayLength() ? 0 : date.Girl_DatePath];
+			foreach (JsonElement entry in path.EnumerateArray())
+				if (entry.GetProperty("n").GetString() == "选择" && answered-- == 0)
+					return JsonDocument.Parse(entry.GetProperty("score").GetString()).RootElement;
+			return default(JsonElement);
 		}
 
 		private static int VipValue(Store store, Role role, string name)

@@ -39,13 +39,34 @@ public class DateStreetTests : System.IDisposable
 		return output + Player.Execute("show");
 	}
 
+	// The calendar shows the month the girl's day falls in, numbered from its first weekday; a tap on the special day
+	// tells what happens on it, and the back button returns to the main screen.
 	[Fact]
-	public void Probe()
+	public void CalendarShowsTheMonthAndItsSpecialDay()
 	{
-		System.Console.Error.WriteLine("P1 " + Run("click Canvas/Btns/PhoneBtn", "wait 3"));
-		System.Console.Error.WriteLine("P2 " + Run("click CallBtn", "wait 10"));
-		System.Console.Error.WriteLine("P3 " + Run("click Place(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P4 " + Run("click Place2(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P5 " + Run("click MovieChat/NextButton", "click MovieChat/NextButton", "click MovieChat/NextButton", "wait 3"));
+		string shown = Run("click Canvas/Side/Calendar", "wait 2", "click NextMask", "wait 1");
+		Assert.Contains("Month \"六月\"", shown);
+		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Contains("\"今天有特别的约会哦\"", Run("click CalendarCanvas(Clone)/Numbers/Day4"));
+		Assert.DoesNotContain("CalendarCanvas", Run("click CalendarReturn", "wait 2"));
+	}
+
+	// The phone calls the girl, she is invited to the café (its price paid), and the date script plays: a paid choice
+	// and its reply, the judged line's branch from the role's skills, then the main screen again.
+	[Fact]
+	public void PhoneDateToTheCafePlaysItsScript()
+	{
+		Assert.Contains("\"约会次数: 3/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		Assert.Contains("\"咖啡店\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3"));
+		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click Place2(Clone)", "wait 3"));
+		Assert.Contains("\"来到了咖啡店。\"", Run("click MovieChat/Chat", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3"));
+		Assert.Contains("\"2.我请客吧(50金币)\"", Run("click MovieChat/Chat", "click MovieChat/Chat"));
+		Assert.Contains("\"真的吗？谢谢你！\"", Run("click MovieChat/Select/Option2", "wait 1"));
+		Assert.Equal(850u, role.Data.Gold);
+		Assert.Equal(1, role.Data.BinaryData.yh_count);
+		Assert.Contains("\"嗯……今天还行吧。\"", Run("click MovieChat/Chat", "wait 8"));
+		string shown = Run("click MovieChat/Chat", "click MovieChat/Chat", "wait 1");
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
 	}
 }
