@@ -39,9 +39,11 @@ namespace GameServer
 				case "street":
 					return Ok(new
 					{
-						clothes = role.Clothes.Select(worn => new { id = worn.Key, clothes_id = worn.Value }).ToList(),
+						// What each girl wears (the wardrobe's choice).
+						clothes = WardrobeOf(role).Worn.Select(worn => new { id = worn.Key, clothes_id = worn.Value }).ToList(),
 						npc = state.Liking.Keys.Where(girl => girl > 1002).Select(girl => new { girlid = girl, felling = state.Liking[girl], fellingfull = 100, day = state.Finished.Count }).ToList(),
-						places = Enumerable.Range(1, PlaceNames.Length).Select(place => StreetPlace(state, place)).ToList()
+						// The places where a story event waits (the page says "nothing happens" at the others).
+						places = Enumerable.Range(1, PlaceNames.Length).Select(place => StreetPlace(state, place)).Where(place => place != null).ToList()
 					});
 				case "street/unlock_event":
 					// The places of the earlier events still to play: the event opens once they are done.
@@ -81,10 +83,11 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The place with its first story event still to play, or null when none waits there.</summary>
 		private object StreetPlace(StreetState state, int place)
 		{
 			int eventId = StoryEvents().Where(e => EventPlace(e) == place && !state.Finished.Contains(e)).DefaultIfEmpty(0).Min();
-			return new { id = place, name = PlaceNames[place - 1], is_refresh = 0, street_event = eventId == 0 ? null : new { event_id = eventId, is_locked = IsLocked(state, eventId) ? 1 : 0 } };
+			return eventId == 0 ? null : new { id = place, name = PlaceNames[place - 1], is_refresh = 1, street_event = new { event_id = eventId, is_locked = IsLocked(state, eventId) ? 1 : 0 } };
 		}
 
 		private bool IsLocked(StreetState state, int eventId)
