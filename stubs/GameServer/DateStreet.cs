@@ -39,8 +39,7 @@ namespace GameServer
 				case "street":
 					return Ok(new
 					{
-						// What each girl wears (the wardrobe's choice).
-						clothes = WardrobeOf(role).Worn.Select(worn => new { id = worn.Key, clothes_id = worn.Value }).ToList(),
+						clothes = Outfits(role).Select(worn => new { id = worn.Key, clothes_id = worn.Value }).ToList(),
 						npc = state.Liking.Keys.Where(girl => girl > 1002).Select(girl => new { girlid = girl, felling = state.Liking[girl], fellingfull = 100, day = state.Finished.Count }).ToList(),
 						// The places where a story event waits (the page says "nothing happens" at the others).
 						places = Enumerable.Range(1, PlaceNames.Length).Select(place => StreetPlace(state, place)).Where(place => place != null).ToList()
@@ -81,6 +80,25 @@ namespace GameServer
 					return Ok(0);
 			}
 			return null;
+		}
+
+		/// <summary>What each role of the street wears: a girl what her wardrobe put on, a role the wardrobe does not dress
+		/// (a street npc) her first outfit of the clothes config, whose ids count the roles in RoleDressAttr's order by the
+		/// hundred (101.. the first role, 201.. the second).</summary>
+		private Dictionary<int, int> Outfits(Role role)
+		{
+			Dictionary<int, int> worn = new Dictionary<int, int>(WardrobeOf(role).Worn);
+			List<int> outfits = ReadConfig("ClothesConfig").EnumerateObject().Select(dress => dress.Value.GetProperty("DressID").GetInt32()).OrderBy(id => id).ToList();
+			int position = 0;
+			foreach (JsonProperty attr in ReadConfig("RoleDressAttr").EnumerateObject())
+			{
+				position++;
+				int roleId = attr.Value.GetProperty("RoleID").GetInt32();
+				int first = outfits.FirstOrDefault(id => id / 100 == position);
+				if (!worn.ContainsKey(roleId) && first != 0)
+					worn[roleId] = first;
+			}
+			return worn;
 		}
 
 		/// <summary>The place with its first story event still to play, or null when none waits there.</summary>
