@@ -22,7 +22,14 @@ namespace GameServer
 		{
 			public readonly HashSet<int> Finished = new HashSet<int>();
 			public readonly Dictionary<int, int> Liking = new Dictionary<int, int>();
+			/// <summary>The day of the calls counted in CallsUsed.</summary>
+			public long CallsDay = -1;
+			public int CallsUsed;
 		}
+
+		/// <summary>The phone calls a day holds; the ones past it cost gems, each dearer.</summary>
+		private const int CallsADay = 3;
+		private static readonly int[] ExtraCallPrices = { 20, 40, 80, 160, 320 };
 
 		private readonly Dictionary<Role, StreetState> m_Street = new Dictionary<Role, StreetState>();
 
@@ -40,7 +47,7 @@ namespace GameServer
 					return Ok(new
 					{
 						clothes = Outfits(role).Select(worn => new { id = worn.Key, clothes_id = worn.Value }).ToList(),
-						npc = state.Liking.Keys.Where(girl => girl > 1002).Select(girl => new { girlid = girl, felling = state.Liking[girl], fellingfull = 100, day = state.Finished.Count }).ToList(),
+						npc = StreetNpcs(state),
 						// The places where a story event waits (the page says "nothing happens" at the others).
 						places = Enumerable.Range(1, PlaceNames.Length).Select(place => StreetPlace(state, place)).Where(place => place != null).ToList()
 					});
@@ -72,6 +79,36 @@ namespace GameServer
 					if (!Handlers.Spend(role.Session, role, cost[0].GetString() != "0", cost[1].GetInt32()))
 						return Error(402, "货币不足");
 					return Ok(new { gold = role.Data.Gold, gem = role.Data.Gem });
+				case "mobile/address_book":
+					// The street girls met in a story event (npc) can be called.
+					if (state.CallsDay != Handlers.Today)
+					{
+						state.CallsDay = Handlers.Today;
+						state.CallsUsed = 0;
+					}
+					return Ok(new { all_times = CallsADay, used_times = state.CallsUsed, npc = StreetNpcs(state) });
+				case "mobile/call_npc":
+					// A call plays the first story event the girl takes part in; past the day's calls it costs gems.
+					int npcId;
+					int.TryParse(request["npc_id"], out npcId);
+					if (!state.Liking.ContainsKey(npcId) || npcId <= 1002)
+						return Error(404, "联系人不存在");
+					if (state.CallsDay != Handlers.Today)
+					{
+						state.CallsDay = Handlers.Today;
+						state.CallsUsed = 0;
+					}
+					int extra = state.CallsUsed - CallsADay;
+					if (extra >= 0 && !Handlers.Spend(role.Session, role, true, ExtraCallPrices[Math.Min(extra, ExtraCallPrices.Length - 1)]))
+						return Error(402, "宝石不足");
+					state.CallsUsed++;
+					return Ok(new { event_id = StoryEvents().First(e => JsonSerializer.Deserialize<int[]>(StoryEvent(e).GetProperty("StoryDialog_RoleID").GetString()).Contains(npcId)) });
+				case "mobile/wechat_messages":
+					// No girl has written yet: the chats are empty.
+					return Ok(new object[0]);
+				case "user/guide/start":
+				case "user/guide/finish":
+					return Ok(request["guide_type"]);
 				case "activities":
 					// No timed activity runs on this server: the list is empty (the street's promotion stays closed).
 					return Ok(new object[0]);
@@ -80,6 +117,12 @@ namespace GameServer
 					return Ok(0);
 			}
 			return null;
+		}
+
+		/// <summary>The street girls (not the player's own) met in a story event, with their liking.</summary>
+		private static List<object> StreetNpcs(StreetState state)
+		{
+			return state.Liking.Keys.Where(girl => girl > 1002).Select(girl => (object)new { girlid = girl, felling = state.Liking[girl], fellingfull = 100, day = state.Finished.Count }).ToList();
 		}
 
 		/// <summary>What each role of the street wears: a girl what her wardrobe put on, a role the wardrobe does not dress

@@ -70,13 +70,19 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
 	}
 
+	// Opens the street as a first visit does: the notice that it opened, the page's tips, the guide's two steps.
+	static void OpenStreet()
+	{
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+	}
+
 	// The street opens past day 9: a locked event sends the player to the place of the one before it; that event plays to
 	// its end, with a paid choice (its liking counted by the server), and the next event opens.
 	[Fact]
 	public void StreetStoryEventPlaysToItsEnd()
 	{
-		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1");
-		Assert.Contains("\"请前往解锁咖啡店\"", Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1", "click Places/Ktv/Tap", "wait 2"));
+		OpenStreet();
+		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
 		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click OkButton", "click Places/Cafe/Tap", "wait 3"));
 		Assert.Contains("\"该怎么回答呢？\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2", "click UIStreetDialog(Clone)/Dialog", "wait 2"));
 		Assert.Contains("\"请你喝一杯（50金币）\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2"));
@@ -87,5 +93,28 @@ public class DateStreetTests : System.IDisposable
 		string shown = Run("click Places/Ktv/Tap", "wait 3");
 		Assert.DoesNotContain("请前往解锁", shown);
 		Assert.Contains("UIStreetDialog(Clone)", shown);
+	}
+
+	// Story 1 with its free answer, then story 2 (the shop keeper's tap game left alone): the phone opens.
+	string PlayFirstStories()
+	{
+		string dialog = "click UIStreetDialog(Clone)/Dialog";
+		Run("click Places/Cafe/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 2", "click Answer1", "wait 3", dialog, "wait 3");
+		return Run("click Places/Ktv/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 12", dialog, "wait 3");
+	}
+
+	// The phone, once a street girl was met, lists her among the contacts with the day's calls; a call rings and then
+	// plays her story event.
+	[Fact]
+	public void PhoneCallsAStreetGirlAndHerStoryPlays()
+	{
+		OpenStreet();
+		Assert.Contains("\"手机来啦！\"", PlayFirstStories());
+		string shown = Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		Assert.Contains("\"剩余通话次数：3/3次\"", shown);
+		Assert.Contains("Name \"店长\"", shown);
+		Assert.Contains("\"店长拨通中", Run("click Contact/Call", "wait 3"));
+		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("wait 8"));
+		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
 	}
 }
