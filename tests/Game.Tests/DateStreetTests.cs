@@ -15,18 +15,27 @@ public class DateStreetTests : System.IDisposable
 		server.Store.StartingGuideStep = 210;
 		LoginTests.ResetStatics();
 		System.Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice) and past day 9.
+		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice).
 		Directory.CreateDirectory(data);
 		File.WriteAllText(Path.Combine(data, "device-id"), "datestreet");
 		role = server.Store.VisitorRole("internal:datestreet00");
-		role.Girls[0].Day = 12;
+	}
+
+	// Logs in as the visitor whose first girl is at the given day and reaches the main screen (its videos, from then on,
+	// last the seconds given).
+	void Enter(byte day = 12, string videoSeconds = null, string settle = "wait 10")
+	{
+		role.Girls[0].Day = day;
 		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
+		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3");
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", videoSeconds);
+		Run("click StartGameBtn", settle);
 	}
 
 	public void Dispose()
 	{
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", null);
 		Player.Stop();
 		server.Stop();
 		Directory.Delete(data, true);
@@ -44,6 +53,7 @@ public class DateStreetTests : System.IDisposable
 	[Fact]
 	public void CalendarShowsTheMonthAndItsSpecialDay()
 	{
+		Enter();
 		string shown = Run("click Canvas/Side/Calendar", "wait 2", "click NextMask", "wait 1");
 		Assert.Contains("Month \"六月\"", shown);
 		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
@@ -56,6 +66,7 @@ public class DateStreetTests : System.IDisposable
 	[Fact]
 	public void PhoneDateToTheCafePlaysItsScript()
 	{
+		Enter();
 		Assert.Contains("\"约会次数: 3/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
 		Assert.Contains("\"咖啡店\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3"));
 		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click Place2(Clone)", "wait 3"));
@@ -81,6 +92,7 @@ public class DateStreetTests : System.IDisposable
 	[Fact]
 	public void StreetStoryEventPlaysToItsEnd()
 	{
+		Enter();
 		OpenStreet();
 		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
 		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click OkButton", "click Places/Cafe/Tap", "wait 3"));
@@ -108,6 +120,7 @@ public class DateStreetTests : System.IDisposable
 	[Fact]
 	public void PhoneCallsAStreetGirlAndHerStoryPlays()
 	{
+		Enter();
 		OpenStreet();
 		Assert.Contains("\"手机来啦！\"", PlayFirstStories());
 		string shown = Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
@@ -116,5 +129,16 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"店长拨通中", Run("click Contact/Call", "wait 3"));
 		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("wait 8"));
 		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
+	}
+
+	// A girl's first day opens with her movie: its subtitles show in turn along it, and at its end the choice it asks.
+	[Fact]
+	public void MovieShowsItsSubtitlesThenItsChoice()
+	{
+		Enter(0, "7", "wait 2");
+		Assert.Contains("Dialogue \"啊，我的书……\"", Run("wait 1"));
+		Assert.Contains("Dialogue \"（要不要帮她捡起来呢？）\"", Run("wait 3"));
+		Assert.DoesNotContain("\"帮她捡起书\"", Run("wait 1"));
+		Assert.Contains("\"帮她捡起书\"", Run("wait 3"));
 	}
 }

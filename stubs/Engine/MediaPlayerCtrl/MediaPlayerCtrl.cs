@@ -1,6 +1,7 @@
 // Stand-in for the MediaPlayerCtrl video player plugin. There is no picture or sound here: a loaded
-// video reports that it is ready on the next frame; once played it reports its first frame, and on
-// the frame after that its end (OnEnd), through the component's own Update.
+// video reports that it is ready on the next frame; once played it reports its first frame, and its end
+// (OnEnd) on the frame after that, or once it has played the seconds the setting ENGINE_VIDEO_SECONDS gives
+// (a video's length, so that what runs along it, e.g. subtitles, shows), through the component's own Update.
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -91,6 +92,12 @@ public class MediaPlayerCtrl : MonoBehaviour
     {
     }
 
+    private static float Length()
+    {
+        float seconds;
+        return float.TryParse(System.Environment.GetEnvironmentVariable("ENGINE_VIDEO_SECONDS"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds) ? seconds : 0f;
+    }
+
     /// <summary>
     /// The playing position in milliseconds.
     /// </summary>
@@ -120,7 +127,7 @@ public class MediaPlayerCtrl : MonoBehaviour
                     OnVideoFirstFrameReady();
                 }
             }
-            else
+            else if (mPlayedSeconds >= Length())
             {
                 mState = State.Ended;
                 if (OnEnd != null)
