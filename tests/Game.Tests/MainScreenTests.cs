@@ -8,10 +8,14 @@ using Xunit;
 public class MainScreenTests : IDisposable
 {
 	protected GameServer.Server server = GameServer.Server.Start();
-	string data = Path.Combine(Path.GetTempPath(), "maintests-" + Guid.NewGuid().ToString("N"));
+	protected string data = Path.Combine(Path.GetTempPath(), "maintests-" + Guid.NewGuid().ToString("N"));
 
-	public MainScreenTests()
+	public MainScreenTests() { Launch(); }
+
+	// Starts the game as a fresh process would (the device's data folder is kept) and waits for the login screen.
+	protected void Launch()
 	{
+		Player.Stop();
 		LoginTests.ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		Player.FrameMilliseconds = 4;
@@ -22,6 +26,7 @@ public class MainScreenTests : IDisposable
 	public void Dispose()
 	{
 		Player.Stop();
+		LoginTests.ResetStatics();
 		server.Stop();
 		Directory.Delete(data, true);
 	}
@@ -42,11 +47,79 @@ public class MainScreenTests : IDisposable
 		return Run("click StartGameBtn", "wait 10");
 	}
 
-	// The same past the tutorial.
+	// The same past the tutorial, through the opening movie's choice to the first day.
 	protected string ToMainScreen()
 	{
 		server.Store.StartingGuideStep = 210;
-		return NewRoleToMainScreen();
+		NewRoleToMainScreen();
+		return Run("click YesButton", "wait 6");
+	}
+
+	// The next start of the game: the notice closed, quick login, the first girl, the main screen.
+	protected string Relaunch()
+	{
+		Launch();
+		Run("click ConfirmButton", "click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3");
+		return Run("click StartGameBtn", "wait 10");
+	}
+
+	// A message the server sends this role on its own.
+	protected void Push(byte main, byte sub, ProtocolBuffer.IExtensible message)
+	{
+		lock (server.Store) Role().Session.Send(main, sub, message);
+	}
+
+	[Fact]
+	public void TutorialAdvancesOnClicksFromANewRoleAndIsSaved()
+	{
+		NewRoleToMainScreen();
+		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
+		Assert.Equal(5, Role().Newbie);
+		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
+		string shown = Run("click TipFrame", "wait 1");
+		Assert.Contains("TiShiParObj(Clone)", shown);
+		Assert.Contains("<color=#3bfe52>任务</color>", shown);
+	}
+
+	[Fact]
+	public void NoticeBoardShowsAtLoginAndCloses()
+	{
+		Assert.Contains("Text \"欢迎来到游戏！", Player.Execute("show"));
+		Assert.DoesNotContain("NoticeCanvas", Run("click ConfirmButton"));
+	}
+
+	[Fact]
+	public void ServerPushesUpdateTheTopBarAndShowTheFeelingScore()
+	{
+		ToMainScreen();
+		lock (server.Store)
+		{
+			GameServer.Handlers.Grant(Role().Session, Role(), 1, 250);
+			GameServer.Handlers.Grant(Role().Session, Role(), 2, -20);
+			GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 30);
+		}
+		Push(3, 12, new ProtoMain.STC_UpdateAttrValue { type = 2, value = 7 });
+		string shown = Run("wait 1");
+		Assert.Contains("Gold \"1250\"", shown);
+		Assert.Contains("Gem \"30\"", shown);
+		Assert.Contains("increaseParticl(Clone)", shown);
+		Assert.Equal(30, GameMain.Girl_Feeling);
+		Assert.Equal(7, (int)GameMain.m_RoleData.BinaryData.ys_value);
+	}
+
+	[Fact]
+	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
+	{
+		ToMainScreen();
+		Role().GirlData[0].Girl_Progress = -1;
+		Relaunch();
+		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 100);
+		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
+		Assert.Contains("\"雨天的伞\"", Run("click OkButton", "wait 1"));
+		Run("wait 8");
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
+		Assert.Equal(2, Role().Girls[0].Day);
+		Assert.Equal(2, GameMain.m_GirlInfo[0].Day);
 	}
 
 	[Fact]
