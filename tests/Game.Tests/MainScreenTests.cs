@@ -108,6 +108,21 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void MoneyUpdateRaisingTheVipLevelShowsThePopup()
+	{
+		ToMainScreen();
+		Commons.Instance.SetLvM();
+		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 6 });
+		string shown = Run("wait 3");
+		Assert.Contains("Title \"会员1级\"", shown);
+		Assert.Contains("Title \"1级解锁功能\"", shown);
+		Assert.Contains("\"+4\"", shown);
+		Assert.DoesNotContain("VipUpCanvas", Run("click Cancel"));
+		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 7 });
+		Assert.DoesNotContain("VipUpCanvas", Run("wait 1"));
+	}
+
+	[Fact]
 	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
 	{
 		ToMainScreen();
