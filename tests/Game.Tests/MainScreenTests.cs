@@ -123,6 +123,23 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void RewardedAdFinishesATaskAndThenCoolsDown()
+	{
+		const string Task = "MissionCanvas(Clone)/Scroll/Grid/Mission(Clone)/Btns/";
+		ToMainScreen();
+		Role().Girls[0].Day = 6;
+		Relaunch();
+		Run("click MIBtn", "wait 3", "click " + Task + "StartWorkBtn", "wait 1");
+		Assert.Contains("Label \"看广告立即完成\"", Run("click " + Task + "ImmiditlyBtn", "wait 1"));
+		Run("click CancelButton", "wait 3");
+		Assert.Equal(1u, Role().Current.TaskData.starttime);
+		Run("click " + Task + "GetRewardBtn", "wait 2", "click " + Task + "StartWorkBtn", "wait 1");
+		Assert.Contains("Label \"广告缓冲", Run("click " + Task + "ImmiditlyBtn", "wait 1"));
+		Run("click CancelButton", "wait 3");
+		Assert.NotEqual(1u, Role().Current.TaskData.starttime);
+	}
+
+	[Fact]
 	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
 	{
 		ToMainScreen();

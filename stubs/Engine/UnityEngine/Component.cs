@@ -42,6 +42,8 @@ namespace UnityEngine
 				enabledField = value;
 				if (gameObjectField != null && gameObjectField.activeInHierarchy && Frames.IsAwake(this))
 					Frames.Call(this, value ? "OnEnable" : "OnDisable");
+				// An Animator switched on plays its default state, whose events then fire.
+				if (value && this is Animator) Views.FireAnimationEvents(this, "", null);
 			}
 		}
 		public bool isActiveAndEnabled { get { return enabledField && gameObjectField.activeInHierarchy; } }

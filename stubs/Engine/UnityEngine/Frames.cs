@@ -76,7 +76,12 @@ namespace UnityEngine
 				Call(c, "Awake");
 				toStart.Add(c);
 			}
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
+			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy)
+			{
+				Call(c, "OnEnable");
+				// An Animator that comes on plays its default state, whose events then fire.
+				if (c is Animator) Views.FireAnimationEvents((Animator)c, "", null);
+			}
 		}
 
 		// The object (now active in the hierarchy) wakes or re-enables the components of its active subtree.
