@@ -82,6 +82,20 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void StudyGuideRunsOnTheFirstVisitOnly()
+	{
+		ToMainScreen();
+		Role().Girls[0].Day = 6;
+		Relaunch();
+		Assert.Contains("\"德智体全面发展才能获得女孩的芳心，让我们开始充电学习知识吧\"", Run("click StudyBtn", "wait 3"));
+		Assert.Contains("\"点击开始学习，可以获得能力提升\"", Run("click NextMask"));
+		Assert.Contains("\"约会中会不断出现能力考验，要时常记得提升自己的能力噢！\"", Run("click NextMask"));
+		Assert.DoesNotContain("BackFrame", Run("click NextMask"));
+		Relaunch();
+		Assert.DoesNotContain("GuideCanvas", Run("click StudyBtn", "wait 3"));
+	}
+
+	[Fact]
 	public void NoticeBoardShowsAtLoginAndCloses()
 	{
 		Assert.Contains("Text \"欢迎来到游戏！", Player.Execute("show"));
