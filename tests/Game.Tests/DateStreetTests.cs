@@ -61,8 +61,9 @@ public class DateStreetTests : System.IDisposable
 		Assert.DoesNotContain("CalendarCanvas", Run("click CalendarReturn", "wait 2"));
 	}
 
-	// The phone calls the girl, she is invited to the café (its price paid), and the date script plays: a paid choice
-	// and its reply, the judged line's branch from the role's skills, then the main screen again.
+	// The phone calls the girl, she is invited to the café (its price paid; the place's voices downloaded first), and the
+	// date script plays: a voiced line, a paid choice and its reply, the judged line's branch from the role's skills, then
+	// the main screen again.
 	[Fact]
 	public void PhoneDateToTheCafePlaysItsScript()
 	{
@@ -71,7 +72,10 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"咖啡店\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3"));
 		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click Place2(Clone)", "wait 3"));
 		Assert.Contains("\"来到了咖啡店。\"", Run("click MovieChat/Chat", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3"));
-		Assert.Contains("\"2.我请客吧(50金币)\"", Run("click MovieChat/Chat", "click MovieChat/Chat"));
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/VoiceChat/DateVoice/1001_1_1.mp3")));
+		Assert.Contains("\"这里的拿铁很有名哦。\"", Run("click MovieChat/Chat", "wait 1"));
+		Assert.Equal("1001_1_1", GameObject.Find("DateTimeCanvas/mAudioSourceObj").GetComponent<AudioSource>().clip.name);
+		Assert.Contains("\"2.我请客吧(50金币)\"", Run("click MovieChat/Chat"));
 		Assert.Contains("\"真的吗？谢谢你！\"", Run("click MovieChat/Select/Option2", "wait 1"));
 		Assert.Equal(850u, role.Data.Gold);
 		Assert.Equal(1, role.Data.BinaryData.yh_count);
