@@ -55,6 +55,12 @@ namespace GameServer
 					break;
 				case 601: // invite: 1 when the dates of the day are used up (an extra date)
 					ProtoDate.CTS_InviteGirl invite = Read<ProtoDate.CTS_InviteGirl>(body);
+					// A bought date (1) costs three fifths of the date job's heart plus 10 gems per one bought before.
+					string[] dateTask = store.Data.Row("task", 8);
+					if (invite.type == 1 && (dateTask == null || !Spend(session, role, true, int.Parse(dateTask[3]) / 5 * 3 + 10 * binary.yh_add)))
+						return;
+					if (invite.type == 1)
+						binary.yh_add++;
 					binary.Girl_DatePlace = invite.placid;
 					session.Send(6, 2, new ProtoDate.STC_InviteGirl { result = (byte)(binary.yh_count >= VipValue(store, role, "yh") ? 1 : 0) });
 					break;

@@ -85,6 +85,23 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
 	}
 
+	// With the day's dates used up, a place offers a bought date; its gems are paid and the girl is invited. A place
+	// still locked tells what it needs.
+	[Fact]
+	public void UsedUpDatesOfferABoughtOneAndALockedPlaceTellsWhy()
+	{
+		role.Data.BinaryData.yh_count = 3;
+		Enter();
+		Assert.Contains("\"约会次数: 0/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		Assert.Contains("\"抱歉，文化值需要达到30才能开启。\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3", "click Lock"));
+		string shown = Run("click PlaceChooseCanvas(Clone)/Tip", "click Place2(Clone)", "wait 1");
+		Assert.Contains("\"妹子已经累了，明天再说吧～\"", shown);
+		Assert.Contains("Price \"30\"", shown);
+		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click BuyBtn", "wait 3"));
+		Assert.Equal(20u, role.Data.Gem);
+		Assert.Equal(1, role.Data.BinaryData.yh_add);
+	}
+
 	// Opens the street as a first visit does: the notice that it opened, the page's tips, the guide's two steps.
 	static void OpenStreet()
 	{
