@@ -99,8 +99,14 @@ namespace GameServer
 						list.Add(new Collect_Item { id = collect.id, type = 1, count = 1 });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = collect.type, id = collect.id, value = 1 });
 					break;
-				case 608:
+				case 608: // the special date of the girl's day (calendar table of the girl: day, place), once a day
+					string[] special = girl == null ? null : store.Data.Table("calendar" + girl.GirlId).Find(r => r[0] == role.CurrentInfo.Day.ToString());
+					if (special == null || role.CurrentInfo.Activity != 0)
+						return;
 					DateChoices.Remove(role);
+					binary.Girl_DatePlace = byte.Parse(special[1]);
+					binary.Girl_DatePath = 0;
+					role.CurrentInfo.Activity = 1;
 					session.Send(6, 9, new ProtoDate.STC_Calendar { placeid = binary.Girl_DatePlace, id = binary.Girl_DatePath });
 					break;
 				case 701: // open a work job (work table: id,name,pic,time,reward,zjf,type1,value1,type2,value2): its stats, then its agent fee in gold

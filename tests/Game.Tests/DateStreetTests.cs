@@ -162,4 +162,18 @@ public class DateStreetTests : System.IDisposable
 		Assert.DoesNotContain("\"帮她捡起书\"", Run("wait 1"));
 		Assert.Contains("\"帮她捡起书\"", Run("wait 3"));
 	}
+
+	// On a day the girl's calendar marks, the special date button plays that day's date script once; an answer she
+	// dislikes ends it at once.
+	[Fact]
+	public void SpecialDatePlaysOnItsDayOnce()
+	{
+		Enter(4);
+		Assert.Contains("\"特别的日子，来到了海边。\"", Run("click Canvas/Side/SpEvent", "wait 3"));
+		Assert.Contains("\"2.今天是什么日子？\"", Run("click MovieChat/Chat", "wait 1", "click MovieChat/Chat", "wait 1"));
+		string shown = Run("click MovieChat/Select/Option2", "wait 2");
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.DoesNotContain("SpEvent", shown);
+		Assert.Equal(1, role.Girls[0].Activity);
+	}
 }
