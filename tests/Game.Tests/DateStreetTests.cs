@@ -15,18 +15,27 @@ public class DateStreetTests : System.IDisposable
 		server.Store.StartingGuideStep = 210;
 		LoginTests.ResetStatics();
 		System.Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice) and past day 9.
+		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice).
 		Directory.CreateDirectory(data);
 		File.WriteAllText(Path.Combine(data, "device-id"), "datestreet");
 		role = server.Store.VisitorRole("internal:datestreet00");
-		role.Girls[0].Day = 12;
+	}
+
+	// Logs in as the visitor whose first girl is at the given day and reaches the main screen (its videos, from then on,
+	// last the seconds given).
+	void Enter(byte day = 12, string videoSeconds = null, string settle = "wait 10")
+	{
+		role.Girls[0].Day = day;
 		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
+		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3");
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", videoSeconds);
+		Run("click StartGameBtn", settle);
 	}
 
 	public void Dispose()
 	{
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", null);
 		Player.Stop();
 		server.Stop();
 		Directory.Delete(data, true);
@@ -39,13 +48,132 @@ public class DateStreetTests : System.IDisposable
 		return output + Player.Execute("show");
 	}
 
+	// The calendar shows the month the girl's day falls in, numbered from its first weekday; a tap on the special day
+	// tells what happens on it, and the back button returns to the main screen.
 	[Fact]
-	public void Probe()
+	public void CalendarShowsTheMonthAndItsSpecialDay()
 	{
-		System.Console.Error.WriteLine("P1 " + Run("click Canvas/Btns/PhoneBtn", "wait 3"));
-		System.Console.Error.WriteLine("P2 " + Run("click CallBtn", "wait 10"));
-		System.Console.Error.WriteLine("P3 " + Run("click Place(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P4 " + Run("click Place2(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P5 " + Run("click MovieChat/NextButton", "click MovieChat/NextButton", "click MovieChat/NextButton", "wait 3"));
+		Enter();
+		string shown = Run("click Canvas/Side/Calendar", "wait 2", "click NextMask", "wait 1");
+		Assert.Contains("Month \"六月\"", shown);
+		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Contains("\"今天有特别的约会哦\"", Run("click CalendarCanvas(Clone)/Numbers/Day4"));
+		Assert.DoesNotContain("CalendarCanvas", Run("click CalendarReturn", "wait 2"));
+	}
+
+	// The phone calls the girl, she is invited to the café (its price paid; the place's voices downloaded first), and the
+	// date script plays: a voiced line, a paid choice and its reply, the judged line's branch from the role's skills, then
+	// the main screen again.
+	[Fact]
+	public void PhoneDateToTheCafePlaysItsScript()
+	{
+		Enter();
+		Assert.Contains("\"约会次数: 3/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		Assert.Contains("\"咖啡店\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3"));
+		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click Place2(Clone)", "wait 3"));
+		Assert.Contains("\"来到了咖啡店。\"", Run("click MovieChat/Chat", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3"));
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/VoiceChat/DateVoice/1001_1_1.mp3")));
+		Assert.Contains("\"这里的拿铁很有名哦。\"", Run("click MovieChat/Chat", "wait 1"));
+		Assert.Equal("1001_1_1", GameObject.Find("DateTimeCanvas/mAudioSourceObj").GetComponent<AudioSource>().clip.name);
+		Assert.Contains("\"2.我请客吧(50金币)\"", Run("click MovieChat/Chat"));
+		Assert.Contains("\"真的吗？谢谢你！\"", Run("click MovieChat/Select/Option2", "wait 1"));
+		Assert.Equal(850u, role.Data.Gold);
+		Assert.Equal(1, role.Data.BinaryData.yh_count);
+		Assert.Contains("\"嗯……今天还行吧。\"", Run("click MovieChat/Chat", "wait 8"));
+		string shown = Run("click MovieChat/Chat", "click MovieChat/Chat", "wait 1");
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
+	}
+
+	// With the day's dates used up, a place offers a bought date; its gems are paid and the girl is invited. A place
+	// still locked tells what it needs.
+	[Fact]
+	public void UsedUpDatesOfferABoughtOneAndALockedPlaceTellsWhy()
+	{
+		role.Data.BinaryData.yh_count = 3;
+		Enter();
+		Assert.Contains("\"约会次数: 0/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		Assert.Contains("\"抱歉，文化值需要达到30才能开启。\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3", "click Lock"));
+		string shown = Run("click PlaceChooseCanvas(Clone)/Tip", "click Place2(Clone)", "wait 1");
+		Assert.Contains("\"妹子已经累了，明天再说吧～\"", shown);
+		Assert.Contains("Price \"30\"", shown);
+		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click BuyBtn", "wait 3"));
+		Assert.Equal(20u, role.Data.Gem);
+		Assert.Equal(1, role.Data.BinaryData.yh_add);
+	}
+
+	// Opens the street as a first visit does: the notice that it opened, the page's tips, the guide's two steps.
+	static void OpenStreet()
+	{
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+	}
+
+	// The street opens past day 9: a locked event sends the player to the place of the one before it; that event plays to
+	// its end, with a paid choice (its liking counted by the server), and the next event opens.
+	[Fact]
+	public void StreetStoryEventPlaysToItsEnd()
+	{
+		Enter();
+		OpenStreet();
+		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
+		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click OkButton", "click Places/Cafe/Tap", "wait 3"));
+		Assert.Contains("\"该怎么回答呢？\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2", "click UIStreetDialog(Clone)/Dialog", "wait 2"));
+		Assert.Contains("\"请你喝一杯（50金币）\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2"));
+		Assert.Contains("\"嘿嘿，那就不客气啦。\"", Run("click Answer2", "wait 1", "click OkButton", "wait 3"));
+		Assert.Equal(950u, role.Data.Gold);
+		Assert.Contains("\"本次事件花费了50金币\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 3"));
+		Assert.DoesNotContain("UIStreetDialog(Clone)", Run("click OkButton", "wait 1"));
+		string shown = Run("click Places/Ktv/Tap", "wait 3");
+		Assert.DoesNotContain("请前往解锁", shown);
+		Assert.Contains("UIStreetDialog(Clone)", shown);
+	}
+
+	// Story 1 with its free answer, then story 2 (the shop keeper's tap game left alone): the phone opens.
+	string PlayFirstStories()
+	{
+		string dialog = "click UIStreetDialog(Clone)/Dialog";
+		Run("click Places/Cafe/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 2", "click Answer1", "wait 3", dialog, "wait 3");
+		return Run("click Places/Ktv/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 12", dialog, "wait 3");
+	}
+
+	// The phone, once a street girl was met, lists her among the contacts with the day's calls; a call rings and then
+	// plays her story event.
+	[Fact]
+	public void PhoneCallsAStreetGirlAndHerStoryPlays()
+	{
+		Enter();
+		OpenStreet();
+		Assert.Contains("\"手机来啦！\"", PlayFirstStories());
+		string shown = Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		Assert.Contains("\"剩余通话次数：3/3次\"", shown);
+		Assert.Contains("Name \"店长\"", shown);
+		Assert.Contains("\"店长拨通中", Run("click Contact/Call", "wait 3"));
+		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("wait 8"));
+		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
+	}
+
+	// A girl's first day opens with her movie: its subtitles show in turn along it, and at its end the choice it asks.
+	[Fact]
+	public void MovieShowsItsSubtitlesThenItsChoice()
+	{
+		Enter(0, "7", "wait 2");
+		Assert.Contains("Dialogue \"啊，我的书……\"", Run("wait 1"));
+		Assert.Contains("Dialogue \"（要不要帮她捡起来呢？）\"", Run("wait 3"));
+		Assert.DoesNotContain("\"帮她捡起书\"", Run("wait 1"));
+		Assert.Contains("\"帮她捡起书\"", Run("wait 3"));
+	}
+
+	// On a day the girl's calendar marks, the special date button plays that day's date script once; an answer she
+	// dislikes ends it at once.
+	[Fact]
+	public void SpecialDatePlaysOnItsDayOnce()
+	{
+		Enter(4);
+		Assert.Contains("\"特别的日子，来到了海边。\"", Run("click Canvas/Side/SpEvent", "wait 3"));
+		Assert.Contains("\"2.今天是什么日子？\"", Run("click MovieChat/Chat", "wait 1", "click MovieChat/Chat", "wait 1"));
+		string shown = Run("click MovieChat/Select/Option2", "wait 2");
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.DoesNotContain("SpEvent", shown);
+		Assert.Equal(1, role.Girls[0].Activity);
 	}
 }
