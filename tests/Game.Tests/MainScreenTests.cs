@@ -154,18 +154,20 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
+	public void FullAffectionAsksForTheNextDayDownloadsItsMovieAndUnlocksItsMemory()
 	{
 		ToMainScreen();
+		Role().Girls[0].Day = 6;
 		Role().GirlData[0].Girl_Progress = -1;
 		Relaunch();
-		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 100);
+		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 500);
 		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
-		Assert.Contains("\"雨天的伞\"", Run("click OkButton", "wait 1"));
-		Run("wait 8");
-		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
-		Assert.Equal(2, Role().Girls[0].Day);
-		Assert.Equal(2, GameMain.m_GirlInfo[0].Day);
+		Assert.Contains("\"误会\"", Run("click OkButton", "wait 1"));
+		Assert.Contains("Content \"恭喜解锁新的回忆！\"", Run("wait 4"));
+		Run("wait 4");
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));
+		Assert.Equal(7, Role().Girls[0].Day);
+		Assert.Equal(7, GameMain.m_GirlInfo[0].Day);
 	}
 
 	[Fact]
