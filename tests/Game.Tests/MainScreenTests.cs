@@ -70,15 +70,17 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialAdvancesOnClicksFromANewRoleAndIsSaved()
+	public void TutorialAdvancesOnClicksFromANewRoleAndIsRestoredAtTheNextLogin()
 	{
 		NewRoleToMainScreen();
 		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
 		Assert.Equal(5, Role().Newbie);
+		Assert.Equal(1, GameMain.m_GirlInfo[0].Day);
 		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
 		string shown = Run("click TipFrame", "wait 1");
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
+		Assert.Contains("我是你的好兄弟", Relaunch());
 	}
 
 	[Fact]
