@@ -98,6 +98,14 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void TappingTheMainScreenShowsAHeartThatGoes()
+	{
+		ToMainScreen();
+		Assert.Contains("touchheart(Clone) [HeartDestroy]", Run("click BackGround"));
+		Assert.DoesNotContain("touchheart", Run("wait 3"));
+	}
+
+	[Fact]
 	public void NoticeBoardShowsAtLoginAndCloses()
 	{
 		Assert.Contains("Text \"欢迎来到游戏！", Player.Execute("show"));
