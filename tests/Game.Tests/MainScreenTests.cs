@@ -135,7 +135,6 @@ public class MainScreenTests : IDisposable
 	public void MoneyUpdateRaisingTheVipLevelShowsThePopup()
 	{
 		ToMainScreen();
-		Commons.Instance.SetLvM();
 		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 6 });
 		string shown = Run("wait 3");
 		Assert.Contains("Title \"会员1级\"", shown);
