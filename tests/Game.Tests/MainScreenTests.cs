@@ -70,15 +70,17 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialAdvancesOnClicksFromANewRoleAndIsSaved()
+	public void TutorialAdvancesOnClicksFromANewRoleAndIsRestoredAtTheNextLogin()
 	{
 		NewRoleToMainScreen();
 		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
 		Assert.Equal(5, Role().Newbie);
+		Assert.Equal(1, GameMain.m_GirlInfo[0].Day);
 		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
 		string shown = Run("click TipFrame", "wait 1");
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
+		Assert.Contains("我是你的好兄弟", Relaunch());
 	}
 
 	[Fact]
@@ -93,6 +95,14 @@ public class MainScreenTests : IDisposable
 		Assert.DoesNotContain("BackFrame", Run("click NextMask"));
 		Relaunch();
 		Assert.DoesNotContain("GuideCanvas", Run("click StudyBtn", "wait 3"));
+	}
+
+	[Fact]
+	public void TappingTheMainScreenShowsAHeartThatGoes()
+	{
+		ToMainScreen();
+		Assert.Contains("touchheart(Clone) [HeartDestroy]", Run("click BackGround"));
+		Assert.DoesNotContain("touchheart", Run("wait 3"));
 	}
 
 	[Fact]
@@ -125,7 +135,6 @@ public class MainScreenTests : IDisposable
 	public void MoneyUpdateRaisingTheVipLevelShowsThePopup()
 	{
 		ToMainScreen();
-		Commons.Instance.SetLvM();
 		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 6 });
 		string shown = Run("wait 3");
 		Assert.Contains("Title \"会员1级\"", shown);
@@ -154,18 +163,20 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
+	public void FullAffectionAsksForTheNextDayDownloadsItsMovieAndUnlocksItsMemory()
 	{
 		ToMainScreen();
+		Role().Girls[0].Day = 6;
 		Role().GirlData[0].Girl_Progress = -1;
 		Relaunch();
-		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 100);
+		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 500);
 		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
-		Assert.Contains("\"雨天的伞\"", Run("click OkButton", "wait 1"));
-		Run("wait 8");
-		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
-		Assert.Equal(2, Role().Girls[0].Day);
-		Assert.Equal(2, GameMain.m_GirlInfo[0].Day);
+		Assert.Contains("\"误会\"", Run("click OkButton", "wait 1"));
+		Assert.Contains("Content \"恭喜解锁新的回忆！\"", Run("wait 4"));
+		Run("wait 4");
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));
+		Assert.Equal(7, Role().Girls[0].Day);
+		Assert.Equal(7, GameMain.m_GirlInfo[0].Day);
 	}
 
 	[Fact]
