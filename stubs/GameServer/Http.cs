@@ -104,6 +104,7 @@ namespace GameServer
 			}
 			catch (SocketException) { }
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }
 		}
 
 		private void Serve(TcpClient client)

@@ -54,12 +54,12 @@ public class ActivityTests : IDisposable
 		new GameObject("Canvas").transform.SetParent(camera.transform);
 	}
 
-	// The draw page as the wardrobe's draw button opens it.
+	// The draw page from the wardrobe (the street opens the wardrobe page).
 	string OpenDraw()
 	{
 		Reconnect();
-		new GameObject("ClothCardsBtn").AddComponent<ClothCardsBtn>();
-		return Until("UIDrawMain", "click ClothCardsBtn");
+		PribeZa.UI.TTUIPage.ShowPage<UIClothMainPage>();
+		return Until("UIDrawMain", "wait 1", "click UIClothMainPage(Clone)/CardsBtn");
 	}
 
 	// Runs the commands, then frames until what the game shows matches the pattern (replies come in real time).
@@ -89,6 +89,7 @@ public class ActivityTests : IDisposable
 		string shown = Run("click OpenButton", "wait 2");
 		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+\"", shown);
 		Assert.Contains("\"购买一个甜点\\n20钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton"));
+		Assert.DoesNotContain("UIDrawMain", Run("click UIDrawMain(Clone)/CloseButton"));
 	}
 
 	[Fact]
@@ -122,21 +123,25 @@ public class ActivityTests : IDisposable
 		Assert.DoesNotContain("UIActivityGetFelicity", Run("wait 4"));
 	}
 
-	// The culture center as the street opens it, once its ranking and likes arrived.
+	// The culture center as the street opens it (the street's configs loaded), once its likes and their prizes arrived.
 	string OpenCultureCenter()
 	{
 		Reconnect();
 		GameMain.m_RoleData.Gold = role.Data.Gold = 5000;
+		bool loaded = false;
+		StreetDataMgr.Instance.InitData(() => loaded = true);
+		for (int i = 0; i < 100 && !loaded; i++)
+			Pause();
 		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
-		return Until("Praises \"\\d", "wait 0.1");
+		return Until("Name \"\\w+碎片\"", "wait 0.1");
 	}
 
 	[Fact]
 	public void ALikeShowsTheFragmentItWon()
 	{
 		OpenCultureCenter();
-		string shown = Until("UIGetPropShowListPage", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn");
-		Assert.Matches("Name \"\\w+碎片\"", shown);
+		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
+		Assert.Matches(won, Until(won, "click UICultureCenterMainPage(Clone)/Gold/LikeBtn"));
 		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));
 	}
 
