@@ -39,13 +39,82 @@ public class DateStreetTests : System.IDisposable
 		return output + Player.Execute("show");
 	}
 
+	// The calendar shows the month the girl's day falls in, numbered from its first weekday; a tap on the special day
+	// tells what happens on it, and the back button returns to the main screen.
 	[Fact]
-	public void Probe()
+	public void CalendarShowsTheMonthAndItsSpecialDay()
 	{
-		System.Console.Error.WriteLine("P1 " + Run("click Canvas/Btns/PhoneBtn", "wait 3"));
-		System.Console.Error.WriteLine("P2 " + Run("click CallBtn", "wait 10"));
-		System.Console.Error.WriteLine("P3 " + Run("click Place(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P4 " + Run("click Place2(Clone)", "wait 3"));
-		System.Console.Error.WriteLine("P5 " + Run("click MovieChat/NextButton", "click MovieChat/NextButton", "click MovieChat/NextButton", "wait 3"));
+		string shown = Run("click Canvas/Side/Calendar", "wait 2", "click NextMask", "wait 1");
+		Assert.Contains("Month \"六月\"", shown);
+		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Contains("\"今天有特别的约会哦\"", Run("click CalendarCanvas(Clone)/Numbers/Day4"));
+		Assert.DoesNotContain("CalendarCanvas", Run("click CalendarReturn", "wait 2"));
+	}
+
+	// The phone calls the girl, she is invited to the café (its price paid), and the date script plays: a paid choice
+	// and its reply, the judged line's branch from the role's skills, then the main screen again.
+	[Fact]
+	public void PhoneDateToTheCafePlaysItsScript()
+	{
+		Assert.Contains("\"约会次数: 3/3\"", Run("click Canvas/Btns/PhoneBtn", "wait 3"));
+		Assert.Contains("\"咖啡店\"", Run("click CallBtn", "wait 10", "click Place(Clone)", "wait 3"));
+		Assert.Contains("\"我们一起去喝咖啡？\"", Run("click Place2(Clone)", "wait 3"));
+		Assert.Contains("\"来到了咖啡店。\"", Run("click MovieChat/Chat", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3"));
+		Assert.Contains("\"2.我请客吧(50金币)\"", Run("click MovieChat/Chat", "click MovieChat/Chat"));
+		Assert.Contains("\"真的吗？谢谢你！\"", Run("click MovieChat/Select/Option2", "wait 1"));
+		Assert.Equal(850u, role.Data.Gold);
+		Assert.Equal(1, role.Data.BinaryData.yh_count);
+		Assert.Contains("\"嗯……今天还行吧。\"", Run("click MovieChat/Chat", "wait 8"));
+		string shown = Run("click MovieChat/Chat", "click MovieChat/Chat", "wait 1");
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
+	}
+
+	// Opens the street as a first visit does: the notice that it opened, the page's tips, the guide's two steps.
+	static void OpenStreet()
+	{
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+	}
+
+	// The street opens past day 9: a locked event sends the player to the place of the one before it; that event plays to
+	// its end, with a paid choice (its liking counted by the server), and the next event opens.
+	[Fact]
+	public void StreetStoryEventPlaysToItsEnd()
+	{
+		OpenStreet();
+		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
+		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click OkButton", "click Places/Cafe/Tap", "wait 3"));
+		Assert.Contains("\"该怎么回答呢？\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2", "click UIStreetDialog(Clone)/Dialog", "wait 2"));
+		Assert.Contains("\"请你喝一杯（50金币）\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2"));
+		Assert.Contains("\"嘿嘿，那就不客气啦。\"", Run("click Answer2", "wait 1", "click OkButton", "wait 3"));
+		Assert.Equal(950u, role.Data.Gold);
+		Assert.Contains("\"本次事件花费了50金币\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 3"));
+		Assert.DoesNotContain("UIStreetDialog(Clone)", Run("click OkButton", "wait 1"));
+		string shown = Run("click Places/Ktv/Tap", "wait 3");
+		Assert.DoesNotContain("请前往解锁", shown);
+		Assert.Contains("UIStreetDialog(Clone)", shown);
+	}
+
+	// Story 1 with its free answer, then story 2 (the shop keeper's tap game left alone): the phone opens.
+	string PlayFirstStories()
+	{
+		string dialog = "click UIStreetDialog(Clone)/Dialog";
+		Run("click Places/Cafe/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 2", "click Answer1", "wait 3", dialog, "wait 3");
+		return Run("click Places/Ktv/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 12", dialog, "wait 3");
+	}
+
+	// The phone, once a street girl was met, lists her among the contacts with the day's calls; a call rings and then
+	// plays her story event.
+	[Fact]
+	public void PhoneCallsAStreetGirlAndHerStoryPlays()
+	{
+		OpenStreet();
+		Assert.Contains("\"手机来啦！\"", PlayFirstStories());
+		string shown = Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		Assert.Contains("\"剩余通话次数：3/3次\"", shown);
+		Assert.Contains("Name \"店长\"", shown);
+		Assert.Contains("\"店长拨通中", Run("click Contact/Call", "wait 3"));
+		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("wait 8"));
+		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
 	}
 }
