@@ -22,7 +22,7 @@ public class ActivityTests : IDisposable
 			File.Copy(file, to);
 		}
 		Player.FrameMilliseconds = 0;
-		Player.Start();
+		server.Store.StartingGuideStep = 210;
 	}
 
 	public void Dispose() { Player.Stop(); server.Stop(); Directory.Delete(data, true); }
@@ -39,6 +39,7 @@ public class ActivityTests : IDisposable
 	// A role the server holds, reconnected as the game does after a dropped connection.
 	void Reconnect()
 	{
+		Player.Start();
 		Run("wait 1");
 		role = server.Store.NewRole();
 		role.Data.Name = "小明";
@@ -166,5 +167,31 @@ public class ActivityTests : IDisposable
 		VipUpCanvas.isLevelUp = false;
 		VipUpCanvas.mCallFun();
 		Assert.Contains("\"点击翻开\"", Run("wait 0.1"));
+	}
+
+	// The street's second story, for a visitor past day 9 who studied fitness (10, above the game's need): the shop
+	// keeper's stuck cabinet is a tap game; a tap at every command from the countdown's end to the bars' end lifts the
+	// bar past the miss zone (the middle or best zone, as the taps fall between decays), whose line follows.
+	[Fact]
+	public void TheTapGameInAStreetStoryPicksTheNextLine()
+	{
+		File.WriteAllText(Path.Combine(data, "device-id"), "activities");
+		GameServer.Role visitor = server.Store.VisitorRole("internal:activities00");
+		visitor.Girls[0].Day = 12;
+		visitor.Data.BinaryData.tn_value = 10;
+		LoginTests.ResetStatics();
+		Player.FrameMilliseconds = 4;
+		Player.Start();
+		string dialog = "click UIStreetDialog(Clone)/Dialog";
+		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+		Run("click Places/Cafe/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 2", "click Answer1", "wait 3", dialog, "wait 3");
+		string shown = Run("click Places/Ktv/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 1");
+		Assert.Contains("\"我的能力值：10\"", shown);
+		for (int i = 0; i < 20 && shown.Contains("CountDown"); i++)
+			shown = Run("wait 0.2");
+		for (int i = 0; i < 16; i++)
+			Player.Execute("click TapButton");
+		Assert.Matches("\"(开了一条缝，刚好够拿出一块蛋糕。|一下就拉开了！你好厉害。)\"", Run("wait 4"));
 	}
 }
