@@ -1,70 +1,47 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
-using System.Text.RegularExpressions;
 
+// The activity pages typed from the start as a person would: a visitor past day 9 opens the street, its wardrobe's
+// dessert draw (boxes, odds, the blessing card the server pushes), its rule popup and a story's tap game; the
+// culture center's like. Against the server stand-in in this process.
 public class ActivityTests : IDisposable
 {
-	GameServer.Server server;
+	GameServer.Server server = GameServer.Server.Start();
 	string data = Path.Combine(Path.GetTempPath(), "activitytests-" + Guid.NewGuid().ToString("N"));
+	GameServer.Role role;
 
 	public ActivityTests()
 	{
-		server = GameServer.Server.Start();
-		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		// The data folder as the update's first extract leaves it.
-		string shipped = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "SyncFolder");
-		foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(data, "SyncFolder", Path.GetRelativePath(shipped, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to);
-		}
-		Player.FrameMilliseconds = 0;
 		server.Store.StartingGuideStep = 210;
+		LoginTests.ResetStatics();
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
+		// The visitor's role, made ahead of the login (its key: the device's id and account 0), past day 9.
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "device-id"), "activities");
+		role = server.Store.VisitorRole("internal:activities00");
+		role.Girls[0].Day = 12;
+		Player.FrameMilliseconds = 4;
 	}
 
-	public void Dispose() { Player.Stop(); server.Stop(); Directory.Delete(data, true); }
+	public void Dispose()
+	{
+		Player.Stop();
+		server.Stop();
+		Directory.Delete(data, true);
+	}
 
-	string Run(params string[] commands)
+	static string Run(params string[] commands)
 	{
 		string output = "";
 		foreach (string command in commands) output += Player.Execute(command);
 		return output + Player.Execute("show");
 	}
 
-	GameServer.Role role;
-
-	// A role the server holds, reconnected as the game does after a dropped connection.
-	void Reconnect()
-	{
-		Player.Start();
-		Run("wait 1");
-		role = server.Store.NewRole();
-		role.Data.Name = "小明";
-		role.Ticket = 7;
-		PlayerPrefs.SetInt("uid", (int)role.Uid);
-		PlayerPrefs.SetInt("ticket", 7);
-		GameMain.m_uid = role.Uid.ToString();
-		GameMain.m_encrypt = role.Encrypt;
-		ManagerScript.Instance.ReLogin_Quick();
-		for (int i = 0; i < 100 && role.Session == null; i++)
-			Pause();
-		GameObject camera = new GameObject("GameMainCamera");
-		new GameObject("Canvas").transform.SetParent(camera.transform);
-	}
-
-	// The draw page from the wardrobe (the street opens the wardrobe page).
-	string OpenDraw()
-	{
-		Reconnect();
-		PribeZa.UI.TTUIPage.ShowPage<UIClothMainPage>();
-		return Until("UIDrawMain", "wait 1", "click UIClothMainPage(Clone)/CardsBtn");
-	}
-
 	// Runs the commands, then frames until what the game shows matches the pattern (replies come in real time).
-	string Until(string pattern, params string[] commands)
+	static string Until(string pattern, params string[] commands)
 	{
 		string shown = Run(commands);
 		for (int i = 0; i < 100 && !Regex.IsMatch(shown, pattern); i++)
@@ -82,15 +59,31 @@ public class ActivityTests : IDisposable
 		Player.Execute("wait 0.1");
 	}
 
+	// The main screen, then the street as a first visit opens it (the notice that it opened, its tips, the guide's steps).
+	static void OpenStreet()
+	{
+		Player.Start();
+		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+	}
+
+	// The draw page from the street's clothes shop (the wardrobe) and its draw button.
+	static string OpenDraw()
+	{
+		OpenStreet();
+		return Until("UIDrawMain", "click Places/toggery/Tap", "wait 2", "click UIClothMainPage(Clone)/CardsBtn");
+	}
+
 	[Fact]
-	public void DrawOnceAndOpenTheBox()
+	public void DrawOnceOpensTheBoxThenPaysGems()
 	{
 		Assert.Contains("\"使用甜点劵兑换\\n剩余1个\"", OpenDraw());
 		Assert.Contains("\"获得甜点一个，获得礼物盒一个\"", Until("UIDrawGetPropShow", "click OneButton"));
-		string shown = Run("click OpenButton", "wait 2");
-		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+\"", shown);
-		Assert.Contains("\"购买一个甜点\\n20钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton"));
-		Assert.DoesNotContain("UIDrawMain", Run("click UIDrawMain(Clone)/CloseButton"));
+		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+\"", Run("click OpenButton", "wait 2"));
+		Assert.Contains("\"购买一个甜点\\n20钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton", "click Cover", "wait 3"));
+		Until("Value \"30\"", "click OneButton");
+		Assert.Equal(30u, role.Data.Gem);
+		Assert.Contains("UIClothMainPage(Clone)", Run("click UIDrawGetPropShow(Clone)/CloseButton", "click UIDrawMain(Clone)/CloseButton", "wait 1"));
 	}
 
 	[Fact]
@@ -98,10 +91,10 @@ public class ActivityTests : IDisposable
 	{
 		OpenDraw();
 		Assert.Contains("\"获得甜点十个，获得礼物盒十个\"", Until("UIDrawGetPropShow", "click TenButton"));
-		string shown = Run("click OpenButton", "wait 6");
-		Assert.Equal(10, Regex.Matches(shown, "Prize \\[ItemSetProvideData\\]").Count);
+		Assert.Equal(10, Regex.Matches(Run("click OpenButton", "wait 6"), "Prize \\[ItemSetProvideData\\]").Count);
 		Assert.Contains("\"购买10个甜点\\n180钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton"));
 		Assert.Contains("\"钻石不足！\"", Run("click TenButton", "wait 2"));
+		Assert.Equal(50u, role.Data.Gem);
 	}
 
 	[Fact]
@@ -124,36 +117,6 @@ public class ActivityTests : IDisposable
 		Assert.DoesNotContain("UIActivityGetFelicity", Run("wait 4"));
 	}
 
-	// The culture center as the street opens it (the street's configs loaded), once its likes and their prizes arrived.
-	string OpenCultureCenter()
-	{
-		Reconnect();
-		GameMain.m_RoleData.Gold = role.Data.Gold = 5000;
-		bool loaded = false;
-		StreetDataMgr.Instance.InitData(() => loaded = true);
-		for (int i = 0; i < 100 && !loaded; i++)
-			Pause();
-		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
-		return Until("Name \"\\w+碎片\"", "wait 0.1");
-	}
-
-	[Fact]
-	public void ALikeShowsTheFragmentItWon()
-	{
-		OpenCultureCenter();
-		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
-		Assert.Matches(won, Until(won, "click UICultureCenterMainPage(Clone)/Gold/LikeBtn"));
-		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));
-	}
-
-	[Fact]
-	public void TheRulePopupOpensAndCloses()
-	{
-		OpenCultureCenter();
-		Assert.Contains("\"点赞规则\"", Run("click RuleBtn"));
-		Assert.DoesNotContain("点赞规则", Run("click UIMoraGameRule(Clone)/Frame/CloseButton"));
-	}
-
 	// During a VIP level-up the card waits until the level-up screen hands over.
 	[Fact]
 	public void ABlessingCardWaitsForTheVipLevelUp()
@@ -169,22 +132,37 @@ public class ActivityTests : IDisposable
 		Assert.Contains("\"点击翻开\"", Run("wait 0.1"));
 	}
 
-	// The street's second story, for a visitor past day 9 who studied fitness (10, above the game's need): the shop
-	// keeper's stuck cabinet is a tap game; a tap at every command from the countdown's end to the bars' end lifts the
-	// bar past the miss zone (the middle or best zone, as the taps fall between decays), whose line follows.
+	[Fact]
+	public void TheStreetsRulePopupOpensAndCloses()
+	{
+		OpenStreet();
+		Assert.Contains("Title \"街区规则\"", Run("click UIStreetMain(Clone)/Rule"));
+		Assert.DoesNotContain("街区规则", Run("click UIMoraGameRule(Clone)/Frame/CloseButton"));
+	}
+
+	// The culture center as the street opens it, once its likes and their prizes arrived; a gold like shows the fragment won.
+	[Fact]
+	public void ALikeShowsTheFragmentItWon()
+	{
+		role.Data.Gold = 5000;
+		OpenStreet();
+		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
+		Until("Name \"\\w+碎片\"", "wait 0.1");
+		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
+		Assert.Matches(won, Until(won, "click UICultureCenterMainPage(Clone)/Gold/LikeBtn"));
+		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));
+		Assert.Equal(2000u, role.Data.Gold);
+	}
+
+	// The street's second story, for a visitor who studied fitness (10, above the game's need): the shop keeper's stuck
+	// cabinet is a tap game; a tap at every command from the countdown's end to the bars' end lifts the bar past the
+	// miss zone (the middle or best zone, as the taps fall between decays), whose line follows.
 	[Fact]
 	public void TheTapGameInAStreetStoryPicksTheNextLine()
 	{
-		File.WriteAllText(Path.Combine(data, "device-id"), "activities");
-		GameServer.Role visitor = server.Store.VisitorRole("internal:activities00");
-		visitor.Girls[0].Day = 12;
-		visitor.Data.BinaryData.tn_value = 10;
-		LoginTests.ResetStatics();
-		Player.FrameMilliseconds = 4;
-		Player.Start();
+		role.Data.BinaryData.tn_value = 10;
+		OpenStreet();
 		string dialog = "click UIStreetDialog(Clone)/Dialog";
-		Run("wait 4", "click VisitorButton", "wait 3", "type NameInput 小明", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 10");
-		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
 		Run("click Places/Cafe/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 2", "click Answer1", "wait 3", dialog, "wait 3");
 		string shown = Run("click Places/Ktv/Tap", "wait 3", dialog, "wait 2", dialog, "wait 2", dialog, "wait 1");
 		Assert.Contains("\"我的能力值：10\"", shown);
