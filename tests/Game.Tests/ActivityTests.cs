@@ -172,4 +172,18 @@ public class ActivityTests : IDisposable
 			Player.Execute("click TapButton");
 		Assert.Matches("\"(开了一条缝，刚好够拿出一块蛋糕。|一下就拉开了！你好厉害。)\"", Run("wait 4"));
 	}
+
+	// After the first draw the main screen shows its own draw button; the draw page opens from it and closes back to it.
+	[Fact]
+	public void AfterAFirstDrawTheMainScreenOpensTheDraw()
+	{
+		OpenDraw();
+		Until("UIDrawGetPropShow", "click OneButton");
+		Run("click OpenButton", "wait 2", "click UIDrawGetPropShow(Clone)/CloseButton", "click Cover", "wait 3", "click UIDrawMain(Clone)/CloseButton", "wait 1");
+		Assert.Contains("CardsBtn [CardsBtn]", Run("click UIClothMainPage(Clone)/BackBtn", "wait 2", "click UIStreetMain(Clone)/ReturnBtn", "wait 3"));
+		Assert.Contains("\"购买一个甜点\\n20钻\"", Until("UIDrawMain", "click CardsBtn"));
+		string shown = Run("click UIDrawMain(Clone)/CloseButton", "wait 2");
+		Assert.DoesNotContain("UIDrawMain", shown);
+		Assert.Contains("PlayerInfo [PlayerInfo]", shown);
+	}
 }
