@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text.Json;
 using ProtoLogin;
 
@@ -10,9 +11,20 @@ namespace GameServer
 {
 	public static partial class Handlers
 	{
-		/// <summary>Seconds a work job takes; its pay in gold is a tenth of that.</summary>
-		public const int WorkSeconds = 600;
+		/// <summary>Seconds an ad takes off a running task, study or work job, as the client's VedioDown.</summary>
+		private const int AdSeconds = 1800;
+		/// <summary>The daily count key of viptimes.json of tasks 1..7, as Mission pairs them.</summary>
+		private static readonly string[] TaskKeys = { null, "ds", "zf", "wg", "hc", "hylg", "yy", "dl" };
 		private static readonly int[] StudyLevels = { 0, 50, 100, 150, 200, 300, 400, 500, 600, 700, 800, 900 };
+
+		/// <summary>The price (money) of an item of the girl's memory album (GirlMemory/sc_{girl}.json).</summary>
+		private static int MemoryPrice(Store store, ushort girlId, string kind, int id)
+		{
+			foreach (JsonElement item in store.Data.Json(Path.Combine("GirlMemory", "sc_" + girlId + ".json")).GetProperty(kind).EnumerateArray())
+				if (item.GetProperty("id").GetInt32() == id)
+					return item.GetProperty("money").GetInt32();
+			return 0;
+		}
 
 		private static void AreaRequest(Session session, Role role, Store store, byte main, byte sub, byte[] body)
 		{
@@ -85,8 +97,24 @@ namespace GameServer
 					if (role.Girl(collect.girlid) == null)
 						return;
 					Collect_Data memories = role.Data.Collect_List[collect.girlid - 1001];
+					Collect_Item memory = memories.hy.Find(c => c.id == collect.id);
+					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price
+					{
+						if (memory == null)
+							return;
+						memory.count++;
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+						break;
+					}
+					// A memory costs its price in gold (500 less for each ad watched), a treasured video its price in gems.
+					int price = collect.type == 1 ? MemoryPrice(store, collect.girlid, "hy", collect.id) - 500 * (memory == null ? 0 : memory.count)
+						: collect.type == 5 ? MemoryPrice(store, collect.girlid, "zc", collect.id) : 0;
 					List<Collect_Item> list = new[] { memories.hy, memories.yy, memories.xz, memories.zp, memories.zc, memories.zl }[Math.Min(5, Math.Max(0, collect.type - 1))];
-					if (!list.Exists(c => c.id == collect.id))
+					if ((collect.type == 1 ? memory == null || memory.type == 1 : list.Exists(c => c.id == collect.id)) || !Spend(session, role, collect.type == 5, Math.Max(0, price)))
+						return;
+					if (collect.type == 1)
+						memory.type = 1;
+					else
 						list.Add(new Collect_Item { id = collect.id, type = 1, count = 1 });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = collect.type, id = collect.id, value = 1 });
 					break;
@@ -94,15 +122,25 @@ namespace GameServer
 					DateChoices.Remove(role);
 					session.Send(6, 9, new ProtoDate.STC_Calendar { placeid = binary.Girl_DatePlace, id = binary.Girl_DatePath });
 					break;
-				case 701: // open a work job
+				case 701: // open a work job (work table: id,name,pic,time,reward,zjf,type1,value1,type2,value2): its stats, then its agent fee in gold
 					byte work = Read<ProtoWork.CTS_OpenWork>(body).num;
-					if (!binary.Work_List.Exists(w => w.worknum == work))
-						binary.Work_List.Add(new GZ_Data { worknum = work });
+					string[] workRow = store.Data.Row("work", work);
+					if (workRow == null || binary.Work_List.Exists(w => w.worknum == work))
+						return;
+					for (int i = 6; i <= 8; i += 2)
+					{
+						byte stat = byte.Parse(workRow[i]);
+						if (stat >= 1 && stat <= 4 && Skill(binary, stat) < int.Parse(workRow[i + 1]))
+							return;
+					}
+					if (!Spend(session, role, false, int.Parse(workRow[5])))
+						return;
+					binary.Work_List.Add(new GZ_Data { worknum = work });
 					session.Send(7, 2, new ProtoWork.STC_OpenWork { num = work });
 					break;
-				case 703:
+				case 703: // one job at a time, and the VIP level's works a day ("dg")
 					GZ_Data job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_StartWork>(body).num);
-					if (job == null || job.starttime != 0)
+					if (job == null || binary.Work_List.Exists(w => w.starttime != 0) || binary.Work_Count >= VipValue(store, role, "dg"))
 						return;
 					job.starttime = Now;
 					binary.Work_Count++;
@@ -111,22 +149,22 @@ namespace GameServer
 				case 705:
 					ProtoWork.CTS_FilishWork finishWork = Read<ProtoWork.CTS_FilishWork>(body);
 					job = binary.Work_List.Find(w => w.worknum == finishWork.num);
-					if (job == null || !Finish(session, role, job, finishWork.type, WorkSeconds))
+					if (job == null || !Finish(session, role, job, finishWork.type, WorkTime(store, job)))
 						return;
 					session.Send(7, 6, new ProtoWork.STC_FilishWork { type = finishWork.type, num = finishWork.num });
 					break;
 				case 707: // collect the pay
 					job = binary.Work_List.Find(w => w.worknum == Read<ProtoWork.CTS_PayWork>(body).num);
-					if (job == null || !Done(job, WorkSeconds))
+					if (job == null || !Done(job, WorkTime(store, job)))
 						return;
 					job.starttime = 0;
-					Grant(session, role, 1, WorkSeconds / 10 * job.worknum);
+					Grant(session, role, 1, int.Parse(store.Data.Row("work", job.worknum)[4]));
 					session.Send(7, 8, new ProtoWork.STC_PayWork { num = job.worknum });
 					break;
-				case 801: // study one of the four skills: gold (0) or gems (1, perfect) by the skill's level
+				case 801: // study one of the four skills: gold (0, the VIP level's studies a day "xx") or gems (1, perfect) by the skill's level
 					ProtoStudy.CTS_StartStudy study = Read<ProtoStudy.CTS_StartStudy>(body);
 					string[] level = store.Data.Row("studyValue", StudyLevel(role, study.num));
-					if (level == null || binary.StudyData.starttime != 0 || !Spend(session, role, study.type == 1, int.Parse(level[study.type == 1 ? 3 : 1])))
+					if (level == null || binary.StudyData.starttime != 0 || (study.type == 0 && role.Data.StudyCount >= VipValue(store, role, "xx")) || !Spend(session, role, study.type == 1, int.Parse(level[study.type == 1 ? 3 : 1])))
 						return;
 					role.StudyType = study.type;
 					if (study.type == 0)
@@ -157,11 +195,17 @@ namespace GameServer
 					binary.StudyData.starttime = 0;
 					session.Send(8, 6, new ProtoStudy.STC_GetStudy { num = skill, value = gain });
 					break;
-				case 901: // a job (task table: time, heart)
+				case 901: // a job (task table: id,name,time,heart,pic,day1,day2) from the girl's unlock day: one of the
+					// day's attempts (0), or a bought one (1) for three fifths of the heart plus 10 gems per one bought before
 					ProtoTask.CTS_StartTask task = Read<ProtoTask.CTS_StartTask>(body);
 					string[] row = store.Data.Row("task", task.num);
-					if (girl == null || row == null || girl.TaskData.starttime != 0)
+					if (girl == null || row == null || task.num > 7 || girl.TaskData.starttime != 0 || role.CurrentInfo.Day < int.Parse(row[4 + role.CurrentGirl - 1000]))
 						return;
+					FieldInfo counter = typeof(RoleBinaryData).GetField(TaskKeys[task.num] + (task.type == 0 ? "_count" : "_add"));
+					int used = Convert.ToInt32(counter.GetValue(binary));
+					if (task.type == 0 ? used >= VipValue(store, role, TaskKeys[task.num]) : !Spend(session, role, true, int.Parse(row[3]) / 5 * 3 + 10 * used))
+						return;
+					counter.SetValue(binary, Convert.ChangeType(used + 1, counter.FieldType));
 					girl.TaskData.worknum = task.num;
 					girl.TaskData.starttime = Now;
 					session.Send(9, 2, new ProtoTask.STC_StartTask { type = task.type, num = task.num, timestamp = Now });
@@ -218,6 +262,8 @@ namespace GameServer
 					if (!Spend(session, role, unit.GetString() == "宝石", (int)offer.GetProperty("price").GetDouble()))
 						return;
 					uint bought = (uint)offer.GetProperty("id").GetInt32();
+					if (buy.menu_index == MerchandiseMenu)
+						role.MerchandiseBought++;
 					Grant(session, role, bought, 1);
 					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = 1 });
 					break;
@@ -272,6 +318,9 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The shop menu the merchandise page opens (UIPeripheryPage: ShopMain.OpenShop(null, 2)).</summary>
+		public const int MerchandiseMenu = 2;
+
 		public static long Today
 		{
 			get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
@@ -305,7 +354,7 @@ namespace GameServer
 			return timer.starttime == 1 || (timer.starttime > 1 && Now >= timer.starttime + (long)seconds);
 		}
 
-		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (half the time left),
+		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less),
 		/// 2 for subscribers.</summary>
 		private static bool Finish(Session session, Role role, GZ_Data timer, byte how, int seconds)
 		{
@@ -314,13 +363,18 @@ namespace GameServer
 			if (how == 1)
 			{
 				long left = timer.starttime + (long)seconds - Now;
-				timer.starttime = (uint)(timer.starttime - Math.Max(0, left / 2));
+				timer.starttime = left <= AdSeconds ? 1 : timer.starttime - AdSeconds;
 				return true;
 			}
 			if (how == 0 && !Spend(session, role, true, FinishPrice(timer.starttime, seconds)))
 				return false;
 			timer.starttime = 1;
 			return true;
+		}
+
+		private static int WorkTime(Store store, GZ_Data job)
+		{
+			return int.Parse(store.Data.Row("work", job.worknum)[3]);
 		}
 
 		private static short Skill(RoleBinaryData binary, byte skill)

@@ -27,6 +27,8 @@ namespace UnityEngine
 		internal Dictionary<string, Events.UnityEvent> clipEvents = new Dictionary<string, Events.UnityEvent>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
+		// An enabled Animator on an active object plays its default state (its events fire at the state's end).
+		void OnEnable() { Play(""); }
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
 		public void Play(int stateNameHash) { Play(stateNameHash.ToString(), -1, 0f); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -36,8 +38,6 @@ namespace UnityEngine
 		public void SetTrigger(string name) { Views.FireAnimationEvents(this, name, null); }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		// An enabled Animator plays its default state.
-		void OnEnable() { Views.FireAnimationEvents(this, "", null); }
 	}
 
 	public class AudioSource : Behaviour
