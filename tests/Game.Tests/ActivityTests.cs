@@ -30,6 +30,7 @@ public class ActivityTests : IDisposable
 	{
 		Player.Stop();
 		server.Stop();
+		LoginTests.ResetStatics();
 		Directory.Delete(data, true);
 	}
 
