@@ -20,15 +20,28 @@ namespace GameServer
 			RoleBinaryData binary = role.Data.BinaryData;
 			switch (main * 100 + sub)
 			{
-				case 401: // a chat line: kept with the day, path and chat it answers
+				case 401: // a chat line: kept with the day, path and chat it answers; the progress moves on to the script's next
 					if (girl == null)
 						return;
-					girl.Girl1_wxlist.Add(new WX_Data { day = role.CurrentInfo.Day, path = girl.Girl_Path, chat = girl.Girl_Progress, choose = Read<ProtoWei.CTS_WeiLiao>(body).num, timestamp = Now });
+					ushort chatDay = role.CurrentInfo.Day;
+					List<WX_Data> chats = girl.Girl1_wxlist;
+					// A new day starts at its first chat, as the client does.
+					sbyte chat = chats.Count > 0 && chats[chats.Count - 1].day < chatDay ? (sbyte)1 : girl.Girl_Progress;
+					byte choose = Read<ProtoWei.CTS_WeiLiao>(body).num;
+					JsonElement script = store.Data.Json("textfiles_wx/wx_" + girl.GirlId + "_" + chatDay + "_" + girl.Girl_Path + ".json");
+					if (chat < 1 || chat > script.GetArrayLength() || choose >= script[chat - 1].GetProperty("send").GetArrayLength())
+						return;
+					chats.Add(new WX_Data { day = chatDay, path = girl.Girl_Path, chat = chat, choose = choose, timestamp = Now });
+					girl.Girl_Progress = (sbyte)script[chat - 1].GetProperty("next")[choose].GetInt32();
+					role.ChatAnswerAt = Now + (uint)script[chat - 1].GetProperty("time")[choose].GetInt32();
 					session.Send(4, 2, new ProtoWei.STC_WeiLiao());
 					break;
-				case 403: // the answer at once, for a gem
-					if (Spend(session, role, true, 1))
-						session.Send(4, 4, new ProtoWei.STC_RightNow { timeStamp = Now });
+				case 403: // the pending answer at once, for a gem (the client takes the gem off itself, then hears the count)
+					if (role.ChatAnswerAt <= Now || role.Data.Gem < 1)
+						return;
+					role.ChatAnswerAt = 0;
+					session.Send(4, 4, new ProtoWei.STC_RightNow { timeStamp = Now });
+					Spend(session, role, true, 1);
 					break;
 				case 501: // a reply to a feed post
 					ProtoFriend.CTS_Friend reply = Read<ProtoFriend.CTS_Friend>(body);
@@ -36,6 +49,8 @@ namespace GameServer
 					if (post == null)
 						return;
 					post.choose = reply.num;
+					JsonElement posts = store.Data.Json("textfiles_py/py_" + reply.girlid + "_" + reply.day + "_" + post.path + ".json");
+					role.FeedAnswerAt = Now + (uint)(posts.GetArrayLength() > 0 ? posts[0].GetProperty("time").GetInt32() : 0);
 					session.Send(5, 2, new ProtoFriend.STC_Friend());
 					break;
 				case 503: // a like
@@ -46,9 +61,12 @@ namespace GameServer
 					post.good = 1;
 					session.Send(5, 4, new ProtoFriend.STC_FriendGood());
 					break;
-				case 505:
-					if (Spend(session, role, true, 1))
-						session.Send(5, 6, new ProtoFriend.STC_FrRightNow());
+				case 505: // the pending feed answer at once, for a gem (the client takes the gem off itself)
+					if (role.FeedAnswerAt <= Now || role.Data.Gem < 1)
+						return;
+					role.FeedAnswerAt = 0;
+					session.Send(5, 6, new ProtoFriend.STC_FrRightNow());
+					Spend(session, role, true, 1);
 					break;
 				case 601: // invite: 1 when the dates of the day are used up (an extra date)
 					ProtoDate.CTS_InviteGirl invite = Read<ProtoDate.CTS_InviteGirl>(body);

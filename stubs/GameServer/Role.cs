@@ -28,6 +28,8 @@ namespace GameServer
 		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
+		/// <summary>When the girl's pending chat and feed answers arrive (unix seconds; 0: none pending).</summary>
+		public uint ChatAnswerAt, FeedAnswerAt;
 
 		public const int GirlCount = 2;
 

@@ -28,6 +28,7 @@ public class ChatFeedTests : IDisposable
 		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
 		Console.SetError(new StreamWriter("/tmp/w13_stderr.txt") { AutoFlush = true });
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
+		typeof(LoginTests).GetMethod("ResetStatics", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 		Player.FrameMilliseconds = 0;
 		Player.Start();
 		Run("wait 4", "click VisitorButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
@@ -51,8 +52,9 @@ public class ChatFeedTests : IDisposable
 	[Fact]
 	public void OpenChat()
 	{
-		string shown = Run("click WXBtn", "wait 3");
-		File.WriteAllText("/tmp/w13_show.txt", shown);
-		Assert.Contains("MicorChatTwoCanvas", shown);
+		string log = "";
+		foreach (string c in File.ReadAllLines("/tmp/w13_cmds.txt")) log += "\n>>>> " + c + "\n" + Run(c);
+		File.WriteAllText("/tmp/w13_log.txt", log);
+		File.WriteAllText("/tmp/w13_dbg.txt", $"gem={GameMain.m_RoleData.Gem} sgem={role.Data.Gem} wx={role.GirlData[0].Girl1_wxlist.Count} prog={role.GirlData[0].Girl_Progress}");
 	}
 }

@@ -88,8 +88,11 @@ namespace UnityEngine
 				case "type":
 					output = Type(rest);
 					break;
+				case "drag":
+					output = Drag(rest);
+					break;
 				default:
-					return "unknown command " + words[0] + " (show, click, type, wait, quit)\n";
+					return "unknown command " + words[0] + " (show, click, type, drag, wait, quit)\n";
 			}
 			RunFrames(FramesAfterCommand);
 			return output;
@@ -114,6 +117,29 @@ namespace UnityEngine
 			foreach (IPointerDownHandler h in ExecuteEvents.Handlers<IPointerDownHandler>(go)) Handle(() => h.OnPointerDown(data));
 			foreach (IPointerUpHandler h in ExecuteEvents.Handlers<IPointerUpHandler>(go)) Handle(() => h.OnPointerUp(data));
 			foreach (IPointerClickHandler h in ExecuteEvents.Handlers<IPointerClickHandler>(go)) Handle(() => h.OnPointerClick(data));
+			return "";
+		}
+
+		// A finger put down on the object, moved by (x, y) in steps of at most 10 units (one a frame), then lifted (no click).
+		static string Drag(string rest)
+		{
+			string[] words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			GameObject go = words.Length == 3 ? Target(words[0]) : null;
+			if (go == null || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x) || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+				return "drag needs an active object and a move: drag NAME X Y\n";
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go, rawPointerPress = go, pointerDrag = go };
+			foreach (IPointerDownHandler h in ExecuteEvents.Handlers<IPointerDownHandler>(go)) Handle(() => h.OnPointerDown(data));
+			foreach (IBeginDragHandler h in ExecuteEvents.Handlers<IBeginDragHandler>(go)) Handle(() => h.OnBeginDrag(data));
+			int steps = (int)Math.Max(1, Math.Ceiling(Math.Max(Math.Abs(x), Math.Abs(y)) / 10));
+			for (int i = 0; i < steps; i++)
+			{
+				data.delta = new Vector2(x / steps, y / steps);
+				data.position += data.delta;
+				foreach (IDragHandler h in ExecuteEvents.Handlers<IDragHandler>(go)) Handle(() => h.OnDrag(data));
+				Frames.Step();
+			}
+			foreach (IEndDragHandler h in ExecuteEvents.Handlers<IEndDragHandler>(go)) Handle(() => h.OnEndDrag(data));
+			foreach (IPointerUpHandler h in ExecuteEvents.Handlers<IPointerUpHandler>(go)) Handle(() => h.OnPointerUp(data));
 			return "";
 		}
 
