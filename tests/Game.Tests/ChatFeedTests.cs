@@ -32,6 +32,7 @@ public class ChatFeedTests : IDisposable
 		Player.FrameMilliseconds = 0;
 		Player.Start();
 		Run("wait 4", "click VisitorButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
+		Player.FrameMilliseconds = 5;
 	}
 
 	public void Dispose()
@@ -55,6 +56,6 @@ public class ChatFeedTests : IDisposable
 		string log = "";
 		foreach (string c in File.ReadAllLines("/tmp/w13_cmds.txt")) log += "\n>>>> " + c + "\n" + Run(c);
 		File.WriteAllText("/tmp/w13_log.txt", log);
-		File.WriteAllText("/tmp/w13_dbg.txt", $"gem={GameMain.m_RoleData.Gem} sgem={role.Data.Gem} wx={role.GirlData[0].Girl1_wxlist.Count} prog={role.GirlData[0].Girl_Progress}");
+		File.WriteAllText("/tmp/w13_dbg.txt", $"clip={ManagerScript.Instance.m_PlayVoice.GetClipLeng()} gem={GameMain.m_RoleData.Gem} sgem={role.Data.Gem} wx={role.GirlData[0].Girl1_wxlist.Count} prog={role.GirlData[0].Girl_Progress}");
 	}
 }
