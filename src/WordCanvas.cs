@@ -158,7 +158,9 @@ public class WordCanvas : MonoBehaviour
                     
             }
         }
-        // The spawn check runs once a second, and only after the server data has arrived.
+        // The spawn check runs once a second, and only after the server data has arrived; it starts from the
+        // movie's current second, which has already passed 0 by the time the data arrives.
+        sh_nextFragTimeMark = (short)ManagerScript.Instance.m_PlayMovie.GetMovieTime();
         InvokeRepeating("CreatWord", 0f, 1f);
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the MediaPlayerCtrl video player plugin. There is no picture or sound here: a loaded
 // video reports that it is ready on the next frame; once played it reports its first frame, and on
-// the frame after that its end (OnEnd), through the component's own Update.
+// the frame after that its end (OnEnd), through the component's own Update; a video lasts at least PlaySeconds of game
+// time (setting ENGINE_VIDEO_SECONDS, default 0).
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -25,6 +26,8 @@ public class MediaPlayerCtrl : MonoBehaviour
     /// The name given to the last Load; kept until the caller clears it.
     /// </summary>
     public string m_strFileName = string.Empty;
+
+    public static float PlaySeconds = float.TryParse(System.Environment.GetEnvironmentVariable("ENGINE_VIDEO_SECONDS"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds) ? seconds : 0;
 
     private enum State { Empty, Loading, Ready, Playing, Paused, Ended }
 
@@ -120,7 +123,7 @@ public class MediaPlayerCtrl : MonoBehaviour
                     OnVideoFirstFrameReady();
                 }
             }
-            else
+            else if (mPlayedSeconds >= PlaySeconds)
             {
                 mState = State.Ended;
                 if (OnEnd != null)
