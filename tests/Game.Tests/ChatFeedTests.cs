@@ -35,14 +35,12 @@ public class ChatFeedTests : IDisposable
 				girl.Girl1_wxlist.Add(new WX_Data { day = chatDay, path = "0", chat = chat, choose = (byte)(chatDay == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + chatDay * 86400u });
 		if (day > 2) girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
 		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
-		Console.SetError(new StreamWriter("/tmp/w13_stderr.txt") { AutoFlush = true });
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		typeof(LoginTests).GetMethod("ResetStatics", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 		Player.FrameMilliseconds = 5;
 		Player.Start();
 		Run("wait 4", "click VisitorButton", "wait 3", "click Girl(Clone)", "wait 3");
 		MediaPlayerCtrl.PlaySeconds = videoSeconds;
-		if (videoSeconds > 0) new System.Net.Http.HttpClient().PostAsync("http://api.studio.example/barrage/", new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["video_name"] = "1001_m1_main", ["time"] = "4", ["content"] = "前排围观" })).Wait();
 		Run("click StartGameBtn", "wait 5");
 	}
 
@@ -54,13 +52,99 @@ public class ChatFeedTests : IDisposable
 	}
 
 	[Fact]
-	public void Dev()
+	public void ChatAnswerComesAfterTheWait()
 	{
-		string[] lines = File.ReadAllLines("/tmp/w13_cmds.txt");
-		MainScreen(byte.Parse(lines[0]), 50, 20);
-		string log = "";
-		foreach (string c in lines[1..]) log += "\n>>>> " + c + "\n" + Run(c);
-		File.WriteAllText("/tmp/w13_log.txt", log);
-		File.WriteAllText("/tmp/w13_dbg.txt", $"word={Commons.Instance.WordCanvasObj != null} keys={(WordCanvas.Instance == null ? "-" : string.Join(",", WordCanvas.Instance.dicMesOrder.Keys))} t={ManagerScript.Instance.m_PlayMovie.GetMovieTime()} vid={WordCanvas.Instance?.GetVideoName} gem={GameMain.m_RoleData.Gem} sgem={role.Data.Gem} wx={role.GirlData[0].Girl1_wxlist.Count} prog={role.GirlData[0].Girl_Progress}");
+		MainScreen();
+		Assert.Contains("\"好呀！\"", Run("click WXBtn", "wait 3"));
+		string shown = Run("click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5");
+		Assert.Contains("\"最近在忙什么？\"", shown);
+		Assert.DoesNotContain("在准备考试呢。", shown);
+		Assert.Contains("\"在准备考试呢。\"", Run("wait 3"));
+		WX_Data sent = role.GirlData[0].Girl1_wxlist[^1];
+		Assert.Equal("3 1 0 -1", $"{sent.day} {sent.chat} {sent.choose} {role.GirlData[0].Girl_Progress}");
+	}
+
+	[Fact]
+	public void InstantAnswerTakesAGem()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5");
+		Assert.Contains("\"突然这么说……\"", Run("click ChatSend", "wait 0.2"));
+		Assert.Equal("49 49", $"{GameMain.m_RoleData.Gem} {role.Data.Gem}");
+	}
+
+	[Fact]
+	public void InstantAnswerIsRefusedWithoutGems()
+	{
+		MainScreen(gems: 0);
+		string shown = Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5", "click ChatSend", "wait 0.2");
+		Assert.Contains("您的宝石不足哦～", shown);
+		Assert.DoesNotContain("突然这么说……", shown);
+	}
+
+	[Fact]
+	public void PullingTheChatDownShowsTheDayBefore()
+	{
+		MainScreen();
+		Assert.DoesNotContain("周末有空吗？", Run("click WXBtn", "wait 3"));
+		Assert.Contains("\"周末有空吗？\"", Run("drag Messages 0 -600", "wait 2"));
+	}
+
+	[Fact]
+	public void TappingAVoiceLinePlaysIt()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "drag Messages 0 -600", "wait 2", "click Voice", "wait 1");
+		AudioSource voice = ManagerScript.Instance.m_PlayVoice.GetComponent<AudioSource>();
+		Assert.Equal("wx_1001_1_2", voice.clip.name);
+		Assert.True(voice.isPlaying);
+	}
+
+	[Fact]
+	public void LeavingTheChatShowsTheMainScreenAndItReopens()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3");
+		Assert.DoesNotContain("MicorChatTwoCanvas", Run("click ChatReturn", "wait 2"));
+		Assert.True(GameMain.Instance.MainLock);
+		Assert.Contains("\"好呀！\"", Run("click WXBtn", "wait 3"));
+	}
+
+	[Fact]
+	public void FeedPostTakesALikeAndAReplyHerAnswerComesAndTheFeedCloses()
+	{
+		MainScreen();
+		Assert.Contains("\"下雨天，适合画画。\"", Run("click PYBtn", "wait 3"));
+		Assert.Contains("\"小美,阿杰,小明\"", Run("click Like", "wait 0.5"));
+		string shown = Run("click Reply", "click FeedOption1", "click FeedSend", "wait 0.5");
+		Assert.Contains("小明</color>:画的是什么？", shown);
+		Assert.DoesNotContain("秘密~", shown);
+		Assert.Contains("回复<color=#4C64A2FF>小明</color>:秘密~", Run("wait 5"));
+		PY_Data post = role.GirlData[0].Girl_pylist[1];
+		Assert.Equal("1 1", $"{post.good} {post.choose}");
+		Assert.DoesNotContain("FriendCircleCanvas", Run("click FeedReturn", "wait 2"));
+	}
+
+	[Fact]
+	public void FeedInstantAnswerTakesAGem()
+	{
+		MainScreen();
+		Run("click PYBtn", "wait 3", "click Reply", "click FeedOption2", "click FeedSend", "wait 0.5");
+		Assert.Contains(":画完给你看", Run("click FeedSend", "wait 0.2"));
+		Assert.Equal("49 49", $"{GameMain.m_RoleData.Gem} {role.Data.Gem}");
+	}
+
+	[Fact]
+	public void VideoCommentsLoadAndSendButABlockedWordStaysOnTheDevice()
+	{
+		System.Net.Http.HttpClient web = new System.Net.Http.HttpClient();
+		web.PostAsync("http://api.studio.example/barrage/", new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["video_name"] = "1001_m1_main", ["time"] = "8", ["content"] = "前排围观" })).Wait();
+		MainScreen(0, 50, 20);
+		Assert.Contains("\"你好呀\"", Run("type Field 你好呀", "click CommentSend", "wait 0.5"));
+		Assert.Contains("\"前排围观\"", Run("wait 6"));
+		Run("type Field 我是GM", "click CommentSend", "wait 0.5");
+		string stored = System.Text.RegularExpressions.Regex.Unescape(web.GetStringAsync("http://api.studio.example/barrage/1001_m1_main").Result);
+		Assert.Contains("你好呀", stored);
+		Assert.DoesNotContain("我是GM", stored);
 	}
 }
