@@ -35,11 +35,20 @@ public class ChatFeedTests : IDisposable
 				girl.Girl1_wxlist.Add(new WX_Data { day = chatDay, path = "0", chat = chat, choose = (byte)(chatDay == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + chatDay * 86400u });
 		if (day > 2) girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
 		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
+		Launch(videoSeconds);
+	}
+
+	// Starts the game as a fresh process would (same device data) and logs in to the main screen.
+	void Launch(float videoSeconds = 0, params string[] login)
+	{
+		Player.Stop();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		typeof(LoginTests).GetMethod("ResetStatics", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 		Player.FrameMilliseconds = 5;
 		Player.Start();
-		Run("wait 4", "click VisitorButton", "wait 3", "click Girl(Clone)", "wait 3");
+		Run("wait 4");
+		Run(login.Length > 0 ? login : new[] { "click VisitorButton" });
+		Run("wait 3", "click Girl(Clone)", "wait 3");
 		MediaPlayerCtrl.PlaySeconds = videoSeconds;
 		Run("click StartGameBtn", "wait 5");
 	}
@@ -108,6 +117,17 @@ public class ChatFeedTests : IDisposable
 		Assert.DoesNotContain("MicorChatTwoCanvas", Run("click ChatReturn", "wait 2"));
 		Assert.True(GameMain.Instance.MainLock);
 		Assert.Contains("\"好呀！\"", Run("click WXBtn", "wait 3"));
+	}
+
+	[Fact]
+	public void AfterARestartTheChatShowsTodaysExchangeAndIsDone()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5", "wait 3");
+		Launch(0, "click AgreementToggle", "click QuickLoginButton");
+		string shown = Run("click WXBtn", "wait 3");
+		Assert.Contains("\"在准备考试呢。\"", shown);
+		Assert.DoesNotContain("ChatSend [", shown);
 	}
 
 	[Fact]
