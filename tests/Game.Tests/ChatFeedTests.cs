@@ -155,7 +155,7 @@ public class ChatFeedTests : IDisposable
 	}
 
 	[Fact]
-	public void VideoCommentsLoadAndSendButABlockedWordStaysOnTheDevice()
+	public void VideoCommentsLoadSendKeepABlockedWordOnTheDeviceAndSwitchOffAndOn()
 	{
 		System.Net.Http.HttpClient web = new System.Net.Http.HttpClient();
 		web.PostAsync("http://api.studio.example/barrage/", new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["video_name"] = "1001_m1_main", ["time"] = "8", ["content"] = "前排围观" })).Wait();
@@ -166,5 +166,7 @@ public class ChatFeedTests : IDisposable
 		string stored = System.Text.RegularExpressions.Regex.Unescape(web.GetStringAsync("http://api.studio.example/barrage/1001_m1_main").Result);
 		Assert.Contains("你好呀", stored);
 		Assert.DoesNotContain("我是GM", stored);
+		Assert.DoesNotContain("CommentSend", Run("click CommentSwitch", "wait 1"));
+		Assert.Contains("CommentSend", Run("click CommentSwitch", "wait 1"));
 	}
 }
