@@ -27,6 +27,8 @@ namespace UnityEngine
 		internal Dictionary<string, Events.UnityEvent> clipEvents = new Dictionary<string, Events.UnityEvent>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
+		// An enabled Animator on an active object plays its default state (its events fire at the state's end).
+		void OnEnable() { Play(""); }
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
 		public void Play(int stateNameHash) { Play(stateNameHash.ToString(), -1, 0f); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
