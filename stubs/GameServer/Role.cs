@@ -117,6 +117,13 @@ namespace GameServer
 		{
 			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
 			role.Girls[0].Day = StartingDay;
+			// The days before it as the day changes leave them: a feed entry and a pass time for each day after the first.
+			GirlBinaryData first = role.GirlData[0];
+			for (int day = 2; day <= StartingDay; day++)
+			{
+				first.PassTime.Add(Handlers.Now - (uint)(StartingDay - day + 1) * 86400);
+				first.Girl_pylist.Add(new PY_Data { day = (ushort)day, path = first.Girl_Path });
+			}
 			Roles.Add(role.Uid, role);
 			return role;
 		}
