@@ -1,64 +1,46 @@
 using System;
-using System.IO;
 using ProtoLogin;
 using UnityEngine;
 using Xunit;
 
 // The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
 // role is set up on the server before the login: on day 3 (chat and feed open) with two days of chat behind it.
+using System;
+using ProtoLogin;
+using UnityEngine;
+using Xunit;
+
+// The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
+// girl is on day 3 (chat and feed open) with two days of chat and yesterday's feed post behind her.
 public class ChatFeedTests : IDisposable
 {
-	GameServer.Server server = GameServer.Server.Start();
+	GameSession game;
 	GameServer.Role role;
-	string data = Path.Combine(Path.GetTempPath(), "chatfeedtests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose()
 	{
-		Player.Stop();
-		server.Stop();
 		MediaPlayerCtrl.PlaySeconds = 0;
-		Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", null);
-		Directory.Delete(data, true);
+		game.Dispose();
 	}
 
-	void MainScreen(byte day = 3, uint gems = 50, float videoSeconds = 0)
+	void MainScreen(uint gems = 50)
 	{
-		server.Store.StartingGuideStep = 210;
-		Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", "chatfeed");
-		role = server.Store.VisitorRole("internal:chatfeed0");
-		role.Data.Name = "小明";
-		role.Data.Gem = gems;
-		role.Girls[0].Day = day;
-		GirlBinaryData girl = role.GirlData[0];
-		for (ushort chatDay = 1; chatDay < day; chatDay++)
-			for (sbyte chat = 1; chat <= 2; chat++)
-				girl.Girl1_wxlist.Add(new WX_Data { day = chatDay, path = "0", chat = chat, choose = (byte)(chatDay == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + chatDay * 86400u });
-		if (day > 2) girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
-		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
-		Launch(videoSeconds);
+		game = new GameSession(r =>
+		{
+			r.Data.Name = "小明";
+			r.Data.Gem = gems;
+			r.Girls[0].Day = 3;
+			GirlBinaryData girl = r.GirlData[0];
+			for (ushort day = 1; day < 3; day++)
+				for (sbyte chat = 1; chat <= 2; chat++)
+					girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
+			girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
+			girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
+		});
+		role = game.Role;
 	}
 
-	// Starts the game as a fresh process would (same device data) and logs in to the main screen.
-	void Launch(float videoSeconds = 0, params string[] login)
-	{
-		Player.Stop();
-		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		typeof(LoginTests).GetMethod("ResetStatics", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
-		Player.FrameMilliseconds = 5;
-		Player.Start();
-		Run("wait 4");
-		Run(login.Length > 0 ? login : new[] { "click VisitorButton" });
-		Run("wait 3", "click Girl(Clone)", "wait 3");
-		MediaPlayerCtrl.PlaySeconds = videoSeconds;
-		Run("click StartGameBtn", "wait 5");
-	}
-
-	static string Run(params string[] commands)
-	{
-		string output = "";
-		foreach (string command in commands) output += Player.Execute(command);
-		return output + Player.Execute("show");
-	}
+	string Run(params string[] commands) { return game.Run(commands); }
 
 	[Fact]
 	public void ChatAnswerComesAfterTheWait()
@@ -85,7 +67,7 @@ public class ChatFeedTests : IDisposable
 	[Fact]
 	public void InstantAnswerIsRefusedWithoutGems()
 	{
-		MainScreen(gems: 0);
+		MainScreen(0);
 		string shown = Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5", "click ChatSend", "wait 0.2");
 		Assert.Contains("您的宝石不足哦～", shown);
 		Assert.DoesNotContain("突然这么说……", shown);
@@ -124,7 +106,8 @@ public class ChatFeedTests : IDisposable
 	{
 		MainScreen();
 		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5", "wait 3");
-		Launch(0, "click AgreementToggle", "click QuickLoginButton");
+		game.Launch();
+		Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
 		string shown = Run("click WXBtn", "wait 3");
 		Assert.Contains("\"在准备考试呢。\"", shown);
 		Assert.DoesNotContain("ChatSend [", shown);
@@ -157,9 +140,12 @@ public class ChatFeedTests : IDisposable
 	[Fact]
 	public void VideoCommentsLoadSendKeepABlockedWordOnTheDeviceAndSwitchOffAndOn()
 	{
+		game = new GameSession(r => r.Girls[0].Day = 0);
 		System.Net.Http.HttpClient web = new System.Net.Http.HttpClient();
 		web.PostAsync("http://api.studio.example/barrage/", new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["video_name"] = "1001_m1_main", ["time"] = "8", ["content"] = "前排围观" })).Wait();
-		MainScreen(0, 50, 20);
+		game.Launch();
+		MediaPlayerCtrl.PlaySeconds = 20;
+		Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
 		Assert.Contains("\"你好呀\"", Run("type Field 你好呀", "click CommentSend", "wait 0.5"));
 		Assert.Contains("\"前排围观\"", Run("wait 6"));
 		Run("type Field 我是GM", "click CommentSend", "wait 0.5");
