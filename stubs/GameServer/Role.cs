@@ -28,6 +28,8 @@ namespace GameServer
 		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
+		/// <summary>When the girl's pending chat and feed answers arrive (unix seconds; 0: none pending).</summary>
+		public uint ChatAnswerAt, FeedAnswerAt;
 		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
 		public int MerchandiseBought;
 
@@ -115,6 +117,13 @@ namespace GameServer
 		{
 			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
 			role.Girls[0].Day = StartingDay;
+			// The days before it as the day changes leave them: a feed entry and a pass time for each day after the first.
+			GirlBinaryData first = role.GirlData[0];
+			for (int day = 2; day <= StartingDay; day++)
+			{
+				first.PassTime.Add(Handlers.Now - (uint)(StartingDay - day + 1) * 86400);
+				first.Girl_pylist.Add(new PY_Data { day = (ushort)day, path = first.Girl_Path });
+			}
 			Roles.Add(role.Uid, role);
 			return role;
 		}

@@ -1,58 +1,158 @@
 using System;
-using System.IO;
 using ProtoLogin;
 using UnityEngine;
 using Xunit;
 
 // The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
-// role is on day 3 (chat and feed open), with two days of chat behind it.
+// role is set up on the server before the login: on day 3 (chat and feed open) with two days of chat behind it.
+using System;
+using ProtoLogin;
+using UnityEngine;
+using Xunit;
+
+// The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
+// girl is on day 3 (chat and feed open) with two days of chat and yesterday's feed post behind her.
 public class ChatFeedTests : IDisposable
 {
-	GameServer.Server server;
+	GameSession game;
 	GameServer.Role role;
-	string data = Path.Combine(Path.GetTempPath(), "chatfeedtests-" + Guid.NewGuid().ToString("N"));
-
-	public ChatFeedTests()
-	{
-		server = GameServer.Server.Start();
-		server.Store.StartingGuideStep = 210;
-		Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", "chatfeed");
-		role = server.Store.VisitorRole("internal:chatfeed0");
-		role.Data.Name = "小明";
-		role.Girls[0].Day = 3;
-		GirlBinaryData girl = role.GirlData[0];
-		for (ushort day = 1; day <= 2; day++)
-			for (sbyte chat = 1; chat <= 2; chat++)
-				girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
-		girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
-		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
-		Console.SetError(new StreamWriter("/tmp/w13_stderr.txt") { AutoFlush = true });
-		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
-		Player.FrameMilliseconds = 0;
-		Player.Start();
-		Run("wait 4", "click VisitorButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
-	}
 
 	public void Dispose()
 	{
-		Player.Stop();
-		server.Stop();
-		Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", null);
-		Directory.Delete(data, true);
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", null);
+		game.Dispose();
 	}
 
-	static string Run(params string[] commands)
+	void MainScreen(uint gems = 50)
 	{
-		string output = "";
-		foreach (string command in commands) output += Player.Execute(command);
-		return output + Player.Execute("show");
+		game = new GameSession(r =>
+		{
+			r.Data.Name = "小明";
+			r.Data.Gem = gems;
+			r.Girls[0].Day = 3;
+			GirlBinaryData girl = r.GirlData[0];
+			for (ushort day = 1; day < 3; day++)
+				for (sbyte chat = 1; chat <= 2; chat++)
+					girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
+			girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
+			girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
+		});
+		role = game.Role;
+	}
+
+	string Run(params string[] commands) { return game.Run(commands); }
+
+	[Fact]
+	public void ChatAnswerComesAfterTheWait()
+	{
+		MainScreen();
+		Assert.Contains("\"好呀！\"", Run("click WXBtn", "wait 3"));
+		string shown = Run("click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5");
+		Assert.Contains("\"最近在忙什么？\"", shown);
+		Assert.DoesNotContain("在准备考试呢。", shown);
+		Assert.Contains("\"在准备考试呢。\"", Run("wait 3"));
+		WX_Data sent = role.GirlData[0].Girl1_wxlist[^1];
+		Assert.Equal("3 1 0 -1", $"{sent.day} {sent.chat} {sent.choose} {role.GirlData[0].Girl_Progress}");
 	}
 
 	[Fact]
-	public void OpenChat()
+	public void InstantAnswerTakesAGem()
 	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5");
+		Assert.Contains("\"突然这么说……\"", Run("click ChatSend", "wait 0.2"));
+		Assert.Equal("49 49", $"{GameMain.m_RoleData.Gem} {role.Data.Gem}");
+	}
+
+	[Fact]
+	public void InstantAnswerIsRefusedWithoutGems()
+	{
+		MainScreen(0);
+		string shown = Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5", "click ChatSend", "wait 0.2");
+		Assert.Contains("您的宝石不足哦～", shown);
+		Assert.DoesNotContain("突然这么说……", shown);
+	}
+
+	[Fact]
+	public void PullingTheChatDownShowsTheDayBefore()
+	{
+		MainScreen();
+		Assert.DoesNotContain("周末有空吗？", Run("click WXBtn", "wait 3"));
+		Assert.Contains("\"周末有空吗？\"", Run("drag Messages 0 -600", "wait 2"));
+	}
+
+	[Fact]
+	public void TappingAVoiceLinePlaysIt()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "drag Messages 0 -600", "wait 2", "click Voice", "wait 1");
+		AudioSource voice = ManagerScript.Instance.m_PlayVoice.GetComponent<AudioSource>();
+		Assert.Equal("wx_1001_1_2", voice.clip.name);
+		Assert.True(voice.isPlaying);
+	}
+
+	[Fact]
+	public void LeavingTheChatShowsTheMainScreenAndItReopens()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3");
+		Assert.DoesNotContain("MicorChatTwoCanvas", Run("click ChatReturn", "wait 2"));
+		Assert.True(GameMain.Instance.MainLock);
+		Assert.Contains("\"好呀！\"", Run("click WXBtn", "wait 3"));
+	}
+
+	[Fact]
+	public void AfterARestartTheChatShowsTodaysExchangeAndIsDone()
+	{
+		MainScreen();
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5", "wait 3");
+		game.Launch();
+		Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
 		string shown = Run("click WXBtn", "wait 3");
-		File.WriteAllText("/tmp/w13_show.txt", shown);
-		Assert.Contains("MicorChatTwoCanvas", shown);
+		Assert.Contains("\"在准备考试呢。\"", shown);
+		Assert.DoesNotContain("ChatSend [", shown);
+	}
+
+	[Fact]
+	public void FeedPostTakesALikeAndAReplyHerAnswerComesAndTheFeedCloses()
+	{
+		MainScreen();
+		Assert.Contains("\"下雨天，适合画画。\"", Run("click PYBtn", "wait 3"));
+		Assert.Contains("\"小美,阿杰,小明\"", Run("click Like", "wait 0.5"));
+		string shown = Run("click Reply", "click FeedOption1", "click FeedSend", "wait 0.5");
+		Assert.Contains("小明</color>:画的是什么？", shown);
+		Assert.DoesNotContain("秘密~", shown);
+		Assert.Contains("回复<color=#4C64A2FF>小明</color>:秘密~", Run("wait 5"));
+		PY_Data post = role.GirlData[0].Girl_pylist[1];
+		Assert.Equal("1 1", $"{post.good} {post.choose}");
+		Assert.DoesNotContain("FriendCircleCanvas", Run("click FeedReturn", "wait 2"));
+	}
+
+	[Fact]
+	public void FeedInstantAnswerTakesAGem()
+	{
+		MainScreen();
+		Run("click PYBtn", "wait 3", "click Reply", "click FeedOption2", "click FeedSend", "wait 0.5");
+		Assert.Contains(":画完给你看", Run("click FeedSend", "wait 0.2"));
+		Assert.Equal("49 49", $"{GameMain.m_RoleData.Gem} {role.Data.Gem}");
+	}
+
+	[Fact]
+	public void VideoCommentsLoadSendKeepABlockedWordOnTheDeviceAndSwitchOffAndOn()
+	{
+		game = new GameSession(r => r.Girls[0].Day = 0);
+		System.Net.Http.HttpClient web = new System.Net.Http.HttpClient();
+		web.PostAsync("http://api.studio.example/barrage/", new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["video_name"] = "1001_m1_main", ["time"] = "8", ["content"] = "前排围观" })).Wait();
+		game.Launch();
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", "20");
+		Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
+		Assert.Contains("\"你好呀\"", Run("type Field 你好呀", "click CommentSend", "wait 0.5"));
+		Assert.Contains("\"前排围观\"", Run("wait 6"));
+		Run("type Field 我是GM", "click CommentSend", "wait 0.5");
+		string stored = System.Text.RegularExpressions.Regex.Unescape(web.GetStringAsync("http://api.studio.example/barrage/1001_m1_main").Result);
+		Assert.Contains("你好呀", stored);
+		Assert.DoesNotContain("我是GM", stored);
+		Assert.DoesNotContain("CommentSend", Run("click CommentSwitch", "wait 1"));
+		Assert.Contains("CommentSend", Run("click CommentSwitch", "wait 1"));
 	}
 }
