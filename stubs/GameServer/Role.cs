@@ -105,11 +105,15 @@ namespace GameServer
 		public GameData Data;
 		/// <summary>The guide step a new role starts at (0: the whole guide; 210: past it).</summary>
 		public byte StartingGuideStep;
+		/// <summary>The day every girl of a new role starts at.</summary>
+		public byte StartingDay;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
 		{
 			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
+			foreach (ProtoLogin.GirlInfo girl in role.Girls)
+				girl.Day = StartingDay;
 			Roles.Add(role.Uid, role);
 			return role;
 		}
