@@ -8,9 +8,9 @@ public class TaskStudyWorkTests
 	const string Task = "MissionCanvas(Clone)/Scroll/Grid/Mission(Clone)/Btns/", Study = "StudyCanvas(Clone)/Scroll/Grid/StudyMission(Clone)/Btns/",
 		Work = "WorkCanvas(Clone)/Scroll/Grid/WorkMission(Clone)/Btns/";
 
-	static GameSession Game(Action<RoleData> prepare = null)
+	static GameSession Game(Action<RoleData> prepare = null, byte day = 6)
 	{
-		return new GameSession(role => { role.Girls[0].Day = 6; if (prepare != null) prepare(role.Data); });
+		return new GameSession(role => { role.Girls[0].Day = day; if (prepare != null) prepare(role.Data); });
 	}
 
 	[Fact]
@@ -24,6 +24,19 @@ public class TaskStudyWorkTests
 			Assert.Equal(47u, game.Role.Data.Gem);
 			Assert.Equal(10, (int)game.Role.Current.Girl_Feeling);
 			Assert.Equal(0, (int)game.Role.Current.TaskData.worknum);
+			Assert.DoesNotContain("MissionCanvas", game.Run("click ReturnBtn", "wait 3"));
+		}
+	}
+
+	[Fact]
+	public void TaskFinishesAfterAnAdAndALockedOneTellsItsDay()
+	{
+		using (GameSession game = Game(null, 1))
+		{
+			Assert.Contains("\"该任务会在第2天解锁。\"", game.Run("click MIBtn", "wait 3", "click Lock#3", "wait 1"));
+			game.Run("click " + Task + "StartWorkBtn", "wait 1", "click " + Task + "ImmiditlyBtn", "wait 1", "click CancelButton", "wait 4");
+			Assert.Equal(1u, game.Role.Current.TaskData.starttime);
+			Assert.Equal(50u, game.Role.Data.Gem);
 		}
 	}
 
@@ -63,6 +76,7 @@ public class TaskStudyWorkTests
 			Assert.Contains("\"学习结果:文化+10\"", game.Run("click " + Study + "GetRewardBtn", "wait 2"));
 			Assert.Contains("WH \"10\"", game.Run("click StudyRewardPanel/OK", "wait 2"));
 			Assert.Equal(10, (int)game.Role.Data.BinaryData.wh_value);
+			Assert.DoesNotContain("StudyCanvas", game.Run("click ReturnBtn", "wait 3"));
 		}
 	}
 
@@ -91,6 +105,7 @@ public class TaskStudyWorkTests
 			Assert.Contains("\"获得100金币\"", game.Run("click " + Work + "GetRewardBtn", "wait 1"));
 			Assert.Contains("Gold [BigScale] \"1050\"", game.Run("click OkButton", "wait 2"));
 			Assert.Equal(45u, game.Role.Data.Gem);
+			Assert.DoesNotContain("WorkCanvas", game.Run("click ReturnBtn", "wait 3"));
 		}
 	}
 
