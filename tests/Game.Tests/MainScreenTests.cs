@@ -1,22 +1,177 @@
+using System;
+using System.IO;
 using PribeZa.UI;
 using UnityEngine;
 using Xunit;
 
-public class MainScreenTests : System.IDisposable
+// The main screen and the shared systems, typed as a person would, against the server stand-in in this process.
+public class MainScreenTests : IDisposable
 {
-	public MainScreenTests()
+	protected GameServer.Server server = GameServer.Server.Start();
+	protected string data = Path.Combine(Path.GetTempPath(), "maintests-" + Guid.NewGuid().ToString("N"));
+
+	public MainScreenTests() { Launch(); }
+
+	// Starts the game as a fresh process would (the device's data folder is kept) and waits for the login screen.
+	protected void Launch()
 	{
-		Player.FrameMilliseconds = 0;
+		Player.Stop();
+		LoginTests.ResetStatics();
+		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
+		Player.FrameMilliseconds = 4;
 		Player.Start();
-		GameObject camera = new GameObject("GameMainCamera");
-		new GameObject("Canvas").transform.SetParent(camera.transform);
+		Run("wait 4");
 	}
 
-	public void Dispose() { Player.Stop(); }
+	public void Dispose()
+	{
+		Player.Stop();
+		LoginTests.ResetStatics();
+		server.Stop();
+		Directory.Delete(data, true);
+	}
+
+	protected static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string command in commands) output += Player.Execute(command);
+		return output + Player.Execute("show");
+	}
+
+	protected GameServer.Role Role() { foreach (GameServer.Role role in server.Store.Visitors.Values) return role; return null; }
+
+	// A visitor's new role: its name, the first girl, the tutorial's first steps, the day-0 movie, the main screen.
+	protected string NewRoleToMainScreen()
+	{
+		Run("click VisitorButton", "wait 3", "click SetNameButton", "wait 2", "click NextMask", "wait 1", "click Girl(Clone)", "wait 3");
+		return Run("click StartGameBtn", "wait 10");
+	}
+
+	// The same past the tutorial, through the opening movie's choice to the first day.
+	protected string ToMainScreen()
+	{
+		server.Store.StartingGuideStep = 210;
+		NewRoleToMainScreen();
+		return Run("click YesButton", "wait 6");
+	}
+
+	// The next start of the game: the notice closed, quick login, the first girl, the main screen.
+	protected string Relaunch()
+	{
+		Launch();
+		Run("click ConfirmButton", "click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3");
+		return Run("click StartGameBtn", "wait 10");
+	}
+
+	// A message the server sends this role on its own.
+	protected void Push(byte main, byte sub, ProtocolBuffer.IExtensible message)
+	{
+		lock (server.Store) Role().Session.Send(main, sub, message);
+	}
+
+	[Fact]
+	public void TutorialAdvancesOnClicksFromANewRoleAndIsSaved()
+	{
+		NewRoleToMainScreen();
+		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
+		Assert.Equal(5, Role().Newbie);
+		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
+		string shown = Run("click TipFrame", "wait 1");
+		Assert.Contains("TiShiParObj(Clone)", shown);
+		Assert.Contains("<color=#3bfe52>任务</color>", shown);
+	}
+
+	[Fact]
+	public void StudyGuideRunsOnTheFirstVisitOnly()
+	{
+		ToMainScreen();
+		Role().Girls[0].Day = 6;
+		Relaunch();
+		Assert.Contains("\"德智体全面发展才能获得女孩的芳心，让我们开始充电学习知识吧\"", Run("click StudyBtn", "wait 3"));
+		Assert.Contains("\"点击开始学习，可以获得能力提升\"", Run("click NextMask"));
+		Assert.Contains("\"约会中会不断出现能力考验，要时常记得提升自己的能力噢！\"", Run("click NextMask"));
+		Assert.DoesNotContain("BackFrame", Run("click NextMask"));
+		Relaunch();
+		Assert.DoesNotContain("GuideCanvas", Run("click StudyBtn", "wait 3"));
+	}
+
+	[Fact]
+	public void NoticeBoardShowsAtLoginAndCloses()
+	{
+		Assert.Contains("Text \"欢迎来到游戏！", Player.Execute("show"));
+		Assert.DoesNotContain("NoticeCanvas", Run("click ConfirmButton"));
+	}
+
+	[Fact]
+	public void ServerPushesUpdateTheTopBarAndShowTheFeelingScore()
+	{
+		ToMainScreen();
+		lock (server.Store)
+		{
+			GameServer.Handlers.Grant(Role().Session, Role(), 1, 250);
+			GameServer.Handlers.Grant(Role().Session, Role(), 2, -20);
+			GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 30);
+		}
+		Push(3, 12, new ProtoMain.STC_UpdateAttrValue { type = 2, value = 7 });
+		string shown = Run("wait 1");
+		Assert.Contains("Gold \"1250\"", shown);
+		Assert.Contains("Gem \"30\"", shown);
+		Assert.Contains("increaseParticl(Clone)", shown);
+		Assert.Equal(30, GameMain.Girl_Feeling);
+		Assert.Equal(7, (int)GameMain.m_RoleData.BinaryData.ys_value);
+	}
+
+	[Fact]
+	public void MoneyUpdateRaisingTheVipLevelShowsThePopup()
+	{
+		ToMainScreen();
+		Commons.Instance.SetLvM();
+		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 6 });
+		string shown = Run("wait 3");
+		Assert.Contains("Title \"会员1级\"", shown);
+		Assert.Contains("Title \"1级解锁功能\"", shown);
+		Assert.Contains("\"+4\"", shown);
+		Assert.DoesNotContain("VipUpCanvas", Run("click Cancel"));
+		Push(3, 25, new ProtoMain.STC_UpdateMoney { money = 7 });
+		Assert.DoesNotContain("VipUpCanvas", Run("wait 1"));
+	}
+
+	[Fact]
+	public void RewardedAdFinishesATaskAndThenCoolsDown()
+	{
+		const string Task = "MissionCanvas(Clone)/Scroll/Grid/Mission(Clone)/Btns/";
+		ToMainScreen();
+		Role().Girls[0].Day = 6;
+		Relaunch();
+		Run("click MIBtn", "wait 3", "click " + Task + "StartWorkBtn", "wait 1");
+		Assert.Contains("Label \"看广告立即完成\"", Run("click " + Task + "ImmiditlyBtn", "wait 1"));
+		Run("click CancelButton", "wait 3");
+		Assert.Equal(1u, Role().Current.TaskData.starttime);
+		Run("click " + Task + "GetRewardBtn", "wait 2", "click " + Task + "StartWorkBtn", "wait 1");
+		Assert.Contains("Label \"广告缓冲", Run("click " + Task + "ImmiditlyBtn", "wait 1"));
+		Run("click CancelButton", "wait 3");
+		Assert.NotEqual(1u, Role().Current.TaskData.starttime);
+	}
+
+	[Fact]
+	public void FullAffectionAsksForTheNextDayAndDownloadsItsMovie()
+	{
+		ToMainScreen();
+		Role().GirlData[0].Girl_Progress = -1;
+		Relaunch();
+		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 100);
+		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
+		Assert.Contains("\"雨天的伞\"", Run("click OkButton", "wait 1"));
+		Run("wait 8");
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
+		Assert.Equal(2, Role().Girls[0].Day);
+		Assert.Equal(2, GameMain.m_GirlInfo[0].Day);
+	}
 
 	[Fact]
 	public void NoticePageShowsUnderItsLayerConfirmsOnceAndIsReused()
 	{
+		new GameObject("Canvas").transform.SetParent(new GameObject("GameMainCamera").transform);
 		int confirmed = 0;
 		TTUIPage.ShowPage<UISystemNotice>(new UISystemNoticeVo { title = "T", des = "first", btnText = "OK", mCallFun = () => confirmed++ });
 		UISystemNotice page = TTUIPage.GetPage<UISystemNotice>();
