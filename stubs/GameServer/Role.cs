@@ -28,6 +28,8 @@ namespace GameServer
 		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
+		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
+		public int MerchandiseBought;
 
 		public const int GirlCount = 2;
 
@@ -105,15 +107,14 @@ namespace GameServer
 		public GameData Data;
 		/// <summary>The guide step a new role starts at (0: the whole guide; 210: past it).</summary>
 		public byte StartingGuideStep;
-		/// <summary>The day every girl of a new role starts at.</summary>
+		/// <summary>The day the first girl of a new role starts at (0: the first day).</summary>
 		public byte StartingDay;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
 		{
 			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
-			foreach (ProtoLogin.GirlInfo girl in role.Girls)
-				girl.Day = StartingDay;
+			role.Girls[0].Day = StartingDay;
 			Roles.Add(role.Uid, role);
 			return role;
 		}

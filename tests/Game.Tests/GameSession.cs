@@ -5,7 +5,8 @@ using System.Reflection;
 using UnityEngine;
 
 // A visitor's game on the main screen, started as a fresh process would: the server stand-in in this process,
-// a data folder of its own; Prepare sets the role on the server before the game shows the main screen.
+// a data folder of its own. The role is set on the server (its girl on day 5, when the main buttons used here
+// show, and what prepare sets) before the game is started again and shows the main screen.
 public class GameSession : IDisposable
 {
 	public GameServer.Server Server;
@@ -17,15 +18,24 @@ public class GameSession : IDisposable
 		Server = GameServer.Server.Start();
 		Server.Store.StartingGuideStep = 210;
 		Launch();
-		Run("click VisitorButton", "wait 3", "click SetNameButton", "wait 2");
+		Run("click VisitorButton");
+		Await("SetNameButton");
+		Run("click SetNameButton");
+		Await("Girl(Clone) [Girl]");
 		foreach (GameServer.Role role in Server.Store.Visitors.Values) Role = role;
-		if (prepare != null)
+		lock (Server.Store)
 		{
-			lock (Server.Store) prepare(Role);
-			Launch();
-			Run("click AgreementToggle", "click QuickLoginButton", "wait 5");
+			Role.Girls[0].Day = 5;
+			if (prepare != null) prepare(Role);
 		}
-		Run("click Girl(Clone)", "wait 2", "click StartGameBtn", "wait 6");
+		Launch();
+		Run("click AgreementToggle", "click QuickLoginButton");
+		Await("Girl(Clone) [Girl]");
+		Run("wait 1", "click Girl(Clone)");
+		Await("StartGameBtn");
+		Run("click StartGameBtn");
+		Await("PlayerInfo [PlayerInfo]");
+		Run("wait 2");
 	}
 
 	public void Dispose()
@@ -43,7 +53,7 @@ public class GameSession : IDisposable
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Run("wait 4");
+		Await("LoginGroup");
 	}
 
 	// The game's static state starts over, as in a new process: values as first seen, collections made anew.
@@ -69,11 +79,20 @@ public class GameSession : IDisposable
 		}
 	}
 
+	// Lets the game run until the screen shows the text (at most 20 seconds of game time), and returns the screen.
+	public string Await(string text)
+	{
+		string shown = "";
+		for (int i = 0; i < 40 && !shown.Contains(text); i++) shown = Run("wait 0.5");
+		return shown;
+	}
+
 	// Runs the commands as typed, then shows the screen.
 	public string Run(params string[] commands)
 	{
 		string output = "";
 		foreach (string command in commands) output += Player.Execute(command);
-		return output + Player.Execute("show");
+		output += Player.Execute("show");
+		return output;
 	}
 }
