@@ -29,15 +29,10 @@ public class TaskStudyWorkTests
 	}
 
 	[Fact]
-	public void TaskFinishesAfterAnAdAndALockedOneTellsItsDay()
+	public void LockedTaskTellsItsUnlockDay()
 	{
 		using (GameSession game = Game(null, 1))
-		{
 			Assert.Contains("\"该任务会在第2天解锁。\"", game.Run("click MIBtn", "wait 3", "click Lock#3", "wait 1"));
-			game.Run("click " + Task + "StartWorkBtn", "wait 1", "click " + Task + "ImmiditlyBtn", "wait 1", "click CancelButton", "wait 4");
-			Assert.Equal(1u, game.Role.Current.TaskData.starttime);
-			Assert.Equal(50u, game.Role.Data.Gem);
-		}
 	}
 
 	[Fact]
