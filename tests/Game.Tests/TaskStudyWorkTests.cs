@@ -98,7 +98,7 @@ public class TaskStudyWorkTests
 			Assert.Contains("\"每天的打工次数 2/3\"", game.Run("click " + Work + "StartWorkBtn", "wait 2"));
 			game.Run("click " + Work + "ImmiditlyBtn", "wait 1", "click OkButton", "wait 4");
 			Assert.Contains("\"获得100金币\"", game.Run("click " + Work + "GetRewardBtn", "wait 1"));
-			Assert.Contains("Gold [BigScale] \"1050\"", game.Run("click OkButton", "wait 2"));
+			Assert.Contains("Gold \"1050\"", game.Run("click OkButton", "wait 2"));
 			Assert.Equal(45u, game.Role.Data.Gem);
 			Assert.DoesNotContain("WorkCanvas", game.Run("click ReturnBtn", "wait 3"));
 		}
