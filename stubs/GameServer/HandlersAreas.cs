@@ -286,11 +286,19 @@ namespace GameServer
 			get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 		}
 
-		/// <summary>A new day opens the sign-in again (and is checked when the player info is sent).</summary>
+		/// <summary>A new day opens the sign-in again and the day's tasks, dates, works and studies (and is checked
+		/// when the player info is sent).</summary>
 		public static void NewDay(Role role)
 		{
+			RoleBinaryData binary = role.Data.BinaryData;
 			if (role.SignInDay != Today)
-				role.Data.BinaryData.SigninActivity = 0;
+				binary.SigninActivity = 0;
+			if (role.CountsDay == Today)
+				return;
+			role.CountsDay = Today;
+			binary.ds_count = binary.zf_count = binary.wg_count = binary.hc_count = binary.hylg_count = binary.yy_count = binary.dl_count = binary.yh_count = 0;
+			binary.Work_Count = 0;
+			role.Data.StudyCount = 0;
 		}
 
 		/// <summary>Takes a mail's attachments and removes it.</summary>

@@ -28,6 +28,8 @@ namespace GameServer
 		public Dictionary<int, int> Clothes = new Dictionary<int, int>();
 		/// <summary>Unix day of the last sign-in.</summary>
 		public long SignInDay = -1;
+		/// <summary>Unix day the daily counts (tasks, dates, works, studies) belong to.</summary>
+		public long CountsDay = Handlers.Today;
 		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
 		public int MerchandiseBought;
 

@@ -115,4 +115,11 @@ public class TaskStudyWorkTests
 			Assert.Single(game.Role.Data.BinaryData.Work_List);
 		}
 	}
+
+	[Fact]
+	public void ANewDayGivesTheDaysWorksBack()
+	{
+		using (GameSession game = new GameSession(role => { role.Girls[0].Day = 6; role.Data.BinaryData.Work_Count = 3; role.CountsDay--; }))
+			Assert.Contains("\"每天的打工次数 3/3\"", game.Run("click WKBtn", "wait 3"));
+	}
 }
