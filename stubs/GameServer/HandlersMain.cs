@@ -33,7 +33,7 @@ namespace GameServer
 					girl.Girl_Progress = 1;
 					girl.Girl_Path = change.select.ToString();
 					// The day's movie joins the girl's memories (a new one: the client shows the unlock).
-					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day, count = 1 });
+					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 1, id = info.Day });
 					// The first day (from the opening movie) is set by the client itself and has its feed entry already.
 					if (info.Day == 1)
@@ -106,6 +106,8 @@ namespace GameServer
 				if (item.count == 0)
 					bag.Remove(item);
 				session.Send(3, 13, new Packet().Messages(bag));
+				if (id >= 1400 && id <= 1404 && count > 0) // a blessing card of the five-blessing event
+					session.Send(10, 100, new ProtoBag.STC_NotifyFudai { itemid = id });
 			}
 		}
 
