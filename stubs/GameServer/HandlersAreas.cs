@@ -347,11 +347,11 @@ namespace GameServer
 			return timer.starttime == 1 || (timer.starttime > 1 && Now >= timer.starttime + (long)seconds);
 		}
 
-		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less),
-		/// 2 for subscribers.</summary>
+		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less);
+		/// 2, for subscribers, is refused: the subscription is sold by the billing service only, so nobody has one.</summary>
 		private static bool Finish(Session session, Role role, GZ_Data timer, byte how, int seconds)
 		{
-			if (timer.starttime <= 1)
+			if (timer.starttime <= 1 || how > 1)
 				return false;
 			if (how == 1)
 			{
