@@ -356,11 +356,19 @@ namespace GameServer
 			get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 		}
 
-		/// <summary>A new day opens the sign-in again (and is checked when the player info is sent).</summary>
+		/// <summary>A new day opens the sign-in again and the day's tasks, dates, works and studies (and is checked
+		/// when the player info is sent).</summary>
 		public static void NewDay(Role role)
 		{
+			RoleBinaryData binary = role.Data.BinaryData;
 			if (role.SignInDay != Today)
-				role.Data.BinaryData.SigninActivity = 0;
+				binary.SigninActivity = 0;
+			if (role.CountsDay == Today)
+				return;
+			role.CountsDay = Today;
+			binary.ds_count = binary.zf_count = binary.wg_count = binary.hc_count = binary.hylg_count = binary.yy_count = binary.dl_count = binary.yh_count = 0;
+			binary.Work_Count = 0;
+			role.Data.StudyCount = 0;
 		}
 
 		/// <summary>Takes a mail's attachments and removes it.</summary>
@@ -384,11 +392,11 @@ namespace GameServer
 			return timer.starttime == 1 || (timer.starttime > 1 && Now >= timer.starttime + (long)seconds);
 		}
 
-		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less),
-		/// 2 for subscribers.</summary>
+		/// <summary>Finishes a timer: 0 for gems (one per two minutes left), 1 after an ad (AdSeconds less);
+		/// 2, for subscribers, is refused: the subscription is sold by the billing service only, so nobody has one.</summary>
 		private static bool Finish(Session session, Role role, GZ_Data timer, byte how, int seconds)
 		{
-			if (timer.starttime <= 1)
+			if (timer.starttime <= 1 || how > 1)
 				return false;
 			if (how == 1)
 			{

@@ -30,6 +30,8 @@ namespace GameServer
 		public long SignInDay = -1;
 		/// <summary>When the girl's pending chat and feed answers arrive (unix seconds; 0: none pending).</summary>
 		public uint ChatAnswerAt, FeedAnswerAt;
+		/// <summary>Unix day the daily counts (tasks, dates, works, studies) belong to.</summary>
+		public long CountsDay = Handlers.Today;
 		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
 		public int MerchandiseBought;
 
