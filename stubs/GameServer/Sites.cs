@@ -75,16 +75,23 @@ namespace GameServer
 		private Response MovieArchive(string name)
 		{
 			MemoryStream archive = new MemoryStream();
-			int count = 0;
+			HashSet<string> videos = new HashSet<string>();
+			string girl = name.Split('_')[0];
+			foreach (string[] row in m_Store.Data.Table("movie" + girl))
+				foreach (string column in new[] { row[4], row[6], row[8] })
+					foreach (System.Text.RegularExpressions.Match video in System.Text.RegularExpressions.Regex.Matches(column, "\"(" + System.Text.RegularExpressions.Regex.Escape(name) + "_[^\"]*)\""))
+						videos.Add(video.Groups[1].Value);
+			// The videos of the girl's memory album (its memories and treasured videos).
+			JsonElement album = m_Store.Data.Json(Path.Combine("GirlMemory", "sc_" + girl + ".json"));
+			if (album.ValueKind == JsonValueKind.Object)
+				foreach (string kind in new[] { "hy", "zc" })
+					foreach (JsonElement item in album.GetProperty(kind).EnumerateArray())
+						if ((girl + "_" + item.GetProperty("resource").GetString()).StartsWith(name + "_"))
+							videos.Add(girl + "_" + item.GetProperty("resource").GetString());
 			using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
-				foreach (string[] row in m_Store.Data.Table("movie" + name.Split('_')[0]))
-					foreach (string column in new[] { row[4], row[6], row[8] })
-						foreach (System.Text.RegularExpressions.Match video in System.Text.RegularExpressions.Regex.Matches(column, "\"(" + System.Text.RegularExpressions.Regex.Escape(name) + "_[^\"]*)\""))
-						{
-							zip.CreateEntry("Memory/Resource/Movie/" + video.Groups[1].Value + ".mp4");
-							count++;
-						}
-			return count == 0 ? Response.NotFound() : new Response { Body = archive.ToArray(), ContentType = "application/octet-stream" };
+				foreach (string video in videos)
+					zip.CreateEntry("Memory/Resource/Movie/" + video + ".mp4");
+			return videos.Count == 0 ? Response.NotFound() : new Response { Body = archive.ToArray(), ContentType = "application/octet-stream" };
 		}
 
 		// www.studio.example/platform_heart_en/sms/: replies "1" done, "0" wrong code, "-1" number taken,
