@@ -94,16 +94,25 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(100u, GameMain.m_RoleData.Gold);
 	}
 
-	static string Pv() { PlayerPrefs.SetInt("PayVedio", 1); return ""; }
-	static string Dbg() { var m = MemoryPanel.Instance; return "DBG recon=" + (Commons.Instance.ReconnectScript != null) + " pay=" + (Commons.Instance.PayGuilde != null) + " lock=" + m.bIsLock + " send=" + m.bUnLockSend + " shake=" + m.isShaking + " over=" + m.bVedioOver + " pv=" + PlayerPrefs.HasKey("PayVedio") + " file=" + ManagerScript.Instance.m_PlayMovie.scrMedia.m_strFileName + "\n"; }
+	[Fact]
+	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
+	{
+		MemoryBook(r => r.Data.Gem = 50);
+		PlayerPrefs.SetInt("PayVedio", 1);
+		Assert.Contains("\"需要50宝石解锁\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(0u, role.Data.Gem);
+		Assert.Single(role.Data.Collect_List[0].zc);
+		Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 2");
+		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", ManagerScript.Instance.m_PlayMovie.scrMedia.m_strFileName);
+	}
 
 	[Fact]
-	public void Explore()
+	public void UnlockedSelfieBecomesTheGirlsPortrait()
 	{
-		var err = new StringWriter(); Console.SetError(err);
-		string shown = MemoryBook(r => r.Data.Collect_List[0].zp.Add(Item(1, 1)));
-		shown += "\n=====\n" + Run("click Tab4", "wait 3") + "\n=====\n" + Pv() + Run("click ZhenCangs(Clone)/Card0", "wait 1") + Dbg() + "\n=====\n" + Run("click OkButton", "wait 3") + "\n=====\n" + Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 1") + Dbg() + Run("wait 1") + Dbg() + "\n=====\n" + Run("wait 3") + Dbg() + "\n=====\n" + Run("click Tab2", "wait 3") + "\n=====\n" + Run("click ZiPai(Clone)", "wait 2");
-		File.WriteAllText("/tmp/explore.err", err.ToString());
-		File.WriteAllText("/tmp/explore.txt", shown + "\ngem=" + role.Data.Gem + " head=" + role.Girls[0].Head + " zc=" + role.Data.Collect_List[0].zc.Count);
+		MemoryBook(r => { r.Data.Collect_List[0].zp.Add(Item(1, 1)); r.Girls[0].Head = 0; });
+		Run("click Tab2", "wait 3", "click ZiPai(Clone)", "wait 2");
+		Assert.Equal(1, role.Girls[0].Head);
+		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
 }
