@@ -16,7 +16,7 @@ namespace GameServer
 		/// <summary>Gems a customization card costs; a vote is one card.</summary>
 		private const int CardPrice = 300;
 
-		private class Wardrobe
+		public class Wardrobe
 		{
 			public readonly HashSet<int> Owned = new HashSet<int>();
 			public readonly HashSet<int> New = new HashSet<int>();
@@ -47,7 +47,7 @@ namespace GameServer
 		}
 
 		/// <summary>A role's wardrobe: each npc starts owning and wearing her clothes got by default (how 0).</summary>
-		private Wardrobe WardrobeOf(Role role)
+		public Wardrobe WardrobeOf(Role role)
 		{
 			Wardrobe wardrobe;
 			if (m_Wardrobes.TryGetValue(role.Uid, out wardrobe))
@@ -106,6 +106,8 @@ namespace GameServer
 				if (row == null || Column(row, 5) != npc || !wardrobe.Owned.Contains(clothes))
 					return Error(400, "没有这件衣服");
 				wardrobe.Worn[npc] = clothes;
+				// What the street shows her wearing.
+				role.Clothes[npc] = clothes;
 				return Ok(new { npc_id = npc, clothes_id = clothes });
 			}
 			if (path == "npc/clothes")

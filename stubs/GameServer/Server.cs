@@ -10,15 +10,17 @@ namespace GameServer
 		public readonly Store Store = new Store();
 		private readonly TcpHost m_Tcp;
 		private readonly HttpHost m_Http;
+		/// <summary>The web hosts (their state kept by role).</summary>
+		public readonly Sites Sites;
 
 		private Server(int tcpPort, int httpPort)
 		{
 			Store.Data = new GameData(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
-			Sites sites = new Sites(Store, Store.Data.Files);
+			Sites = new Sites(Store, Store.Data.Files);
 			m_Tcp = new TcpHost(tcpPort, Store);
 			try
 			{
-				m_Http = new HttpHost(httpPort, sites);
+				m_Http = new HttpHost(httpPort, Sites);
 			}
 			catch
 			{

@@ -52,14 +52,6 @@ namespace GameServer
 				role.Data.BinaryData.Head = head;
 				return Ok(head);
 			}
-			if (path == "npc/clothes" && request.Method == "POST")
-			{
-				int npc, clothesId;
-				if (!int.TryParse(request["npc_id"], out npc) || !int.TryParse(request["clothes_id"], out clothesId))
-					return Error(400, "参数错误");
-				role.Clothes[npc] = clothesId;
-				return Ok(clothesId);
-			}
 			if (path == "mobile/trigger_events")
 				return Ok(new { messages = new object[0], missed_call = 0 });
 			if (path == "subscribe/voucher/state")

@@ -115,4 +115,31 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, role.Girls[0].Head);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
+	// The wardrobe as the street opens it, its guide read, at the first girl's outfits.
+	string Wardrobe(int debris)
+	{
+		MainScreen(r => { r.Girls[0].Day = 10; server.Sites.WardrobeOf(r).Debris[102] = debris; });
+		PribeZa.UI.TTUIPage.ShowPage<UIClothMainPage>();
+		return Run("wait 3", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl0", "wait 10");
+	}
+
+	[Fact]
+	public void WardrobeCraftsAnOutfitFromFragmentsThenEquipsIt()
+	{
+		Assert.Contains("\"白色连衣裙\"", Wardrobe(20));
+		Assert.Contains("\"合成\"", Run("click Cloth1", "wait 2"));
+		Assert.Contains("\"装备\"", Run("click EquipBtn", "wait 10"));
+		Assert.Contains("\"已装备\"", Run("wait 5", "click EquipBtn", "wait 10"));
+		Assert.Contains(102, server.Sites.WardrobeOf(role).Owned);
+		Assert.Equal(102, server.Sites.WardrobeOf(role).Worn[1001]);
+	}
+
+	[Fact]
+	public void WardrobeCraftIsRefusedWithoutEnoughFragments()
+	{
+		Assert.Contains("\"19/20\"", Wardrobe(19));
+		Run("click Cloth1", "wait 2", "click EquipBtn", "wait 10");
+		Assert.DoesNotContain(102, server.Sites.WardrobeOf(role).Owned);
+		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
+	}
 }
