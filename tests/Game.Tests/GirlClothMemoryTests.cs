@@ -142,4 +142,14 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.DoesNotContain(102, server.Sites.WardrobeOf(role).Owned);
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
 	}
+	[Fact]
+	public void Explore()
+	{
+		var err = new StringWriter(); Console.SetError(err);
+		MainScreen(r => { r.Girls[0].Day = 10; r.Data.Gold = 7000; });
+		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
+		string shown = Run("wait 10") + "\n=====\n" + Run("click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10") + "\n=====\n" + Run("click UIGetPropShowListPage(Clone)/CloseButton", "wait 10", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		File.WriteAllText("/tmp/explore.err", err.ToString());
+		File.WriteAllText("/tmp/explore.txt", shown + "\nDBG gold=" + role.Data.Gold);
+	}
 }
