@@ -76,12 +76,7 @@ namespace UnityEngine
 				Call(c, "Awake");
 				toStart.Add(c);
 			}
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy)
-			{
-				Call(c, "OnEnable");
-				// An Animator that comes on plays its default state, whose events then fire.
-				if (c is Animator) Views.FireAnimationEvents((Animator)c, "", null);
-			}
+			if (!c.destroyed && (!(c is Behaviour b) || b.enabledField) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
 		}
 
 		// The object (now active in the hierarchy) wakes or re-enables the components of its active subtree.
@@ -144,7 +139,8 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		// One frame: Start, Update, Invoke, coroutines, LateUpdate, then the destroys that are due.
+		// One frame: Start, FixedUpdate (the fixed step runs once a frame), Update, Invoke, coroutines,
+		// LateUpdate, then the destroys that are due.
 		internal static void Step()
 		{
 			Time.Advance();
