@@ -95,6 +95,18 @@ public class GirlClothMemoryTests : IDisposable
 	}
 
 	[Fact]
+	public void AdWatchedTakes500GoldOffAMemory()
+	{
+		MemoryBook(r => r.Data.Gold = 100);
+		Assert.Contains("\"看广告减500金\"", Run("click Memorys(Clone)/Card0", "wait 1"));
+		Assert.Contains("Text \"100\"", Run("click CancelButton", "wait 5"));
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].count);
+		Run("wait 6", "click Memorys(Clone)/Card0", "wait 1", "click OkButton", "wait 3");
+		Assert.Equal(0u, role.Data.Gold);
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
+	}
+
+	[Fact]
 	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
 	{
 		MemoryBook(r => r.Data.Gem = 50);
@@ -115,6 +127,7 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, role.Girls[0].Head);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
+
 	// The wardrobe as the street opens it, its guide read, at the first girl's outfits.
 	string Wardrobe(int debris)
 	{
@@ -142,14 +155,37 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.DoesNotContain(102, server.Sites.WardrobeOf(role).Owned);
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
 	}
-	[Fact]
-	public void Explore()
+
+	// A street page as the street opens it (the street's configs loaded).
+	string StreetPage<T>(Action<GameServer.Role> setUp) where T : PribeZa.UI.TTUIPage, new()
 	{
-		var err = new StringWriter(); Console.SetError(err);
-		MainScreen(r => { r.Girls[0].Day = 10; r.Data.Gold = 7000; });
-		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
-		string shown = Run("wait 10") + "\n=====\n" + Run("click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10") + "\n=====\n" + Run("click UIGetPropShowListPage(Clone)/CloseButton", "wait 10", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
-		File.WriteAllText("/tmp/explore.err", err.ToString());
-		File.WriteAllText("/tmp/explore.txt", shown + "\nDBG gold=" + role.Data.Gold);
+		MainScreen(r => { r.Girls[0].Day = 10; setUp(r); });
+		bool loaded = false;
+		StreetDataMgr.Instance.InitData(() => loaded = true);
+		for (int i = 0; i < 50 && !loaded; i++)
+			Run("wait 0.2");
+		PribeZa.UI.TTUIPage.ShowPage<T>();
+		return Run("wait 10");
+	}
+
+	[Fact]
+	public void CultureCenterTakesOneGoldLikeADay()
+	{
+		StreetPage<UICultureCenterMainPage>(r => r.Data.Gold = 7000);
+		Run("click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		Assert.Equal(4000u, role.Data.Gold);
+		Run("click UIGetPropShowListPage(Clone)/CloseButton", "wait 10", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		Assert.Equal(4000u, role.Data.Gold);
+		Assert.Equal(4000u, GameMain.m_RoleData.Gold);
+	}
+
+	[Fact]
+	public void ClothesCustomizationTakesAVoteOfCardsForADesign()
+	{
+		Assert.Contains("\"投递了0张定制卡\"", StreetPage<UIClothCustomizeMainPage>(r => r.Data.Gem = 700));
+		Assert.Contains("\"购买2张定制卡，将花费600钻\"", Run("click UIClothCustomizeMainPage(Clone)/Grid/Design/Card", "wait 2", "click Plus", "click Plus"));
+		Assert.Contains("\"恭喜你成功投递2张投递卡！\"", Run("click Confirm", "wait 10"));
+		Assert.Contains("\"投递了2张定制卡\"", Run("click OkButton", "wait 10"));
+		Assert.Equal(100u, role.Data.Gem);
 	}
 }
