@@ -120,6 +120,17 @@ public class GirlClothMemoryTests : IDisposable
 	}
 
 	[Fact]
+	public void TreasuredVideoIsRefusedWhenGemsAreShort()
+	{
+		MemoryBook(r => r.Data.Gem = 49);
+		PlayerPrefs.SetInt("PayVedio", 1);
+		Assert.Contains("\"宝石不足\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(49u, role.Data.Gem);
+		Assert.Empty(role.Data.Collect_List[0].zc);
+	}
+
+	[Fact]
 	public void UnlockedSelfieBecomesTheGirlsPortrait()
 	{
 		MemoryBook(r => { r.Data.Collect_List[0].zp.Add(Item(1, 1)); r.Girls[0].Head = 0; });
