@@ -27,6 +27,7 @@ public class ChatFeedTests : IDisposable
 		girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
 		girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
 		Console.SetError(new StreamWriter("/tmp/w13_stderr.txt") { AutoFlush = true });
+		LoginTests.ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		Player.FrameMilliseconds = 0;
 		Player.Start();
