@@ -95,12 +95,108 @@ public class GirlClothMemoryTests : IDisposable
 	}
 
 	[Fact]
-	public void Explore()
+	public void AdWatchedTakes500GoldOffAMemory()
 	{
-		var err = new StringWriter(); Console.SetError(err);
-		string shown = MemoryBook(r => r.Data.Collect_List[0].zp.Add(Item(1, 1)));
-		shown += "\n=====\n" + Run("click Tab4", "wait 3") + "\n=====\n" + Run("click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("click OkButton", "wait 3") + "\n=====\n" + Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 1") + "\n=====\n" + Run("wait 3") + "\n=====\n" + Run("click Tab2", "wait 3") + "\n=====\n" + Run("click ZiPai(Clone)", "wait 2");
-		File.WriteAllText("/tmp/explore.err", err.ToString());
-		File.WriteAllText("/tmp/explore.txt", shown + "\ngem=" + role.Data.Gem + " head=" + role.Girls[0].Head + " zc=" + role.Data.Collect_List[0].zc.Count);
+		MemoryBook(r => r.Data.Gold = 100);
+		Assert.Contains("\"看广告减500金\"", Run("click Memorys(Clone)/Card0", "wait 1"));
+		Assert.Contains("Text \"100\"", Run("click CancelButton", "wait 5"));
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].count);
+		Run("wait 6", "click Memorys(Clone)/Card0", "wait 1", "click OkButton", "wait 3");
+		Assert.Equal(0u, role.Data.Gold);
+		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
+	}
+
+	[Fact]
+	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
+	{
+		MemoryBook(r => r.Data.Gem = 50);
+		PlayerPrefs.SetInt("PayVedio", 1);
+		Assert.Contains("\"需要50宝石解锁\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(0u, role.Data.Gem);
+		Assert.Single(role.Data.Collect_List[0].zc);
+		Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 2");
+		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", ManagerScript.Instance.m_PlayMovie.scrMedia.m_strFileName);
+	}
+
+	[Fact]
+	public void TreasuredVideoIsRefusedWhenGemsAreShort()
+	{
+		MemoryBook(r => r.Data.Gem = 49);
+		PlayerPrefs.SetInt("PayVedio", 1);
+		Assert.Contains("\"宝石不足\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
+		Run("click OkButton", "wait 3");
+		Assert.Equal(49u, role.Data.Gem);
+		Assert.Empty(role.Data.Collect_List[0].zc);
+	}
+
+	[Fact]
+	public void UnlockedSelfieBecomesTheGirlsPortrait()
+	{
+		MemoryBook(r => { r.Data.Collect_List[0].zp.Add(Item(1, 1)); r.Girls[0].Head = 0; });
+		Run("click Tab2", "wait 3", "click ZiPai(Clone)", "wait 2");
+		Assert.Equal(1, role.Girls[0].Head);
+		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
+	}
+
+	// The wardrobe as the street opens it, its guide read, at the first girl's outfits.
+	string Wardrobe(int debris)
+	{
+		MainScreen(r => { r.Girls[0].Day = 10; server.Sites.WardrobeOf(r).Debris[102] = debris; });
+		PribeZa.UI.TTUIPage.ShowPage<UIClothMainPage>();
+		return Run("wait 3", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl0", "wait 10");
+	}
+
+	[Fact]
+	public void WardrobeCraftsAnOutfitFromFragmentsThenEquipsIt()
+	{
+		Assert.Contains("\"白色连衣裙\"", Wardrobe(20));
+		Assert.Contains("\"合成\"", Run("click Cloth1", "wait 2"));
+		Assert.Contains("\"装备\"", Run("click EquipBtn", "wait 10"));
+		Assert.Contains("\"已装备\"", Run("wait 5", "click EquipBtn", "wait 10"));
+		Assert.Contains(102, server.Sites.WardrobeOf(role).Owned);
+		Assert.Equal(102, server.Sites.WardrobeOf(role).Worn[1001]);
+	}
+
+	[Fact]
+	public void WardrobeCraftIsRefusedWithoutEnoughFragments()
+	{
+		Assert.Contains("\"19/20\"", Wardrobe(19));
+		Run("click Cloth1", "wait 2", "click EquipBtn", "wait 10");
+		Assert.DoesNotContain(102, server.Sites.WardrobeOf(role).Owned);
+		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
+	}
+
+	// A street page as the street opens it (the street's configs loaded).
+	string StreetPage<T>(Action<GameServer.Role> setUp) where T : PribeZa.UI.TTUIPage, new()
+	{
+		MainScreen(r => { r.Girls[0].Day = 10; setUp(r); });
+		bool loaded = false;
+		StreetDataMgr.Instance.InitData(() => loaded = true);
+		for (int i = 0; i < 50 && !loaded; i++)
+			Run("wait 0.2");
+		PribeZa.UI.TTUIPage.ShowPage<T>();
+		return Run("wait 10");
+	}
+
+	[Fact]
+	public void CultureCenterTakesOneGoldLikeADay()
+	{
+		StreetPage<UICultureCenterMainPage>(r => r.Data.Gold = 7000);
+		Run("click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		Assert.Equal(4000u, role.Data.Gold);
+		Run("click UIGetPropShowListPage(Clone)/CloseButton", "wait 10", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		Assert.Equal(4000u, role.Data.Gold);
+		Assert.Equal(4000u, GameMain.m_RoleData.Gold);
+	}
+
+	[Fact]
+	public void ClothesCustomizationTakesAVoteOfCardsForADesign()
+	{
+		Assert.Contains("\"投递了0张定制卡\"", StreetPage<UIClothCustomizeMainPage>(r => r.Data.Gem = 700));
+		Assert.Contains("\"购买2张定制卡，将花费600钻\"", Run("click UIClothCustomizeMainPage(Clone)/Grid/Design/Card", "wait 2", "click Plus", "click Plus"));
+		Assert.Contains("\"恭喜你成功投递2张投递卡！\"", Run("click Confirm", "wait 10"));
+		Assert.Contains("\"投递了2张定制卡\"", Run("click OkButton", "wait 10"));
+		Assert.Equal(100u, role.Data.Gem);
 	}
 }
