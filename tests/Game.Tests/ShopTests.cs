@@ -59,4 +59,24 @@ public class ShopTests : System.IDisposable
 		Assert.DoesNotContain("UpGiftBtn", shown);
 		Assert.Equal(0, game.Role.Data.Update_Gift);
 	}
+
+	[Fact]
+	public void UnlocksTheSecondGirlForGemsFromTheGirlChoice()
+	{
+		game = new GameSession(role => role.Data.Gem = 250);
+		game.Run("click ChangeGirlBtn", "wait 5", "click Girl(Clone)#2", "wait 1");
+		Assert.DoesNotContain("HotSale", game.Run("click OkButton", "wait 2"));
+		Assert.Equal(50u, game.Role.Data.Gem);
+		Assert.Equal(1, game.Role.Girls[1].Lock);
+	}
+
+	[Fact]
+	public void TheSecondGirlIsRefusedWithoutEnoughGems()
+	{
+		game = new GameSession(role => role.Data.Gem = 199);
+		game.Run("click ChangeGirlBtn", "wait 5", "click Girl(Clone)#2", "wait 1");
+		Assert.Contains("\"宝石不足\"", game.Run("click OkButton", "wait 1"));
+		Assert.Equal(199u, game.Role.Data.Gem);
+		Assert.NotEqual(1, game.Role.Girls[1].Lock);
+	}
 }
