@@ -69,4 +69,14 @@ public class SettingsTests : IDisposable
 		Assert.Matches("Increase \\[ScoreShow\\]\\s+Score \"\\+30\"", game.Run("wait 1"));
 		Assert.DoesNotContain("Increase [ScoreShow]", game.Run("wait 2"));
 	}
+
+	[Fact]
+	public void HelpFromThePhoneJumpsFromAnEntryToItsPanel()
+	{
+		Assert.Contains("Title \"好感度\"", game.Run("click Canvas/Btns/PhoneBtn", "wait 3", "click HelpBtn", "wait 4"));
+		Assert.Contains("Title \"打工\"", game.Run("click FeaturesBtn(Clone)#2", "wait 1"));
+		string shown = game.Run("click HelpGotoBtn", "wait 4");
+		Assert.Contains("WorkCanvas(Clone)", shown);
+		Assert.DoesNotContain("HelpCanvas", shown);
+	}
 }
