@@ -116,13 +116,13 @@ public class DateStreetTests : System.IDisposable
 		Enter();
 		OpenStreet();
 		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
-		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click OkButton", "click Places/Cafe/Tap", "wait 3"));
+		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click Sure", "click Places/Cafe/Tap", "wait 3"));
 		Assert.Contains("\"该怎么回答呢？\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2", "click UIStreetDialog(Clone)/Dialog", "wait 2"));
 		Assert.Contains("\"请你喝一杯（50金币）\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2"));
-		Assert.Contains("\"嘿嘿，那就不客气啦。\"", Run("click Answer2", "wait 1", "click OkButton", "wait 3"));
+		Assert.Contains("\"嘿嘿，那就不客气啦。\"", Run("click Answer2", "wait 1", "click Sure", "wait 3"));
 		Assert.Equal(950u, role.Data.Gold);
 		Assert.Contains("\"本次事件花费了50金币\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 3"));
-		Assert.DoesNotContain("UIStreetDialog(Clone)", Run("click OkButton", "wait 1"));
+		Assert.DoesNotContain("UIStreetDialog(Clone)", Run("click Sure", "wait 1"));
 		string shown = Run("click Places/Ktv/Tap", "wait 3");
 		Assert.DoesNotContain("请前往解锁", shown);
 		Assert.Contains("UIStreetDialog(Clone)", shown);

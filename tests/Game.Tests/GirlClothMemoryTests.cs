@@ -84,12 +84,12 @@ public class GirlClothMemoryTests : IDisposable
 	{
 		Assert.Contains("\"第3章\"", MemoryBook(r => r.Data.Gold = 700));
 		Assert.Contains("\"需要600金币解锁\"", Run("click Memorys(Clone)/Card0", "wait 1"));
-		Run("click OkButton", "wait 3");
+		Run("click Sure", "wait 3");
 		Assert.Equal(100u, role.Data.Gold);
 		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
 		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].hy[2].type);
 		Assert.Contains("\"金币不足\"", Run("wait 6", "click Memorys(Clone)/Card1", "wait 1"));
-		Run("click OkButton", "wait 3");
+		Run("click Sure", "wait 3");
 		Assert.Equal(0, role.Data.Collect_List[0].hy[1].type);
 		Assert.Equal(100u, GameMain.m_RoleData.Gold);
 	}
@@ -101,7 +101,7 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Contains("\"看广告减500金\"", Run("click Memorys(Clone)/Card0", "wait 1"));
 		Assert.Contains("Text \"100\"", Run("click CancelButton", "wait 5"));
 		Assert.Equal(1, role.Data.Collect_List[0].hy[2].count);
-		Run("wait 6", "click Memorys(Clone)/Card0", "wait 1", "click OkButton", "wait 3");
+		Run("wait 6", "click Memorys(Clone)/Card0", "wait 1", "click Sure", "wait 3");
 		Assert.Equal(0u, role.Data.Gold);
 		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
 	}
@@ -112,7 +112,7 @@ public class GirlClothMemoryTests : IDisposable
 		MemoryBook(r => r.Data.Gem = 50);
 		PlayerPrefs.SetInt("PayVedio", 1);
 		Assert.Contains("\"需要50宝石解锁\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
-		Run("click OkButton", "wait 3");
+		Run("click Sure", "wait 3");
 		Assert.Equal(0u, role.Data.Gem);
 		Assert.Single(role.Data.Collect_List[0].zc);
 		Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 2");
@@ -125,7 +125,7 @@ public class GirlClothMemoryTests : IDisposable
 		MemoryBook(r => r.Data.Gem = 49);
 		PlayerPrefs.SetInt("PayVedio", 1);
 		Assert.Contains("\"宝石不足\"", Run("click Tab4", "wait 3", "click ZhenCangs(Clone)/Card0", "wait 1"));
-		Run("click OkButton", "wait 3");
+		Run("click Sure", "wait 3");
 		Assert.Equal(49u, role.Data.Gem);
 		Assert.Empty(role.Data.Collect_List[0].zc);
 	}
@@ -196,7 +196,7 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Contains("\"投递了0张定制卡\"", StreetPage<UIClothCustomizeMainPage>(r => r.Data.Gem = 700));
 		Assert.Contains("\"购买2张定制卡，将花费600钻\"", Run("click UIClothCustomizeMainPage(Clone)/Grid/Design/Card", "wait 2", "click Plus", "click Plus"));
 		Assert.Contains("\"恭喜你成功投递2张投递卡！\"", Run("click Confirm", "wait 10"));
-		Assert.Contains("\"投递了2张定制卡\"", Run("click OkButton", "wait 10"));
+		Assert.Contains("\"投递了2张定制卡\"", Run("click Sure", "wait 10"));
 		Assert.Equal(100u, role.Data.Gem);
 	}
 }

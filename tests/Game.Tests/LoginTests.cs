@@ -88,7 +88,7 @@ public class LoginTests : IDisposable
 		Launch();
 		Run("click ChangeAccountButton", "click AccountLoginButton", "type PhoneInput 0911222333", "type PasswordInput abc999");
 		Assert.Contains("\"密码错误\"", Run("click PactToggle", "click LoginButton", "wait 3"));
-		Assert.Contains("SetNameButton", Run("click OkButton", "type PasswordInput abc123", "wait 3", "click LoginButton", "wait 3"));
+		Assert.Contains("SetNameButton", Run("click Sure", "type PasswordInput abc123", "wait 3", "click LoginButton", "wait 3"));
 	}
 
 	[Fact]
@@ -161,7 +161,7 @@ public class LoginTests : IDisposable
 		ReachMainScreen();
 		server.DropConnections();
 		Assert.Contains("\"与服务器断开连接请重新登录\"", Run("wait 1"));
-		Assert.Contains("ReconnectCanvas", Run("click OkButton"));
+		Assert.Contains("ReconnectCanvas", Run("click Sure"));
 		string shown = Run("wait 4");
 		Assert.DoesNotContain("ReconnectCanvas", shown);
 		Assert.Contains("PlayerInfo [PlayerInfo]", shown);

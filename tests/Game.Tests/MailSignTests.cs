@@ -43,11 +43,11 @@ public class MailSignTests : IDisposable
 	{
 		game = new GameSession();
 		game.Run("click SingBtn", "wait 2", "click Sign1", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"500\"", game.Run("click OkButton", "wait 1"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"500\"", game.Run("click Sure", "wait 1"));
 		Assert.Equal(1500u, game.Role.Data.Gold);
 		Assert.Contains("\"今天已经签到过了哟～\"", game.Run("click Sign2", "wait 1"));
 		Assert.Equal(1, game.Role.Data.BinaryData.SigninCount);
-		Assert.DoesNotContain("SignCanvas", game.Run("click OkButton", "click SignReturn", "wait 1"));
+		Assert.DoesNotContain("SignCanvas", game.Run("click Sure", "click SignReturn", "wait 1"));
 	}
 
 	[Fact]

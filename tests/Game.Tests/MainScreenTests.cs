@@ -148,7 +148,7 @@ public class MainScreenTests : IDisposable
 	[Fact]
 	public void RewardedAdFinishesATaskAndThenCoolsDown()
 	{
-		const string Task = "MissionCanvas(Clone)/Scroll/Grid/Mission(Clone)/Btns/";
+		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
 		ToMainScreen();
 		Role().Girls[0].Day = 6;
 		Relaunch();
@@ -171,7 +171,7 @@ public class MainScreenTests : IDisposable
 		Relaunch();
 		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 500);
 		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
-		Assert.Contains("\"误会\"", Run("click OkButton", "wait 1"));
+		Assert.Contains("\"误会\"", Run("click Sure", "wait 1"));
 		Assert.Contains("Content \"恭喜解锁新的回忆！\"", Run("wait 4"));
 		Run("wait 4");
 		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));

@@ -35,8 +35,8 @@ public class SettingsTests : IDisposable
 	{
 		game.Run("click SettingBtn", "wait 2", "click SettingPJBtn");
 		Assert.Contains("\"请输入反馈内容！\"", game.Run("click SettingSMBtn", "wait 1"));
-		Assert.Contains("\"反馈成功！\"", game.Run("click OkButton", "type Input 很好玩", "click SettingSMBtn", "wait 2"));
-		Assert.Contains("\"发送间隔限制，剩余时间：", game.Run("click OkButton", "type Input 再来一条", "click SettingSMBtn", "wait 1"));
+		Assert.Contains("\"反馈成功！\"", game.Run("click Sure", "type Input 很好玩", "click SettingSMBtn", "wait 2"));
+		Assert.Contains("\"发送间隔限制，剩余时间：", game.Run("click Sure", "type Input 再来一条", "click SettingSMBtn", "wait 1"));
 	}
 
 	[Fact]
@@ -56,8 +56,8 @@ public class SettingsTests : IDisposable
 		Assert.Contains("Times \"已购买1次\\n还可兑换1次\"", game.Run("click PeripheryBtn", "wait 2"));
 		game.Run("click RedeemButton", "wait 1", "type NameInput 王小明", "type CountryInput 台湾", "type PostcodeInput 100", "type PhoneInput 0911000222");
 		Assert.Contains("\"地址不能为空，请重新输入！\"", game.Run("click SubmitButton", "wait 1"));
-		Assert.Contains("\"兑换成功，请联系客服确认购买信息！\"", game.Run("click OkButton", "type AddressInput 台北市信义路1号", "click SubmitButton", "wait 2"));
-		string shown = game.Run("click OkButton", "wait 1", "click OrdersButton", "wait 2");
+		Assert.Contains("\"兑换成功，请联系客服确认购买信息！\"", game.Run("click Sure", "type AddressInput 台北市信义路1号", "click SubmitButton", "wait 2"));
+		string shown = game.Run("click Sure", "wait 1", "click OrdersButton", "wait 2");
 		Assert.Contains("Times \"已购买1次\\n还可兑换0次\"", shown);
 		Assert.Contains("Address \"台北市信义路1号\"", shown);
 	}

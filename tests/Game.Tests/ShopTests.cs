@@ -17,7 +17,7 @@ public class ShopTests : System.IDisposable
 		Assert.Contains("BuyEffCanvas(Clone)", shown);
 		Assert.Contains("\"金币不足\"", game.Run("click ItemButton(Clone)#2", "wait 1"));
 		Assert.Equal(500u, game.Role.Data.Gold);
-		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click OkButton", "click ItemButton(Clone)#3", "wait 1"));
+		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click Sure", "click ItemButton(Clone)#3", "wait 1"));
 		Assert.Equal(30u, game.Role.Data.Gem);
 		Assert.DoesNotContain("Shop(Clone)", game.Run("click CloseButton", "wait 1"));
 	}
