@@ -81,6 +81,14 @@ public class MainScreenTests : IDisposable
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
 		Assert.Contains("我是你的好兄弟", Relaunch());
+		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
+		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click NextMask", "wait 1", "click TipFrame", "wait 1", "click MIBtn", "wait 3"));
+		Assert.Contains("\"时间就是金钱，点击立即完成，获得感情值。\"", Run("click " + Task + "StartWorkBtn", "wait 2"));
+		Assert.Contains("\"点击确定。\"", Run("click " + Task + "ImmiditlyBtn", "wait 2"));
+		Assert.Contains("\"点击领取。\"", Run("click Sure", "wait 4"));
+		Assert.Contains("回房间看看会发生什么吧", Run("click " + Task + "GetRewardBtn", "wait 3"));
+		Assert.DoesNotContain("MissionCanvas(Clone) [", Run("click ReturnBtn", "wait 3"));
+		Assert.Equal(19, Role().Newbie);
 	}
 
 	[Fact]
