@@ -81,6 +81,14 @@ public class MainScreenTests : IDisposable
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
 		Assert.Contains("我是你的好兄弟", Relaunch());
+		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
+		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click NextMask", "wait 1", "click TipFrame", "wait 1", "click MIBtn", "wait 3"));
+		Assert.Contains("\"时间就是金钱，点击立即完成，获得感情值。\"", Run("click " + Task + "StartWorkBtn", "wait 2"));
+		Assert.Contains("\"点击确定。\"", Run("click " + Task + "ImmiditlyBtn", "wait 2"));
+		Assert.Contains("\"点击领取。\"", Run("click Sure", "wait 4"));
+		Assert.Contains("回房间看看会发生什么吧", Run("click " + Task + "GetRewardBtn", "wait 3"));
+		Assert.DoesNotContain("MissionCanvas(Clone) [", Run("click ReturnBtn", "wait 3"));
+		Assert.Equal(19, Role().Newbie);
 	}
 
 	[Fact]
@@ -148,7 +156,7 @@ public class MainScreenTests : IDisposable
 	[Fact]
 	public void RewardedAdFinishesATaskAndThenCoolsDown()
 	{
-		const string Task = "MissionCanvas(Clone)/Scroll/Grid/Mission(Clone)/Btns/";
+		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
 		ToMainScreen();
 		Role().Girls[0].Day = 6;
 		Relaunch();
@@ -171,7 +179,7 @@ public class MainScreenTests : IDisposable
 		Relaunch();
 		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 500);
 		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
-		Assert.Contains("\"误会\"", Run("click OkButton", "wait 1"));
+		Assert.Contains("\"误会\"", Run("click Sure", "wait 1"));
 		Assert.Contains("Content \"恭喜解锁新的回忆！\"", Run("wait 4"));
 		Run("wait 4");
 		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));
