@@ -65,7 +65,7 @@ public class ShopTests : System.IDisposable
 	{
 		game = new GameSession(role => role.Data.Gem = 250);
 		game.Run("click ChangeGirlBtn", "wait 5", "click Girl(Clone)#2", "wait 1");
-		Assert.DoesNotContain("HotSale", game.Run("click OkButton", "wait 2"));
+		Assert.DoesNotContain("HotSale", game.Run("click Sure", "wait 2"));
 		Assert.Equal(50u, game.Role.Data.Gem);
 		Assert.Equal(1, game.Role.Girls[1].Lock);
 	}
@@ -75,7 +75,7 @@ public class ShopTests : System.IDisposable
 	{
 		game = new GameSession(role => role.Data.Gem = 199);
 		game.Run("click ChangeGirlBtn", "wait 5", "click Girl(Clone)#2", "wait 1");
-		Assert.Contains("\"宝石不足\"", game.Run("click OkButton", "wait 1"));
+		Assert.Contains("\"宝石不足\"", game.Run("click Sure", "wait 1"));
 		Assert.Equal(199u, game.Role.Data.Gem);
 		Assert.NotEqual(1, game.Role.Girls[1].Lock);
 	}
