@@ -21,6 +21,7 @@ public class ActivityTests : IDisposable
 		// The visitor's role, made ahead of the login (its key: the device's id and account 0), past day 9.
 		Directory.CreateDirectory(data);
 		File.WriteAllText(Path.Combine(data, "device-id"), "activities");
+		System.Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", "activities0");
 		role = server.Store.VisitorRole("internal:activities00");
 		role.Girls[0].Day = 12;
 		Player.FrameMilliseconds = 4;
@@ -30,6 +31,7 @@ public class ActivityTests : IDisposable
 	{
 		Player.Stop();
 		server.Stop();
+		System.Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", null);
 		LoginTests.ResetStatics();
 		Directory.Delete(data, true);
 	}

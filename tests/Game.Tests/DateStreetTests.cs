@@ -18,6 +18,7 @@ public class DateStreetTests : System.IDisposable
 		// The visitor's role, made ahead of the login (its key: the device's id and account 0, twice).
 		Directory.CreateDirectory(data);
 		File.WriteAllText(Path.Combine(data, "device-id"), "datestreet");
+		System.Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", "datestreet0");
 		role = server.Store.VisitorRole("internal:datestreet00");
 	}
 
@@ -38,6 +39,7 @@ public class DateStreetTests : System.IDisposable
 		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", null);
 		Player.Stop();
 		server.Stop();
+		System.Environment.SetEnvironmentVariable("ENGINE_MAC_ADDRESS", null);
 		Directory.Delete(data, true);
 	}
 
