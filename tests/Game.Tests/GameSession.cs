@@ -49,34 +49,11 @@ public class GameSession : IDisposable
 	public void Launch()
 	{
 		Player.Stop();
-		ResetStatics();
+		LoginTests.ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		Player.FrameMilliseconds = 4;
 		Player.Start();
 		Await("LoginGroup");
-	}
-
-	// The game's static state starts over, as in a new process: values as first seen, collections made anew.
-	static Dictionary<FieldInfo, object> initial;
-
-	static void ResetStatics()
-	{
-		if (initial == null)
-		{
-			initial = new Dictionary<FieldInfo, object>();
-			foreach (Type type in typeof(LoginMain).Assembly.GetTypes())
-				foreach (Type t in new[] { type, type.BaseType })
-					if (t != null && !t.ContainsGenericParameters && t.Assembly == type.Assembly)
-						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
-		}
-		foreach (KeyValuePair<FieldInfo, object> field in initial)
-		{
-			object value = field.Value;
-			if (value != null && !(value is ValueType || value is string || value is Delegate || value is UnityEngine.Object))
-				try { value = Activator.CreateInstance(value.GetType(), true); } catch (MissingMethodException) { }
-			field.Key.SetValue(null, value);
-		}
 	}
 
 	// Lets the game run until the screen shows the text (at most 20 seconds of game time), and returns the screen.
