@@ -113,12 +113,16 @@ namespace GameServer
 		public byte StartingGuideStep;
 		/// <summary>The day the first girl of a new role starts at (0: the first day).</summary>
 		public byte StartingDay;
+		/// <summary>The gold and gems a new role starts with (null: 1000 and 50).</summary>
+		public uint? StartingGold, StartingGem;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
 		{
 			Role role = new Role(m_NextUid++, Random) { Newbie = StartingGuideStep };
 			role.Girls[0].Day = StartingDay;
+			role.Data.Gold = StartingGold ?? role.Data.Gold;
+			role.Data.Gem = StartingGem ?? role.Data.Gem;
 			// The days before it as the day changes leave them: a feed entry and a pass time for each day after the first.
 			GirlBinaryData first = role.GirlData[0];
 			for (int day = 2; day <= StartingDay; day++)
