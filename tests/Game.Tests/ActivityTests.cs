@@ -143,14 +143,13 @@ public class ActivityTests : IDisposable
 		Assert.DoesNotContain("街区规则", Run("click UIMoraGameRule(Clone)/Frame/CloseButton"));
 	}
 
-	// The culture center as the street opens it, once its likes and their prizes arrived; a gold like shows the fragment won.
+	// The culture center tapped on the street, once its likes and their prizes arrived; a gold like shows the fragment won.
 	[Fact]
 	public void ALikeShowsTheFragmentItWon()
 	{
 		role.Data.Gold = 5000;
 		OpenStreet();
-		PribeZa.UI.TTUIPage.ShowPage<UICultureCenterMainPage>();
-		Until("Name \"\\w+碎片\"", "wait 0.1");
+		Until("Name \"\\w+碎片\"", "click Places/CultureCenter/Tap");
 		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
 		Assert.Matches(won, Until(won, "click UICultureCenterMainPage(Clone)/Gold/LikeBtn"));
 		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));

@@ -139,12 +139,11 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
 
-	// The wardrobe as the street opens it, its guide read, at the first girl's outfits.
+	// The wardrobe tapped on the street, its guide read, at the first girl's outfits.
 	string Wardrobe(int debris)
 	{
-		MainScreen(r => { r.Girls[0].Day = 10; server.Sites.WardrobeOf(r).Debris[102] = debris; });
-		PribeZa.UI.TTUIPage.ShowPage<UIClothMainPage>();
-		return Run("wait 3", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl0", "wait 10");
+		StreetPlace("toggery", r => server.Sites.WardrobeOf(r).Debris[102] = debris);
+		return Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl0", "wait 10");
 	}
 
 	[Fact]
@@ -167,23 +166,20 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
 	}
 
-	// A street page as the street opens it (the street's configs loaded).
-	string StreetPage<T>(Action<GameServer.Role> setUp) where T : PribeZa.UI.TTUIPage, new()
+	// A place of the street tapped as a player would, once the street opened (its notice, tips and guide read).
+	string StreetPlace(string place, Action<GameServer.Role> setUp)
 	{
 		MainScreen(r => { r.Girls[0].Day = 10; setUp(r); });
-		bool loaded = false;
-		StreetDataMgr.Instance.InitData(() => loaded = true);
-		for (int i = 0; i < 50 && !loaded; i++)
-			Run("wait 0.2");
-		PribeZa.UI.TTUIPage.ShowPage<T>();
-		return Run("wait 10");
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
+		return Run("click Places/" + place + "/Tap", "wait 10");
 	}
 
 	[Fact]
 	public void CultureCenterTakesOneGoldLikeADay()
 	{
-		StreetPage<UICultureCenterMainPage>(r => r.Data.Gold = 7000);
-		Run("click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
+		StreetPlace("CultureCenter", r => r.Data.Gold = 7000);
+		Assert.Contains("\"钻石不足是否前往充值？\"", Run("click UICultureCenterMainPage(Clone)/Gem/LikeBtn", "wait 2"));
+		Run("click CancelButton", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
 		Assert.Equal(4000u, role.Data.Gold);
 		Run("click UIGetPropShowListPage(Clone)/CloseButton", "wait 10", "click UICultureCenterMainPage(Clone)/Gold/LikeBtn", "wait 10");
 		Assert.Equal(4000u, role.Data.Gold);
@@ -193,7 +189,7 @@ public class GirlClothMemoryTests : IDisposable
 	[Fact]
 	public void ClothesCustomizationTakesAVoteOfCardsForADesign()
 	{
-		Assert.Contains("\"投递了0张定制卡\"", StreetPage<UIClothCustomizeMainPage>(r => r.Data.Gem = 700));
+		Assert.Contains("\"投递了0张定制卡\"", StreetPlace("clothCustomize", r => r.Data.Gem = 700));
 		Assert.Contains("\"购买2张定制卡，将花费600钻\"", Run("click UIClothCustomizeMainPage(Clone)/Grid/Design/Card", "wait 2", "click Plus", "click Plus"));
 		Assert.Contains("\"恭喜你成功投递2张投递卡！\"", Run("click Confirm", "wait 10"));
 		Assert.Contains("\"投递了2张定制卡\"", Run("click Sure", "wait 10"));
