@@ -38,6 +38,7 @@ public class ShopTests : System.IDisposable
 		game = new GameSession(role => role.Data.BinaryData.Money = 700);
 		string shown = game.Run("click VipBtn", "wait 2");
 		Assert.Contains("Level \"当前等级六级\"", shown);
+		Assert.DoesNotContain("VipGoShop", shown);
 		for (int page = 2; page <= 6; page++) shown = game.Run("click VipFanYeLeft", "wait 2");
 		Assert.Contains("PageLevel \"会员6级\"", shown);
 		shown = game.Run("click VipGetRewardBtn", "wait 2");
@@ -47,6 +48,17 @@ public class ShopTests : System.IDisposable
 		Assert.Contains("PageLevel \"会员7级\"", shown);
 		Assert.DoesNotContain("VipGetRewardBtn", shown);
 		Assert.DoesNotContain("VipCanvas", game.Run("click VipReturn", "wait 1"));
+	}
+
+	[Fact]
+	public void GoesFromVipToTheShopOnDaySix()
+	{
+		game = new GameSession(role => role.Girls[0].Day = 6);
+		Assert.Contains("VipGoShop", game.Run("click VipBtn", "wait 2"));
+		string shown = game.Run("click VipGoShop", "wait 2");
+		Assert.Contains("Shop(Clone)", shown);
+		Assert.DoesNotContain("VipCanvas", shown);
+		Assert.DoesNotContain("资源下载失败", shown);
 	}
 
 	[Fact]
