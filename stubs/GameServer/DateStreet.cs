@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the street paths of the game's JSON API (s2.studio.example): the street's
 // places and their story events, unlocking and finishing an event, the paid choices and liking changes of its
-// dialog, and the guide's promotion pop-up; computed from the role's street state and the game's own story
-// tables (JsonConfigData/StoryEvent.json and the StoryDialog files in the SyncFolder the file hosts serve).
+// dialog, and the timed activities with the promotion pop-up; computed from the role's street state, the game's own
+// story tables (JsonConfigData/StoryEvent.json and the StoryDialog files in the SyncFolder the file hosts serve) and the
+// activity schedule (activities.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,12 @@ namespace GameServer
 		private static readonly int[] ExtraCallPrices = { 20, 40, 80, 160, 320 };
 
 		private readonly Dictionary<Role, StreetState> m_Street = new Dictionary<Role, StreetState>();
+
+		/// <summary>The server's clock when it started: the activity schedule counts from it.</summary>
+		private readonly long m_Started = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+		/// <summary>The roles the promotion pop-up was shown to.</summary>
+		private readonly HashSet<Role> m_Bounced = new HashSet<Role>();
 
 		/// <summary>The street paths, or null for another path.</summary>
 		public Response StreetApi(Request request, Role role, string path)
@@ -110,10 +117,19 @@ namespace GameServer
 				case "user/guide/finish":
 					return Ok(request["guide_type"]);
 				case "activities":
-					// No timed activity runs on this server: the list is empty (the street's promotion stays closed).
-					return Ok(new object[0]);
+					// The timed activities of the schedule (activities.json beside the server: start and end in seconds from
+					// the server's start); bounce 1: the promotion pops up by itself, until the role was shown it.
+					JsonElement schedule = JsonDocument.Parse(System.IO.File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "activities.json"))).RootElement;
+					return Ok(schedule.EnumerateArray().Select(activity => new
+					{
+						name = activity.GetProperty("name").GetString(),
+						start_at = m_Started + activity.GetProperty("start").GetInt64(),
+						end_at = m_Started + activity.GetProperty("end").GetInt64(),
+						bounce = m_Bounced.Contains(role) ? 0 : activity.GetProperty("bounce").GetInt32()
+					}).ToList());
 				case "bounce":
 					// The promotion pop-up was shown: it does not open by itself again.
+					m_Bounced.Add(role);
 					return Ok(0);
 			}
 			return null;

@@ -154,6 +154,26 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
 	}
 
+	// The clothes promotion of the server's schedule, once the phone's guide is done: the street shows its countdown and pops
+	// its poster up once; the poster's buy is answered unpaid and closes it.
+	[Fact]
+	public void ThePromotionPosterPopsUpOnceWithItsCountdown()
+	{
+		Enter();
+		OpenStreet();
+		Assert.DoesNotContain("Promotion [", PlayFirstStories());
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		string shown = Run("click UIPhoneMainPage(Clone)/Close", "wait 2");
+		Assert.Contains("Clock [clockShow] \"71:59:", shown);
+		Assert.Contains("TimeLeft [clockShow] \"71:59:", shown);
+		shown = Run("click PromotionBuy", "wait 2");
+		Assert.DoesNotContain("UIPromotionPage(Clone)", shown);
+		Assert.DoesNotContain("BuyEffCanvas(Clone)", shown);
+		shown = Run("click UIStreetMain(Clone)/ReturnBtn", "wait 2", "click StreetBtn", "wait 3");
+		Assert.Contains("Promotion [", shown);
+		Assert.DoesNotContain("UIPromotionPage(Clone)", shown);
+	}
+
 	// A girl's first day opens with her movie: its subtitles show in turn along it, and at its end the choice it asks.
 	[Fact]
 	public void MovieShowsItsSubtitlesThenItsChoice()
