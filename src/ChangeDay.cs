@@ -181,6 +181,8 @@ public class ChangeDay : MonoBehaviour
         {
             yield return null;
         }
+        // The day's affection limit, which Start skips on day 0, is read for the real day.
+        OnEnable();
 
         string listName = string.Empty;
         // File name pattern wx_{girl id}_{day}_{path}, e.g. wx_1001_3_x.json for girl 1001 on day

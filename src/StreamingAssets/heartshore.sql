@@ -17,7 +17,7 @@ INSERT INTO shield_font VALUES ('管理员'), ('客服'), ('系统'), ('admin'),
 -- Affection needed to leave each day (level = day): exp for girl 1001, exp2 for girl 1002.
 CREATE TABLE role_grow_up (level INTEGER PRIMARY KEY, exp INTEGER NOT NULL, exp2 INTEGER NOT NULL);
 INSERT INTO role_grow_up VALUES
- (1, 100, 120), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420), (6, 500, 520),
+ (1, 10, 10), (2, 160, 180), (3, 230, 250), (4, 310, 330), (5, 400, 420), (6, 500, 520),
  (7, 610, 630), (8, 730, 750), (9, 860, 880), (10, 1000, 1020), (11, 1150, 1170), (12, 1310, 1330);
 
 -- SystemChangeDay and GameMain.Prestrain: the movie of day id (the day a girl enters).

@@ -4,14 +4,14 @@ using UnityEngine;
 using Xunit;
 
 // The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
-// role is set up on the server before the login: on day 3 (chat and feed open) with two days of chat behind it.
+// role is set up on the server before the login: on day 3 (chat and feed open) with the day before's chat behind it.
 using System;
 using ProtoLogin;
 using UnityEngine;
 using Xunit;
 
 // The chat, friends' feed and video-comment jobs, typed as a person would from the main screen. The visitor's
-// girl is on day 3 (chat and feed open) with two days of chat and yesterday's feed post behind her.
+// girl is on day 3 (chat and feed open) with yesterday's chat and feed post behind her.
 public class ChatFeedTests : IDisposable
 {
 	GameSession game;
@@ -23,17 +23,18 @@ public class ChatFeedTests : IDisposable
 		game.Dispose();
 	}
 
-	void MainScreen(uint gems = 50)
+	void MainScreen(uint gems = 50, byte today = 3)
 	{
 		game = new GameSession(r =>
 		{
 			r.Data.Name = "小明";
 			r.Data.Gem = gems;
-			r.Girls[0].Day = 3;
+			r.Girls[0].Day = today;
 			GirlBinaryData girl = r.GirlData[0];
-			for (ushort day = 1; day < 3; day++)
-				for (sbyte chat = 1; chat <= 2; chat++)
-					girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 1 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
+			// The first day has no chat; day 2's has two exchanges, day 3's one.
+			for (ushort day = 2; day < today; day++)
+				for (sbyte chat = 1; chat <= 4 - day; chat++)
+					girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 2 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
 			girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
 			girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
 		});
@@ -76,18 +77,18 @@ public class ChatFeedTests : IDisposable
 	[Fact]
 	public void PullingTheChatDownShowsTheDayBefore()
 	{
-		MainScreen();
-		Assert.DoesNotContain("周末有空吗？", Run("click WXBtn", "wait 3"));
-		Assert.Contains("\"周末有空吗？\"", Run("drag Messages 0 -600", "wait 2"));
+		MainScreen(today: 4);
+		Assert.DoesNotContain("明天一起吃午饭？", Run("click WXBtn", "wait 3"));
+		Assert.Contains("\"明天一起吃午饭？\"", Run("drag Messages 0 -600", "wait 2"));
 	}
 
 	[Fact]
 	public void TappingAVoiceLinePlaysIt()
 	{
 		MainScreen();
-		Run("click WXBtn", "wait 3", "drag Messages 0 -600", "wait 2", "click Voice", "wait 1");
+		Run("click WXBtn", "wait 3", "click Voice", "wait 1");
 		AudioSource voice = ManagerScript.Instance.m_PlayVoice.GetComponent<AudioSource>();
-		Assert.Equal("wx_1001_1_2", voice.clip.name);
+		Assert.Equal("wx_1001_2_2", voice.clip.name);
 		Assert.True(voice.isPlaying);
 	}
 

@@ -70,25 +70,31 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialAdvancesOnClicksFromANewRoleAndIsRestoredAtTheNextLogin()
+	public void TutorialRunsFromANewRoleThroughItsFirstDayChangeAndIsRestoredAtTheNextLogin()
 	{
 		NewRoleToMainScreen();
 		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
 		Assert.Equal(5, Role().Newbie);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Day);
 		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
-		string shown = Run("click TipFrame", "wait 1");
+		string shown = Run("click TipFrame", "wait 6");
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
-		Assert.Contains("我是你的好兄弟", Relaunch());
+		Assert.DoesNotContain("恭喜进入下一阶段", shown);
 		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
-		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click NextMask", "wait 1", "click TipFrame", "wait 1", "click MIBtn", "wait 3"));
+		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click MIBtn", "wait 3"));
 		Assert.Contains("\"时间就是金钱，点击立即完成，获得感情值。\"", Run("click " + Task + "StartWorkBtn", "wait 2"));
 		Assert.Contains("\"点击确定。\"", Run("click " + Task + "ImmiditlyBtn", "wait 2"));
 		Assert.Contains("\"点击领取。\"", Run("click Sure", "wait 4"));
 		Assert.Contains("回房间看看会发生什么吧", Run("click " + Task + "GetRewardBtn", "wait 3"));
 		Assert.DoesNotContain("MissionCanvas(Clone) [", Run("click ReturnBtn", "wait 3"));
 		Assert.Equal(19, Role().Newbie);
+		shown = Run("wait 8");
+		Assert.Contains("\"恭喜进入下一阶段\"", shown);
+		Assert.Contains("\"今天就这样，我们到明天看看吧。\"", shown);
+		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Run("click Sure", "wait 8"));
+		Assert.Equal("2 23", $"{Role().Girls[0].Day} {Role().Newbie}");
+		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Relaunch());
 	}
 
 	[Fact]
