@@ -1907,7 +1907,6 @@ public void PhoneReturn()
         bIsPRecon = false;
         UIResourceLoadMgr.GetUIPanel("GameMainCamera");
         ManagerScript.Instance.StartCoroutine(GameMain.Instance.CreateUI());
-        GameMain.Instance.Prestrain();
         if (Instance.byGuideStep == 3)
         {
             Instance.GuideCanvasScript.NextStep();

@@ -272,6 +272,8 @@ public class GameMain : MonoBehaviour
             UIObj.transform.SetParent(this.transform);
             UIObj.GetComponent<Canvas>().worldCamera = m_MainCamera;
             Instance.MainAnimator = UIObj.GetComponent<Animator>();
+            // The next movie is fetched once the main canvas, which holds the download page, is there.
+            Prestrain();
         }, new object[0]);
     }
 

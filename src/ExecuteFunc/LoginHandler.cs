@@ -250,7 +250,6 @@ namespace ExecuteFunc
             if (pi != null)
                 pi.UpDataUI();
             ManagerScript.Instance.StartCoroutine(GameMain.Instance.CreateUI());
-            GameMain.Instance.Prestrain();
             if (Commons.Instance.byGuideStep == 3)
             {
                 Commons.Instance.GuideCanvasScript.NextStep();

@@ -194,6 +194,16 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void LoginFetchesTheNextDaysMovieOnceTheMainScreenHoldsItsDownloadPage()
+	{
+		ToMainScreen();
+		string shown = Relaunch();
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
+		Assert.DoesNotContain("\nUIDownLoadPage(Clone)", shown);
+		Assert.Same(TTUIRoot.Instance.fixedRoot, TTUIPage.GetPage<UIDownLoadPage>().transform.parent);
+	}
+
+	[Fact]
 	public void NoticePageShowsUnderItsLayerConfirmsOnceAndIsReused()
 	{
 		new GameObject("Canvas").transform.SetParent(new GameObject("GameMainCamera").transform);
