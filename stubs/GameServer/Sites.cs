@@ -60,6 +60,8 @@ namespace GameServer
 			string path = Path.Combine(m_Files, relative);
 			if (relative.StartsWith("mymovie/") && relative.EndsWith(".o"))
 				return MovieArchive(relative.Substring(8, relative.Length - 10));
+			if (relative.StartsWith("myphoto/") && relative.EndsWith(".o"))
+				return PhotoArchive(relative.Substring(8, relative.Length - 10));
 			if (!System.IO.File.Exists(path))
 				return Response.NotFound();
 			Response response = new Response { Body = System.IO.File.ReadAllBytes(path) };
@@ -92,6 +94,22 @@ namespace GameServer
 				foreach (string video in videos)
 					zip.CreateEntry("Memory/Resource/Movie/" + video + ".mp4");
 			return videos.Count == 0 ? Response.NotFound() : new Response { Body = archive.ToArray(), ContentType = "application/octet-stream" };
+		}
+
+		// cdn: myphoto/{photo}.o, a zip archive of a photo of a girl's album (GirlMemory "xz", named by its icon
+		// without the last '_' part) as the client unpacks it into its SyncFolder; the picture is a blank placeholder.
+		private Response PhotoArchive(string name)
+		{
+			foreach (string album in Directory.GetFiles(Path.Combine(m_Store.Data.Files, "GirlMemory"), "sc_*.json"))
+				foreach (JsonElement photo in m_Store.Data.Json(Path.Combine("GirlMemory", Path.GetFileName(album))).GetProperty("xz").EnumerateArray())
+					if (photo.GetProperty("icon").GetString().StartsWith(name + "_"))
+					{
+						MemoryStream archive = new MemoryStream();
+						using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
+							zip.CreateEntry("Memory/Resource/XieZhen/" + name + ".jpg");
+						return new Response { Body = archive.ToArray(), ContentType = "application/octet-stream" };
+					}
+			return Response.NotFound();
 		}
 
 		// www.studio.example/platform_heart_en/sms/: replies "1" done, "0" wrong code, "-1" number taken,

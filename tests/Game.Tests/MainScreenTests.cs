@@ -204,6 +204,39 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void AnAlbumPhotoIsSharedToFacebook()
+	{
+		ToMainScreen();
+		Role().Data.Collect_List[0].xz.Add(new ProtoLogin.Collect_Item { id = 1, type = 1 });
+		Relaunch();
+		Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4", "click Tab3", "wait 3", "click XieZhens(Clone)/Card0/Picture", "wait 3");
+		Assert.Contains("Facebook [FBShareBtn]", Run("click Share", "wait 1"));
+		StringWriter shared = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(shared);
+		try { Run("click Facebook", "wait 1"); }
+		finally { Console.SetError(error); }
+		Assert.Contains("facebook: shared http://cdn.example/nsjd/girl1/10011.jpg", shared.ToString());
+	}
+
+	[Fact]
+	public void BackgroundTurnsToAnotherPictureAndCrossFades()
+	{
+		ToMainScreen();
+		CtrBackGround back = CtrBackGround.Instance;
+		string first = back.BackGroundImg.texture.name;
+		Assert.Equal(first + "_mo", back.BackGroundMoImg.texture.name);
+		for (int i = 0; i < 40 && back.BackGroundImg.texture.name == first; i++) Player.Execute("wait 0.25");
+		Assert.NotEqual(first, back.BackGroundImg.texture.name);
+		Assert.Matches("^1001_background_[0-3]$", back.BackGroundImg.texture.name);
+		Assert.Equal(back.BackGroundImg.texture.name + "_mo", back.BackGroundMoImg.texture.name);
+		Assert.Equal(first, back.BackFrontGroundImg.texture.name);
+		Assert.True(back.BackFrontGroundImg.color.a < 1);
+		Player.Execute("wait 2");
+		Assert.Equal(back.BackGroundImg.texture.name, back.BackFrontGroundImg.texture.name);
+	}
+
+	[Fact]
 	public void NoticePageShowsUnderItsLayerConfirmsOnceAndIsReused()
 	{
 		new GameObject("Canvas").transform.SetParent(new GameObject("GameMainCamera").transform);

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK: FB.Init, FB.ActivateApp and FB.ShareLink. There is no Facebook here:
 // Init marks the SDK initialised and calls its callback, activation logs nothing, and a share reaches
-// no one and calls back with a plain result (not cancelled, no error, no post id).
+// no one: its link is printed on standard error and it calls back with a plain result (not cancelled, no
+// error, no post id).
 using System;
 
 public delegate void InitDelegate();
@@ -33,6 +34,7 @@ public static class FB
 
     public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
     {
+        Console.Error.WriteLine("facebook: shared {0} ({1}: {2})", contentURL, contentTitle, contentDescription);
         if (callback != null)
         {
             callback(new ShareResult());
