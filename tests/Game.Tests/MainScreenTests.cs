@@ -98,6 +98,16 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
+	public void ButtonUnlockedOnItsTutorialStepShowsAndTheTutorialGoesOn()
+	{
+		ToMainScreen();
+		Role().Girls[0].Day = 4;
+		Role().Newbie = 50;
+		Assert.Contains("\"已努力了这么多，现在可以和女孩约会啦。\"", Relaunch());
+		Assert.Equal(1f, MainBtnsCtr.Instance.PhoneBtnScript.CanvasGroupScript.alpha);
+	}
+
+	[Fact]
 	public void StudyGuideRunsOnTheFirstVisitOnly()
 	{
 		ToMainScreen();
