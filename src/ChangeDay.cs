@@ -17,7 +17,7 @@ public class ChangeDay : MonoBehaviour
         // Polling starts 2 seconds after Start and repeats every 5; OnDestroy cancels it.
         InvokeRepeating("CheckChangeDay", 2, 5);
         LoadTheJson();
-        // On day 0 there is no grow-up row to read, so max_exp stays 0.
+        // On day 0 there is no grow-up row to read; LoadJson reads max_exp once day 0 ends.
         if (GameMain.m_GirlInfo[GameMain.m_GirlBinaryData.GirlId - 1001].Day == 0)
         {
             return;

@@ -84,7 +84,7 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"嗯……今天还行吧。\"", Run("click MovieChat/Chat", "wait 8"));
 		string shown = Run("click MovieChat/Chat", "click MovieChat/Chat", "wait 1");
 		Assert.DoesNotContain("DateTimeCanvas", shown);
-		Assert.Contains("PhoneBtn [PhoneBtn]", shown);
+		Assert.Contains("PhoneBtn [PhoneBtn, BtnUse]", shown);
 	}
 
 	// With the day's dates used up, a place offers a bought date; its gems are paid and the girl is invited. A place
