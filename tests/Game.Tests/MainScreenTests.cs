@@ -70,25 +70,41 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialAdvancesOnClicksFromANewRoleAndIsRestoredAtTheNextLogin()
+	public void TutorialRunsFromANewRoleThroughItsFirstDayChangeAndIsRestoredAtTheNextLogin()
 	{
 		NewRoleToMainScreen();
 		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
 		Assert.Equal(5, Role().Newbie);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Day);
 		Assert.Contains("感情值", Run("click NextMask", "wait 1"));
-		string shown = Run("click TipFrame", "wait 1");
+		string shown = Run("click TipFrame", "wait 6");
 		Assert.Contains("TiShiParObj(Clone)", shown);
 		Assert.Contains("<color=#3bfe52>任务</color>", shown);
-		Assert.Contains("我是你的好兄弟", Relaunch());
+		Assert.DoesNotContain("恭喜进入下一阶段", shown);
 		const string Task = "MissionCanvas(Clone)/Bottom/Missions/ScrollRect/ViewPoint/Content/Mission(Clone)/Btns/StartWork/";
-		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click NextMask", "wait 1", "click TipFrame", "wait 1", "click MIBtn", "wait 3"));
+		Assert.Contains("点击<color=#3bfe52>开始任务</color>吧", Run("click MIBtn", "wait 3"));
 		Assert.Contains("\"时间就是金钱，点击立即完成，获得感情值。\"", Run("click " + Task + "StartWorkBtn", "wait 2"));
 		Assert.Contains("\"点击确定。\"", Run("click " + Task + "ImmiditlyBtn", "wait 2"));
 		Assert.Contains("\"点击领取。\"", Run("click Sure", "wait 4"));
 		Assert.Contains("回房间看看会发生什么吧", Run("click " + Task + "GetRewardBtn", "wait 3"));
 		Assert.DoesNotContain("MissionCanvas(Clone) [", Run("click ReturnBtn", "wait 3"));
 		Assert.Equal(19, Role().Newbie);
+		shown = Run("wait 8");
+		Assert.Contains("\"恭喜进入下一阶段\"", shown);
+		Assert.Contains("\"今天就这样，我们到明天看看吧。\"", shown);
+		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Run("click Sure", "wait 8"));
+		Assert.Equal("2 23", $"{Role().Girls[0].Day} {Role().Newbie}");
+		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Relaunch());
+	}
+
+	[Fact]
+	public void ButtonUnlockedOnItsTutorialStepShowsAndTheTutorialGoesOn()
+	{
+		ToMainScreen();
+		Role().Girls[0].Day = 4;
+		Role().Newbie = 50;
+		Assert.Contains("\"已努力了这么多，现在可以和女孩约会啦。\"", Relaunch());
+		Assert.Equal(1f, MainBtnsCtr.Instance.PhoneBtnScript.CanvasGroupScript.alpha);
 	}
 
 	[Fact]
@@ -185,6 +201,49 @@ public class MainScreenTests : IDisposable
 		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));
 		Assert.Equal(7, Role().Girls[0].Day);
 		Assert.Equal(7, GameMain.m_GirlInfo[0].Day);
+	}
+
+	[Fact]
+	public void LoginFetchesTheNextDaysMovieOnceTheMainScreenHoldsItsDownloadPage()
+	{
+		ToMainScreen();
+		string shown = Relaunch();
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m2_main.mp4")));
+		Assert.DoesNotContain("\nUIDownLoadPage(Clone)", shown);
+		Assert.Same(TTUIRoot.Instance.fixedRoot, TTUIPage.GetPage<UIDownLoadPage>().transform.parent);
+	}
+
+	[Fact]
+	public void AnAlbumPhotoIsSharedToFacebook()
+	{
+		ToMainScreen();
+		Role().Data.Collect_List[0].xz.Add(new ProtoLogin.Collect_Item { id = 1, type = 1 });
+		Relaunch();
+		Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4", "click Tab3", "wait 3", "click XieZhens(Clone)/Card0/Picture", "wait 3");
+		Assert.Contains("Facebook [FBShareBtn]", Run("click Share", "wait 1"));
+		StringWriter shared = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(shared);
+		try { Run("click Facebook", "wait 1"); }
+		finally { Console.SetError(error); }
+		Assert.Contains("facebook: shared http://cdn.example/nsjd/girl1/10011.jpg", shared.ToString());
+	}
+
+	[Fact]
+	public void BackgroundTurnsToAnotherPictureAndCrossFades()
+	{
+		ToMainScreen();
+		CtrBackGround back = CtrBackGround.Instance;
+		string first = back.BackGroundImg.texture.name;
+		Assert.Equal(first + "_mo", back.BackGroundMoImg.texture.name);
+		for (int i = 0; i < 40 && back.BackGroundImg.texture.name == first; i++) Player.Execute("wait 0.25");
+		Assert.NotEqual(first, back.BackGroundImg.texture.name);
+		Assert.Matches("^1001_background_[0-3]$", back.BackGroundImg.texture.name);
+		Assert.Equal(back.BackGroundImg.texture.name + "_mo", back.BackGroundMoImg.texture.name);
+		Assert.Equal(first, back.BackFrontGroundImg.texture.name);
+		Assert.True(back.BackFrontGroundImg.color.a < 1);
+		Player.Execute("wait 2");
+		Assert.Equal(back.BackGroundImg.texture.name, back.BackFrontGroundImg.texture.name);
 	}
 
 	[Fact]
