@@ -1,7 +1,10 @@
 // Stand-in for the game's servers: the street paths of the game's JSON API (s2.studio.example): the street's
 // places and their story events, unlocking and finishing an event, the paid choices and liking changes of its
-// dialog, and the guide's promotion pop-up; computed from the role's street state and the game's own story
-// tables (JsonConfigData/StoryEvent.json and the StoryDialog files in the SyncFolder the file hosts serve).
+// dialog, the street-era phone (the girls' messages, calls in and out, the call history) and the guide's
+// promotion pop-up; computed from the role's street state and the game's own story tables
+// (JsonConfigData/StoryEvent.json and the StoryDialog files in the SyncFolder the file hosts serve). A dialog
+// line's IsTwitter lists what its speaker sends to the phone once the event is first played: [0, text],
+// [1, video, caption], [3, picture], or [2], a call on a later day that plays her story event.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +28,34 @@ namespace GameServer
 			/// <summary>The day of the calls counted in CallsUsed.</summary>
 			public long CallsDay = -1;
 			public int CallsUsed;
+			/// <summary>The girls' phone messages (as the client's PhoneChatVo), oldest first, and who wrote unread ones.</summary>
+			public readonly List<PhoneMessage> Messages = new List<PhoneMessage>();
+			public readonly HashSet<int> Unread = new HashSet<int>();
+			/// <summary>The calls still to come: the girl and the day (the role's girl's) after which she rings.</summary>
+			public readonly List<int[]> Ringing = new List<int[]>();
+			/// <summary>The call history, oldest first.</summary>
+			public readonly List<CallRecord> Calls = new List<CallRecord>();
+		}
+
+		private class PhoneMessage
+		{
+			public int npc_id { get; set; }
+			public int message_type { get; set; }
+			public long send_at { get; set; }
+			public string content { get; set; }
+			public string mv_name { get; set; }
+			public string mv_image_name { get; set; }
+			public string text { get; set; }
+			public string image_name { get; set; }
+		}
+
+		private class CallRecord
+		{
+			public int id { get; set; }
+			public int npc_id { get; set; }
+			public string site { get; set; }
+			public string call_type { get; set; }
+			public string created_at { get; set; }
 		}
 
 		/// <summary>The phone calls a day holds; the ones past it cost gems, each dearer.</summary>
@@ -59,7 +90,8 @@ namespace GameServer
 				case "street/event/finish":
 					if (!StoryEvents().Contains(eventId) || IsLocked(state, eventId))
 						return Error(403, "事件未解锁");
-					state.Finished.Add(eventId);
+					if (state.Finished.Add(eventId))
+						SendToPhone(role, state, eventId);
 					foreach (int girl in JsonSerializer.Deserialize<int[]>(StoryEvent(eventId).GetProperty("StoryDialog_RoleID").GetString()))
 						state.Liking.TryAdd(girl, 0);
 					return Ok(eventId);
@@ -102,10 +134,44 @@ namespace GameServer
 					if (extra >= 0 && !Handlers.Spend(role.Session, role, true, ExtraCallPrices[Math.Min(extra, ExtraCallPrices.Length - 1)]))
 						return Error(402, "宝石不足");
 					state.CallsUsed++;
-					return Ok(new { event_id = StoryEvents().First(e => JsonSerializer.Deserialize<int[]>(StoryEvent(e).GetProperty("StoryDialog_RoleID").GetString()).Contains(npcId)) });
+					Record(state, npcId, "call");
+					return Ok(new { event_id = NpcEvent(npcId) });
+				case "mobile/trigger_events":
+					// Who has written (state 1: unread), a missed call still to return, and the call ringing now.
+					int day = role.CurrentInfo.Day;
+					return Ok(new
+					{
+						messages = state.Messages.Select(m => m.npc_id).Distinct().Select(npc => new { npc_id = npc, state = state.Unread.Contains(npc) ? 1 : 0 }).ToList(),
+						missed_call = state.Calls.Any(call => call.call_type == "missed_call") ? 1 : 0,
+						events = state.Ringing.Where(call => call[1] < day).Take(1).Select(call => new { npc_id = call[0], event_id = NpcEvent(call[0]), clothes_id = Outfits(role).GetValueOrDefault(call[0]) }).ToList()
+					});
 				case "mobile/wechat_messages":
-					// No girl has written yet: the chats are empty.
-					return Ok(new object[0]);
+					return Ok(state.Messages);
+				case "mobile/wechat_messages/read":
+					int.TryParse(request["npc_id"], out npcId);
+					return Ok(state.Unread.Remove(npcId));
+				case "mobile/answer":
+					// call_type 1 answers (her story event plays), 0 declines: the call becomes a missed one.
+					int.TryParse(request["npc_id"], out npcId);
+					int[] ringing = state.Ringing.Find(call => call[0] == npcId);
+					if (ringing == null)
+						return Error(404, "没有来电");
+					state.Ringing.Remove(ringing);
+					Record(state, npcId, request["call_type"] == "1" ? "answer" : "missed_call");
+					return Ok(eventId);
+				case "mobile/call_history":
+					// Newest first, 30 a page.
+					int page;
+					int.TryParse(request["page"], out page);
+					return Ok(Enumerable.Reverse(state.Calls).Skip(Math.Max(0, page - 1) * 30).Take(30).ToList());
+				case "mobile/recall":
+					int record;
+					int.TryParse(request["record_id"], out record);
+					CallRecord missed = state.Calls.Find(call => call.id == record && call.call_type == "missed_call");
+					if (missed == null)
+						return Error(404, "没有未接来电");
+					missed.call_type = "callback";
+					return Ok(new { event_id = NpcEvent(missed.npc_id), clothes_id = Outfits(role).GetValueOrDefault(missed.npc_id) });
 				case "user/guide/start":
 				case "user/guide/finish":
 					return Ok(request["guide_type"]);
@@ -117,6 +183,56 @@ namespace GameServer
 					return Ok(0);
 			}
 			return null;
+		}
+
+		/// <summary>What the lines of a story event, played for the first time, send to the phone (see IsTwitter above).</summary>
+		private void SendToPhone(Role role, StreetState state, int eventId)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (JsonProperty line in StoryDialog(eventId).EnumerateObject())
+			{
+				JsonElement sent;
+				if (!line.Value.TryGetProperty("IsTwitter", out sent))
+					continue;
+				int npc = int.Parse(line.Value.GetProperty("RoleID").GetString());
+				foreach (JsonElement message in JsonDocument.Parse(sent.GetString()).RootElement.EnumerateArray())
+				{
+					int type = message[0].GetInt32();
+					if (type == 2)
+					{
+						state.Ringing.Add(new[] { npc, (int)role.CurrentInfo.Day });
+						continue;
+					}
+					string first = message[1].GetString();
+					state.Messages.Add(new PhoneMessage { npc_id = npc, message_type = type, send_at = now, content = type == 0 ? first : "", mv_name = type == 1 ? first : "", mv_image_name = type == 1 ? first : "", text = type == 1 ? message[2].GetString() : "", image_name = type == 3 ? first : "" });
+					state.Unread.Add(npc);
+				}
+			}
+		}
+
+		/// <summary>The videos the girls' phone messages show.</summary>
+		private IEnumerable<string> PhoneVideos()
+		{
+			foreach (int eventId in StoryEvents())
+				foreach (JsonProperty line in StoryDialog(eventId).EnumerateObject())
+				{
+					JsonElement sent;
+					if (line.Value.TryGetProperty("IsTwitter", out sent))
+						foreach (JsonElement message in JsonDocument.Parse(sent.GetString()).RootElement.EnumerateArray())
+							if (message[0].GetInt32() == 1)
+								yield return message[1].GetString();
+				}
+		}
+
+		private static void Record(StreetState state, int npc, string callType)
+		{
+			state.Calls.Add(new CallRecord { id = state.Calls.Count + 1, npc_id = npc, site = "手机", call_type = callType, created_at = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+		}
+
+		/// <summary>The story event a call with the girl plays: the first she takes part in.</summary>
+		private int NpcEvent(int npc)
+		{
+			return StoryEvents().First(e => JsonSerializer.Deserialize<int[]>(StoryEvent(e).GetProperty("StoryDialog_RoleID").GetString()).Contains(npc));
 		}
 
 		/// <summary>The street girls (not the player's own) met in a story event, with their liking.</summary>

@@ -88,6 +88,9 @@ namespace GameServer
 					foreach (JsonElement item in album.GetProperty(kind).EnumerateArray())
 						if ((girl + "_" + item.GetProperty("resource").GetString()).StartsWith(name + "_"))
 							videos.Add(girl + "_" + item.GetProperty("resource").GetString());
+			// The video a street girl sent to the phone.
+			if (System.Linq.Enumerable.Contains(PhoneVideos(), name))
+				videos.Add(name);
 			using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
 				foreach (string video in videos)
 					zip.CreateEntry("Memory/Resource/Movie/" + video + ".mp4");

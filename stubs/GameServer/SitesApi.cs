@@ -52,8 +52,6 @@ namespace GameServer
 				role.Data.BinaryData.Head = head;
 				return Ok(head);
 			}
-			if (path == "mobile/trigger_events")
-				return Ok(new { messages = new object[0], missed_call = 0, events = new object[0] });
 			if (path == "subscribe/voucher/state")
 				return Ok(0);
 			return StreetApi(request, role, path) ?? GirlClothApi(request, role, path) ?? MerchandiseApi(request, role, path) ?? ActivitiesApi(request, role, path) ?? Error(404, "未知的请求: " + path);

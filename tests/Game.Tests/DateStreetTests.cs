@@ -154,6 +154,76 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
 	}
 
+	// The street girl met in a story has written: the chat tab lists her with her last message, her chat shows her text
+	// and her video, which is downloaded first and then plays on the small video page.
+	[Fact]
+	public void PhoneChatShowsAStreetGirlsMessagesAndPlaysHerVideo()
+	{
+		Enter();
+		OpenStreet();
+		PlayFirstStories();
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		string shown = Run("click weiliao", "wait 3");
+		Assert.Contains("Name \"店长\"", shown);
+		Assert.Contains("Last \"[视频]\"", shown);
+		Assert.Contains("New", shown);
+		shown = Run("click Npc", "wait 3");
+		Assert.Contains("Text \"今天谢谢光临，新甜点给你留着哦。\"", shown);
+		Assert.DoesNotContain("New", Run("click UIPhoneMainPage(Clone)/Close", "wait 2"));
+		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", "5");
+		Run("click Npc", "wait 3");
+		Assert.Contains("UIPhoneSmallVideoPage(Clone)", Run("click Play", "wait 3"));
+		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1014_v1.mp4")));
+		Assert.DoesNotContain("UIPhoneSmallVideoPage(Clone)", Run("wait 8"));
+	}
+
+	// The street girl met calls on a later day when the street opens again: answering plays her story event; the
+	// history then lists the call as answered.
+	[Fact]
+	public void AStreetGirlCallsOnALaterDayAndTheAnsweredCallPlaysHerStory()
+	{
+		Enter();
+		OpenStreet();
+		PlayFirstStories();
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIStreetMain(Clone)/ReturnBtn", "wait 2");
+		Assert.DoesNotContain("UIPhoneIncomingTelegramPage(Clone)", Run("click StreetBtn", "wait 3"));
+		role.Girls[0].Day = 13;
+		Run("click UIStreetMain(Clone)/ReturnBtn", "wait 2");
+		Assert.Contains("Caller \"店长 来电", Run("click StreetBtn", "wait 3"));
+		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("click Answer", "wait 3"));
+	}
+
+	// A declined call is a missed one: the phone opens on the call history, and calling her back plays her story event.
+	[Fact]
+	public void ADeclinedCallIsCalledBackFromTheHistory()
+	{
+		Enter();
+		OpenStreet();
+		PlayFirstStories();
+		role.Girls[0].Day = 13;
+		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIStreetMain(Clone)/ReturnBtn", "wait 2", "click StreetBtn", "wait 3");
+		Assert.DoesNotContain("UIPhoneIncomingTelegramPage(Clone)", Run("click Decline", "wait 3"));
+		string shown = Run("click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
+		Assert.Contains("Kind \"<color=#FF0000FF>未接电话</color>\"", shown);
+		Assert.Contains("\"店长拨通中", Run("click CallBack", "wait 3"));
+		Assert.Contains("\"欢迎光临，今天有新到的甜点。\"", Run("wait 8"));
+	}
+
+	// The subscription page offers the trial to a role never subscribed; the purchase, answered unpaid by the store,
+	// leaves it unsubscribed with no voucher.
+	[Fact]
+	public void SubscriptionOffersTheTrialAndStaysUnsubscribedUnpaid()
+	{
+		Enter();
+		string shown = Run("click subscribeBtn", "wait 3");
+		Assert.Contains("Label \"试用\"", shown);
+		Assert.Contains("Label \"未订阅\"", shown);
+		Assert.Contains("\"试用与订阅\"", Run("click UISubscriptionPage(Clone)/Buy", "wait 1"));
+		shown = Run("click UISystemNotice(Clone)/Ok", "wait 3");
+		Assert.Contains("Label \"试用\"", shown);
+		Assert.False(UISubscriptionPage.IsSubscribe());
+	}
+
 	// A girl's first day opens with her movie: its subtitles show in turn along it, and at its end the choice it asks.
 	[Fact]
 	public void MovieShowsItsSubtitlesThenItsChoice()
