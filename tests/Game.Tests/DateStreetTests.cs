@@ -154,25 +154,38 @@ public class DateStreetTests : System.IDisposable
 		Assert.Contains("\"剩余通话次数：2/3次\"", Run("wait 1"));
 	}
 
-	// The street girl met in a story has written: the chat tab lists her with her last message, her chat shows her text
-	// and her video, which is downloaded first and then plays on the small video page.
-	[Fact]
-	public void PhoneChatShowsAStreetGirlsMessagesAndPlaysHerVideo()
+	// Meets the street girls, then opens the phone on the given tab.
+	string OpenPhoneAfterTheFirstStories(string tab)
 	{
 		Enter();
 		OpenStreet();
 		PlayFirstStories();
 		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click UIRoleInfo(Clone)/Phone", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 3");
-		string shown = Run("click weiliao", "wait 3");
+		return Run("click " + tab, "wait 3");
+	}
+
+	// The street girl met in a story has written: the chat tab lists her, new, with her last message; her chat shows her
+	// text and her video, and she is read then.
+	[Fact]
+	public void PhoneChatShowsAStreetGirlsMessages()
+	{
+		string shown = OpenPhoneAfterTheFirstStories("weiliao");
 		Assert.Contains("Name \"店长\"", shown);
 		Assert.Contains("Last \"[视频]\"", shown);
 		Assert.Contains("New", shown);
 		shown = Run("click Npc", "wait 3");
 		Assert.Contains("Text \"今天谢谢光临，新甜点给你留着哦。\"", shown);
+		Assert.Contains("Play", shown);
 		Assert.DoesNotContain("New", Run("click UIPhoneMainPage(Clone)/Close", "wait 2"));
+	}
+
+	// The saved tab lists the video a street girl sent; a tap downloads it and plays it on the small video page.
+	[Fact]
+	public void SavedVideoIsDownloadedThenPlays()
+	{
+		Assert.Contains("Caption \"甜点柜修好啦\"", OpenPhoneAfterTheFirstStories("shoucang"));
 		System.Environment.SetEnvironmentVariable("ENGINE_VIDEO_SECONDS", "5");
-		Run("click Npc", "wait 3");
-		Assert.Contains("UIPhoneSmallVideoPage(Clone)", Run("click Play", "wait 3"));
+		Assert.Contains("UIPhoneSmallVideoPage(Clone)", Run("click Videos/Content/Video", "wait 3"));
 		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1014_v1.mp4")));
 		Assert.DoesNotContain("UIPhoneSmallVideoPage(Clone)", Run("wait 8"));
 	}
