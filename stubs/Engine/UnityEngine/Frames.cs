@@ -116,16 +116,16 @@ namespace UnityEngine
 				if (go.activeInHierarchy) Deactivate(go);
 				List<GameObject> objects = new List<GameObject>();
 				Walk(go, objects, false);
-				foreach (GameObject o in objects)
-					foreach (Component c in o.components.ToArray())
-						if (c.awoken) Call(c, "OnDestroy");
-				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-				RemoveRoot(go);
+				// Each object is gone (== null) once its own OnDestroy calls are done, as the ones after it see it.
 				foreach (GameObject o in objects)
 				{
+					foreach (Component c in o.components.ToArray())
+						if (c.awoken) Call(c, "OnDestroy");
 					o.destroyed = true;
 					foreach (Component c in o.components) { c.destroyed = true; if (c is MonoBehaviour m) invoking.Remove(m); }
 				}
+				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+				RemoveRoot(go);
 			}
 			else if (obj is Component c)
 			{
