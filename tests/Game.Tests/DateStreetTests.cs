@@ -190,8 +190,8 @@ public class DateStreetTests : System.IDisposable
 		Assert.DoesNotContain("UIPhoneSmallVideoPage(Clone)", Run("wait 8"));
 	}
 
-	// The street girl met calls on a later day when the street opens again: answering plays her story event; the
-	// history then lists the call as answered.
+	// The street girl met calls on a later day, when the street opens again (not on the day they met); answering plays
+	// her story event.
 	[Fact]
 	public void AStreetGirlCallsOnALaterDayAndTheAnsweredCallPlaysHerStory()
 	{
