@@ -102,6 +102,13 @@ namespace GameServer
 					binary.Girl_DatePath = (byte)(role.CurrentInfo.Day % 2);
 					role.CurrentInfo.Activity = 1;
 					session.Send(6, 4, new ProtoDate.STC_GoStreet { placeid = street.placeid, path = binary.Girl_DatePath });
+					// A first date at a place unlocks her date picture of that place, when her album lists one (yy id = place id).
+					List<Collect_Item> pictures = role.Data.Collect_List[girl.GirlId - 1001].yy;
+					if (MemoryPrice(store, girl.GirlId, "yy", street.placeid) > 0 && !pictures.Exists(c => c.id == street.placeid))
+					{
+						pictures.Add(new Collect_Item { id = street.placeid, type = 1 });
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 2, id = street.placeid, value = 1 });
+					}
 					break;
 				case 605: // a choice of the date script: its price (score type 2 gold, 3 gems) is paid
 					ProtoDate.CTS_SelectChat select = Read<ProtoDate.CTS_SelectChat>(body);

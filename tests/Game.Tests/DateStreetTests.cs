@@ -65,7 +65,7 @@ public class DateStreetTests : System.IDisposable
 
 	// The phone calls the girl, she is invited to the café (its price paid; the place's voices downloaded first), and the
 	// date script plays: a voiced line, a paid choice and its reply, the judged line's branch from the role's skills, then
-	// the main screen again.
+	// the main screen again, telling that the date's picture joined the album.
 	[Fact]
 	public void PhoneDateToTheCafePlaysItsScript()
 	{
@@ -85,6 +85,7 @@ public class DateStreetTests : System.IDisposable
 		string shown = Run("click MovieChat/Chat", "click MovieChat/Chat", "wait 1");
 		Assert.DoesNotContain("DateTimeCanvas", shown);
 		Assert.Contains("PhoneBtn [PhoneBtn, BtnUse]", shown);
+		Assert.Contains("\"恭喜解锁新的约会\"", shown);
 	}
 
 	// With the day's dates used up, a place offers a bought date; its gems are paid and the girl is invited. A place

@@ -139,6 +139,21 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
 
+	// A date picture a past cafe date unlocked opens large over the album (its return button hidden), and closes.
+	[Fact]
+	public void DatePictureOpensLargeAndCloses()
+	{
+		MemoryBook(r => r.Data.Collect_List[0].yy.Add(Item(1, 1)));
+		Assert.Contains("\"咖啡店约会\"", Run("click Tab1", "wait 3"));
+		string shown = Run("click YueHuis(Clone)/Card0/Picture", "wait 2");
+		Assert.Contains("Big [MemoryYHSmall]", shown);
+		Assert.DoesNotContain("ReturnBtn", shown);
+		Assert.Equal("memery1001_yy_1", MemoryPanel.Instance.MemoryYueHuisScript._bigImg.texture.name);
+		shown = Run("click YueHuis/Big", "wait 2");
+		Assert.DoesNotContain("Big [MemoryYHSmall]", shown);
+		Assert.Contains("ReturnBtn", shown);
+	}
+
 	// The wardrobe tapped on the street, its guide read, at the first girl's outfits.
 	string Wardrobe(int debris)
 	{
