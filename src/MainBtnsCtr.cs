@@ -324,6 +324,7 @@ public class MainBtnsCtr : MonoBehaviour
             {
                 if (entered_10)
                 {
+                    StreetBtnScript.gameObject.SetActive(true);
                     GetElement ge = StreetBtnScript.GetComponent<GetElement>();
                     ge.getGameObject(0).SetActive(true);
                     ge.getGameObject(1).SetActive(true);

@@ -111,6 +111,17 @@ public class DateStreetTests : System.IDisposable
 		Run("click UIGuideFunctionOpenNotice(Clone)/Close", "wait 2", "click StreetBtn", "wait 3", "click UIStreetGuideTipsNotice(Clone)/Close", "wait 1", "click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "wait 1");
 	}
 
+	// Before the tenth chapter the street button shows locked, and a tap only tells when it opens.
+	[Fact]
+	public void TheStreetIsRefusedBeforeDayTen()
+	{
+		Enter(8);
+		Assert.Contains("Tip \"第十章开放\"", Run("wait 1"));
+		string shown = Run("click StreetBtn", "wait 2");
+		Assert.Contains("\"街区将在第十章解锁！\"", shown);
+		Assert.DoesNotContain("UIStreetMain(Clone)", shown);
+	}
+
 	// The street opens past day 9: a locked event sends the player to the place of the one before it; that event plays to
 	// its end, with a paid choice (its liking counted by the server), and the next event opens.
 	[Fact]
