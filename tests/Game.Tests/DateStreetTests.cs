@@ -105,6 +105,18 @@ public class DateStreetTests : System.IDisposable
 		Assert.Equal(1, role.Data.BinaryData.yh_add);
 	}
 
+	// A place dearer than the role's gold is refused before any invite.
+	[Fact]
+	public void APlaceDearerThanTheGoldIsRefused()
+	{
+		role.Data.Gold = 50;
+		Enter();
+		string shown = Run("click Canvas/Btns/PhoneBtn", "wait 3", "click CallBtn", "wait 10", "click Place(Clone)", "wait 3", "click Place2(Clone)", "wait 3");
+		Assert.Contains("\"太贵了，还是下次吧。\"", shown);
+		Assert.DoesNotContain("DateTimeCanvas", shown);
+		Assert.Equal(0, role.Data.BinaryData.yh_count);
+	}
+
 	// Opens the street as a first visit does: the notice that it opened, the page's tips, the guide's two steps.
 	static void OpenStreet()
 	{
