@@ -204,39 +204,36 @@ namespace GameServer
 		private void SendToPhone(Role role, StreetState state, int eventId)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach ((int npc, JsonElement message) in PhoneMessages(eventId))
+			{
+				int type = message[0].GetInt32();
+				if (type == 2)
+				{
+					state.Ringing.Add(new[] { npc, (int)role.CurrentInfo.Day });
+					continue;
+				}
+				string first = message[1].GetString();
+				state.Messages.Add(new PhoneMessage { npc_id = npc, message_type = type, send_at = now, content = type == 0 ? first : "", mv_name = type == 1 ? first : "", mv_image_name = type == 1 ? first : "", text = type == 1 ? message[2].GetString() : "", image_name = type == 3 ? first : "" });
+				state.Unread.Add(npc);
+			}
+		}
+
+		/// <summary>Each message of a story event's lines (their IsTwitter) with the line's speaker.</summary>
+		private IEnumerable<(int npc, JsonElement message)> PhoneMessages(int eventId)
+		{
 			foreach (JsonProperty line in StoryDialog(eventId).EnumerateObject())
 			{
 				JsonElement sent;
-				if (!line.Value.TryGetProperty("IsTwitter", out sent))
-					continue;
-				int npc = int.Parse(line.Value.GetProperty("RoleID").GetString());
-				foreach (JsonElement message in JsonDocument.Parse(sent.GetString()).RootElement.EnumerateArray())
-				{
-					int type = message[0].GetInt32();
-					if (type == 2)
-					{
-						state.Ringing.Add(new[] { npc, (int)role.CurrentInfo.Day });
-						continue;
-					}
-					string first = message[1].GetString();
-					state.Messages.Add(new PhoneMessage { npc_id = npc, message_type = type, send_at = now, content = type == 0 ? first : "", mv_name = type == 1 ? first : "", mv_image_name = type == 1 ? first : "", text = type == 1 ? message[2].GetString() : "", image_name = type == 3 ? first : "" });
-					state.Unread.Add(npc);
-				}
+				if (line.Value.TryGetProperty("IsTwitter", out sent))
+					foreach (JsonElement message in JsonDocument.Parse(sent.GetString()).RootElement.EnumerateArray())
+						yield return (int.Parse(line.Value.GetProperty("RoleID").GetString()), message);
 			}
 		}
 
 		/// <summary>The videos the girls' phone messages show.</summary>
 		private IEnumerable<string> PhoneVideos()
 		{
-			foreach (int eventId in StoryEvents())
-				foreach (JsonProperty line in StoryDialog(eventId).EnumerateObject())
-				{
-					JsonElement sent;
-					if (line.Value.TryGetProperty("IsTwitter", out sent))
-						foreach (JsonElement message in JsonDocument.Parse(sent.GetString()).RootElement.EnumerateArray())
-							if (message[0].GetInt32() == 1)
-								yield return message[1].GetString();
-				}
+			return StoryEvents().SelectMany(PhoneMessages).Where(sent => sent.message[0].GetInt32() == 1).Select(sent => sent.message[1].GetString());
 		}
 
 		private static void Record(StreetState state, int npc, string callType)
