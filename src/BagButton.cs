@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Main-screen bag button's new-item dot. A bag update that arrives before the main buttons exist
-/// sets bBagTip, and the dot is shown when the button starts.
+/// Main-screen bag button: opens the bag on HideUI_Event, and its new-item dot. A bag update that
+/// arrives before the main buttons exist sets bBagTip, and the dot is shown when the button starts.
 /// </summary>
 public class BagButton : MonoBehaviour
 {
@@ -12,8 +12,13 @@ public class BagButton : MonoBehaviour
 
     public static bool bBagTip;
 
+    bool b_thisBtn;
+    GameObject Obj;
+
     void Start()
     {
+        GameMain.Instance.HideUI_Event += CreateBag;
+
         if (bBagTip)
         {
             ShowTip();
@@ -28,5 +33,32 @@ public class BagButton : MonoBehaviour
         {
             MainBtnsCtr.Instance.listAniBtn.Add((byte)EnumMainBtn.Bag);
         }
+    }
+
+    public void OnClick()
+    {
+        if (Commons.Instance.PayGuilde != null)
+            return;
+
+        if (GameMain.Instance.MainLock && !MainBtnsCtr.Instance.bChangeDayOut)
+        {
+            b_thisBtn = true;
+            GameMain.Instance.HideUI();
+        }
+    }
+
+    public void CreateBag()
+    {
+        if (b_thisBtn && Obj == null)
+        {
+            UIResourceLoadMgr.LoadUIPanel("Bag/BagCanvas", (o, objs) =>
+            {
+                Obj = o as GameObject;
+                Obj.transform.SetParent(GameMain.Instance.m_MainCamera.transform);
+                Obj.transform.localScale = Vector3.one;
+                Obj.transform.localPosition = Vector3.zero;
+            });
+        }
+        b_thisBtn = false;
     }
 }

@@ -16,8 +16,25 @@ public class BagItem : MonoBehaviour
     public GameObject Equip;
     public GameObject ValueBack;
 
+    /// <summary>
+    /// At 0 the row goes: it leaves the grid's active children at once (the use reply renumbers
+    /// them right after) and is destroyed at the end of the frame.
+    /// </summary>
     public void SetCount(ushort count)
     {
         _countText.text = count.ToString();
+        if (count == 0)
+        {
+            gameObject.SetActive(false);
+            Destroy(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// 选中
+    /// </summary>
+    public void OnClick()
+    {
+        BagMain.Instance.SelectItem = this;
     }
 }

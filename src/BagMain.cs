@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 using ProtoLogin;
+using ProtoBag;
 
 /// <summary>
 /// The bag panel: the grid of item views, the selected item and what is worn. bSendMsg is set while a
@@ -30,10 +32,88 @@ public class BagMain : MonoBehaviour
         _instance = this;
     }
 
+    void Start()
+    {
+        CreateItems();
+        ShowEquipInfo();
+    }
+
     void OnDestroy()
     {
         if (_instance == this)
             _instance = null;
+    }
+
+    /// <summary>
+    /// One view per Bag_List entry, in list order, named after the item's id.
+    /// </summary>
+    void CreateItems()
+    {
+        GameObject ItemOne = Resources.Load("Bag/BagItem") as GameObject;
+        List<Bag_Data> list = GameMain.m_RoleData.BinaryData.Bag_List;
+        for (int i = 0; i < list.Count; i++)
+        {
+            GameObject obj = Instantiate(ItemOne) as GameObject;
+            obj.name = list[i].id.ToString();
+            obj.transform.SetParent(Grid.transform);
+            obj.transform.localScale = Vector3.one;
+            obj.transform.localPosition = Vector3.zero;
+
+            BagItem item = obj.GetComponent<BagItem>();
+            item.index = (byte)i;
+            item.SetCount(list[i].count);
+            item.Equip.SetActive(list[i].equip == 1);
+            item.ValueBack.SetActive(list[i].equip == 1);
+        }
+    }
+
+    public void Use()
+    {
+        if (bSendMsg || SelectItem == null)
+            return;
+        CTS_Use cts = new CTS_Use();
+        cts.index = SelectItem.index;
+        bSendMsg = true;
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_Use);
+    }
+
+    public void Sell()
+    {
+        if (bSendMsg || SelectItem == null)
+            return;
+        CTS_Sell cts = new CTS_Sell();
+        cts.index = SelectItem.index;
+        bSendMsg = true;
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_Sell);
+    }
+
+    public void PutOn()
+    {
+        if (bSendMsg || SelectItem == null)
+            return;
+        CTS_PutOn cts = new CTS_PutOn();
+        cts.index = SelectItem.index;
+        bSendMsg = true;
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_PutOn);
+    }
+
+    public void GetOff()
+    {
+        if (bSendMsg || SelectItem == null)
+            return;
+        CTS_GetOff cts = new CTS_GetOff();
+        cts.index = SelectItem.index;
+        bSendMsg = true;
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_GetOff);
+    }
+
+    /// <summary>
+    /// 关闭
+    /// </summary>
+    public void Close()
+    {
+        GameMain.Instance.ShowUI();
+        Destroy(gameObject);
     }
 
     /// <summary>

@@ -265,18 +265,22 @@ namespace GameServer
 					session.Send(9, 6, new ProtoTask.STC_GetTask { num = taskNum, feel = heart });
 					SetFeeling(session, role, girl.GirlId, role.CurrentInfo.Girl_Feeling + heart);
 					break;
-				case 1001: // use, sell (for half the shop's gold price, at least 1), wear, take off
+				// use (a gift gives the current girl the affection its shop entry names), sell (for half the shop's gold
+				// price, at least 1), wear, take off; an index out of the bag or a count of 0 is refused
+				case 1001:
 				case 1003:
 				case 1005:
 				case 1007:
 					byte index = Read<ProtoBag.CTS_Use>(body).index;
-					if (index >= binary.Bag_List.Count)
+					if (index >= binary.Bag_List.Count || binary.Bag_List[index].count == 0)
 						return;
 					Bag_Data item = binary.Bag_List[index];
 					if (sub == 1 || sub == 3)
 					{
 						if (--item.count == 0)
 							binary.Bag_List.RemoveAt(index);
+						if (sub == 1 && girl != null && item.type == (byte)eBagItem.gift)
+							SetFeeling(session, role, girl.GirlId, role.CurrentInfo.Girl_Feeling + ShopAffection(store, item.id));
 						if (sub == 3)
 						{
 							role.Data.Gold += (uint)Math.Max(1, ShopGoldPrice(store, item.id) / 2);
@@ -436,6 +440,21 @@ namespace GameServer
 				if (value >= StudyLevels[i])
 					level = i + 1;
 			return level;
+		}
+
+		/// <summary>The affection a gift gives: N of its shop entry's text "好感度+N" (0 without one).</summary>
+		private static int ShopAffection(Store store, uint id)
+		{
+			foreach (JsonElement page in store.Data.Json(Path.Combine("Shop", "shop.json")).EnumerateArray())
+				foreach (JsonElement offer in page.GetProperty("items").EnumerateArray())
+				{
+					JsonElement itemId, text;
+					int value;
+					if (offer.TryGetProperty("id", out itemId) && itemId.GetInt32() == id && offer.TryGetProperty("text", out text)
+						&& text.GetString().StartsWith("好感度+") && int.TryParse(text.GetString().Substring(4), out value))
+						return value;
+				}
+			return 0;
 		}
 
 		private static int ShopGoldPrice(Store store, uint id)

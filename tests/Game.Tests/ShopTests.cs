@@ -91,4 +91,24 @@ public class ShopTests : System.IDisposable
 		Assert.Equal(199u, game.Role.Data.Gem);
 		Assert.NotEqual(1, game.Role.Girls[1].Lock);
 	}
+
+	[Fact]
+	public void TheBagUsesAGiftSellsAnItemAndPutsOneOnAndOff()
+	{
+		game = new GameSession(role => role.Data.BinaryData.Bag_List.AddRange(new[] {
+			new ProtoLogin.Bag_Data { id = 1101, type = 1, count = 2 }, new ProtoLogin.Bag_Data { id = 1102, type = 1, count = 1 } }));
+		int feeling = game.Role.CurrentInfo.Girl_Feeling;
+		game.Run("click BagButton", "wait 2", "click 1101");
+		Assert.Contains("Count \"1\"", game.Run("click UseBtn", "wait 1"));
+		Assert.Equal(feeling + 10, game.Role.CurrentInfo.Girl_Feeling);
+		string shown = game.Run("click UseBtn", "wait 1");
+		Assert.DoesNotContain("1101 [BagItem", shown);
+		Assert.Equal(feeling + 20, GameMain.Girl_Feeling);
+		Assert.Contains("EquipInfo \"已装备1件\"", game.Run("click 1102", "click PutOnBtn", "wait 1"));
+		Assert.Contains("EquipInfo \"已装备0件\"", game.Run("click GetOffBtn", "wait 1"));
+		Assert.DoesNotContain("1102 [BagItem", game.Run("click SellBtn", "wait 1"));
+		Assert.Empty(game.Role.Data.BinaryData.Bag_List);
+		Assert.Equal(1450u, game.Role.Data.Gold);
+		Assert.DoesNotContain("BagCanvas", game.Run("click CloseBtn", "wait 1"));
+	}
 }
