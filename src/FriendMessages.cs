@@ -80,13 +80,9 @@ public class FriendMessages : MonoBehaviour {
 	
 	public IEnumerator Init(){
 
-		// The first girl's day 1 is excluded from history loading (iLoadDay stops above
-		// by_GirlFirstDay), every other girl starts at day 0.
-		if(Commons.Instance.byGirlOrder == 0){
-			by_GirlFirstDay = 1;
-		}else{
-			by_GirlFirstDay = 0;
-		}
+		// Girl_pylist holds day d at d-1 (as FriendHanlder reads it) and PassTime[i-1] dates entry i, so entry 0
+		// (day 1) has no time: history stops above it, for every girl.
+		by_GirlFirstDay = 0;
 
 		bool isload = false;
 		string path = string.Format("girl{0}_zp_{1}",GameMain.m_GirlBinaryData.GirlId,GameMain.m_GirlInfo[Commons.Instance.byGirlOrder].Head);
