@@ -47,6 +47,8 @@ namespace GameServer
 					girl.Girl_Progress = (sbyte)script[chat - 1].GetProperty("next")[choose].GetInt32();
 					role.ChatAnswerAt = Now + (uint)script[chat - 1].GetProperty("time")[choose].GetInt32();
 					session.Send(4, 2, new ProtoWei.STC_WeiLiao());
+					// The chosen line's score (rising or falling) goes to her feeling.
+					SetFeeling(session, role, girl.GirlId, role.CurrentInfo.Girl_Feeling + script[chat - 1].GetProperty("score")[choose].GetInt32());
 					break;
 				case 403: // the pending answer at once, for a gem (the client takes the gem off itself, then hears the count)
 					if (role.ChatAnswerAt <= Now || role.Data.Gem < 1)
@@ -64,6 +66,9 @@ namespace GameServer
 					JsonElement posts = store.Data.Json("textfiles_py/py_" + reply.girlid + "_" + reply.day + "_" + post.path + ".json");
 					role.FeedAnswerAt = Now + (uint)(posts.GetArrayLength() > 0 ? posts[0].GetProperty("time").GetInt32() : 0);
 					session.Send(5, 2, new ProtoFriend.STC_Friend());
+					// The chosen answer's score (num counts from 1) goes to her feeling.
+					if (posts.GetArrayLength() > 0 && reply.num >= 1 && reply.num <= posts[0].GetProperty("score").GetArrayLength())
+						SetFeeling(session, role, (ushort)reply.girlid, role.Girl((ushort)reply.girlid).Girl_Feeling + posts[0].GetProperty("score")[reply.num - 1].GetInt32());
 					break;
 				case 503: // a like
 					ProtoFriend.CTS_FriendGood good = Read<ProtoFriend.CTS_FriendGood>(body);
@@ -72,6 +77,10 @@ namespace GameServer
 						return;
 					post.good = 1;
 					session.Send(5, 4, new ProtoFriend.STC_FriendGood());
+					// A like earns the post's p_score.
+					JsonElement liked = store.Data.Json("textfiles_py/py_" + good.girlid + "_" + good.day + "_" + post.path + ".json");
+					if (liked.GetArrayLength() > 0)
+						SetFeeling(session, role, (ushort)good.girlid, role.Girl((ushort)good.girlid).Girl_Feeling + liked[0].GetProperty("p_score").GetInt32());
 					break;
 				case 505: // the pending feed answer at once, for a gem (the client takes the gem off itself)
 					if (role.FeedAnswerAt <= Now || role.Data.Gem < 1)
