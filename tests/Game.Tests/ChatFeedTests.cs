@@ -51,9 +51,19 @@ public class ChatFeedTests : IDisposable
 		string shown = Run("click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5");
 		Assert.Contains("\"最近在忙什么？\"", shown);
 		Assert.DoesNotContain("在准备考试呢。", shown);
+		Assert.Contains("Score \"+2\"", shown);
 		Assert.Contains("\"在准备考试呢。\"", Run("wait 3"));
 		WX_Data sent = role.GirlData[0].Girl1_wxlist[^1];
 		Assert.Equal("3 1 0 -1", $"{sent.day} {sent.chat} {sent.choose} {role.GirlData[0].Girl_Progress}");
+	}
+
+	// From day 5 on an exchange's second line is curt: her affection falls by its score.
+	[Fact]
+	public void ACurtLineOnALaterDayLowersHerAffection()
+	{
+		MainScreen(today: 5);
+		Assert.Contains("Score \"-1\"", Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5"));
+		Assert.Equal("-1 -1", $"{role.Girls[0].Girl_Feeling} {GameMain.Girl_Feeling}");
 	}
 
 	[Fact]
@@ -125,8 +135,26 @@ public class ChatFeedTests : IDisposable
 		Assert.DoesNotContain("秘密~", shown);
 		Assert.Contains("回复<color=#4C64A2FF>小明</color>:秘密~", Run("wait 5"));
 		PY_Data post = role.GirlData[0].Girl_pylist[1];
-		Assert.Equal("1 1", $"{post.good} {post.choose}");
+		Assert.Equal("1 1 3", $"{post.good} {post.choose} {role.Girls[0].Girl_Feeling}");
 		Assert.DoesNotContain("FriendCircleCanvas", Run("click FeedReturn", "wait 2"));
+	}
+
+	// On day 5 the feed opens on the day's post; dragging back loads each day before it down to day 2.
+	[Fact]
+	public void OnALaterDayTheFeedLoadsBackToTheSecondDay()
+	{
+		game = new GameSession(r =>
+		{
+			for (ushort day = 2; day <= 5; day++)
+			{
+				r.GirlData[0].Girl_pylist.Add(new PY_Data { day = day, path = "0" });
+				r.GirlData[0].PassTime.Add(1700000000u + day * 86400u);
+			}
+		});
+		Assert.Contains("\"新买的裙子。\"", Run("click PYBtn", "wait 3"));
+		string shown = Run("drag Feed 0 1000", "wait 1", "drag Feed 0 1000", "wait 1", "drag Feed 0 1000", "wait 1");
+		Assert.Contains("\"周末想去看海。\"", shown);
+		Assert.Contains("\"下雨天，适合画画。\"", shown);
 	}
 
 	[Fact]
