@@ -60,7 +60,7 @@ INSERT INTO item VALUES
  (1101, '玫瑰花'), (1102, '巧克力'), (1103, '香水'), (1104, '手链'),
  (1400, '友善福'), (1401, '平安福'), (1402, '敬业福'), (1403, '长寿福'), (1404, '富贵福');
 
--- VIP levels: money = total recharge needed, yh = dates per day (Mission job 8, VipPanel).
+-- VIP levels: money = total recharge needed in yuan (as RoleBinaryData.Money; VipPanel shows dollars at 0.1509), yh = dates per day (Mission job 8, VipPanel).
 -- The same thresholds are in SyncFolder/viptimes.json.
 CREATE TABLE vip (level INTEGER PRIMARY KEY, money INTEGER NOT NULL, yh INTEGER NOT NULL);
 INSERT INTO vip VALUES

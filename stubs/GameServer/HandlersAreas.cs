@@ -299,17 +299,19 @@ namespace GameServer
 					if (!Spend(session, role, unit.GetString() == "宝石", (int)offer.GetProperty("price").GetDouble()))
 						return;
 					uint bought = (uint)offer.GetProperty("id").GetInt32();
+					JsonElement amount;
+					int bundle = offer.TryGetProperty("count", out amount) ? amount.GetInt32() : 1; // the gold page names its amounts
 					if (buy.menu_index == MerchandiseMenu)
 						role.MerchandiseBought++;
-					Grant(session, role, bought, 1);
-					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = 1 });
+					Grant(session, role, bought, bundle);
+					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = (ushort)bundle });
 					break;
-				case 1103: // the VIP 6 and VIP 7 gifts, once each, from that level on
+				case 1103: // the VIP 6 and VIP 7 gifts, once each, from that level on: the level's reward in Vip/vip.json
 					byte vip = Read<ProtoShop.CTS_VipGift>(body).vip;
 					if ((vip != 6 && vip != 7) || VipLevel(store, role) < vip || (vip == 6 ? binary.vip6_gift : binary.vip7_gift) == 1)
 						return;
 					if (vip == 6) binary.vip6_gift = 1; else binary.vip7_gift = 1;
-					Grant(session, role, 2, vip * 10);
+					Grant(session, role, (uint)store.Data.Json(Path.Combine("Vip", "vip.json"))[vip - 1].GetProperty("reward").GetInt32(), 1);
 					session.Send(11, 4, new ProtoShop.STC_VipGift { vip = vip });
 					break;
 				case 1108: // unlock girl n (1-based) for 200 gems
@@ -319,13 +321,14 @@ namespace GameServer
 					role.Girls[order - 1].Lock = 1;
 					session.Send(11, 9, new ProtoShop.STC_BuyGirl { girlid = order });
 					break;
-				case 1201: // sign in once a day: the prize of the next sign row, doubled after an ad on double rows
+				case 1201: // sign in once a day: the prize of the next sign row
 					byte how = Read<ProtoSignIn.CTS_SignIn>(body).type;
 					List<string[]> signs = store.Data.Table("sign");
 					if (binary.SigninActivity == 1 || binary.SigninCount >= signs.Count)
 						return;
 					string[] sign = signs[binary.SigninCount];
-					int count = int.Parse(sign[2]) * (how == 1 && sign[0] == "1" ? 2 : 1);
+					// The client's rule (GetItemEffect.SetValue1Overri): a double row doubles for a paying role, the ad doubles any day.
+					int count = int.Parse(sign[2]) * (role.Data.BinaryData.Money >= 1 && sign[0] == "1" ? 2 : 1) * (how == 1 ? 2 : 1);
 					binary.SigninActivity = 1;
 					binary.SigninCount++;
 					role.SignInDay = Today;
@@ -355,7 +358,7 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The shop menu the merchandise page opens (UIPeripheryPage: ShopMain.OpenShop(null, 2)).</summary>
+		/// <summary>The shop menu the merchandise page opens, the gem page (UIPeripheryPage: ShopMain.OpenShop(null, 2)).</summary>
 		public const int MerchandiseMenu = 2;
 
 		public static long Today

@@ -68,12 +68,11 @@ namespace GameServer
 					session.Send(3, 19, new STC_SetHead { type = head.type, id = head.id });
 					break;
 				case 26:
-					if (role.Data.Update_Gift == 1)
-					{
-						role.Data.Update_Gift = 0;
-						foreach (JsonElement gift in store.Data.Json(Path.Combine("files", "updategift.json")).EnumerateArray())
-							Grant(session, role, (uint)gift.GetProperty("id").GetInt32(), gift.GetProperty("count").GetInt32());
-					}
+					if (role.Data.Update_Gift != 1)
+						return;
+					role.Data.Update_Gift = 0;
+					foreach (JsonElement gift in store.Data.Json(Path.Combine("files", "updategift.json")).EnumerateArray())
+						Grant(session, role, (uint)gift.GetProperty("id").GetInt32(), gift.GetProperty("count").GetInt32());
 					session.Send(3, 27, new STC_UpdateGift());
 					break;
 				default:

@@ -12,6 +12,7 @@ public class MailSignTests : IDisposable
 	public void MailboxShowsReadsCollectsOnceClosesAndReopensWithoutIt()
 	{
 		game = new GameSession();
+		game.Await("Badge");
 		string shown = game.Run("click MailBtn", "wait 2");
 		Assert.Contains("Count \"1/20\"", shown);
 		Assert.Contains("Title \"欢迎\"", shown);
@@ -27,15 +28,11 @@ public class MailSignTests : IDisposable
 	}
 
 	[Fact]
-	public void ANewMailPushShowsTheUnreadCountOnTheBadge()
+	public void TheWelcomeMailArrivesInTheGameByANewMailPushShowingTheBadge()
 	{
 		game = new GameSession();
-		lock (game.Server.Store)
-		{
-			game.Role.Mails.Add(new ProtoMail.Mail_Data { id = 2, title = "补偿", content = "维护补偿", itemlist = { new ProtoMail.MailItem { id = 2, count = 5 } } });
-			game.Role.Session.Send(13, 7, new ProtoMail.STC_NewMail());
-		}
-		Assert.Matches("Badge\\s+Count \"2\"", game.Run("wait 2"));
+		Assert.Matches("Badge\\s+Count \"1\"", game.Await("Badge"));
+		Assert.Equal("欢迎", game.Role.Mails[0].title);
 	}
 
 	[Fact]
@@ -51,11 +48,21 @@ public class MailSignTests : IDisposable
 	}
 
 	[Fact]
-	public void SigningAfterTheAdDoublesADoubleDay()
+	public void SigningAfterTheAdDoublesAnyDay()
 	{
-		game = new GameSession(role => role.Data.BinaryData.SigninCount = 2);
+		game = new GameSession();
+		game.Run("click SingBtn", "wait 2", "click Sign1", "wait 1");
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1000\"", game.Run("click CancelButton", "wait 2"));
+		Assert.Equal(2000u, game.Role.Data.Gold);
+	}
+
+	[Fact]
+	public void ADoubleDayDoublesForAPayingRole()
+	{
+		// A paying role (Money >= 1): the test sets the payment the billing stand-in never makes.
+		game = new GameSession(role => { role.Data.BinaryData.SigninCount = 2; role.Data.BinaryData.Money = 1; });
 		game.Run("click SingBtn", "wait 2", "click Sign3", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1600\"", game.Run("click CancelButton", "wait 2"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1600\"", game.Run("click Sure", "wait 2"));
 		Assert.Equal(2600u, game.Role.Data.Gold);
 	}
 }

@@ -29,7 +29,18 @@ public class ShopTests : System.IDisposable
 		game.Run("click ShopButton", "wait 2", "click MenuButton(Clone)#3");
 		Assert.DoesNotContain("BuyEffCanvas(Clone)", game.Run("click ItemButton(Clone)#1", "wait 2"));
 		Assert.Equal(50u, game.Role.Data.Gem);
-		Assert.Contains("\"非会员无法购买\"", game.Run("click MenuButton(Clone)#4", "click ItemButton(Clone)#1", "wait 1"));
+		Assert.Contains("\"非会员无法购买\"", game.Run("click MenuButton(Clone)#5", "click ItemButton(Clone)#1", "wait 1"));
+	}
+
+	[Fact]
+	public void TheTopBarsPlusesOpenTheGoldPageWhichBuysGoldWithGemsAndTheGemPage()
+	{
+		game = new GameSession();
+		Assert.Contains("Explain \"1000金币\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gold/GoldAdd", "wait 2"));
+		Assert.Contains("ShopGold [ShopGold] \"2000\"", game.Run("click ItemButton(Clone)#1", "wait 1"));
+		Assert.Equal(40u, game.Role.Data.Gem);
+		game.Run("click CloseButton", "wait 1");
+		Assert.Contains("Explain \"60宝石\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gem/GemAdd", "wait 2"));
 	}
 
 	[Fact]
@@ -38,11 +49,15 @@ public class ShopTests : System.IDisposable
 		game = new GameSession(role => role.Data.BinaryData.Money = 700);
 		string shown = game.Run("click VipBtn", "wait 2");
 		Assert.Contains("Level \"当前等级六级\"", shown);
+		// The amounts are in yuan, as the code reads them: 1000 - 700 yuan is 45.27 dollars.
+		Assert.Contains("\"累计充值6元\"", shown);
+		Assert.Contains("\"只需要再充值<color=#0995fd>45.27</color>美元就可以升到下一级\"", shown);
 		Assert.DoesNotContain("VipGoShop", shown);
 		for (int page = 2; page <= 6; page++) shown = game.Run("click VipFanYeLeft", "wait 2");
 		Assert.Contains("PageLevel \"会员6级\"", shown);
 		shown = game.Run("click VipGetRewardBtn", "wait 2");
-		Assert.Equal(110u, game.Role.Data.Gem);
+		Assert.Equal(1, game.Role.Data.BinaryData.Bag_List.Find(item => item.id == 1104).count);
+		Assert.Equal(50u, game.Role.Data.Gem);
 		Assert.DoesNotContain("VipGetRewardBtn", shown);
 		shown = game.Run("click VipFanYeLeft", "wait 2");
 		Assert.Contains("PageLevel \"会员7级\"", shown);
@@ -64,7 +79,15 @@ public class ShopTests : System.IDisposable
 	[Fact]
 	public void TheUpdateGiftAfterAnUpdateIsClaimedOnce()
 	{
-		game = new GameSession(role => { role.Data.Update_Gift = 1; UnityEngine.PlayerPrefs.SetInt("Update", 1); });
+		game = new GameSession(role => role.Data.Update_Gift = 1);
+		Assert.DoesNotContain("UpGiftBtn", game.Run());
+		// The update service names a newer program: the game asks to update, then the package is downloaded.
+		System.Environment.SetEnvironmentVariable("ENGINE_NEWEST_VERSION", "1.1.11.0");
+		try { Assert.Contains("\"游戏版本已更新:1.1.11.0\\n立即更新后领取大礼包\"", game.Launch("立即更新")); }
+		finally { System.Environment.SetEnvironmentVariable("ENGINE_NEWEST_VERSION", null); }
+		game.Run("click Sure");
+		game.Await("LoginGroup");
+		game.EnterGame();
 		Assert.Contains("Count \"2000\"", game.Run("click UpGiftBtn", "wait 2"));
 		string shown = game.Run("click UPGiftRewardBtn", "wait 2");
 		Assert.Equal(3000u, game.Role.Data.Gold);
