@@ -46,7 +46,9 @@ namespace GameServer
 				return;
 			switch (sub)
 			{
-				case 0: // heartbeat: no reply
+				case 0: // heartbeat: no reply; the second one in the game (the girl past her opening movie, the main screen up) brings the welcome mail
+					if (role.CurrentInfo != null && role.CurrentInfo.Day >= 1 && ++role.BeatsInGame >= 2)
+						role.Welcome(session);
 					break;
 				case 4:
 					session.Send(2, 5, GirlList(role));

@@ -19,6 +19,8 @@ namespace GameServer
 			string gold = Environment.GetEnvironmentVariable("GAMESERVER_GOLD"), gem = Environment.GetEnvironmentVariable("GAMESERVER_GEM");
 			server.Store.StartingGold = gold == null ? null : uint.Parse(gold);
 			server.Store.StartingGem = gem == null ? null : uint.Parse(gem);
+			// GAMESERVER_UPDATE_GIFT=1: an update gift is on offer (each new role holds it until claimed).
+			server.Store.StartingUpdateGift = byte.Parse(Environment.GetEnvironmentVariable("GAMESERVER_UPDATE_GIFT") ?? "0");
 			Console.Error.WriteLine("server: game server on 127.0.0.1:{0}, web hosts on 127.0.0.1:{1}", tcpPort, httpPort);
 			Thread.Sleep(Timeout.Infinite);
 		}

@@ -34,6 +34,9 @@ namespace GameServer
 		public long CountsDay = Handlers.Today;
 		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
 		public int MerchandiseBought;
+		/// <summary>Whether the welcome mail has arrived; the heartbeats while in the game before it.</summary>
+		public bool Welcomed;
+		public int BeatsInGame;
 
 		public const int GirlCount = 2;
 
@@ -57,11 +60,20 @@ namespace GameServer
 				girl.Girl_pylist.Add(new PY_Data { day = 1, path = "0" });
 				GirlData.Add(girl);
 			}
+		}
+
+		/// <summary>Once the role is in the game, the welcome mail arrives, pushed to it by (13,7) (mail reaching an online role).</summary>
+		public void Welcome(Session session)
+		{
+			if (Welcomed)
+				return;
+			Welcomed = true;
 			Mails.Add(new ProtoMail.Mail_Data
 			{
 				id = 1, title = "欢迎", content = "欢迎来到游戏，送上见面礼。", time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
 				itemlist = { new ProtoMail.MailItem { id = 1, count = 500 }, new ProtoMail.MailItem { id = 2, count = 10 } },
 			});
+			session.Send(13, 7, new ProtoMail.STC_NewMail());
 		}
 
 		public ProtoLogin.GirlInfo Girl(ushort girlId)
@@ -115,6 +127,8 @@ namespace GameServer
 		public byte StartingDay;
 		/// <summary>The gold and gems a new role starts with (null: 1000 and 50).</summary>
 		public uint? StartingGold, StartingGem;
+		/// <summary>1: a new role holds the update gift (Update_Gift) until it claims it.</summary>
+		public byte StartingUpdateGift;
 		private uint m_NextUid = 10001;
 
 		public Role NewRole()
@@ -123,6 +137,7 @@ namespace GameServer
 			role.Girls[0].Day = StartingDay;
 			role.Data.Gold = StartingGold ?? role.Data.Gold;
 			role.Data.Gem = StartingGem ?? role.Data.Gem;
+			role.Data.Update_Gift = StartingUpdateGift;
 			// The days before it as the day changes leave them: a feed entry and a pass time for each day after the first.
 			GirlBinaryData first = role.GirlData[0];
 			for (int day = 2; day <= StartingDay; day++)

@@ -29,6 +29,12 @@ public class GameSession : IDisposable
 			if (prepare != null) prepare(Role);
 		}
 		Launch();
+		EnterGame();
+	}
+
+	// From the login screen into the game: the quick login, the girl, her main screen.
+	public void EnterGame()
+	{
 		Run("click AgreementToggle", "click QuickLoginButton");
 		Await("Girl(Clone) [Girl]");
 		Run("wait 1", "click Girl(Clone)");
@@ -45,15 +51,15 @@ public class GameSession : IDisposable
 		Directory.Delete(data, true);
 	}
 
-	// Starts the game as a fresh process would (the device's data folder is kept).
-	public void Launch()
+	// Starts the game as a fresh process would (the device's data folder is kept) and waits for the screen to show the text.
+	public string Launch(string awaited = "LoginGroup")
 	{
 		Player.Stop();
 		LoginTests.ResetStatics();
 		Environment.SetEnvironmentVariable("ENGINE_DATA_PATH", data);
 		Player.FrameMilliseconds = 4;
 		Player.Start();
-		Await("LoginGroup");
+		return Await(awaited);
 	}
 
 	// Lets the game run until the screen shows the text (at most 20 seconds of game time), and returns the screen.

@@ -1,8 +1,10 @@
-// Stand-in for GCloud Dolphin's update manager. There is no update server here, so the installed
-// version is always the newest. Each drive of a started service does one step on the caller's
-// thread: a resource update first extracts the shipped SyncFolder (streaming assets) into the data
-// folder on the first start, then the service reports the current version as the newest. Continue
-// (asked after a newer version or an error) finishes the update with nothing to fetch.
+// Stand-in for GCloud Dolphin's update manager. There is no update server here: the newest program
+// version is the setting ENGINE_NEWEST_VERSION (default: the installed one), resources are always the
+// newest. Each drive of a started service does one step on the caller's thread: a resource update
+// first extracts the shipped SyncFolder (streaming assets) into the data folder on the first start,
+// then the service reports the newest version. Continue (asked after a newer version or an error)
+// finishes the update: a newer program is reported downloaded (OnNoticeInstallApk), else nothing is
+// fetched.
 using System.IO;
 using UnityEngine;
 
@@ -19,6 +21,7 @@ namespace GCloud.Dolphin
         private bool mRunning;
         private bool mVersionReported;
         private bool mContinueAsked;
+        private string mNewerProgram;
 
         public DolphinMgr(DolphinCallBackInterface callBack, DolphinDateInterface dateInterface)
         {
@@ -54,7 +57,10 @@ namespace GCloud.Dolphin
             {
                 mContinueAsked = false;
                 mRunning = false;
-                mCallBack.OnNoticeUpdateSuccess();
+                if (mNewerProgram != null)
+                    mCallBack.OnNoticeInstallApk(Path.Combine(mDateInterface.GetUpdateTempPath(), "update.apk"));
+                else
+                    mCallBack.OnNoticeUpdateSuccess();
                 return;
             }
             if (mVersionReported)
@@ -68,9 +74,10 @@ namespace GCloud.Dolphin
             }
             mVersionReported = true;
             NewVersionInfo info = new NewVersionInfo();
-            info.isCurrentNewest = true;
+            mNewerProgram = NewerProgram();
+            info.isCurrentNewest = mNewerProgram == null;
             info.updateType = source ? UpdateType.UpdateType_Source : UpdateType.UpdateType_Program;
-            info.versionStr = source ? mDateInterface.GetCurrentSourceVersion() : mDateInterface.GetCurrentProgramVersion();
+            info.versionStr = source ? mDateInterface.GetCurrentSourceVersion() : mNewerProgram ?? mDateInterface.GetCurrentProgramVersion();
             mCallBack.OnNoticeNewVersionInfo(info);
         }
 
@@ -82,6 +89,19 @@ namespace GCloud.Dolphin
         public void Continue()
         {
             mContinueAsked = mRunning;
+        }
+
+        /// <summary>The setting ENGINE_NEWEST_VERSION when a program update asks and it is newer than the installed version, else null.</summary>
+        private string NewerProgram()
+        {
+            System.Version newest, current;
+            string setting = System.Environment.GetEnvironmentVariable("ENGINE_NEWEST_VERSION");
+            if (mInitInfo.updateInitType != UpdateInitType.UpdateInitType_OnlyProgram || !System.Version.TryParse(setting, out newest)
+                || !System.Version.TryParse(mDateInterface.GetCurrentProgramVersion(), out current) || newest <= current)
+            {
+                return null;
+            }
+            return setting;
         }
 
         /// <summary>
