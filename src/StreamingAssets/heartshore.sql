@@ -87,7 +87,7 @@ INSERT INTO task VALUES
 
 -- Study courses (StudyMissions): id 1..4 = wh, ys, tn, rz.
 CREATE TABLE study (id INTEGER PRIMARY KEY, name TEXT NOT NULL, pic TEXT NOT NULL);
-INSERT INTO study VALUES (1, '礼仪课', 'study_1'), (2, '健身课', 'study_2'), (3, '绘画课', 'study_3'), (4, '表演课', 'study_4');
+INSERT INTO study VALUES (1, '礼仪课', 'study_1'), (2, '绘画课', 'study_2'), (3, '健身课', 'study_3'), (4, '表演课', 'study_4');
 
 -- Study cost by quality level 1..12 (StudyMission): pay in gold, time in seconds, prefect = gems for a perfect study.
 CREATE TABLE studyValue (id INTEGER PRIMARY KEY, pay INTEGER NOT NULL, time INTEGER NOT NULL, prefect INTEGER NOT NULL);
