@@ -93,6 +93,9 @@ namespace GameServer
 			// The video a street girl sent to the phone.
 			if (System.Linq.Enumerable.Contains(PhoneVideos(), name))
 				videos.Add(name);
+			// The merchandise page's video (UIPeripheryPage's VideoButton).
+			if (name == "xiameixiezhenshipin")
+				videos.Add(name);
 			using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
 				foreach (string video in videos)
 					zip.CreateEntry("Memory/Resource/Movie/" + video + ".mp4");

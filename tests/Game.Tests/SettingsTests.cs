@@ -63,6 +63,15 @@ public class SettingsTests : IDisposable
 	}
 
 	[Fact]
+	public void TheMerchandiseVideoDownloadsAndPlays()
+	{
+		// The page hides for the video and opens again at its end.
+		string shown = game.Run("click PeripheryBtn", "wait 1", "click VideoButton", "wait 4");
+		Assert.DoesNotContain("资源下载失败", shown);
+		Assert.Contains("UIPeripheryPage(Clone)", shown);
+	}
+
+	[Fact]
 	public void AnAffectionRiseShowsTheScorePopupForTwoSeconds()
 	{
 		lock (game.Server.Store) GameServer.Handlers.SetFeeling(game.Role.Session, game.Role, 1001, game.Role.Girls[0].Girl_Feeling + 30);
