@@ -154,7 +154,8 @@ namespace GameServer
 			Role role = null;
 			if (request["type"] != "0")
 			{
-				// Register with (1) or bind (2) this device's visitor role.
+				// Register with (1) or bind (2) this device's visitor role: the client logs every visitor in under the
+				// channel "internal" (LoginCtr, LoginButton), whatever the device's channel code, with mac as its uid.
 				string visitor = "internal:" + request["mac"];
 				m_Store.Visitors.TryGetValue(visitor, out role);
 				foreach (Account other in m_Store.Accounts.Values)
