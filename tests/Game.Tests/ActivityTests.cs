@@ -101,13 +101,18 @@ public class ActivityTests : IDisposable
 	}
 
 	[Fact]
-	public void TheOddsListShowsTheLibrarysPrizes()
+	public void TheOddsListShowsTheSwipedLibrarysPrizes()
 	{
 		OpenDraw();
 		string shown = Run("click OddsButton", "wait 1");
 		Assert.Contains("\"晚礼服\"", shown);
 		Assert.Contains("限定级服装   1%", shown);
 		Assert.DoesNotContain("\"运动服\"", shown);
+		// A long swipe stops at the last library: its page dot and its prizes.
+		shown = Run("click UIDrawShowList(Clone)/CloseButton", "drag Libs -1000 0", "wait 3", "click OddsButton", "wait 1");
+		Assert.Contains("\"运动服\"", shown);
+		Assert.Contains("Dot0 [Toggle off]", shown);
+		Assert.Contains("Dot1 [Toggle on]", shown);
 	}
 
 	// The first draw of the day wins a blessing card: the server pushes it, the card is turned over, then the page closes.

@@ -219,25 +219,76 @@ namespace UnityEngine.UI
 		public float elasticity = 0.1f, decelerationRate = 0.135f, scrollSensitivity = 1f;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 		public Vector2 velocity;
-		Vector2 normalized = new Vector2(0, 1);
+		// The position follows the content: 0 where the content's left (bottom) edge meets the view's, 1 where its right
+		// (top) edge does; setting it moves the content.
 		public Vector2 normalizedPosition
 		{
-			get { return normalized; }
-			set { if (normalized == value) return; normalized = value; onValueChanged.Invoke(value); }
+			get { return new Vector2(GetNormalized(0), GetNormalized(1)); }
+			set
+			{
+				Vector2 old = normalizedPosition;
+				SetNormalized(0, value.x);
+				SetNormalized(1, value.y);
+				if (normalizedPosition != old) onValueChanged.Invoke(normalizedPosition);
+			}
 		}
-		public float horizontalNormalizedPosition { get { return normalized.x; } set { normalizedPosition = new Vector2(value, normalized.y); } }
-		public float verticalNormalizedPosition { get { return normalized.y; } set { normalizedPosition = new Vector2(normalized.x, value); } }
+		public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { normalizedPosition = new Vector2(value, GetNormalized(1)); } }
+		public float verticalNormalizedPosition { get { return GetNormalized(1); } set { normalizedPosition = new Vector2(GetNormalized(0), value); } }
 		public void StopMovement() { velocity = Vector2.zero; }
 		protected virtual void LateUpdate() { }
 		public virtual void OnBeginDrag(PointerEventData eventData) { }
+		// A drag moves the content; unless the scroll is Unrestricted it stays over the whole view (an Elastic one's pull
+		// past an edge springs back at once here).
 		public virtual void OnDrag(PointerEventData eventData)
 		{
 			if (content == null) return;
-			Vector2 move = new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
-			content.anchoredPosition = content.anchoredPosition + move;
-			onValueChanged.Invoke(normalized);
+			float x = horizontal ? eventData.delta.x : 0, y = vertical ? eventData.delta.y : 0;
+			content.anchoredPosition = content.anchoredPosition + new Vector2(x + Offset(0, x), y + Offset(1, y));
+			onValueChanged.Invoke(normalizedPosition);
 		}
 		public virtual void OnEndDrag(PointerEventData eventData) { }
+
+		// On one axis (0 x, 1 y), the view's lower edge and size and the content's in the view's space; a content smaller
+		// than the view counts as the view's size, grown away from its pivot.
+		void Bounds(int axis, out float viewMin, out float viewSize, out float contentMin, out float contentSize)
+		{
+			RectTransform view = viewport != null ? viewport : transform as RectTransform;
+			Rect viewRect = view.rect, contentRect = content.rect;
+			Vector3 offset = content.position - view.position;
+			viewMin = axis == 0 ? viewRect.xMin : viewRect.yMin;
+			viewSize = axis == 0 ? viewRect.width : viewRect.height;
+			contentMin = axis == 0 ? contentRect.xMin + offset.x : contentRect.yMin + offset.y;
+			contentSize = axis == 0 ? contentRect.width : contentRect.height;
+			if (contentSize < viewSize)
+			{
+				contentMin -= (viewSize - contentSize) * (axis == 0 ? content.pivot.x : content.pivot.y);
+				contentSize = viewSize;
+			}
+		}
+		float GetNormalized(int axis)
+		{
+			if (content == null) return 0;
+			Bounds(axis, out float viewMin, out float viewSize, out float contentMin, out float contentSize);
+			if (contentSize <= viewSize) return viewMin > contentMin ? 1 : 0;
+			return (viewMin - contentMin) / (contentSize - viewSize);
+		}
+		void SetNormalized(int axis, float value)
+		{
+			if (content == null) return;
+			Bounds(axis, out float viewMin, out float viewSize, out float contentMin, out float contentSize);
+			float move = viewMin - value * (contentSize - viewSize) - contentMin;
+			content.anchoredPosition = content.anchoredPosition + (axis == 0 ? new Vector2(move, 0) : new Vector2(0, move));
+		}
+		// How far the content, moved by delta, has to go back to cover the view.
+		float Offset(int axis, float delta)
+		{
+			if (movementType == MovementType.Unrestricted) return 0;
+			Bounds(axis, out float viewMin, out float viewSize, out float contentMin, out float contentSize);
+			float min = contentMin + delta, max = min + contentSize;
+			if (min > viewMin) return viewMin - min;
+			if (max < viewMin + viewSize) return viewMin + viewSize - max;
+			return 0;
+		}
 	}
 
 	public class RectOffset
