@@ -130,6 +130,16 @@ namespace GameServer
 				first.PassTime.Add(Handlers.Now - (uint)(StartingDay - day + 1) * 86400);
 				first.Girl_pylist.Add(new PY_Data { day = (ushort)day, path = first.Girl_Path });
 			}
+			// The chats of the days before it, each as its script runs when the last answer is chosen (at the day's start).
+			for (int day = 2; day < StartingDay; day++)
+			{
+				System.Text.Json.JsonElement script = Data.Json("textfiles_wx/wx_" + first.GirlId + "_" + day + "_" + first.Girl_Path + ".json");
+				for (int chat = 1, choose; chat >= 1 && chat <= script.GetArrayLength(); chat = script[chat - 1].GetProperty("next")[choose].GetInt32())
+				{
+					choose = script[chat - 1].GetProperty("send").GetArrayLength() - 1;
+					first.Girl1_wxlist.Add(new WX_Data { day = (ushort)day, path = first.Girl_Path, chat = (sbyte)chat, choose = (byte)choose, timestamp = first.PassTime[day - 2] });
+				}
+			}
 			Roles.Add(role.Uid, role);
 			return role;
 		}

@@ -74,12 +74,15 @@ public class ChatFeedTests : IDisposable
 		Assert.DoesNotContain("突然这么说……", shown);
 	}
 
+	// A role the server starts on day 4 has the chats of days 2 and 3 behind it, played by their last answers.
 	[Fact]
 	public void PullingTheChatDownShowsTheDayBefore()
 	{
-		MainScreen(today: 4);
-		Assert.DoesNotContain("明天一起吃午饭？", Run("click WXBtn", "wait 3"));
-		Assert.Contains("\"明天一起吃午饭？\"", Run("drag Messages 0 -600", "wait 2"));
+		game = new GameSession(startingDay: 4);
+		string shown = Run("click WXBtn", "wait 3");
+		Assert.Contains("\"想你了。\"", shown);
+		Assert.DoesNotContain("下雨天适合睡觉。", shown);
+		Assert.Contains("\"下雨天适合睡觉。\"", Run("drag Messages 0 -600", "wait 2"));
 	}
 
 	[Fact]

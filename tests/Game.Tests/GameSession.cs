@@ -13,10 +13,12 @@ public class GameSession : IDisposable
 	public GameServer.Role Role;
 	readonly string data = Path.Combine(Path.GetTempPath(), "gamesession-" + Guid.NewGuid().ToString("N"));
 
-	public GameSession(Action<GameServer.Role> prepare = null)
+	// startingDay: the day the server starts the new role at (as GAMESERVER_DAY does), instead of moving it to day 5.
+	public GameSession(Action<GameServer.Role> prepare = null, byte startingDay = 0)
 	{
 		Server = GameServer.Server.Start();
 		Server.Store.StartingGuideStep = 210;
+		Server.Store.StartingDay = startingDay;
 		Launch();
 		Run("click VisitorButton");
 		Await("SetNameButton");
@@ -25,7 +27,8 @@ public class GameSession : IDisposable
 		foreach (GameServer.Role role in Server.Store.Visitors.Values) Role = role;
 		lock (Server.Store)
 		{
-			Role.Girls[0].Day = 5;
+			if (startingDay == 0)
+				Role.Girls[0].Day = 5;
 			if (prepare != null) prepare(Role);
 		}
 		Launch();
