@@ -93,6 +93,9 @@ namespace GameServer
 			// The video a street girl sent to the phone.
 			if (System.Linq.Enumerable.Contains(PhoneVideos(), name))
 				videos.Add(name);
+			// The merchandise page's video (UIPeripheryPage's VideoButton).
+			if (name == "xiameixiezhenshipin")
+				videos.Add(name);
 			using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(archive, System.IO.Compression.ZipArchiveMode.Create, true))
 				foreach (string video in videos)
 					zip.CreateEntry("Memory/Resource/Movie/" + video + ".mp4");
@@ -151,7 +154,8 @@ namespace GameServer
 			Role role = null;
 			if (request["type"] != "0")
 			{
-				// Register with (1) or bind (2) this device's visitor role.
+				// Register with (1) or bind (2) this device's visitor role: the client logs every visitor in under the
+				// channel "internal" (LoginCtr, LoginButton), whatever the device's channel code, with mac as its uid.
 				string visitor = "internal:" + request["mac"];
 				m_Store.Visitors.TryGetValue(visitor, out role);
 				foreach (Account other in m_Store.Accounts.Values)
