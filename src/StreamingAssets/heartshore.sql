@@ -137,11 +137,13 @@ INSERT INTO calendar1001 VALUES (2, '1'), (4, '21');
 CREATE TABLE calendar1002 (day INTEGER PRIMARY KEY, place TEXT NOT NULL);
 INSERT INTO calendar1002 VALUES (3, '2');
 
--- Memory unlock hints (MemoryTipPanel): 2000+id dates, 4000+id photos; 2 characters or fewer hide the tip.
-CREATE TABLE scdescribe1001 (id INTEGER PRIMARY KEY, describe TEXT NOT NULL);
-INSERT INTO scdescribe1001 VALUES (2001, '和她去咖啡店约会后解锁'), (2002, '和她去电影院约会后解锁'), (4001, '第2天解锁'), (4002, '无');
-CREATE TABLE scdescribe1002 (id INTEGER PRIMARY KEY, describe TEXT NOT NULL);
-INSERT INTO scdescribe1002 VALUES (2001, '和她去咖啡店约会后解锁'), (4001, '第3天解锁');
+-- Memory unlock hints (MemoryTipPanel): 2000+id dates, 3000+id selfies, 4000+id photos; 2 characters or fewer hide
+-- the tip. day: the day the server unlocks that selfie or photo (0: not by day).
+CREATE TABLE scdescribe1001 (id INTEGER PRIMARY KEY, describe TEXT NOT NULL, day INTEGER NOT NULL);
+INSERT INTO scdescribe1001 VALUES (2001, '和她去咖啡店约会后解锁', 0), (2002, '和她去电影院约会后解锁', 0), (3001, '第5天解锁', 5),
+ (4001, '第2天解锁', 2), (4002, '无', 0);
+CREATE TABLE scdescribe1002 (id INTEGER PRIMARY KEY, describe TEXT NOT NULL, day INTEGER NOT NULL);
+INSERT INTO scdescribe1002 VALUES (2001, '和她去咖啡店约会后解锁', 0), (3001, '第5天解锁', 5), (4001, '第3天解锁', 3);
 
 -- Player heads (SettingHeads): row order = head index, day = unlock day.
 CREATE TABLE heads (des TEXT NOT NULL, day INTEGER NOT NULL);

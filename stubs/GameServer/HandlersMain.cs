@@ -35,6 +35,9 @@ namespace GameServer
 					// The day's movie joins the girl's memories (a new one: the client shows the unlock).
 					role.Data.Collect_List[girl.GirlId - 1001].hy.Add(new Collect_Item { id = info.Day });
 					session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 1, id = info.Day });
+					// So do the selfies and photos due that day.
+					foreach (ProtoDate.STC_Collect due in DueCollects(store, role, girl.GirlId, info.Day))
+						session.Send(6, 7, due);
 					// The first day (from the opening movie) is set by the client itself and has its feed entry already.
 					if (info.Day == 1)
 						break;
@@ -109,6 +112,34 @@ namespace GameServer
 				if (id >= 1400 && id <= 1404 && count > 0) // a blessing card of the five-blessing event
 					session.Send(10, 100, new ProtoBag.STC_NotifyFudai { itemid = id });
 			}
+		}
+
+		/// <summary>
+		/// The selfies (type 4) and photos (type 3) of the girl's album (GirlMemory/sc_*.json) whose lock tip
+		/// (scdescribe, 3000+id and 4000+id) names this day: kept as unlocked, and the replies that tell the client.
+		/// </summary>
+		public static List<ProtoDate.STC_Collect> DueCollects(Store store, Role role, ushort girlId, int day)
+		{
+			List<ProtoDate.STC_Collect> due = new List<ProtoDate.STC_Collect>();
+			Collect_Data collected = role.Data.Collect_List[girlId - 1001];
+			JsonElement album = store.Data.Json(Path.Combine("GirlMemory", "sc_" + girlId + ".json"));
+			foreach (byte type in new byte[] { 4, 3 })
+			{
+				JsonElement items;
+				if (album.ValueKind != JsonValueKind.Object || !album.TryGetProperty(type == 4 ? "zp" : "xz", out items))
+					continue;
+				List<Collect_Item> list = type == 4 ? collected.zp : collected.xz;
+				foreach (JsonElement item in items.EnumerateArray())
+				{
+					int id = item.GetProperty("id").GetInt32();
+					string[] tip = store.Data.Row("scdescribe" + girlId, (type == 4 ? 3000 : 4000) + id);
+					if (tip == null || tip.Length < 3 || tip[2] != day.ToString() || list.Exists(c => c.id == id))
+						continue;
+					list.Add(new Collect_Item { id = id, type = 1, count = 1 });
+					due.Add(new ProtoDate.STC_Collect { girlid = girlId, type = type, id = (ushort)id, value = 1 });
+				}
+			}
+			return due;
 		}
 
 		/// <summary>Takes a price in gold or gems; false (and nothing taken) when the role has too little.</summary>

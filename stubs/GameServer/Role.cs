@@ -50,7 +50,8 @@ namespace GameServer
 				Data.Shop_List.Add(1);
 			for (int i = 0; i < GirlCount; i++)
 			{
-				Girls.Add(new ProtoLogin.GirlInfo { Head = 1 });
+				// Head 0: her portrait of the girl choice (girl{id}_zp_0); n is her selfie n.
+				Girls.Add(new ProtoLogin.GirlInfo());
 				Data.Collect_List.Add(new Collect_Data());
 				GirlBinaryData girl = new GirlBinaryData { GirlId = (ushort)(1001 + i), Girl_Progress = 1, Girl_Path = "0" };
 				// Entry i of the feed list belongs to day i + 1; the day change appends the next one.

@@ -139,6 +139,18 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
 	}
 
+	// The photo whose tip names day 2 comes with the day change to day 2, and opens large.
+	[Fact]
+	public void APhotoDueOnTheNextDayUnlocksWithItAndOpensLarge()
+	{
+		MainScreen(r => { r.Girls[0].Day = 1; r.GirlData[0].Girl_Progress = -1; });
+		lock (server.Store) GameServer.Handlers.SetFeeling(role.Session, role, 1001, 500);
+		Run("wait 7", "click Sure", "wait 8");
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].xz[0].id);
+		Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4", "click Tab3", "wait 3");
+		Assert.Contains("Share [XZShareBtn]", Run("click XieZhens(Clone)/Card0/Picture", "wait 3"));
+	}
+
 	// A date picture a past cafe date unlocked opens large over the album (its return button hidden), and closes.
 	[Fact]
 	public void DatePictureOpensLargeAndCloses()
