@@ -131,6 +131,13 @@ namespace GameServer
 				first.PassTime.Add(Handlers.Now - (uint)(StartingDay - day + 1) * 86400);
 				first.Girl_pylist.Add(new PY_Data { day = (ushort)day, path = first.Girl_Path });
 			}
+			// The memories the day changes of those days leave: each day's chapter, in id order (the client reads hy[id - 1]),
+			// and the selfies and photos due that day.
+			for (int day = 1; day <= StartingDay; day++)
+			{
+				role.Data.Collect_List[0].hy.Add(new Collect_Item { id = day });
+				Handlers.DueCollects(this, role, first.GirlId, day);
+			}
 			Roles.Add(role.Uid, role);
 			return role;
 		}

@@ -130,10 +130,15 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Empty(role.Data.Collect_List[0].zc);
 	}
 
+	// A role started on day 10 has the chapters of days 1 to 10 in id order (the book shows the newest first) and the
+	// selfie due on day 5, which becomes her portrait.
 	[Fact]
-	public void UnlockedSelfieBecomesTheGirlsPortrait()
+	public void ARoleStartedOnALaterDayHasItsChaptersAndItsSelfieBecomesHerPortrait()
 	{
-		MemoryBook(r => { r.Data.Collect_List[0].zp.Add(Item(1, 1)); r.Girls[0].Head = 0; });
+		server.Store.StartingDay = 10;
+		MainScreen(r => { });
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, role.Data.Collect_List[0].hy.ConvertAll(c => c.id));
+		Assert.Contains("Card0 [MemoryHuiYi]\n              Main\n              Name \"第10章\"", Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4"));
 		Run("click Tab2", "wait 3", "click ZiPai(Clone)", "wait 2");
 		Assert.Equal(1, role.Girls[0].Head);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
