@@ -47,6 +47,15 @@ namespace GameServer
 					girl.Girl_Progress = (sbyte)script[chat - 1].GetProperty("next")[choose].GetInt32();
 					role.ChatAnswerAt = Now + (uint)script[chat - 1].GetProperty("time")[choose].GetInt32();
 					session.Send(4, 2, new ProtoWei.STC_WeiLiao());
+					// A reply whose "collect" is "zl_N" tells fact N of her profile (DataCanvas's 20 facts): it unlocks.
+					string told = script[chat - 1].GetProperty("collect")[choose].GetString();
+					List<Collect_Item> facts = role.Data.Collect_List[girl.GirlId - 1001].zl;
+					int fact;
+					if (told.StartsWith("zl_") && int.TryParse(told.Substring(3), out fact) && !facts.Exists(c => c.id == fact))
+					{
+						facts.Add(new Collect_Item { id = fact, type = 1 });
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = girl.GirlId, type = 6, id = (ushort)fact, value = 1 });
+					}
 					break;
 				case 403: // the pending answer at once, for a gem (the client takes the gem off itself, then hears the count)
 					if (role.ChatAnswerAt <= Now || role.Data.Gem < 1)

@@ -69,13 +69,16 @@ public class GirlClothMemoryTests : IDisposable
 		return Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4");
 	}
 
+	// A chat reply that tells a fact of hers (the day-6 script's "collect") unlocks it on her profile.
 	[Fact]
-	public void ProfileCardShowsTheGirlAndCloses()
+	public void ProfileCardShowsTheGirlAndAFactAChatToldAndCloses()
 	{
-		MainScreen(r => r.Girls[0].Day = 10);
+		MainScreen(r => r.Girls[0].Day = 6);
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 4", "click ChatReturn", "wait 3");
 		string shown = Run("click DataBtn", "wait 3");
 		Assert.Contains("\"林夏\"", shown);
 		Assert.Contains("165cm", shown);
+		Assert.Contains("\"<color=#E36280FF>画画</color>\"", shown);
 		Assert.DoesNotContain("DataCanvas", Run("click NextMask", "click NextMask", "click ReturnBtn", "wait 2"));
 	}
 
