@@ -53,7 +53,8 @@ namespace GameServer
 				Data.Shop_List.Add(1);
 			for (int i = 0; i < GirlCount; i++)
 			{
-				Girls.Add(new ProtoLogin.GirlInfo { Head = 1 });
+				// Head 0: her portrait of the girl choice (girl{id}_zp_0); n is her selfie n.
+				Girls.Add(new ProtoLogin.GirlInfo());
 				Data.Collect_List.Add(new Collect_Data());
 				GirlBinaryData girl = new GirlBinaryData { GirlId = (ushort)(1001 + i), Girl_Progress = 1, Girl_Path = "0" };
 				// Entry i of the feed list belongs to day i + 1; the day change appends the next one.
@@ -154,6 +155,13 @@ namespace GameServer
 					choose = script[chat - 1].GetProperty("send").GetArrayLength() - 1;
 					first.Girl1_wxlist.Add(new WX_Data { day = (ushort)day, path = first.Girl_Path, chat = (sbyte)chat, choose = (byte)choose, timestamp = first.PassTime[day - 2] });
 				}
+			}
+			// The memories the day changes of those days leave: each day's chapter, in id order (the client reads hy[id - 1]),
+			// and the selfies and photos due that day.
+			for (int day = 1; day <= StartingDay; day++)
+			{
+				role.Data.Collect_List[0].hy.Add(new Collect_Item { id = day });
+				Handlers.DueCollects(this, role, first.GirlId, day);
 			}
 			Roles.Add(role.Uid, role);
 			return role;

@@ -69,13 +69,16 @@ public class GirlClothMemoryTests : IDisposable
 		return Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4");
 	}
 
+	// A chat reply that tells a fact of hers (the day-6 script's "collect") unlocks it on her profile.
 	[Fact]
-	public void ProfileCardShowsTheGirlAndCloses()
+	public void ProfileCardShowsTheGirlAndAFactAChatToldAndCloses()
 	{
-		MainScreen(r => r.Girls[0].Day = 10);
+		MainScreen(r => r.Girls[0].Day = 6);
+		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 4", "click ChatReturn", "wait 3");
 		string shown = Run("click DataBtn", "wait 3");
 		Assert.Contains("\"林夏\"", shown);
 		Assert.Contains("165cm", shown);
+		Assert.Contains("\"<color=#E36280FF>画画</color>\"", shown);
 		Assert.DoesNotContain("DataCanvas", Run("click NextMask", "click NextMask", "click ReturnBtn", "wait 2"));
 	}
 
@@ -130,13 +133,30 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Empty(role.Data.Collect_List[0].zc);
 	}
 
+	// A role started on day 10 has the chapters of days 1 to 10 in id order (the book shows the newest first) and the
+	// selfie due on day 5, which becomes her portrait.
 	[Fact]
-	public void UnlockedSelfieBecomesTheGirlsPortrait()
+	public void ARoleStartedOnALaterDayHasItsChaptersAndItsSelfieBecomesHerPortrait()
 	{
-		MemoryBook(r => { r.Data.Collect_List[0].zp.Add(Item(1, 1)); r.Girls[0].Head = 0; });
+		server.Store.StartingDay = 10;
+		MainScreen(r => { });
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, role.Data.Collect_List[0].hy.ConvertAll(c => c.id));
+		Assert.Contains("Card0 [MemoryHuiYi]\n              Main\n              Name \"第10章\"", Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4"));
 		Run("click Tab2", "wait 3", "click ZiPai(Clone)", "wait 2");
 		Assert.Equal(1, role.Girls[0].Head);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
+	}
+
+	// The photo whose tip names day 2 comes with the day change to day 2, and opens large.
+	[Fact]
+	public void APhotoDueOnTheNextDayUnlocksWithItAndOpensLarge()
+	{
+		MainScreen(r => { r.Girls[0].Day = 1; r.GirlData[0].Girl_Progress = -1; });
+		lock (server.Store) GameServer.Handlers.SetFeeling(role.Session, role, 1001, 500);
+		Run("wait 7", "click Sure", "wait 8");
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].xz[0].id);
+		Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4", "click Tab3", "wait 3");
+		Assert.Contains("Share [XZShareBtn]", Run("click XieZhens(Clone)/Card0/Picture", "wait 3"));
 	}
 
 	// A date picture a past cafe date unlocked opens large over the album (its return button hidden), and closes.
