@@ -80,6 +80,8 @@ namespace ExecuteFunc
 			// not stop a null there.
 			if (Commons.Instance != null)
 				Commons.Instance.LoadTheJson();
+			// The main canvas stays enabled, so the new day's affection limit is read here (ChangeDay.OnEnable).
+			MainBtnsCtr.Instance.GetComponent<ChangeDay>().LoadTheJson();
 		}
 
 		public static void STC_ServerTime(byte[] buffer)
