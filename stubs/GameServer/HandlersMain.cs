@@ -27,6 +27,10 @@ namespace GameServer
 						return;
 					// The next day of the current girl; the choice of a choice day names the story path.
 					CTS_ChangeDay change = Read<CTS_ChangeDay>(body);
+					// Refused while her affection is short of the day's limit (role_grow_up: exp for girl 1001, exp2 for 1002), as the client checks.
+					string[] limit = store.Data.Row("role_grow_up", info.Day);
+					if (limit != null && girl.GirlId - 1000 < limit.Length && girl.Girl_Feeling < int.Parse(limit[girl.GirlId - 1000]))
+						return;
 					info.Day++;
 					info.Activity = 0;
 					info.Girl_Feeling = girl.Girl_Feeling = 0;
