@@ -123,6 +123,9 @@ namespace GameServer
 			role.Girls[0].Day = StartingDay;
 			role.Data.Gold = StartingGold ?? role.Data.Gold;
 			role.Data.Gem = StartingGem ?? role.Data.Gem;
+			// The tutorial's work steps (65-70) start job 1, which the client lets a role open itself only past them (step 71).
+			if (StartingGuideStep < 71)
+				role.Data.BinaryData.Work_List.Add(new GZ_Data { worknum = 1 });
 			// The days before it as the day changes leave them: a feed entry and a pass time for each day after the first.
 			GirlBinaryData first = role.GirlData[0];
 			for (int day = 2; day <= StartingDay; day++)
