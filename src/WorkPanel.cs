@@ -51,6 +51,9 @@ public class WorkPanel : MonoBehaviour, InterFReturn
         if (WorkMissionsScript.bIsImi)
             return;
 
+        // Guide step 71 points at this button; its closing animation then ends step 72.
+        if (Commons.Instance.byGuideStep == 71)
+            Commons.Instance.GuideCanvasScript.NextStep();
         MainBtnsCtr.Instance.ITReturn = null;
         WorkMissionsScript.CancelWorking();
         JumpIn();
