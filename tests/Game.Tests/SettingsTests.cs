@@ -52,7 +52,7 @@ public class SettingsTests : IDisposable
 	[Fact]
 	public void RedeemsBoughtMerchandiseWithAFullAddressAndListsTheOrder()
 	{
-		game.Run("click PeripheryBtn", "wait 2", "click BuyButton", "wait 2", "click ClothButton", "click ItemButton(Clone)#1", "wait 1", "click CloseButton", "wait 1");
+		game.Run("click PeripheryBtn", "wait 2", "click BuyButton", "wait 2", "click ClothButton", "click ItemButton(Clone)#1", "wait 1", "click BackButton", "wait 1");
 		Assert.Contains("Times \"已购买1次\\n还可兑换1次\"", game.Run("click PeripheryBtn", "wait 2"));
 		game.Run("click RedeemButton", "wait 1", "type NameInput 王小明", "type CountryInput 台湾", "type PostcodeInput 100", "type PhoneInput 0911000222");
 		Assert.Contains("\"地址不能为空，请重新输入！\"", game.Run("click SubmitButton", "wait 1"));

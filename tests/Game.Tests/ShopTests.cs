@@ -19,7 +19,7 @@ public class ShopTests : System.IDisposable
 		Assert.Equal(500u, game.Role.Data.Gold);
 		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click Sure", "click ItemButton(Clone)#3", "wait 1"));
 		Assert.Equal(30u, game.Role.Data.Gem);
-		Assert.DoesNotContain("Shop(Clone)", game.Run("click CloseButton", "wait 1"));
+		Assert.DoesNotContain("Shop(Clone)", game.Run("click BackButton", "wait 1"));
 	}
 
 	[Fact]
