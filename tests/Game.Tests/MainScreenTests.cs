@@ -69,6 +69,13 @@ public class MainScreenTests : IDisposable
 		lock (server.Store) Role().Session.Send(main, sub, message);
 	}
 
+	// The day's affection filled (the server's feeling, the chats of the day marked done), as the day's jobs would.
+	void FillDay(int feeling)
+	{
+		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, feeling);
+		GameMain.m_GirlBinaryData.Girl_Progress = -1;
+	}
+
 	[Fact]
 	public void TutorialRunsFromANewRoleThroughItsFirstDayChangeAndIsRestoredAtTheNextLogin()
 	{
@@ -95,6 +102,54 @@ public class MainScreenTests : IDisposable
 		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Run("click Sure", "wait 8"));
 		Assert.Equal("2 23", $"{Role().Girls[0].Day} {Role().Newbie}");
 		Assert.Contains("\"我们已经获得了女孩的微聊。\"", Relaunch());
+		// Day 2: the chat.
+		Run("click NextMask", "wait 1");
+		Assert.Contains("\"点击这里的白色对话框，选择一个你觉得合适的开场白。选择对话\"", Run("click WXBtn", "wait 3"));
+		Run("click ChatBar", "wait 1", "click ChatOption1", "wait 1");
+		Run("click ChatSend", "wait 2");
+		Assert.Contains("\"女孩每次回复的时间都是不确定的，你可要耐心等待啊！\"", Run("click NextMask", "wait 1"));
+		Run("click NextMask", "wait 1", "click NextMask", "wait 1");
+		Assert.Contains("\"记得每次都要完成微聊噢，不然是无法推进故事发展的。\"", Run("click ChatReturn", "wait 2"));
+		Run("click NextMask", "wait 1");
+		// Short of the day's limit (160) the server refuses a day change, and the client offers none.
+		FillDay(150);
+		ManagerScript.Instance.m_ClientNetwork.Send(new ProtoMain.CTS_ChangeDay(), 3, 5);
+		Assert.DoesNotContain("恭喜进入下一阶段", Run("wait 6"));
+		Assert.Equal(2, Role().Girls[0].Day);
+		FillDay(160);
+		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 6"));
+		// Day 3 (the second change of this session): its own limit (230), then the friends' feed.
+		Assert.Contains("\"快看！现在我们又有女孩的朋友圈了！\"", Run("click Sure", "wait 6", "click YesButton", "wait 6"));
+		FillDay(200);
+		Assert.DoesNotContain("恭喜进入下一阶段", Run("wait 6"));
+		Assert.Contains("\"这里就是朋友圈啦，可以滑动查看信息。\"", Run("click NextMask", "wait 1", "click PYBtn", "wait 3"));
+		Run("click NextMask", "wait 1", "click NextMask", "wait 1", "click Reply", "wait 1", "click FeedOption1", "wait 1");
+		Assert.Contains("\"另外，还可以为女主的朋友圈点赞噢，但是要记得，不是所有的都能点赞，你懂的（手点击点赞按钮）\"", Run("click FeedSend", "wait 2"));
+		Run("click NextMask", "wait 1", "click NextMask", "wait 1", "click FeedReturn", "wait 2");
+		FillDay(230);
+		Assert.Contains("\"已经到100%，让我们回到房间，看看什么发生了吧。\"", Run("wait 6"));
+		Assert.Contains("\"恭喜进入下一阶段\"", Run("click NextMask", "wait 6"));
+		// Day 4: the phone date.
+		Assert.Contains("\"已努力了这么多，现在可以和女孩约会啦。\"", Run("click Sure", "wait 8"));
+		Run("click NextMask", "wait 1", "click Canvas/Btns/PhoneBtn", "wait 3", "click CallBtn", "wait 10", "click Place(Clone)", "wait 2", "click Place2(Clone)", "wait 3");
+		Run("click MovieChat/Chat", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3", "click MovieChat/Chat", "wait 1", "click MovieChat/Chat", "click MovieChat/Select/Option2", "wait 1");
+		Assert.Contains("\"这样约会就算完成啦，约会可以提升感情值，还可以解锁写真福利噢。\"", Run("click MovieChat/Chat", "wait 8", "click MovieChat/Chat", "click MovieChat/Chat", "wait 3"));
+		Run("click NextMask", "wait 1", "click NextMask", "wait 1");
+		FillDay(310);
+		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 6"));
+		// Day 5: work on job 1, the shop's egg tart, the bag.
+		Assert.Contains("\"要约会的话，钱是必不可少的，点击打工赚取我们的第一桶金吧。\"", Run("click Sure", "wait 8"));
+		Assert.Contains("\"先从最简单的工作开始做起吧，点击开始工作。\"", Run("click NextMask", "wait 2", "click WKBtn", "wait 3"));
+		Run("click StartWorkBtn", "wait 2");
+		Assert.Contains("\"点击确定。\"", Run("click ImmiditlyBtn", "wait 2"));
+		Assert.Contains("\"点击领取。\"", Run("click Sure", "wait 4"));
+		Assert.Contains("\"点击返回。\"", Run("click GetRewardBtn", "wait 2"));
+		Assert.Contains("\"赚到钱了，给女孩买一份礼物吧。\"", Run("click WorkCanvas(Clone)/ReturnBtn", "wait 3"));
+		Assert.Contains("\"点击服装礼物。\"", Run("click NextMask", "wait 2", "click ShopButton", "wait 3"));
+		Assert.Contains("\"点击购买蛋挞\"", Run("click ClothButton", "wait 2"));
+		Assert.Contains("\"点击返回\"", Run("click ItemButton(Clone)#1", "wait 2"));
+		Assert.Contains("\"有了蛋挞，就可以直接送给女孩加好感哦！\"", Run("click BackButton", "wait 3"));
+		Assert.Contains("\"点击背包按钮，让我们找到之前买的蛋挞\"", Run("click NextMask", "wait 1"));
 	}
 
 	[Fact]
