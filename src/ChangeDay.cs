@@ -37,8 +37,8 @@ public class ChangeDay : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads max_exp again each time the object is enabled, so the limit follows the current day
-    /// after a stage change.
+    /// Reads max_exp for the current day each time the object is enabled, and through LoadTheJson
+    /// after each stage change (MainHandler.STC_ChangeDay).
     /// </summary>
     private void OnEnable()
     {

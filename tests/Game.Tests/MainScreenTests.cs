@@ -77,7 +77,7 @@ public class MainScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialRunsFromANewRoleThroughItsFirstDayChangeAndIsRestoredAtTheNextLogin()
+	public void TutorialRunsFromANewRoleThroughItsDayChangesAndIsRestoredAtTheNextLogin()
 	{
 		NewRoleToMainScreen();
 		Assert.Contains("我是你的好兄弟", Run("click YesButton", "wait 6"));
