@@ -19,7 +19,7 @@ public class ShopTests : System.IDisposable
 		Assert.Equal(500u, game.Role.Data.Gold);
 		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click Sure", "click ItemButton(Clone)#3", "wait 1"));
 		Assert.Equal(30u, game.Role.Data.Gem);
-		Assert.DoesNotContain("Shop(Clone)", game.Run("click CloseButton", "wait 1"));
+		Assert.DoesNotContain("Shop(Clone)", game.Run("click BackButton", "wait 1"));
 	}
 
 	[Fact]
@@ -39,7 +39,7 @@ public class ShopTests : System.IDisposable
 		Assert.Contains("Explain \"1000金币\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gold/GoldAdd", "wait 2"));
 		Assert.Contains("ShopGold [ShopGold] \"2000\"", game.Run("click ItemButton(Clone)#1", "wait 1"));
 		Assert.Equal(40u, game.Role.Data.Gem);
-		game.Run("click CloseButton", "wait 1");
+		game.Run("click BackButton", "wait 1");
 		Assert.Contains("Explain \"60宝石\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gem/GemAdd", "wait 2"));
 	}
 
