@@ -57,6 +57,10 @@ public class BagButton : MonoBehaviour
                 Obj.transform.SetParent(GameMain.Instance.m_MainCamera.transform);
                 Obj.transform.localScale = Vector3.one;
                 Obj.transform.localPosition = Vector3.zero;
+
+                // Guide step 83 (the bag button) advances once the bag has opened.
+                if (Commons.Instance.byGuideStep == 83)
+                    Commons.Instance.GuideCanvasScript.NextStep();
             });
         }
         b_thisBtn = false;

@@ -36,6 +36,10 @@ public class BagMain : MonoBehaviour
     {
         CreateItems();
         ShowEquipInfo();
+
+        // Guide step 84 goes on to the gift's steps once the bag shows.
+        if (Commons.Instance.byGuideStep == 84)
+            Commons.Instance.GuideCanvasScript.NextStep();
     }
 
     void OnDestroy()

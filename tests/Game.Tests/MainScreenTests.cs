@@ -150,6 +150,10 @@ public class MainScreenTests : IDisposable
 		Assert.Contains("\"点击返回\"", Run("click ItemButton(Clone)#1", "wait 2"));
 		Assert.Contains("\"有了蛋挞，就可以直接送给女孩加好感哦！\"", Run("click BackButton", "wait 3"));
 		Assert.Contains("\"点击背包按钮，让我们找到之前买的蛋挞\"", Run("click NextMask", "wait 1"));
+		Assert.Contains("\"点击赠送蛋挞，可以直接获得好感值噢！\"", Run("click BagButton", "wait 3"));
+		Assert.Contains("\"记得要完成微聊，才能开启下一关噢！\"", Run("click NextMask", "wait 1"));
+		Run("click NextMask", "wait 1");
+		Assert.Equal(210, Role().Newbie);
 	}
 
 	[Fact]
