@@ -134,13 +134,19 @@ public class DateStreetTests : System.IDisposable
 		Assert.DoesNotContain("UIStreetMain(Clone)", shown);
 	}
 
-	// The street opens past day 9: a locked event sends the player to the place of the one before it; that event plays to
-	// its end, with a paid choice (its liking counted by the server), and the next event opens.
+	// The street opens past day 9 (closing its notice plays the button's unlock effect); a locked event sends the player
+	// to the place of the one before it; that event plays to its end, with a paid choice (its liking counted by the
+	// server), and the next event opens.
 	[Fact]
 	public void StreetStoryEventPlaysToItsEnd()
 	{
 		Enter();
-		OpenStreet();
+		StringWriter log = new StringWriter();
+		TextWriter error = System.Console.Error;
+		System.Console.SetError(log);
+		try { OpenStreet(); }
+		finally { System.Console.SetError(error); }
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Contains("\"请前往解锁咖啡店\"", Run("click Places/Ktv/Tap", "wait 2"));
 		Assert.Contains("\"傍晚的街角，咖啡的香味飘了过来。\"", Run("click Sure", "click Places/Cafe/Tap", "wait 3"));
 		Assert.Contains("\"该怎么回答呢？\"", Run("click UIStreetDialog(Clone)/Dialog", "wait 2", "click UIStreetDialog(Clone)/Dialog", "wait 2"));
