@@ -153,6 +153,8 @@ public class ChatFeedTests : IDisposable
 		string stored = System.Text.RegularExpressions.Regex.Unescape(web.GetStringAsync("http://api.studio.example/barrage/1001_m1_main").Result);
 		Assert.Contains("你好呀", stored);
 		Assert.DoesNotContain("我是GM", stored);
+		Assert.DoesNotContain("CommentSend", Run("key Escape"));
+		Assert.Contains("CommentSend", Run("click CancelButton"));
 		Assert.DoesNotContain("CommentSend", Run("click CommentSwitch", "wait 1"));
 		Assert.Contains("CommentSend", Run("click CommentSwitch", "wait 1"));
 	}

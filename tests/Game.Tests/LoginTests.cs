@@ -169,11 +169,13 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void QuitClosesTheConnection()
+	public void TheBackKeysQuitClosesTheConnection()
 	{
 		Run("click VisitorButton", "wait 3");
 		Assert.NotNull(Visitor().Session);
-		Player.Execute("quit");
+		Assert.Contains("\"是否退出游戏？\"", Run("key Escape"));
+		Assert.DoesNotContain("是否退出游戏？", Run("click CancelButton", "wait 1"));
+		Run("key Escape", "click Sure");
 		Player.Stop();
 		System.Threading.Thread.Sleep(300);
 		Assert.Null(Visitor().Session);

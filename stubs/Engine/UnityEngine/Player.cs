@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-	// Commands, one a line: show | click NAME|PATH | type NAME|PATH TEXT | wait SECONDS | quit.
+	// Commands, one a line: show | click NAME|PATH | type NAME|PATH TEXT | drag NAME|PATH X Y | key KEY | wait SECONDS | quit.
 	// Each command but wait is followed by FramesAfterCommand frames (10, about 0.2 s of game time) so its results show.
 	// A frame takes at least FrameMilliseconds of real time (the setting ENGINE_FRAME_MS, default 22, as on the device),
 	// so replies from servers arrive in the game time they would take.
@@ -40,6 +40,7 @@ namespace UnityEngine
 			Frames.Reset();
 			Application.ResetPaths();
 			quitRequested = false;
+			Input.keyFrame = -1;
 			Running = true;
 			Views.LoadScene(scene);
 			RunFrames(FramesAfterCommand);
@@ -91,8 +92,13 @@ namespace UnityEngine
 				case "drag":
 					output = Drag(rest);
 					break;
+				case "key":
+					if (!Enum.TryParse(rest, out KeyCode key)) return "key needs a key: key Escape\n";
+					Input.key = key;
+					Input.keyFrame = Time.frameCount + 1;
+					break;
 				default:
-					return "unknown command " + words[0] + " (show, click, type, drag, wait, quit)\n";
+					return "unknown command " + words[0] + " (show, click, type, drag, key, wait, quit)\n";
 			}
 			RunFrames(FramesAfterCommand);
 			return output;

@@ -88,10 +88,11 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	// Typed clicks press the mouse on the next frame and release it on the one after.
+	// Typed clicks press the mouse on the next frame and release it on the one after; a typed key is down on the next frame.
 	public static class Input
 	{
-		internal static int downFrame = -1, upFrame = -1;
+		internal static int downFrame = -1, upFrame = -1, keyFrame = -1;
+		internal static KeyCode key;
 		internal static GameObject pressed;
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
@@ -99,7 +100,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == downFrame; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == upFrame; }
 		public static bool GetMouseButton(int button) { return button == 0 && Time.frameCount >= downFrame && Time.frameCount < upFrame; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return key == Input.key && Time.frameCount == keyFrame; }
 		public static bool GetButtonDown(string buttonName) { return false; }
 		public static float GetAxis(string axisName) { return 0; }
 	}
