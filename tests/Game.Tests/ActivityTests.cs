@@ -82,7 +82,7 @@ public class ActivityTests : IDisposable
 	{
 		Assert.Contains("\"使用甜点劵兑换\\n剩余1个\"", OpenDraw());
 		Assert.Contains("\"获得甜点一个，获得礼物盒一个\"", Until("UIDrawGetPropShow", "click OneButton"));
-		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+\"", Run("click OpenButton", "wait 2"));
+		Assert.Matches("Prize \\[ItemSetProvideData\\]\\s+Icon.*\\s+Type \"\\w+\"\\s+Name \"\\w+\"", Run("click OpenButton", "wait 2"));
 		Assert.Contains("\"购买一个甜点\\n20钻\"", Run("click UIDrawGetPropShow(Clone)/CloseButton", "click Cover", "wait 3"));
 		Until("Value \"30\"", "click OneButton");
 		Assert.Equal(30u, role.Data.Gem);
@@ -150,7 +150,7 @@ public class ActivityTests : IDisposable
 		role.Data.Gold = 5000;
 		OpenStreet();
 		Until("Name \"\\w+碎片\"", "click Places/CultureCenter/Tap");
-		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
+		string won = "Prize \\[ItemSetProvideData\\]\\s+Icon.*\\s+Type \"\\w+\"\\s+Name \"\\w+碎片\"";
 		Assert.Matches(won, Until(won, "click UICultureCenterMainPage(Clone)/Gold/LikeBtn"));
 		Assert.DoesNotContain("UIGetPropShowListPage(Clone)", Run("click UIGetPropShowListPage(Clone)/CloseButton"));
 		Assert.Equal(2000u, role.Data.Gold);

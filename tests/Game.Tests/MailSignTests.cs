@@ -43,7 +43,7 @@ public class MailSignTests : IDisposable
 	{
 		game = new GameSession();
 		game.Run("click SingBtn", "wait 2", "click Sign1", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"500\"", game.Run("click Sure", "wait 1"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon.*\\s+Count \"500\"", game.Run("click Sure", "wait 1"));
 		Assert.Equal(1500u, game.Role.Data.Gold);
 		Assert.Contains("\"今天已经签到过了哟～\"", game.Run("click Sign2", "wait 1"));
 		Assert.Equal(1, game.Role.Data.BinaryData.SigninCount);
@@ -55,7 +55,7 @@ public class MailSignTests : IDisposable
 	{
 		game = new GameSession(role => role.Data.BinaryData.SigninCount = 2);
 		game.Run("click SingBtn", "wait 2", "click Sign3", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1600\"", game.Run("click CancelButton", "wait 2"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon.*\\s+Count \"1600\"", game.Run("click CancelButton", "wait 2"));
 		Assert.Equal(2600u, game.Role.Data.Gold);
 	}
 }

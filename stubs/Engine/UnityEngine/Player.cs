@@ -175,7 +175,8 @@ namespace UnityEngine
 			return "";
 		}
 
-		// The active objects, indented by depth: name, [game scripts, Button, Toggle state], and the Text's or InputField's text.
+		// The active objects, indented by depth: name, [game scripts, Button, Toggle state], the Text's or InputField's text,
+		// and the picture an Image (its sprite) or RawImage (its texture) shows.
 		public static string Show()
 		{
 			StringBuilder s = new StringBuilder();
@@ -199,6 +200,10 @@ namespace UnityEngine
 			InputField input = go.GetComponent<InputField>();
 			if (input != null) s.Append(" input \"").Append(Escape(input.text)).Append('"');
 			else if (text != null && text.enabled) s.Append(" \"").Append(Escape(text.text)).Append('"');
+			Image image = go.GetComponent<Image>();
+			RawImage raw = go.GetComponent<RawImage>();
+			if (image != null && image.enabled && image.sprite) s.Append(" sprite \"").Append(Escape(image.sprite.name)).Append('"');
+			if (raw != null && raw.enabled && raw.texture) s.Append(" texture \"").Append(Escape(raw.texture.name)).Append('"');
 			s.Append('\n');
 			foreach (Transform child in go.transform.children.ToArray()) Show(child.gameObject, depth + 1, s);
 		}
