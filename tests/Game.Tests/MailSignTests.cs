@@ -40,7 +40,7 @@ public class MailSignTests : IDisposable
 	{
 		game = new GameSession();
 		game.Run("click SingBtn", "wait 2", "click Sign1", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"500\"", game.Run("click Sure", "wait 1"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon.*\\s+Count \"500\"", game.Run("click Sure", "wait 1"));
 		Assert.Equal(1500u, game.Role.Data.Gold);
 		Assert.Contains("\"今天已经签到过了哟～\"", game.Run("click Sign2", "wait 1"));
 		Assert.Equal(1, game.Role.Data.BinaryData.SigninCount);
@@ -52,7 +52,7 @@ public class MailSignTests : IDisposable
 	{
 		game = new GameSession();
 		game.Run("click SingBtn", "wait 2", "click Sign1", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1000\"", game.Run("click CancelButton", "wait 2"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon.*\\s+Count \"1000\"", game.Run("click CancelButton", "wait 2"));
 		Assert.Equal(2000u, game.Role.Data.Gold);
 	}
 
@@ -62,7 +62,7 @@ public class MailSignTests : IDisposable
 		// A paying role (Money >= 1): the test sets the payment the billing stand-in never makes.
 		game = new GameSession(role => { role.Data.BinaryData.SigninCount = 2; role.Data.BinaryData.Money = 1; });
 		game.Run("click SingBtn", "wait 2", "click Sign3", "wait 1");
-		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon\\s+Count \"1600\"", game.Run("click Sure", "wait 2"));
+		Assert.Matches("Item1 \\[GetItemItem\\]\\s+Icon.*\\s+Count \"1600\"", game.Run("click Sure", "wait 2"));
 		Assert.Equal(2600u, game.Role.Data.Gold);
 	}
 }

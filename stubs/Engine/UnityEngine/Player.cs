@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-	// Commands, one a line: show | click NAME|PATH | type NAME|PATH TEXT | wait SECONDS | quit.
+	// Commands, one a line: show | click NAME|PATH | type NAME|PATH TEXT | drag NAME|PATH X Y | key KEY | wait SECONDS | quit.
 	// Each command but wait is followed by FramesAfterCommand frames (10, about 0.2 s of game time) so its results show.
 	// A frame takes at least FrameMilliseconds of real time (the setting ENGINE_FRAME_MS, default 22, as on the device),
 	// so replies from servers arrive in the game time they would take.
@@ -40,6 +40,7 @@ namespace UnityEngine
 			Frames.Reset();
 			Application.ResetPaths();
 			quitRequested = false;
+			Input.keyFrame = -1;
 			Running = true;
 			Views.LoadScene(scene);
 			RunFrames(FramesAfterCommand);
@@ -91,8 +92,13 @@ namespace UnityEngine
 				case "drag":
 					output = Drag(rest);
 					break;
+				case "key":
+					if (!Enum.TryParse(rest, out KeyCode key)) return "key needs a key: key Escape\n";
+					Input.key = key;
+					Input.keyFrame = Time.frameCount + 1;
+					break;
 				default:
-					return "unknown command " + words[0] + " (show, click, type, drag, wait, quit)\n";
+					return "unknown command " + words[0] + " (show, click, type, drag, key, wait, quit)\n";
 			}
 			RunFrames(FramesAfterCommand);
 			return output;
@@ -169,7 +175,8 @@ namespace UnityEngine
 			return "";
 		}
 
-		// The active objects, indented by depth: name, [game scripts, Button, Toggle state], and the Text's or InputField's text.
+		// The active objects, indented by depth: name, [game scripts, Button, Toggle state], the Text's or InputField's text,
+		// and the picture an Image (its sprite) or RawImage (its texture) shows.
 		public static string Show()
 		{
 			StringBuilder s = new StringBuilder();
@@ -193,6 +200,10 @@ namespace UnityEngine
 			InputField input = go.GetComponent<InputField>();
 			if (input != null) s.Append(" input \"").Append(Escape(input.text)).Append('"');
 			else if (text != null && text.enabled) s.Append(" \"").Append(Escape(text.text)).Append('"');
+			Image image = go.GetComponent<Image>();
+			RawImage raw = go.GetComponent<RawImage>();
+			if (image != null && image.enabled && image.sprite) s.Append(" sprite \"").Append(Escape(image.sprite.name)).Append('"');
+			if (raw != null && raw.enabled && raw.texture) s.Append(" texture \"").Append(Escape(raw.texture.name)).Append('"');
 			s.Append('\n');
 			foreach (Transform child in go.transform.children.ToArray()) Show(child.gameObject, depth + 1, s);
 		}
