@@ -139,8 +139,8 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		// One frame: Start, FixedUpdate (the fixed step runs once a frame), Update, Invoke, coroutines,
-		// LateUpdate, then the destroys that are due.
+		// One frame: Start, FixedUpdate (the fixed step runs once a frame), Update, Invoke (whatever the object's
+		// active state, as Unity's), coroutines, LateUpdate, then the destroys that are due.
 		internal static void Step()
 		{
 			Time.Advance();
@@ -167,7 +167,7 @@ namespace UnityEngine
 				if (m.destroyed || m.invokes == null) { invoking.Remove(m); continue; }
 				foreach (Invocation i in m.invokes.ToArray())
 				{
-					if (i.due > Time.time || !m.gameObject.activeInHierarchy) continue;
+					if (i.due > Time.time) continue;
 					if (i.repeatRate >= 0) i.due += Math.Max(i.repeatRate, 1f / FramesPerSecond);
 					else m.invokes.Remove(i);
 					Messages.Call(m, i.methodName, null, false);
