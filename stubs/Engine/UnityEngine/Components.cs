@@ -10,6 +10,8 @@ namespace UnityEngine
 		internal Dictionary<string, Events.UnityEvent> clipEvents = new Dictionary<string, Events.UnityEvent>();
 		public bool isPlaying { get; private set; }
 		public bool playAutomatically = true;
+		// An enabled Animation on an active object plays its default clip when it plays automatically.
+		void OnEnable() { if (playAutomatically) Play(); }
 		public bool Play() { return Play(""); }
 		public bool Play(string animation)
 		{
