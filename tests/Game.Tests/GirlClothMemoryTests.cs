@@ -94,6 +94,28 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(100u, GameMain.m_RoleData.Gold);
 	}
 
+	// The book counts its chapters; its tabs switch in any order and back; an unlocked chapter's clip plays, and
+	// after it the album's taps still answer: the same clip plays again.
+	[Fact]
+	public void AlbumTabsSwitchInAnyOrderAndAClipPlaysTwice()
+	{
+		string shown = MemoryBook(r => { });
+		Assert.Contains("UnLock \"1\"", shown);
+		Assert.Contains("Lock \"11\"", shown);
+		int ends = 0;
+		ManagerScript.Instance.m_PlayMovie.scrMedia.OnEnd += () => ends++;
+		Run("click Memorys(Clone)/Card2", "wait 3");
+		Assert.Equal(1, ends);
+		Assert.Contains("ZhenCangs(Clone)", Run("click Tab4", "wait 3"));
+		Assert.Contains("ZiPai(Clone)", Run("click Tab2", "wait 3"));
+		Assert.Contains("XieZhens(Clone)", Run("click Tab3", "wait 3"));
+		Assert.Contains("YueHuis(Clone)", Run("click Tab1", "wait 3"));
+		Assert.Contains("Memorys(Clone)", Run("click Tab0", "wait 3"));
+		Run("click Memorys(Clone)/Card2", "wait 3");
+		Assert.Equal(2, ends);
+		Assert.DoesNotContain("Memorys(Clone)", Run("click ReturnBtn", "wait 3"));
+	}
+
 	[Fact]
 	public void AdWatchedTakes500GoldOffAMemory()
 	{
