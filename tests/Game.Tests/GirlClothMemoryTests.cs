@@ -137,8 +137,11 @@ public class GirlClothMemoryTests : IDisposable
 		Run("click Sure", "wait 3");
 		Assert.Equal(0u, role.Data.Gem);
 		Assert.Single(role.Data.Collect_List[0].zc);
+		MediaPlayerCtrl media = ManagerScript.Instance.m_PlayMovie.scrMedia;
+		string played = null;
+		media.OnEnd += () => played = media.m_strFileName;
 		Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 2");
-		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", ManagerScript.Instance.m_PlayMovie.scrMedia.m_strFileName);
+		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", played);
 	}
 
 	[Fact]

@@ -193,12 +193,16 @@ public class MainScreenTests : IDisposable
 		Role().Girls[0].Day = 6;
 		Role().GirlData[0].Girl_Progress = -1;
 		Relaunch();
+		// The movie plays from the downloaded file (which the game deletes once the movie is hidden).
+		MediaPlayerCtrl media = ManagerScript.Instance.m_PlayMovie.scrMedia;
+		string played = null;
+		media.OnEnd += () => { if (played == null && File.Exists(media.m_strFileName.Remove(0, 8))) played = media.m_strFileName; };
 		lock (server.Store) GameServer.Handlers.SetFeeling(Role().Session, Role(), 1001, 500);
 		Assert.Contains("\"恭喜进入下一阶段\"", Run("wait 7"));
 		Assert.Contains("\"误会\"", Run("click Sure", "wait 1"));
 		Assert.Contains("Content \"恭喜解锁新的回忆！\"", Run("wait 4"));
 		Run("wait 4");
-		Assert.True(File.Exists(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4")));
+		Assert.EndsWith(Path.Combine(data, "SyncFolder/Memory/Resource/Movie/1001_m7_main.mp4"), played);
 		Assert.Equal(7, Role().Girls[0].Day);
 		Assert.Equal(7, GameMain.m_GirlInfo[0].Day);
 	}
