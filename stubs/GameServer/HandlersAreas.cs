@@ -129,12 +129,18 @@ namespace GameServer
 						return;
 					Collect_Data memories = role.Data.Collect_List[collect.girlid - 1001];
 					Collect_Item memory = memories.hy.Find(c => c.id == collect.id);
-					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price
+					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price, the unlock once that covers it
 					{
-						if (memory == null)
+						if (memory == null || memory.type == 1)
 							return;
 						memory.count++;
-						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+						if (MemoryPrice(store, collect.girlid, "hy", collect.id) - 500 * memory.count > 0)
+						{
+							session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+							break;
+						}
+						memory.type = 1;
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 1, id = collect.id, value = 1 });
 						break;
 					}
 					// A memory costs its price in gold (500 less for each ad watched), a treasured video its price in gems.

@@ -128,6 +128,18 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
 	}
 
+	// A memory costing 500 gold or less is unlocked by the ad alone, without gold.
+	[Fact]
+	public void AdWatchedUnlocksAMemoryOf500OrLess()
+	{
+		MemoryBook(r => r.Data.Gold = 100);
+		Assert.Contains("\"看广告解锁\"", Run("click Memorys(Clone)/Card1", "wait 1"));
+		Run("click CancelButton", "wait 5");
+		Assert.Equal(1, role.Data.Collect_List[0].hy[1].type);
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].hy[1].type);
+		Assert.Equal(100u, role.Data.Gold);
+	}
+
 	[Fact]
 	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
 	{
