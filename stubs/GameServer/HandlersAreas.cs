@@ -149,6 +149,16 @@ namespace GameServer
 					List<Collect_Item> list = new[] { memories.hy, memories.yy, memories.xz, memories.zp, memories.zc, memories.zl }[Math.Min(5, Math.Max(0, collect.type - 1))];
 					if ((collect.type == 1 ? memory == null || memory.type == 1 : list.Exists(c => c.id == collect.id)) || !Spend(session, role, collect.type == 5, Math.Max(0, price)))
 						return;
+					// A photo is unlocked with the five blessing cards (items 1400-1404), one of each taken.
+					if (collect.type == 3)
+					{
+						List<Bag_Data> bag = role.Data.BinaryData.Bag_List;
+						for (uint card = 1400; card <= 1404; card++)
+							if (!bag.Exists(b => b.id == card && b.count > 0))
+								return;
+						for (uint card = 1400; card <= 1404; card++)
+							Grant(session, role, card, -1);
+					}
 					if (collect.type == 1)
 						memory.type = 1;
 					else

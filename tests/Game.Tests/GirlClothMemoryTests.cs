@@ -140,6 +140,29 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(100u, role.Data.Gold);
 	}
 
+	// A photo opens with the five blessing cards, and the server takes them: asked with one card short on the server
+	// (the game believing it holds all five), it refuses.
+	[Fact]
+	public void PhotoUnlocksWithTheFiveBlessingCardsAndTakesThem()
+	{
+		MemoryBook(r =>
+		{
+			for (ushort card = 1400; card <= 1403; card++)
+				r.Data.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = card, type = 4, count = 1 });
+		});
+		GameMain.m_RoleData.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = 1404, type = 4, count = 1 });
+		Assert.Contains("\"是否用五福解开？\"", Run("click Tab3", "wait 3", "click XieZhens(Clone)/Card0/LockImg", "wait 1"));
+		Run("click Sure", "wait 3");
+		Assert.Empty(role.Data.Collect_List[0].xz);
+		Assert.Equal(4, role.Data.BinaryData.Bag_List.Count);
+		lock (server.Store)
+			role.Data.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = 1404, type = 4, count = 1 });
+		Run("wait 3", "click XieZhens(Clone)/Card0/LockImg", "wait 1", "click Sure", "wait 3");
+		Assert.Single(role.Data.Collect_List[0].xz);
+		Assert.Empty(role.Data.BinaryData.Bag_List);
+		Assert.Empty(GameMain.m_RoleData.BinaryData.Bag_List);
+	}
+
 	[Fact]
 	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
 	{
