@@ -107,7 +107,8 @@ INSERT INTO work VALUES
  (5, '平面模特', 'work_5', 14400, 2400, 1200, 4, 200, 2, 120);
 
 -- Outfits (ClothGirls, ClothGirlShow, ClothSelect): belong = girl id (BaseInfo.json id), level 1-4,
--- canget 1 unobtainable / 3 hidden unless owned / 4 and 5 limited; 0 = normal.
+-- canget 1 unobtainable / 3 hidden unless owned / 4 and 5 limited; 0 = normal. 1100207 is the outfit ClothSelects
+-- always shows second for girl 1002 (shown, never unlocked).
 CREATE TABLE clothes (id INTEGER PRIMARY KEY, name TEXT NOT NULL, level INTEGER NOT NULL, how INTEGER NOT NULL,
  map TEXT NOT NULL, belong INTEGER NOT NULL, canget INTEGER NOT NULL, equipimg TEXT NOT NULL, description TEXT NOT NULL);
 INSERT INTO clothes VALUES
@@ -116,7 +117,8 @@ INSERT INTO clothes VALUES
  (103, '晚礼服', 4, 2, 'cloth_103', 1001, 3, 'equip_103', 'null'),
  (201, '职业套装', 1, 0, 'cloth_201', 1002, 0, 'equip_201', '干练的上班装。'),
  (202, '运动服', 2, 1, 'cloth_202', 1002, 0, 'equip_202', '周末跑步时穿。'),
- (203, '和服', 3, 2, 'cloth_203', 1002, 5, 'equip_203', 'null');
+ (203, '和服', 3, 2, 'cloth_203', 1002, 5, 'equip_203', 'null'),
+ (1100207, '星光礼服', 4, 2, 'cloth_1100207', 1002, 1, 'equip_1100207', 'null');
 
 -- Date places (PhonePlacePanel1/2, PhonePlaceSPlaces, PhonePlace, DateTimeMain). type 0 rows are the
 -- place groups (card n opens the places of type n); condition is {"wh":"30",...} or empty.

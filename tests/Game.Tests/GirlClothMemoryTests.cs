@@ -241,6 +241,16 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
 	}
 
+	// The second girl's outfits show, her fixed one second.
+	[Fact]
+	public void WardrobeShowsTheSecondGirlsOutfits()
+	{
+		StreetPlace("toggery", r => { });
+		string shown = Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl1", "wait 10");
+		Assert.Contains("\"职业套装\"", shown);
+		Assert.Contains("\"星光礼服\"", shown);
+	}
+
 	// A place of the street tapped as a player would, once the street opened (its notice, tips and guide read).
 	string StreetPlace(string place, Action<GameServer.Role> setUp)
 	{
