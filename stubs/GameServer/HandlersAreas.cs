@@ -147,12 +147,18 @@ namespace GameServer
 						return;
 					Collect_Data memories = role.Data.Collect_List[collect.girlid - 1001];
 					Collect_Item memory = memories.hy.Find(c => c.id == collect.id);
-					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price
+					if (collect.type == 100) // an ad watched for a memory: 500 gold off its price, the unlock once that covers it
 					{
-						if (memory == null)
+						if (memory == null || memory.type == 1)
 							return;
 						memory.count++;
-						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+						if (MemoryPrice(store, collect.girlid, "hy", collect.id) - 500 * memory.count > 0)
+						{
+							session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 100, id = collect.id });
+							break;
+						}
+						memory.type = 1;
+						session.Send(6, 7, new ProtoDate.STC_Collect { girlid = collect.girlid, type = 1, id = collect.id, value = 1 });
 						break;
 					}
 					// A memory costs its price in gold (500 less for each ad watched), a treasured video its price in gems.
@@ -161,6 +167,16 @@ namespace GameServer
 					List<Collect_Item> list = new[] { memories.hy, memories.yy, memories.xz, memories.zp, memories.zc, memories.zl }[Math.Min(5, Math.Max(0, collect.type - 1))];
 					if ((collect.type == 1 ? memory == null || memory.type == 1 : list.Exists(c => c.id == collect.id)) || !Spend(session, role, collect.type == 5, Math.Max(0, price)))
 						return;
+					// A photo is unlocked with the five blessing cards (items 1400-1404), one of each taken.
+					if (collect.type == 3)
+					{
+						List<Bag_Data> bag = role.Data.BinaryData.Bag_List;
+						for (uint card = 1400; card <= 1404; card++)
+							if (!bag.Exists(b => b.id == card && b.count > 0))
+								return;
+						for (uint card = 1400; card <= 1404; card++)
+							Grant(session, role, card, -1);
+					}
 					if (collect.type == 1)
 						memory.type = 1;
 					else

@@ -97,6 +97,28 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(100u, GameMain.m_RoleData.Gold);
 	}
 
+	// The book counts its chapters; its tabs switch in any order and back; an unlocked chapter's clip plays, and
+	// after it the album's taps still answer: the same clip plays again.
+	[Fact]
+	public void AlbumTabsSwitchInAnyOrderAndAClipPlaysTwice()
+	{
+		string shown = MemoryBook(r => { });
+		Assert.Contains("UnLock \"1\"", shown);
+		Assert.Contains("Lock \"11\"", shown);
+		int ends = 0;
+		ManagerScript.Instance.m_PlayMovie.scrMedia.OnEnd += () => ends++;
+		Run("click Memorys(Clone)/Card2", "wait 3");
+		Assert.Equal(1, ends);
+		Assert.Contains("ZhenCangs(Clone)", Run("click Tab4", "wait 3"));
+		Assert.Contains("ZiPai(Clone)", Run("click Tab2", "wait 3"));
+		Assert.Contains("XieZhens(Clone)", Run("click Tab3", "wait 3"));
+		Assert.Contains("YueHuis(Clone)", Run("click Tab1", "wait 3"));
+		Assert.Contains("Memorys(Clone)", Run("click Tab0", "wait 3"));
+		Run("click Memorys(Clone)/Card2", "wait 3");
+		Assert.Equal(2, ends);
+		Assert.DoesNotContain("Memorys(Clone)", Run("click ReturnBtn", "wait 3"));
+	}
+
 	[Fact]
 	public void AdWatchedTakes500GoldOffAMemory()
 	{
@@ -109,6 +131,41 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(1, role.Data.Collect_List[0].hy[2].type);
 	}
 
+	// A memory costing 500 gold or less is unlocked by the ad alone, without gold.
+	[Fact]
+	public void AdWatchedUnlocksAMemoryOf500OrLess()
+	{
+		MemoryBook(r => r.Data.Gold = 100);
+		Assert.Contains("\"看广告解锁\"", Run("click Memorys(Clone)/Card1", "wait 1"));
+		Run("click CancelButton", "wait 5");
+		Assert.Equal(1, role.Data.Collect_List[0].hy[1].type);
+		Assert.Equal(1, GameMain.m_RoleData.Collect_List[0].hy[1].type);
+		Assert.Equal(100u, role.Data.Gold);
+	}
+
+	// A photo opens with the five blessing cards, and the server takes them: asked with one card short on the server
+	// (the game believing it holds all five), it refuses.
+	[Fact]
+	public void PhotoUnlocksWithTheFiveBlessingCardsAndTakesThem()
+	{
+		MemoryBook(r =>
+		{
+			for (ushort card = 1400; card <= 1403; card++)
+				r.Data.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = card, type = 4, count = 1 });
+		});
+		GameMain.m_RoleData.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = 1404, type = 4, count = 1 });
+		Assert.Contains("\"是否用五福解开？\"", Run("click Tab3", "wait 3", "click XieZhens(Clone)/Card0/LockImg", "wait 1"));
+		Run("click Sure", "wait 3");
+		Assert.Empty(role.Data.Collect_List[0].xz);
+		Assert.Equal(4, role.Data.BinaryData.Bag_List.Count);
+		lock (server.Store)
+			role.Data.BinaryData.Bag_List.Add(new ProtoLogin.Bag_Data { id = 1404, type = 4, count = 1 });
+		Run("wait 3", "click XieZhens(Clone)/Card0/LockImg", "wait 1", "click Sure", "wait 3");
+		Assert.Single(role.Data.Collect_List[0].xz);
+		Assert.Empty(role.Data.BinaryData.Bag_List);
+		Assert.Empty(GameMain.m_RoleData.BinaryData.Bag_List);
+	}
+
 	[Fact]
 	public void TreasuredVideoUnlocksForGemsThenDownloadsAndPlays()
 	{
@@ -118,8 +175,11 @@ public class GirlClothMemoryTests : IDisposable
 		Run("click Sure", "wait 3");
 		Assert.Equal(0u, role.Data.Gem);
 		Assert.Single(role.Data.Collect_List[0].zc);
+		MediaPlayerCtrl media = ManagerScript.Instance.m_PlayMovie.scrMedia;
+		string played = null;
+		media.OnEnd += () => played = media.m_strFileName;
 		Run("wait 7", "click ZhenCangs(Clone)/Card0", "wait 2");
-		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", ManagerScript.Instance.m_PlayMovie.scrMedia.m_strFileName);
+		Assert.EndsWith("/Memory/Resource/Movie/1001_zc_1.mp4", played);
 	}
 
 	[Fact]
@@ -199,6 +259,16 @@ public class GirlClothMemoryTests : IDisposable
 		Run("click Cloth1", "wait 2", "click EquipBtn", "wait 10");
 		Assert.DoesNotContain(102, server.Sites.WardrobeOf(role).Owned);
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
+	}
+
+	// The second girl's outfits show, her fixed one second.
+	[Fact]
+	public void WardrobeShowsTheSecondGirlsOutfits()
+	{
+		StreetPlace("toggery", r => { });
+		string shown = Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl1", "wait 10");
+		Assert.Contains("\"职业套装\"", shown);
+		Assert.Contains("\"星光礼服\"", shown);
 	}
 
 	// A place of the street tapped as a player would, once the street opened (its notice, tips and guide read).
