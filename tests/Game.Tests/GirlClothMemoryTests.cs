@@ -201,7 +201,7 @@ public class GirlClothMemoryTests : IDisposable
 		server.Store.StartingDay = 10;
 		MainScreen(r => { });
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, role.Data.Collect_List[0].hy.ConvertAll(c => c.id));
-		Assert.Contains("Card0 [MemoryHuiYi]\n              Main\n              Name \"第10章\"", Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4"));
+		Assert.Contains("Card0 [MemoryHuiYi]\n              Main texture \"memery1001_hy_10\"\n              Name \"第10章\"", Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4"));
 		Run("click Tab2", "wait 3", "click ZiPai(Clone)", "wait 2");
 		Assert.Equal(1, role.Girls[0].Head);
 		Assert.Equal(1, GameMain.m_GirlInfo[0].Head);
