@@ -73,42 +73,43 @@ public class BagMain : MonoBehaviour
 
     public void Use()
     {
-        if (bSendMsg || SelectItem == null)
-            return;
-        CTS_Use cts = new CTS_Use();
-        cts.index = SelectItem.index;
-        bSendMsg = true;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_Use);
+        if (CanSend())
+            Send(new CTS_Use { index = SelectItem.index }, Network_Bag.CTS_Use);
     }
 
     public void Sell()
     {
-        if (bSendMsg || SelectItem == null)
-            return;
-        CTS_Sell cts = new CTS_Sell();
-        cts.index = SelectItem.index;
-        bSendMsg = true;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_Sell);
+        if (CanSend())
+            Send(new CTS_Sell { index = SelectItem.index }, Network_Bag.CTS_Sell);
     }
 
     public void PutOn()
     {
-        if (bSendMsg || SelectItem == null)
-            return;
-        CTS_PutOn cts = new CTS_PutOn();
-        cts.index = SelectItem.index;
-        bSendMsg = true;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_PutOn);
+        if (CanSend())
+            Send(new CTS_PutOn { index = SelectItem.index }, Network_Bag.CTS_PutOn);
     }
 
     public void GetOff()
     {
-        if (bSendMsg || SelectItem == null)
-            return;
-        CTS_GetOff cts = new CTS_GetOff();
-        cts.index = SelectItem.index;
+        if (CanSend())
+            Send(new CTS_GetOff { index = SelectItem.index }, Network_Bag.CTS_GetOff);
+    }
+
+    /// <summary>
+    /// An item is selected and no request waits for its reply.
+    /// </summary>
+    bool CanSend()
+    {
+        return !bSendMsg && SelectItem != null;
+    }
+
+    /// <summary>
+    /// Sends a request for the selected item; bSendMsg stays set until its reply.
+    /// </summary>
+    void Send(ProtocolBuffer.IExtensible cts, Network_Bag sub)
+    {
         bSendMsg = true;
-        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)Network_Bag.CTS_GetOff);
+        ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Bag, (byte)sub);
     }
 
     /// <summary>

@@ -482,28 +482,37 @@ namespace GameServer
 		/// <summary>The affection a gift gives: N of its shop entry's text "好感度+N" (0 without one).</summary>
 		private static int ShopAffection(Store store, uint id)
 		{
-			foreach (JsonElement page in store.Data.Json(Path.Combine("Shop", "shop.json")).EnumerateArray())
-				foreach (JsonElement offer in page.GetProperty("items").EnumerateArray())
-				{
-					JsonElement itemId, text;
-					int value;
-					if (offer.TryGetProperty("id", out itemId) && itemId.GetInt32() == id && offer.TryGetProperty("text", out text)
-						&& text.GetString().StartsWith("好感度+") && int.TryParse(text.GetString().Substring(4), out value))
-						return value;
-				}
+			foreach (JsonElement offer in ShopOffers(store, id))
+			{
+				JsonElement text;
+				int value;
+				if (offer.TryGetProperty("text", out text) && text.GetString().StartsWith("好感度+") && int.TryParse(text.GetString().Substring(4), out value))
+					return value;
+			}
 			return 0;
 		}
 
 		private static int ShopGoldPrice(Store store, uint id)
 		{
+			foreach (JsonElement offer in ShopOffers(store, id))
+			{
+				JsonElement unit;
+				if (offer.TryGetProperty("unit", out unit) && unit.GetString() == "金币")
+					return (int)offer.GetProperty("price").GetDouble();
+			}
+			return 0;
+		}
+
+		/// <summary>The shop's entries of this item, on every page of Shop/shop.json.</summary>
+		private static IEnumerable<JsonElement> ShopOffers(Store store, uint id)
+		{
 			foreach (JsonElement page in store.Data.Json(Path.Combine("Shop", "shop.json")).EnumerateArray())
 				foreach (JsonElement offer in page.GetProperty("items").EnumerateArray())
 				{
-					JsonElement itemId, unit;
-					if (offer.TryGetProperty("id", out itemId) && itemId.GetInt32() == id && offer.TryGetProperty("unit", out unit) && unit.GetString() == "金币")
-						return (int)offer.GetProperty("price").GetDouble();
+					JsonElement itemId;
+					if (offer.TryGetProperty("id", out itemId) && itemId.GetInt32() == id)
+						yield return offer;
 				}
-			return 0;
 		}
 
 		/// <summary>The VIP level of the money paid, by the thresholds of viptimes.json.</summary>

@@ -47,7 +47,7 @@ namespace GameServer
 			switch (sub)
 			{
 				case 0: // heartbeat: no reply; the second one in the game (the girl past her opening movie, the main screen up) brings the welcome mail
-					if (role.CurrentInfo != null && role.CurrentInfo.Day >= 1 && ++role.BeatsInGame >= 2)
+					if (role.CurrentInfo != null && role.CurrentInfo.Day >= 1 && ++role.BeatsInGame == 2)
 						role.Welcome(session);
 					break;
 				case 4:

@@ -34,8 +34,7 @@ namespace GameServer
 		public long CountsDay = Handlers.Today;
 		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
 		public int MerchandiseBought;
-		/// <summary>Whether the welcome mail has arrived; the heartbeats while in the game before it.</summary>
-		public bool Welcomed;
+		/// <summary>The heartbeats while in the game; the second brings the welcome mail.</summary>
 		public int BeatsInGame;
 
 		public const int GirlCount = 2;
@@ -66,9 +65,6 @@ namespace GameServer
 		/// <summary>Once the role is in the game, the welcome mail arrives, pushed to it by (13,7) (mail reaching an online role).</summary>
 		public void Welcome(Session session)
 		{
-			if (Welcomed)
-				return;
-			Welcomed = true;
 			Mails.Add(new ProtoMail.Mail_Data
 			{
 				id = 1, title = "欢迎", content = "欢迎来到游戏，送上见面礼。", time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
