@@ -68,6 +68,7 @@ public class MemorySingleBtns : MonoBehaviour
     public void CloseMemory()
     {
         MemoryPanel.Instance.ContentsBack();
+        MemoryPanel.Instance.OptionsObj.SetActive(false);
         Instance._nowMemoryObj.SetActive(false);
         Instance._nowMemoryObj = MemoryPanel.Instance.MemorHuiYisScript.gameObject;
         Instance._nowMemoryObj.SetActive(true);

@@ -98,7 +98,7 @@ public class GirlClothMemoryTests : IDisposable
 	}
 
 	// The book counts its chapters; its tabs switch in any order and back; an unlocked chapter's clip plays, and
-	// after it the album's taps still answer: the same clip plays again.
+	// after it the album's taps still answer: the same clip plays again; closed and opened again, it answers still.
 	[Fact]
 	public void AlbumTabsSwitchInAnyOrderAndAClipPlaysTwice()
 	{
@@ -116,7 +116,12 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Contains("Memorys(Clone)", Run("click Tab0", "wait 3"));
 		Run("click Memorys(Clone)/Card2", "wait 3");
 		Assert.Equal(2, ends);
-		Assert.DoesNotContain("Memorys(Clone)", Run("click ReturnBtn", "wait 3"));
+		Run("click Tab1", "wait 3");
+		Assert.DoesNotContain("YueHuis(Clone)", Run("click ReturnBtn", "wait 3"));
+		Assert.DoesNotContain("MemoryCanvas", Run("click ReturnBtn", "wait 3"));
+		// Closed on another tab than the memories, the album opens again as the first time and its tabs answer.
+		Assert.Contains("Memorys(Clone)", Run("click MemoryBtn", "wait 4", "click MemoryGirl(Clone)", "wait 4"));
+		Assert.Contains("XieZhens(Clone)", Run("click Tab3", "wait 3"));
 	}
 
 	[Fact]
