@@ -16,18 +16,17 @@ public class ChatFeedTests : IDisposable
 		game.Dispose();
 	}
 
-	void MainScreen(uint gems = 50, byte today = 3)
+	void MainScreen(uint gems = 50)
 	{
 		game = new GameSession(r =>
 		{
 			r.Data.Name = "小明";
 			r.Data.Gem = gems;
-			r.Girls[0].Day = today;
+			r.Girls[0].Day = 3;
 			GirlBinaryData girl = r.GirlData[0];
-			// The first day has no chat; day 2's has two exchanges, day 3's one.
-			for (ushort day = 2; day < today; day++)
-				for (sbyte chat = 1; chat <= 4 - day; chat++)
-					girl.Girl1_wxlist.Add(new WX_Data { day = day, path = "0", chat = chat, choose = (byte)(day == 2 && chat == 1 ? 1 : 0), timestamp = 1700000000u + day * 86400u });
+			// The first day has no chat; day 2's has two exchanges.
+			for (sbyte chat = 1; chat <= 2; chat++)
+				girl.Girl1_wxlist.Add(new WX_Data { day = 2, path = "0", chat = chat, choose = (byte)(chat == 1 ? 1 : 0), timestamp = 1700000000u + 2 * 86400u });
 			girl.Girl_pylist.Add(new PY_Data { day = 2, path = "0" });
 			girl.PassTime.AddRange(new uint[] { 1700000000u, 1700086400u });
 		});
@@ -47,16 +46,22 @@ public class ChatFeedTests : IDisposable
 		Assert.Contains("Score \"+2\"", shown);
 		Assert.Contains("\"在准备考试呢。\"", Run("wait 3"));
 		WX_Data sent = role.GirlData[0].Girl1_wxlist[^1];
-		Assert.Equal("3 1 0 -1", $"{sent.day} {sent.chat} {sent.choose} {role.GirlData[0].Girl_Progress}");
+		Assert.Equal("3 1 0 2", $"{sent.day} {sent.chat} {sent.choose} {role.GirlData[0].Girl_Progress}");
 	}
 
-	// From day 5 on an exchange's second line is curt: her affection falls by its score.
+	// A role the server starts on day 5 is offered day 5's lines (the days before chatted to their end). From day 5 on
+	// an exchange's second line is curt: her affection falls by its score, and the chat shows it when it opens again.
 	[Fact]
-	public void ACurtLineOnALaterDayLowersHerAffection()
+	public void ALaterDaysChatOffersItsLinesAndACurtOneLowersHerAffection()
 	{
-		MainScreen(today: 5);
-		Assert.Contains("Score \"-1\"", Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption2", "click ChatSend", "wait 0.5"));
+		game = new GameSession(startingDay: 5);
+		role = game.Role;
+		Assert.Contains("\"1.今天谢谢你。\"", Run("click WXBtn", "wait 3", "click ChatBar"));
+		Assert.Contains("Score \"-1\"", Run("click ChatOption2", "click ChatSend", "wait 0.5"));
 		Assert.Equal("-1 -1", $"{role.Girls[0].Girl_Feeling} {GameMain.Girl_Feeling}");
+		WX_Data sent = role.GirlData[0].Girl1_wxlist[^1];
+		Assert.Equal("5 1 1", $"{sent.day} {sent.chat} {sent.choose}");
+		Assert.Contains("\"……好吧。\"", Run("wait 4", "click ChatReturn", "wait 3", "click WXBtn", "wait 3"));
 	}
 
 	[Fact]
@@ -109,15 +114,15 @@ public class ChatFeedTests : IDisposable
 	}
 
 	[Fact]
-	public void AfterARestartTheChatShowsTodaysExchangeAndIsDone()
+	public void AfterARestartTheChatShowsTodaysExchangeAndOffersTheNext()
 	{
 		MainScreen();
 		Run("click WXBtn", "wait 3", "click ChatBar", "click ChatOption1", "click ChatSend", "wait 0.5", "wait 3");
 		game.Launch();
 		Run("click AgreementToggle", "click QuickLoginButton", "wait 3", "click Girl(Clone)", "wait 3", "click StartGameBtn", "wait 5");
-		string shown = Run("click WXBtn", "wait 3");
+		string shown = Run("click WXBtn", "wait 3", "click ChatBar");
 		Assert.Contains("\"在准备考试呢。\"", shown);
-		Assert.DoesNotContain("ChatSend [", shown);
+		Assert.Contains("\"1.晚安，明天见。\"", shown);
 	}
 
 	[Fact]
