@@ -339,8 +339,6 @@ namespace GameServer
 					uint bought = (uint)offer.GetProperty("id").GetInt32();
 					JsonElement amount;
 					int bundle = offer.TryGetProperty("count", out amount) ? amount.GetInt32() : 1; // the gold page names its amounts
-					if (buy.menu_index == MerchandiseMenu)
-						role.MerchandiseBought++;
 					Grant(session, role, bought, bundle);
 					session.Send(11, 2, new ProtoShop.STC_ShopBuy { itemid = bought, count = (ushort)bundle });
 					break;
@@ -395,9 +393,6 @@ namespace GameServer
 					break;
 			}
 		}
-
-		/// <summary>The shop menu the merchandise page opens, the gem page (UIPeripheryPage: ShopMain.OpenShop(null, 2)).</summary>
-		public const int MerchandiseMenu = 2;
 
 		public static long Today
 		{

@@ -32,7 +32,7 @@ namespace GameServer
 		public uint ChatAnswerAt, FeedAnswerAt;
 		/// <summary>Unix day the daily counts (tasks, dates, works, studies) belong to.</summary>
 		public long CountsDay = Handlers.Today;
-		/// <summary>Merchandise bought from the shop's merchandise page (menu 2), each redeemable once.</summary>
+		/// <summary>Merchandise packs bought (paid with money: behind billing), each redeemable once.</summary>
 		public int MerchandiseBought;
 		/// <summary>The heartbeats while in the game; the second brings the welcome mail.</summary>
 		public int BeatsInGame;

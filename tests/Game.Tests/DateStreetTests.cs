@@ -61,6 +61,8 @@ public class DateStreetTests : System.IDisposable
 		Assert.Equal("1", GameObject.Find("CalendarCanvas(Clone)/Numbers/Day3/Number").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.Contains("\"今天有特别的约会哦\"", Run("click CalendarCanvas(Clone)/Numbers/Day4"));
 		Assert.DoesNotContain("CalendarCanvas", Run("click CalendarReturn", "wait 2"));
+		// Today (day 12) is no special day: the main screen shows no special-date button.
+		Assert.Null(GameObject.Find("Canvas/Side/SpEvent").GetComponentInChildren<UnityEngine.UI.Image>());
 	}
 
 	// The phone calls the girl, she is invited to the café (its price paid; the place's voices downloaded first), and the
@@ -304,6 +306,7 @@ public class DateStreetTests : System.IDisposable
 	public void SpecialDatePlaysOnItsDayOnce()
 	{
 		Enter(4);
+		Assert.NotNull(GameObject.Find("Canvas/Side/SpEvent").GetComponentInChildren<UnityEngine.UI.Image>());
 		Assert.Contains("\"特别的日子，来到了海边。\"", Run("click Canvas/Side/SpEvent", "wait 3"));
 		Assert.Contains("\"2.今天是什么日子？\"", Run("click MovieChat/Chat", "wait 1", "click MovieChat/Chat", "wait 1"));
 		string shown = Run("click MovieChat/Select/Option2", "wait 2");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -266,14 +267,17 @@ public class GirlClothMemoryTests : IDisposable
 		Assert.Equal(19, server.Sites.WardrobeOf(role).Debris[102]);
 	}
 
-	// The second girl's outfits show, her fixed one second.
+	// The second girl's outfits show, her fixed one second; after the first girl's, whose second outfit is owned, the
+	// tiles show only the second girl's owned count.
 	[Fact]
 	public void WardrobeShowsTheSecondGirlsOutfits()
 	{
-		StreetPlace("toggery", r => { });
-		string shown = Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl1", "wait 10");
+		StreetPlace("toggery", r => server.Sites.WardrobeOf(r).Owned.Add(102));
+		Assert.Equal(2, Regex.Matches(Run("click UIGuideMask(Clone)/Next", "click UIGuideMask(Clone)/Next", "click ClothGirl0", "wait 10"), "UnLock \"1套\"").Count);
+		string shown = Run("click UIClothMainPage(Clone)/BackBtn", "wait 3", "click ClothGirl1", "wait 10");
 		Assert.Contains("\"职业套装\"", shown);
 		Assert.Contains("\"星光礼服\"", shown);
+		Assert.Single(Regex.Matches(shown, "UnLock \"1套\""));
 	}
 
 	// A place of the street tapped as a player would, once the street opened (its notice, tips and guide read).

@@ -147,7 +147,8 @@ public class MainScreenTests : IDisposable
 		Assert.Contains("\"赚到钱了，给女孩买一份礼物吧。\"", Run("click WorkCanvas(Clone)/ReturnBtn", "wait 3"));
 		Assert.Contains("\"点击服装礼物。\"", Run("click NextMask", "wait 2", "click ShopButton", "wait 3"));
 		Assert.Contains("\"点击购买蛋挞\"", Run("click ClothButton", "wait 2"));
-		Assert.Contains("\"点击返回\"", Run("click ItemButton(Clone)#1", "wait 2"));
+		Assert.Equal(82, Role().Newbie);
+		Assert.Contains("\"点击返回\"", Run("click Buy#1", "wait 2"));
 		Assert.Contains("\"有了蛋挞，就可以直接送给女孩加好感哦！\"", Run("click BackButton", "wait 3"));
 		Assert.Contains("\"点击背包按钮，让我们找到之前买的蛋挞\"", Run("click NextMask", "wait 1"));
 		Assert.Contains("\"点击赠送蛋挞，可以直接获得好感值噢！\"", Run("click BagButton", "wait 3"));

@@ -82,13 +82,18 @@ public class SettingsTests : IDisposable
 		Assert.DoesNotContain("Increase [ScoreShow]", game.Run("wait 2"));
 	}
 
+	// The help fades in once the phone's call to it connects; an entry jumps to its panel, and the help opens again.
 	[Fact]
-	public void HelpFromThePhoneJumpsFromAnEntryToItsPanel()
+	public void HelpFromThePhoneFadesInJumpsFromAnEntryToItsPanelAndOpensAgain()
 	{
-		Assert.Contains("Title \"好感度\"", game.Run("click Canvas/Btns/PhoneBtn", "wait 3", "click HelpBtn", "wait 4"));
+		game.Run("click Canvas/Btns/PhoneBtn", "wait 3", "click HelpBtn", "wait 4");
+		Assert.Equal(0f, HelpCanvas.Instance._canvasGroup.alpha);
+		Assert.Contains("Title \"好感度\"", game.Run("wait 6"));
+		Assert.Equal(1f, HelpCanvas.Instance._canvasGroup.alpha);
 		Assert.Contains("Title \"打工\"", game.Run("click FeaturesBtn(Clone)#2", "wait 1"));
 		string shown = game.Run("click HelpGotoBtn", "wait 4");
 		Assert.Contains("WorkCanvas(Clone)", shown);
 		Assert.DoesNotContain("HelpCanvas", shown);
+		Assert.Contains("Title \"好感度\"", game.Run("click WorkCanvas(Clone)/ReturnBtn", "wait 3", "click Canvas/Btns/PhoneBtn", "wait 3", "click HelpBtn", "wait 10"));
 	}
 }

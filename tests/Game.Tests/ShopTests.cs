@@ -12,12 +12,12 @@ public class ShopTests : System.IDisposable
 	{
 		game = new GameSession();
 		game.Run("click ShopButton", "wait 2", "click ClothButton");
-		string shown = game.Run("click ItemButton(Clone)#1", "wait 1");
+		string shown = game.Run("click Buy#1", "wait 1");
 		Assert.Contains("ShopGold [ShopGold] \"500\"", shown);
 		Assert.Contains("BuyEffCanvas(Clone)", shown);
-		Assert.Contains("\"金币不足\"", game.Run("click ItemButton(Clone)#2", "wait 1"));
+		Assert.Contains("\"金币不足\"", game.Run("click Buy#2", "wait 1"));
 		Assert.Equal(500u, game.Role.Data.Gold);
-		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click Sure", "click ItemButton(Clone)#3", "wait 1"));
+		Assert.Contains("ShopGem [ShopGem] \"30\"", game.Run("click Sure", "click Buy#3", "wait 1"));
 		Assert.Equal(30u, game.Role.Data.Gem);
 		Assert.DoesNotContain("Shop(Clone)", game.Run("click BackButton", "wait 1"));
 	}
@@ -27,9 +27,9 @@ public class ShopTests : System.IDisposable
 	{
 		game = new GameSession();
 		game.Run("click ShopButton", "wait 2", "click MenuButton(Clone)#3");
-		Assert.DoesNotContain("BuyEffCanvas(Clone)", game.Run("click ItemButton(Clone)#1", "wait 2"));
+		Assert.DoesNotContain("BuyEffCanvas(Clone)", game.Run("click Buy#1", "wait 2"));
 		Assert.Equal(50u, game.Role.Data.Gem);
-		Assert.Contains("\"非会员无法购买\"", game.Run("click MenuButton(Clone)#5", "click ItemButton(Clone)#1", "wait 1"));
+		Assert.Contains("\"非会员无法购买\"", game.Run("click MenuButton(Clone)#5", "click Buy#1", "wait 1"));
 	}
 
 	[Fact]
@@ -37,7 +37,7 @@ public class ShopTests : System.IDisposable
 	{
 		game = new GameSession();
 		Assert.Contains("Explain \"1000金币\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gold/GoldAdd", "wait 2"));
-		Assert.Contains("ShopGold [ShopGold] \"2000\"", game.Run("click ItemButton(Clone)#1", "wait 1"));
+		Assert.Contains("ShopGold [ShopGold] \"2000\"", game.Run("click Buy#1", "wait 1"));
 		Assert.Equal(40u, game.Role.Data.Gem);
 		game.Run("click BackButton", "wait 1");
 		Assert.Contains("Explain \"60宝石\"", game.Run("click Canvas/TopGroup/PlayerInfo/Gem/GemAdd", "wait 2"));
