@@ -138,8 +138,19 @@ public class AdMgr : Singleton<AdMgr>
             lastrealtimeSinceStartup = Time.realtimeSinceStartup;
         }
 
-        // An empty queue falls back to Facebook with weight 1, so Dequeue never runs on an empty
-        // queue.
+        // An empty queue is refilled from allAdsData, each entry as many times as its weighing. If
+        // it is still empty it falls back to Facebook with weight 1, so Dequeue never runs on an
+        // empty queue.
+        if (showAds.Count <= 0)
+        {
+            foreach (AdsData item in allAdsData)
+            {
+                for (int i = 0; i < item.weighing; i++)
+                {
+                    showAds.Enqueue(item);
+                }
+            }
+        }
         if (showAds.Count <= 0)
         {
             showAds.Enqueue(new AdsData(1, AdsID.faceBook));
