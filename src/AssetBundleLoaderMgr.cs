@@ -34,28 +34,38 @@ public class AssetBundleLoaderMgr : Singleton<AssetBundleLoaderMgr>
 
     private string assetTail = ".unity3d";
 
+    private List<DELE_VOID> mInitWaiting;
+
     /// <summary>
     /// Runs only when LoadAssetBundles is on and the map is not yet built; otherwise callFun runs
-    /// at once. callFun is called only after a non-empty list has been parsed, so a null result or
-    /// empty text leaves it uncalled.
+    /// at once, or after the list if it is still loading. callFun is called only after a non-empty
+    /// list has been parsed, so a null result or empty text leaves it uncalled.
     /// </summary>
     public void Init(DELE_VOID callFun = null)
     {
         bool flag = (SceneChangeDebug.LoadAssetBundles && mDicPrefab2Ab == null);
         if (flag == false)
         {                    
+            if (mInitWaiting != null)
+            {
+                if (callFun != null) mInitWaiting.Add(callFun);
+                return;
+            }
             if (callFun != null) callFun();
             return;
         }
 
 
         // The map exists before the download finishes. A repeated Init therefore returns early and
-        // calls its callback while the list may still be loading.
+        // queues its callback until the list has been parsed.
         mDicPrefab2Ab = new Dictionary<string, MapPrefab2AbBean>();
         mMemAB = new Dictionary<string, AssetBundle>();
+        mInitWaiting = new List<DELE_VOID>();
 
         WxResourceDownLoad.GetInstance().LoadFromDataPath_WWW(ABConstConfig.GetStreamingAssetsPath_WWW + Util.GetRuntimePlatform() + "/AllAssetBundle/MapPrefab2Ab.txt", (www)=>
         {
+            List<DELE_VOID> waiting = mInitWaiting;
+            mInitWaiting = null;
             if (www != null)
             {
                 string text = www.text;
@@ -76,6 +86,10 @@ public class AssetBundleLoaderMgr : Singleton<AssetBundleLoaderMgr>
                     }
                     UnityEngine.Debug.LogWarning("初始化资源列表完成:count=" + mDicPrefab2Ab.Count);
                     if (callFun != null) callFun();
+                    if (waiting != null)
+                    {
+                        for (int i = 0; i < waiting.Count; i++) waiting[i]();
+                    }
                 }
                 else
                 {
@@ -97,7 +111,7 @@ public class AssetBundleLoaderMgr : Singleton<AssetBundleLoaderMgr>
         {//mDicPrefab2Ab
             MapPrefab2AbBean mapBean;
             // Needs Init to have built the map. A mapped asset whose bundle is not in mMemAB gets
-            // no onloaded call.
+            // onloaded with null.
             if (mDicPrefab2Ab.TryGetValue(assetName, out mapBean))
             {
                 string scenName = mapBean.abName;
@@ -108,6 +122,10 @@ public class AssetBundleLoaderMgr : Singleton<AssetBundleLoaderMgr>
                         UnityEngine.Debug.LogWarning("从memAb加载:"+ scenName);
                         UnityEngine.Object obj = LoadFromMemAb(assetName, resType);
                         if (onloaded != null) onloaded(obj, args);
+                    }
+                    else
+                    {
+                        if (onloaded != null) onloaded(null, args);
                     }
                 }
             }
