@@ -62,6 +62,7 @@ public class CardsBtn : MonoBehaviour, IPointerClickHandler {
             }
         , err =>
         {
+            GameMain.OpenMain();
         }
         , 5);
         }
