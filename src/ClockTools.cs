@@ -246,8 +246,8 @@ public class ClockTools : Entity
                 i = 0;
                 while (i < listExecution.Count)
                 {
-                    // Removals run after all callbacks, so a callback that re-adds its own key in
-                    // its final round is removed again below.
+                    // Removals run after all callbacks and skip entries that a callback re-added
+                    // with a fresh schedule.
                     listExecution[i].DeleTimeUpadte(listExecution[i].obParam);
                     i++;
                 }
@@ -259,7 +259,11 @@ public class ClockTools : Entity
                 i = 0;
                 while (i < listErgodicDic.Count)
                 {
-                    Remove(listErgodicDic[i]);
+                    ClockDelegateData tmpData = Get(listErgodicDic[i]);
+                    if (tmpData != null && (!IsValid(tmpData.DeleTimeUpadte) || tmpData.iRoundNum <= 0 || (tmpData.fEndTime > tmpData.fStartTime && CurrentTime >= tmpData.fEndTime)))
+                    {
+                        Remove(listErgodicDic[i]);
+                    }
                     i++;
                 }
                 listErgodicDic.Clear();
