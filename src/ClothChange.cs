@@ -37,8 +37,7 @@ public class ClothChange : MonoBehaviour {
 	public void SetCloths(int girlId,int realId)
 	{
 		ClothPanel.Instance.byWtichPanel=1;
-		// bIsClickGirl stays true until the reply arrives, and without an error callback a failed
-		// request leaves it true.
+		// bIsClickGirl stays true until the reply arrives or the request fails.
 		ClothPanel.Instance.bIsClickGirl=true;
 
 		//服装女孩的ID
@@ -55,7 +54,7 @@ public class ClothChange : MonoBehaviour {
 	public void GetPeaceCount()
 	{
 		// The request uses the real id rather than the byte id.
-		NetLinkerManager.Http_Get_Bytes_Sign("user/"+iRealId+"/clothes",new DELE_VOID_JsonData(JsonGet),null,6);
+		NetLinkerManager.Http_Get_Bytes_Sign("user/"+iRealId+"/clothes",new DELE_VOID_JsonData(JsonGet),delegate { ClothPanel.Instance.bIsClickGirl=false; },6);
 	}
 
 	private void JsonGet(JsonData json)
