@@ -48,9 +48,10 @@ public class ClothEqupBtn : MonoBehaviour ,IPointerClickHandler,IPointerDownHand
 			WWWForm equip=new WWWForm();
 			equip.AddField("npc_id",ClothPanel.Instance.ClothChangeScript.GirlRealId);
 			equip.AddField("clothes_id",ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.NowClothSelect.iClothId);
-			NetLinkerManager.Http_Post_Bytes_Sign("npc/clothes",equip,EquipCallB,null,3);
-			// Set after the send and cleared in the success callback; on failure nothing clears
-			// it, so the button stays locked.
+			NetLinkerManager.Http_Post_Bytes_Sign("npc/clothes",equip,EquipCallB,(string es)=>{
+				ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.bIsSendMes=false;
+			},3);
+			// Set after the send and cleared in the success callback or on failure.
 			ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.bIsSendMes=true;
 			break;
 		case 1://未解锁
@@ -60,11 +61,12 @@ public class ClothEqupBtn : MonoBehaviour ,IPointerClickHandler,IPointerDownHand
 
 			break;
 		case 3://可合成
-			// Crafting is a GET on the outfit's unlock path; the effect plays at once, before the
-			// server answers.
-			NetLinkerManager.Http_Get_Bytes_Sign("user/clothes/"+ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.NowClothSelect.iClothId+"/unlock",ComCallB,null,3);
+			// Crafting is a GET on the outfit's unlock path; the effect plays once the server
+			// answers.
+			NetLinkerManager.Http_Get_Bytes_Sign("user/clothes/"+ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.NowClothSelect.iClothId+"/unlock",ComCallB,(string es)=>{
+				ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.bIsSendMes=false;
+			},3);
 			ClothPanel.Instance.ClothChangeScript.ClothSelectsScript.bIsSendMes=true;
-			PlayComEffect();
 			break;
 
 		}
@@ -118,6 +120,7 @@ public class ClothEqupBtn : MonoBehaviour ,IPointerClickHandler,IPointerDownHand
 	/// </summary>
 	private void ComCallB(JsonData json)
 	{
+		PlayComEffect();
 		transform.GetComponent<VoiceControl>().PlayById("7");
 		// Marks the crafted outfit as unlocked and resets both buttons to 0 so it can be equipped
 		// at once.
