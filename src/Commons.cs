@@ -346,11 +346,15 @@ public class Commons : MonoBehaviour
 
     private void OnHidenUnity(bool isGameShown)
     {
-        // The game is paused while hidden. timeScale is not restored here.
+        // The game is paused while hidden and resumed when shown again.
         if (!isGameShown)
         {
             // Pause the game - we will need to hide
             Time.timeScale = 0;
+        }
+        else
+        {
+            Time.timeScale = 1;
         }
     }
     #endregion
