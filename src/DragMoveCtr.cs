@@ -182,6 +182,7 @@ public class DragMoveCtr : MonoBehaviour
         bIsDragObj = true;
         mMomentum = Vector2.zero;
         DownPosY = Input.mousePosition.y;
+        CancelInvoke("DragCompute");
         InvokeRepeating("DragCompute", 0, perFrameGap);
     }
     /// <summary>
