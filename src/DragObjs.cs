@@ -17,11 +17,8 @@ public class DragObjs : MonoBehaviour
     public short[] arr_ItemsRotate;
     [HideInInspector]
     public byte[] arr_ItemsLayer;
-    /// <summary>
-    /// Stored as byte, so any alpha between 0 and 1 truncates to 0; only fully opaque slots keep 1.
-    /// </summary>
     [HideInInspector]
-    public byte[] arr_canvasGroup;
+    public float[] arr_canvasGroup;
 
     [HideInInspector]
     public bool b_isPressed;
@@ -61,7 +58,7 @@ public class DragObjs : MonoBehaviour
         arr_ItemsScale = new Vector2[DragTheObjsScript.List_Items.Count];
         arr_ItemsRotate = new short[DragTheObjsScript.List_Items.Count];
         arr_ItemsLayer = new byte[DragTheObjsScript.List_Items.Count];
-        arr_canvasGroup = new byte[DragTheObjsScript.List_Items.Count];
+        arr_canvasGroup = new float[DragTheObjsScript.List_Items.Count];
 
         // Rounds up: 5 cards give 3, 4 give 2.
         int iCenter = (DragTheObjsScript.List_Items.Count / 2) + DragTheObjsScript.List_Items.Count % 2;
@@ -95,7 +92,7 @@ public class DragObjs : MonoBehaviour
             List_SaveDTO[i].transform.localEulerAngles = new Vector3(0, arr_ItemsRotate[i], 0);
             // Reads each card's starting pose after ordering, so the scene layout defines the slot
             // poses.
-            arr_canvasGroup[i] = (byte)List_SaveDTO[i]._CanvasGroupScript.alpha;
+            arr_canvasGroup[i] = List_SaveDTO[i]._CanvasGroupScript.alpha;
         }
     }
 
