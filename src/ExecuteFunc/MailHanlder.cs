@@ -61,6 +61,10 @@ namespace ExecuteFunc
             NetLinkerManager.Http_Get_Bytes_Sign("user/mails", delegate(LitJson.JsonData jd)
             {
                 LitJson.JsonData data = jd["data"];
+                if (MainBtnsCtr.Instance == null)
+                {
+                    return;
+                }
 
                 MainBtnsCtr.Instance.MailBtnScript.List_Mails.Clear();
                 // The JSON is converted back to text and then into Mail_Data objects, so the list
