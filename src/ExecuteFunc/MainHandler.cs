@@ -236,10 +236,9 @@ namespace ExecuteFunc
 						SettingPanel.Instance.SettingHeadsScript.LastSH.DisSelect();
 
 					SettingPanel.Instance.SettingHeadsScript.NowSH.Select();
-				}
 
-				// This runs outside the null check above, so it needs the settings panel to exist.
-				SettingPanel.Instance.bIsSendHead = false;
+					SettingPanel.Instance.bIsSendHead = false;
+				}
 			}
 			else
 			{
@@ -258,8 +257,9 @@ namespace ExecuteFunc
 					Commons.Instance.bGirlHeadChange = true;
 				}
 
-				// This runs outside the null check above, so it needs the memory panel to exist.
-				MemoryPanel.Instance.MemoryZiPaisScript.bIsUpdateHead = false;
+				// This runs outside the null check above, so it checks the memory panel itself.
+				if (MemoryPanel.Instance != null)
+					MemoryPanel.Instance.MemoryZiPaisScript.bIsUpdateHead = false;
 			}
 		}
 		/// <summary>
