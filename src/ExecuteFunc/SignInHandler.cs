@@ -35,7 +35,7 @@ namespace ExecuteFunc
             // guide is past step 210.
             if (GameMain.m_RoleData.BinaryData.SigninCount == 4  || GameMain.m_RoleData.BinaryData.SigninCount == 18)
             {
-                if (Commons.Instance.byGuideStep >= 210)
+                if (Commons.Instance.byGuideStep >= 210 && SignCanvas.Instance != null)
                     SignCanvas.Instance.bCreateGuild = true;
             }
 
