@@ -124,10 +124,10 @@ public class FriendMessage : MonoBehaviour //单个留言详细消息
 		if(GameMain.m_GirlBinaryData.Girl_pylist[Day-1].choose >0)//留言对应话题是否回复
 		{
 			FriendBtnsScript.NotShowWB();//设置留言按钮
-			// choose is 1-based, so 0 means unanswered and choice 2 reads index 1; this uses block
-			// 0 of the day, not byWitchBlock.
-			FriendLveWordScript.InitAnswer(FriendCircle.Instance.FriendMessagesScript.Dic_Arr_PYValue[ush_day][0].strAnswer[GameMain.m_GirlBinaryData.Girl_pylist[Day-1].choose - 1],
-			                               FriendCircle.Instance.FriendMessagesScript.Dic_Arr_PYValue[ush_day][0].strRecv[GameMain.m_GirlBinaryData.Girl_pylist[Day-1].choose - 1],
+			// choose is 1-based, so 0 means unanswered and choice 2 reads index 1; this uses this
+			// post's own block, byWitchBlock.
+			FriendLveWordScript.InitAnswer(FriendCircle.Instance.FriendMessagesScript.Dic_Arr_PYValue[ush_day][byWitchBlock].strAnswer[GameMain.m_GirlBinaryData.Girl_pylist[Day-1].choose - 1],
+			                               FriendCircle.Instance.FriendMessagesScript.Dic_Arr_PYValue[ush_day][byWitchBlock].strRecv[GameMain.m_GirlBinaryData.Girl_pylist[Day-1].choose - 1],
 			                               ush_MesOrder,Commons.Instance.strGirleName);
 		}
 		FriendBtnsScript.SetTime(timeStamp);//设置留言时间
