@@ -104,13 +104,15 @@ public class FriendMessages : MonoBehaviour {
 			//把当日的消息排除掉
 			if(GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day == Commons.ByNowGirlDay){
 				// Today's posts are excluded here, so with only today's entry in the list iLoadDay
-				// becomes -1 and the lookup below reads index -1.
+				// becomes -1 and the lookup below is skipped.
 				iLoadDay--;
 			}
 
-			string name = string.Format("py_{0}_{1}_{2}",GameMain.m_GirlBinaryData.GirlId,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].path);
-			yield return StartCoroutine(LoadJson(name,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day));
-			iLoadDay--;
+			if(iLoadDay >= 0){
+				string name = string.Format("py_{0}_{1}_{2}",GameMain.m_GirlBinaryData.GirlId,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].path);
+				yield return StartCoroutine(LoadJson(name,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day));
+				iLoadDay--;
+			}
 		}else{
 			iLoadDay = 0;
 		}
@@ -119,8 +121,7 @@ public class FriendMessages : MonoBehaviour {
 
 	#region 读取大段数据
 	/// <summary>
-	/// Files of five characters or fewer are treated as empty: no posts are built and b_load is
-	/// never cleared by LoadValue.
+	/// Files of five characters or fewer are treated as empty: no posts are built.
 	/// </summary>
 	public IEnumerator LoadJson(string name,ushort day)
 	{
@@ -194,7 +195,6 @@ public class FriendMessages : MonoBehaviour {
 				// Recomputing bounds after each post keeps DownPoint at the true bottom while the
 				// day is still loading.
 				CatchPoint();
-				b_load = false;
             }
 
     }
@@ -335,6 +335,7 @@ public class FriendMessages : MonoBehaviour {
 		yield return StartCoroutine(LoadJson(name,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day));
 
 		iLoadDay--;
+		b_load = false;
 	}
 
 	public void Clear(){
