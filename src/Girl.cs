@@ -275,8 +275,8 @@ public class Girl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPoin
             _sdObj.SetActive(true);
         }
         _vidoText.text = vido + " / " + i_LockNum;
-        // This label is built from vido, not day, unlike SetValue.
-        _levelText.text = string.Format("相遇{0}天",vido);
+        // This label is built from day, as in SetValue.
+        _levelText.text = string.Format("相遇{0}天",day);
         by_day = day;
         sh_vido = vido;
 
