@@ -133,11 +133,8 @@ public class LoginMain : MonoBehaviour, DolphinCallBackInterface
                 {
                     data = data["data"];
                     string newVersion = data["Version"].ToString().Trim();
-                    float newVersionInts;
-                    float.TryParse(newVersion.Replace(".", string.Empty), out newVersionInts);
-                    float currentVersionInts;
-                    float.TryParse(CurrentBundleVersion.version.Replace(".", string.Empty), out currentVersionInts);
-                    if (newVersionInts > currentVersionInts)
+                    int versionCompare = CompareVersion(newVersion, CurrentBundleVersion.version);
+                    if (versionCompare > 0)
                     {
                         SystemMessage.Instance.Set_SureButtonName("立即前往更新");
                         SystemMessage.Instance.SetMessage("版本更新", "游戏版本已更新:" + newVersion + "\n立即更新后领取大礼包，请前往谷歌商店更新。", string.Empty, new SystemMsgHandler(() =>
@@ -147,7 +144,7 @@ public class LoginMain : MonoBehaviour, DolphinCallBackInterface
 
                         }), null, false);
                     }
-                    else if (newVersionInts == currentVersionInts)
+                    else if (versionCompare == 0)
                     {
 
                         int bundleCode = int.Parse(data["BundleVersionCode"].ToString());
@@ -286,6 +283,21 @@ public class LoginMain : MonoBehaviour, DolphinCallBackInterface
         }
 
         return true;
+    }
+
+    private static int CompareVersion(string a, string b)
+    {
+        string[] pa = a.Split('.');
+        string[] pb = b.Split('.');
+        int n = Math.Max(pa.Length, pb.Length);
+        for (int i = 0; i < n; i++)
+        {
+            long va = 0, vb = 0;
+            if (i < pa.Length) long.TryParse(pa[i].Trim(), out va);
+            if (i < pb.Length) long.TryParse(pb[i].Trim(), out vb);
+            if (va != vb) return va.CompareTo(vb);
+        }
+        return 0;
     }
 
     private void ResetParam()
