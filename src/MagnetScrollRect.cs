@@ -154,7 +154,7 @@ public class MagnetScrollRect : ComplateScrollRect
 
             // Current offset minus the distance to the nearest page start equals that page's
             // offset, scaled into 0..1.
-            normalized.y = (viewportLocalCenter.y - contentRect.yMin - needMove.y) / (contentRect.height - magnet_size.y);
+            normalized.y = Mathf.Clamp01((viewportLocalCenter.y - contentRect.yMin - needMove.y) / (contentRect.height - magnet_size.y));
         }
         if (contentRect.width > magnet_size.x)
         {
@@ -166,7 +166,7 @@ public class MagnetScrollRect : ComplateScrollRect
                     needMove.x = x;
             }
 
-            normalized.x = (viewportLocalCenter.x - contentRect.xMin - needMove.x) / (contentRect.width - magnet_size.x);
+            normalized.x = Mathf.Clamp01((viewportLocalCenter.x - contentRect.xMin - needMove.x) / (contentRect.width - magnet_size.x));
         }
         return normalized;
     }
@@ -313,6 +313,7 @@ public class MagnetScrollRect : ComplateScrollRect
     public void Select(int row,int col)
     {
         mSelectPos = true;
+        this.mMagnetBegin = false;
         mSelectNormalized = GetMagnetNormalizedPosition(row, col);
     }
 }
