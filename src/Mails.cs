@@ -140,8 +140,8 @@ public class Mails : MonoBehaviour {
         //邮箱红点
         MailPanel.Instance.MailCount();
 
-        // Unlike the other resizes, this one uses the layout spacing as the row height.
-        _VLG.GetComponent<RectTransform>().sizeDelta = new Vector2(0, List_Mail.Count * _VLG.spacing);
+        // Like the other resizes, each row is taken as 111 units tall.
+        _VLG.GetComponent<RectTransform>().sizeDelta = new Vector2(0, List_Mail.Count * 111);
 
     }
 
