@@ -106,6 +106,7 @@ public class MemoryHuiYi : MonoBehaviour, RayInterface
 
     public void NotGold() 
     {
+        CancelInvoke("ComputeCDTime");
         MemoryPanel.Instance.TheDisLocked();
     }
 
