@@ -113,9 +113,17 @@ public class MemoryHuiYis : MonoBehaviour,GetHWInterface,StartTieInterface
 		// The day from GirlDays at this character's index; once her day reaches it, the last
 		// memory is granted locally.
 		byte tempEndDay =  (byte)(int)GGDJson[MemoryPanel.Instance.byNowGirlOrder]["day"];
-		// The count check stops the final memory from being added twice when this runs again.
+		bool tempHasLast = false;
+		for (int k = 0; k < GameMain.m_RoleData.Collect_List[MemoryPanel.Instance.byNowGirlOrder].hy.Count; k++)
+		{
+			if (GameMain.m_RoleData.Collect_List[MemoryPanel.Instance.byNowGirlOrder].hy[k].id == MemoryPanel.Instance.ush_huiyiCount)
+			{
+				tempHasLast = true;
+			}
+		}
+		// The ownership check stops the final memory from being added twice when this runs again.
 		if(GameMain.m_GirlInfo[MemoryPanel.Instance.byNowGirlOrder].Day>=tempEndDay
-			&& GameMain.m_RoleData.Collect_List[MemoryPanel.Instance.byNowGirlOrder].hy.Count<MemoryPanel.Instance.ush_huiyiCount)
+			&& !tempHasLast)
 		{
 			ProtoLogin.Collect_Item temp = new ProtoLogin.Collect_Item();
 			temp.id = MemoryPanel.Instance.ush_huiyiCount;
@@ -298,8 +306,8 @@ public class MemoryHuiYis : MonoBehaviour,GetHWInterface,StartTieInterface
         yield return 
             StartCoroutine(Commons.Instance.LoadBarScript.StopLoading(1f));
 
-        // tempCount is used as a row into arr_HuiYi here, without the id-1 lookup used in InitHY.
-        int tempCount =hasCount;
+        // tempCount is set from the collected id-1 for each card, as in InitHY.
+        int tempCount = 0;
 
         for (int i = countObj; i < List_MemoryMems.Count; i++)
         {
@@ -308,6 +316,8 @@ public class MemoryHuiYis : MonoBehaviour,GetHWInterface,StartTieInterface
                 if (hasCount >= 0)
                 {
                     List_MemoryMems[i].gameObject.SetActive(true);
+
+                    tempCount = GameMain.m_RoleData.Collect_List[MemoryPanel.Instance.byNowGirlOrder].hy[hasCount].id - 1;
 
                     yield return StartCoroutine(List_MemoryMems[i].arr_mhy[j].InitValue(
                                                MemoryPanel.Instance.MemoryMainScript.arr_MMZS[MemoryPanel.Instance.byNowGirlOrder].arr_HuiYi[tempCount].strIcon,
@@ -324,9 +334,6 @@ public class MemoryHuiYis : MonoBehaviour,GetHWInterface,StartTieInterface
                 {
                     List_MemoryMems[i].arr_mhy[j].gameObject.SetActive(false);
                 }
-
-                // tempCount goes down with every slot, hidden ones included.
-                tempCount--;
             }
         }
 
