@@ -162,6 +162,11 @@ public class MemoryMZSelect : MonoBehaviour, IPointerDownHandler, IPointerUpHand
     /// </summary>
     void ComputeUnLock()
     {
+        if (GameMain.m_RoleData.Collect_List.Count < byGirlOrder + 1)
+        {
+            return;
+        }
+
         for (int i = 0; i < GameMain.m_RoleData.Collect_List[byGirlOrder].hy.Count; i++)
         {
             if (GameMain.m_RoleData.Collect_List[byGirlOrder].hy[i].type == 1)
