@@ -185,7 +185,6 @@ public class MemoryYueHuis : MonoBehaviour,GetHWInterface,StartTieInterface
             BigBlackObj.SetActive(false);
             CancelInvoke("Bakcing");
             
-            StartSmall();
         }
     }
 
