@@ -197,6 +197,8 @@ public class MesFrame : MonoBehaviour {
                     if (ChatCount == 0)
                     {
                         NotShowTip();
+                        MicroChatTwoPanel.Instance.SetButtonGrey();
+                        sby_witchChat = -1;
                     }
                     else
                     {
@@ -470,13 +472,13 @@ public class MesFrame : MonoBehaviour {
     }
 
     /// <summary>
-    /// Requires every option slot to have a reply, otherwise strContent[i] is out of range.
+    /// Sizes only the option slots that have a reply.
     /// </summary>
     public void ThreeMes()
     {
         byte rank = 0;
         byte num = 0;
-        for (int i = 0; i < arr_SelChatMes.Length; i++)
+        for (int i = 0; i < arr_SelChatMes.Length && i < sut_TheChatValue[sby_witchChat].strContent.Length; i++)
         {
             // Each 26 characters add a line, with at least one line. For example, 30 characters
             // give 2 lines, and the 40-unit row height makes 80.
