@@ -62,8 +62,16 @@ public class Missions : MonoBehaviour
 
     public void VipRefresh()
     {
-        // List_LV and List_MI are not cleared, so each refresh appends more level rows and job
-        // objects.
+        // List_LV and List_MI are cleared and the old job objects removed before the rebuild.
+        for (int i = 0; i < List_MI.Count; i++)
+        {
+            if (List_MI[i] != null)
+            {
+                Destroy(List_MI[i].gameObject);
+            }
+        }
+        List_MI.Clear();
+        List_LV.Clear();
         StartCoroutine(IECreateMission());
     }
 
