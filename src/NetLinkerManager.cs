@@ -61,12 +61,12 @@ public class NetLinkerManager:MonoBehaviour
 				if(code == 418)
 				{
 					string errormessage = "游戏服务器断开连接" ;
-					// Rethrowing means a reply with no "message" field raises an exception here
-					// and no dialog is shown.
+					// A reply with no "message" field is logged here, and the dialog shows the
+					// text without it.
 					try {
 						errormessage += "：" + jsonData["message"].ToString();
-					} catch (Exception) {
-						throw;
+					} catch (Exception e) {
+						LogManager.Log("------------解析出错：" + e);
 					}
 					
                     SystemMessage.Instance.Set_SureButtonName("确定");
@@ -77,8 +77,8 @@ public class NetLinkerManager:MonoBehaviour
 					string errormessage = "服务器错误";
 					try {
 						errormessage += "：" + jsonData["message"].ToString();
-					} catch (Exception) {
-						throw;
+					} catch (Exception e) {
+						LogManager.Log("------------解析出错：" + e);
 					}
 					
                     SystemMessage.Instance.Set_SureButtonName("确定");
@@ -121,9 +121,9 @@ public class NetLinkerManager:MonoBehaviour
                     {
                         errormessage += "：" + jsonData["message"].ToString();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-                        throw;
+                        LogManager.Log("------------解析出错：" + e);
                     }
                     SystemMessage.Instance.Set_SureButtonName("确定");
                     SystemMessage.Instance.SetMessage("提示", errormessage, string.Empty, () =>
@@ -139,9 +139,9 @@ public class NetLinkerManager:MonoBehaviour
                     {
                         errormessage += "：" + jsonData["message"].ToString();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-                        throw;
+                        LogManager.Log("------------解析出错：" + e);
                     }
 
                     SystemMessage.Instance.Set_SureButtonName("确定");
@@ -182,9 +182,9 @@ public class NetLinkerManager:MonoBehaviour
                     {
                         errormessage += "：" + jsonData["message"].ToString();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-                        throw;
+                        LogManager.Log("------------解析出错：" + e);
                     }
                     SystemMessage.Instance.Set_SureButtonName("确定");
                     SystemMessage.Instance.SetMessage("提示", errormessage, string.Empty, () =>
@@ -200,9 +200,9 @@ public class NetLinkerManager:MonoBehaviour
                     {
                         errormessage += "：" + jsonData["message"].ToString();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-                        throw;
+                        LogManager.Log("------------解析出错：" + e);
                     }
 
                     SystemMessage.Instance.Set_SureButtonName("确定");
@@ -239,9 +239,9 @@ public class NetLinkerManager:MonoBehaviour
                     {
                         errormessage += "：" + jsonData["message"].ToString();
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-                        throw;
+                        LogManager.Log("------------解析出错：" + e);
                     }
                     SystemMessage.Instance.Set_SureButtonName("确定");
                     SystemMessage.Instance.SetMessage("提示", errormessage, string.Empty, () =>
