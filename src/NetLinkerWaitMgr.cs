@@ -113,8 +113,11 @@ public class NetLinkerWaitMgr
             }
         }
 
-        // Cancels this key's timeout so it does not fire after a normal close.
-        ClockTools.Remove("NetLinkerWaitMgr.OvertimeWaitUI_" + Key);
+        // Cancels this key's timeout once no occurrence of the key is left open.
+        if (!WaitObject.Contains(Key))
+        {
+            ClockTools.Remove("NetLinkerWaitMgr.OvertimeWaitUI_" + Key);
+        }
     }
     private void OvertimeWaitUI(object ob)
     {
