@@ -51,9 +51,8 @@ public class PYGoodBtn : MonoBehaviour{
 	}
 	
 	public bool CheckHasSend(){
-		// Only true when the list count is at most Day, yet it indexes Day-1, so the two
-		// conditions rarely hold together.
-		if(GameMain.m_GirlBinaryData.Girl_pylist.Count <= FriendCircle.Instance.PYMesFrameScript.NowFrendMessageScript.Day &&
+		// Only true when the list holds entry Day-1 and that entry is already liked.
+		if(GameMain.m_GirlBinaryData.Girl_pylist.Count >= FriendCircle.Instance.PYMesFrameScript.NowFrendMessageScript.Day &&
 		   GameMain.m_GirlBinaryData.Girl_pylist[FriendCircle.Instance.PYMesFrameScript.NowFrendMessageScript.Day-1].good != 0){
 			return true;
 		}
