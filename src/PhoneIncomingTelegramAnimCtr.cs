@@ -67,6 +67,7 @@ public class PhoneIncomingTelegramAnimCtr : MonoBehaviour {
 		f_moveTimer = 0;
 		headObjTarPos = _callHeadObj.transform.localPosition;
 		_callHeadObj.transform.position = new Vector3 (-38.1f,28.9f,100);
+		headObjOriPos = _callHeadObj.transform.localPosition;
 		_callHeadObj.transform.localScale = Vector3.one;
 		_callHeadObj.transform.localEulerAngles = new Vector3 (0, 0, 8);
 	}
