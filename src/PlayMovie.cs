@@ -291,6 +291,8 @@ public class PlayMovie : MonoBehaviour {
              SubtitleStart = 0;
              // 初始化字幕结束时间
              SubtitleEndTime = 0;
+             SubtitleStartTime = 0;
+             SubtitleWait = 0;
              SubtitleCount = 0;
              // 快速判断字幕
              InvokeRepeating("SubtitleShow", 0, 0.05f);
