@@ -47,8 +47,11 @@ public class SendRecivBtn : MonoBehaviour {
         else
         {
             btnText.text = "立即回复";
-            // Unlike state 1, this branch does not check bootNightObj for null.
-            MicroChatTwoPanel.Instance.bootNightObj.SetActive(true);
+            // Like state 1, this branch checks bootNightObj for null.
+            if (MicroChatTwoPanel.Instance.bootNightObj != null)
+            {
+                MicroChatTwoPanel.Instance.bootNightObj.SetActive(true);
+            }
         }
 
     }
