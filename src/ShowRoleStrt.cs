@@ -33,6 +33,6 @@ public class ShowRoleStrt
         {
             mTween.Kill(false);
         }
-        mTween = mGetElement.getRawImage(0).DOFade(1, 2);
+        mTween = mGetElement.getRawImage(0).DOFade(1, 2).OnComplete(() => { if (callFun != null) callFun(); });
     }
 }
