@@ -56,6 +56,7 @@ public class SqLiteConnector
                 // StreamingAssets on some platforms, for example inside an Android apk.
                 while (!load.isDone) { }
 
+                Directory.CreateDirectory(Path.GetDirectoryName(databasePath));
                 File.WriteAllBytes(databasePath, load.bytes);
             }
 
