@@ -214,6 +214,7 @@ public class StudyMission : MonoBehaviour {
             if (StudyPanel.Instance.gameObject.activeSelf && SystemMessage.Instance.SystemMessageObj.activeSelf)
             {
                 SystemMessage.Instance.SystemMessageObj.SetActive(false);
+                CancelPanel();
             }
 
             StudyPanel.Instance.StudyMissionsScript.bIsDeadTime = false;
