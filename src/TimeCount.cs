@@ -107,7 +107,8 @@ public class TimeCount : MonoBehaviour
     {
         // Setting elapsed equal to the target makes the next Update deliver the reply.
         f_waitTimer = f_waitTime;
-        MicroChatTwoPanel.Instance.SendRecivBtnScript.ChangeState(1);
+        if (MicroChatTwoPanel.Instance != null)
+            MicroChatTwoPanel.Instance.SendRecivBtnScript.ChangeState(1);
     }
 
     public void SendAddWXdata()
@@ -254,7 +255,8 @@ public class TimeCount : MonoBehaviour
     public void RecvPYImmediately()
     {
         f_waitPYTimer = f_waitPYTime;
-        FriendCircle.Instance.PYesndMes.ChangeState(1);
+        if (FriendCircle.Instance != null)
+            FriendCircle.Instance.PYesndMes.ChangeState(1);
     }
 
     public bool PyIsRecving {
