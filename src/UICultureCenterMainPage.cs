@@ -193,7 +193,7 @@ public class UICultureCenterMainPage : TTUIPage {
             }
 
             // Hides grid children the current ranking no longer fills.
-            for (int i = obj.Count + 1; i < mGridPart.childCount; i++)
+            for (int i = obj.Count; i < mGridPart.childCount; i++)
             {
                 mGridPart.GetChild(i).gameObject.SetActive(false);
             }
