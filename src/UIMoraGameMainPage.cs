@@ -253,6 +253,17 @@ public class UIMoraGameMainPage : TTUIPage
 
 	public override void Hide ()
 	{
+		ClockTools.Remove ("MoraGameMainStartClock");
+		ClockTools.Remove ("ShowMoraGameMainStartClock");
+		ClockTools.Remove ("MoraGameMainStartClock2");
+		ClockTools.Remove ("ShowMoraGameMainStartClock2");
+		ClockTools.Remove ("MoraGameMainStartClock3");
+		ClockTools.Remove ("ShowMoraGameMainStartClock3");
+		ClockTools.Remove ("MoraGameMainStartClock4");
+		game_id = null;
+		punch_one = null;
+		punch_two = null;
+		punch = null;
 		base.Hide ();
 		GameMain.OpenMain ();
 	}
@@ -387,6 +398,12 @@ public class UIMoraGameMainPage : TTUIPage
 			},5f,-1f,0,1);
 		},delegate(string ss) {
 			LogManager.LogError("获取数据出错:"+ss);
+			if (gameObject == null) {
+				return;
+			}
+			punch_one = null;
+			punch_two = null;
+			SetStartState (true);
 		},5);
 	}
 	private void NetWorkSecond(){
@@ -433,6 +450,14 @@ public class UIMoraGameMainPage : TTUIPage
 			},3f,-1f,0,1);
 		},delegate(string ss) {
 			LogManager.LogError("获取数据出错:"+ss);
+			if (gameObject == null) {
+				return;
+			}
+			game_id = null;
+			punch_one = null;
+			punch_two = null;
+			punch = null;
+			SetStartState (true);
 		},0);
 	}
 
