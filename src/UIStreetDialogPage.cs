@@ -330,10 +330,10 @@ public class UIStreetDialogPage : TTUIPage
             // -2]].
             JsonData mLikingJsonData_1 = JsonMapper.ToObject(mchoice.Liking);
             List<ScoreData> mScoreData = new List<ScoreData>();
-            if (mRoleImageGeDir.ContainsKey(ShowTypeEm.Mid))
+            if (mRoleImageGeDir[ShowTypeEm.Mid].isShow)
             {
-                // mRoleDressAttr on the Mid slot must already be set, which is only true after a
-                // non-protagonist portrait has been shown; otherwise this dereference fails.
+                // mRoleDressAttr on the Mid slot is set here, because a non-protagonist portrait
+                // is currently shown in it.
                 int rid = mRoleImageGeDir[ShowTypeEm.Mid].mRoleDressAttr.RoleID;
                 for (int i = 0; i < mLikingJsonData_1.Count; i++)
                 {
