@@ -486,8 +486,8 @@ public class UIStreetMainPage : TTUIPage
 
             GameObject mnewGameObject;
             // The first card is the template from the scene and is reused as is; later cards reuse
-            // existing children or clone that template. mGameObject is only set here, so the clone
-            // branch relies on a card at index 0 having been handled first.
+            // existing children or clone that template. The clone branch takes the template from
+            // the scene directly, so it works even when the card at index 0 was skipped.
             if (i == 0)
             {
                 mGameObject = mGetElement.getGameObject(0);
@@ -499,7 +499,7 @@ public class UIStreetMainPage : TTUIPage
             }
             else
             {
-                mnewGameObject = GameObject.Instantiate(mGameObject) as GameObject;
+                mnewGameObject = GameObject.Instantiate(mGetElement.getGameObject(0)) as GameObject;
                 mnewGameObject.transform.SetParent(mRectTransform, false);
             }
 
