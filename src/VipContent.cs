@@ -75,8 +75,10 @@ public class VipContent : MonoBehaviour
             rewardObj.SetActive(true);
             UIResourceLoadMgr.LoadAsset_Sprite(_vipData["reward"].ToString(), null, rewardImg);
             // The claim button is only switched on for pages 5 and 6, once the player's level
-            // reaches page+1 and the matching BinaryData flag is not 1. Otherwise the buttons keep
-            // whatever state this reused page last had.
+            // reaches page+1 and the matching BinaryData flag is not 1. Otherwise the grey button
+            // is shown.
+            RewardGreyBtn.gameObject.SetActive(true);
+            RewardBtn.gameObject.SetActive(false);
             if (Commons.by_S_VIPLv >= by_page)
             {
                 if (Commons.by_S_VIPLv >= 6 && by_page == 5)
