@@ -77,14 +77,16 @@ public class VipPanel : MonoBehaviour
 	/// <returns></returns>
 	public IEnumerator ReadVipJson()
 	{
-        // Each enable starts the first content page at level 0.
+        // Each enable starts the visible content page at level 0.
         byLevel = 0;
 		string path = string.Format ("{0}Vip/vip.json", ManagerScript.Instance.AssetsPath);
 		WWW Vip = null;
 		Vip = new WWW (path);
 		yield return Vip;
 		VipJson = JsonMapper.ToObject(Vip.text);
-		yield return StartCoroutine(arr_VipContents[0].SetValue(byLevel));
+		// The page at x 0 is the one shown; paging leaves the other one off screen.
+		int shownIdx = arr_VipContents[0].transform.localPosition.x != 0 ? 1 : 0;
+		yield return StartCoroutine(arr_VipContents[shownIdx].SetValue(byLevel));
 		Instance.JumpOut();
 	}
 

@@ -63,6 +63,9 @@ public class ShopTests : System.IDisposable
 		Assert.Contains("PageLevel \"会员7级\"", shown);
 		Assert.DoesNotContain("VipGetRewardBtn", shown);
 		Assert.DoesNotContain("VipCanvas", game.Run("click VipReturn", "wait 1"));
+		// Opened again after a page on, the page in view starts again at the first level.
+		game.Run("click VipBtn", "wait 2", "click VipFanYeLeft", "wait 2", "click VipReturn", "wait 1");
+		Assert.DoesNotContain("\"累计充值30元\"", game.Run("click VipBtn", "wait 2"));
 	}
 
 	[Fact]
