@@ -383,7 +383,7 @@ public class WXDragPanel : MonoBehaviour {
             }
             InitGrid();
             // A next value of -1 on the first exchange marks this character's progress as ended.
-            if(i == 0 && (short)(int)jsonMesContents[list_num[i]]["next"][theChoos] == -1)
+            if(i == 0 && (short)(int)jsonMesContents[list_num[i]]["next"][theChoos > 99 ? theChoos - 100 : theChoos] == -1)
             {
                 GameMain.m_GirlBinaryData.Girl_Progress = (sbyte)(-1);
             }            
@@ -610,9 +610,12 @@ public class WXDragPanel : MonoBehaviour {
                 theChoos = mWxData[i_history].choose;
                 // Inserting at index 0 means the reply goes in first and the player's line above
                 // it, keeping reading order top to bottom.
-                CreateMesseage(1, (byte)(int)jsonMesContents[list_num[i]]["type"][theChoos], WomanHeandSprite, jsonMesContents[list_num[i]]["recv"][theChoos].ToString(), jsonMesContents[list_num[i]]["recv"][theChoos].ToString(), 0, 0, ref girlClone, true, Commons.Instance.strGirleName);
-                InsertPos();
-                CreateMesseage(0, 1, PlayerHeadSprite, jsonMesContents[list_num[i]]["send"][theChoos].ToString(), string.Empty, 0, 0, ref mesClone, true, GameMain.m_RoleData.Name);
+                if (theChoos < 99)
+                {
+                    CreateMesseage(1, (byte)(int)jsonMesContents[list_num[i]]["type"][theChoos], WomanHeandSprite, jsonMesContents[list_num[i]]["recv"][theChoos].ToString(), jsonMesContents[list_num[i]]["recv"][theChoos].ToString(), 0, 0, ref girlClone, true, Commons.Instance.strGirleName);
+                    InsertPos();
+                }
+                CreateMesseage(0, 1, PlayerHeadSprite, jsonMesContents[list_num[i]]["send"][theChoos > 99 ? theChoos - 100 : theChoos].ToString(), string.Empty, 0, 0, ref mesClone, true, GameMain.m_RoleData.Name);
                 InsertPos();
                 i_history--;      
             }
