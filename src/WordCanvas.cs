@@ -171,7 +171,7 @@ public class WordCanvas : MonoBehaviour
             return;
         }
         //任然通过时间去获取弹幕，移除那些long飘
-        if (ManagerScript.Instance.m_PlayMovie.GetMovieTime() >= sh_nextFragTimeMark && ManagerScript.Instance.m_PlayMovie.GetMovieTime() <= sh_nextFragTimeMark * 2)
+        if (ManagerScript.Instance.m_PlayMovie.GetMovieTime() >= sh_nextFragTimeMark)
         {
             sh_lastFragTimeMark = sh_FragTimeMark;
             // The movie time is truncated to a whole second, which is used as the bucket key.
