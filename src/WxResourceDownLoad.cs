@@ -212,8 +212,17 @@ public class WxResourceDownLoad : MonoBehaviour
             yield return abcr;
             if (abcr.assetBundle == null)
             {
-                // When the bundle fails to open, the queue is dropped and no queued callback runs.
+                // When the bundle fails to open, the queue is dropped and every queued callback
+                // receives null.
                 mDicLoadingAb.Remove(abType);
+                while (newWaitLoadAsset.Count > 0)
+                {
+                    ABLoadedBean failedBean = newWaitLoadAsset.Dequeue();
+                    if (failedBean.mOnLoaded != null)
+                    {
+                        failedBean.mOnLoaded.Invoke(null, failedBean.mOnLoadedArgs);
+                    }
+                }
                 LogManager.LogWarning("加载出错,地址:" + strPath);
             }
             else
