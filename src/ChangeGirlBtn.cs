@@ -25,7 +25,7 @@ public class ChangeGirlBtn : MonoBehaviour {
 
         ProtoLogin.CTS_BackGirlInfo rechange = new ProtoLogin.CTS_BackGirlInfo();
 
-        ManagerScript.Instance.m_ClientNetwork.Send(rechange, 2, 11,false);
+        ManagerScript.Instance.m_ClientNetwork.Send(rechange, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_BackGirlInfo,false);
     }
   
 

@@ -435,7 +435,7 @@ public class Commons : MonoBehaviour
                 WXDragPanel.Instance.CreateNewMessage(0, 1, WXDragPanel.Instance.GetPlayerHead, MicroChatTwoPanel.Instance.MesFrameScript.GetSendMes, string.Empty, 0f, GameMain.m_RoleData.Name);
                 ProtoWei.CTS_WeiLiao Js2cs_WeiLIao = new ProtoWei.CTS_WeiLiao();
                 Js2cs_WeiLIao.num = MesFrame.by_nowWitchChoose;
-                ManagerScript.Instance.m_ClientNetwork.Send(Js2cs_WeiLIao, (byte)4, (byte)1);
+                ManagerScript.Instance.m_ClientNetwork.Send(Js2cs_WeiLIao, (byte)Network_Cmd.Wei, (byte)Network_Wei.CTS_WeiLiao);
 
                 TimeCount.Instance.SendAddWXdata();
             }
@@ -449,14 +449,14 @@ public class Commons : MonoBehaviour
             {
                 CTS_SaveNewbie mCTS_SaveNewbie = new CTS_SaveNewbie();
                 mCTS_SaveNewbie.value = 35;
-                ManagerScript.Instance.m_ClientNetwork.Send(mCTS_SaveNewbie, (byte)3, 16);
+                ManagerScript.Instance.m_ClientNetwork.Send(mCTS_SaveNewbie, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie);
             }
             MainAudioSources.Instance.PlayEffectSound2(eButtons.botton);
         }
         else if (GameMain.m_RoleData.Gem >= 1)
         {
             ProtoWei.CTS_RightNow Js3cs_WeiNow = new ProtoWei.CTS_RightNow();
-            ManagerScript.Instance.m_ClientNetwork.Send(Js3cs_WeiNow, 4, 3);
+            ManagerScript.Instance.m_ClientNetwork.Send(Js3cs_WeiNow, (byte)Network_Cmd.Wei, (byte)Network_Wei.CTS_RightNow);
             TalkingDataCtr.Instance.PurchaseUse("微信立即回复", 1, 2);
             MainAudioSources.Instance.PlayEffectSound2(eButtons.botton01);
         }
@@ -1012,7 +1012,7 @@ public void PhoneReturn()
             string[] tempname = m_movename.Split('_');
             mCTS_DownLoadPath.type = 1;
             mCTS_DownLoadPath.name = string.Format("{0}_{1}", tempname[0], tempname[1]);
-            ManagerScript.Instance.m_ClientNetwork.Send(mCTS_DownLoadPath, (byte)3, (byte)14);
+            ManagerScript.Instance.m_ClientNetwork.Send(mCTS_DownLoadPath, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath);
 
             EventManager.OnEventCallBack callBack = null;
             callBack = (object[] obj) =>

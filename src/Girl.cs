@@ -155,7 +155,7 @@ public class Girl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPoin
         packet.girlid = (byte)(byGirlOder + 1);
         // Type 0 is a gold purchase and type 1 is a gem purchase, on message 11/8.
         packet.type = 0;
-        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)11, (byte)8);
+        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_BuyGirl);
     }
     //宝石解锁
     private void GemUnlock()
@@ -169,7 +169,7 @@ public class Girl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPoin
         ProtoShop.CTS_BuyGirl packet = new ProtoShop.CTS_BuyGirl();
         packet.girlid = (byte)(byGirlOder + 1);
         packet.type = 1;
-        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)11, (byte)8);
+        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_BuyGirl);
     }
     private IEnumerator NotEnGo()
     {

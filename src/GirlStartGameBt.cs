@@ -50,7 +50,7 @@ public class GirlStartGameBt : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         ProtoLogin.CTS_PlayerInfo packet = new ProtoLogin.CTS_PlayerInfo();
         // The id sent is the moving copy's id, so the profile must be open.
         packet.girlid = GirlPanel.Instance.MoveGirlScript.ushGirlId;
-        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)2, (byte)6);
+        ManagerScript.Instance.m_ClientNetwork.Send(packet, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_PlayerInfo);
         // This flag is set right after sending, before any delayed login runs.
         Commons.bIsPRecon = true;
         // A pending delayed login is started here.

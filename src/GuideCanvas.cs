@@ -102,37 +102,37 @@ public class GuideCanvas : MonoBehaviour {
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 5;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         else if (Commons.Instance.byGuideStep == 22)
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 23;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         else if (Commons.Instance.byGuideStep == 36)
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 37;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         else if (Commons.Instance.byGuideStep == 50)
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value =51;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         else if (Commons.Instance.byGuideStep == 61)
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 62;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         else if (Commons.Instance.byGuideStep == 87)
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 210;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
     }
 
@@ -458,7 +458,7 @@ public class GuideCanvas : MonoBehaviour {
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         // Step 10 only saves 11 and shows nothing; progress waits for another caller.
         mSendPtoto.value = 11;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
     }
     public void StepFunc11()
     {//11 完成任务，提示框，选择领取
@@ -528,14 +528,14 @@ public class GuideCanvas : MonoBehaviour {
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         // Step 14 saves 16, skipping 15 on the server; step 15 saves the same value again.
         mSendPtoto.value = 16;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         CloseOther();
 
     }
 	public void StepFunc15(){	//15:进入教程，该步骤有小人点击动画。第一个任务完成提示框
 		CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
 		mSendPtoto.value = 16;
-		ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+		ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
 
 
 		SetCanvasCamera (GameMain.Instance.m_MainCamera);
@@ -575,7 +575,7 @@ public class GuideCanvas : MonoBehaviour {
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         // Saves 19 while the client stays on 17; step 18 runs on the next NextStep.
         mSendPtoto.value = 19;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
     }
 	public void StepFunc18(){	//18:返回去，服务器里知道，成就，看到好感度变化
 		SetContent("效果明显呢，女主对我们的好感又提升了，让我们回房间看看会发生什么吧。");
@@ -774,7 +774,7 @@ public class GuideCanvas : MonoBehaviour {
         {
             CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
             mSendPtoto.value = 48;
-            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
             CloseAll();
             Commons.Instance.byGuideStep = 46;
             StepFunc46();
@@ -842,7 +842,7 @@ public class GuideCanvas : MonoBehaviour {
         // Saves 48 while the client is on 45, matching the value saved when the feed steps are
         // skipped.
         mSendPtoto.value =48;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
 
         MainAudioSources.Instance.PlayGuildSound(eGuildSounds.guide26);
     }
@@ -939,7 +939,7 @@ public class GuideCanvas : MonoBehaviour {
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         // Saves 61 from step 57, so a reload resumes after the date steps.
         mSendPtoto.value = 61;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
 
         MainAudioSources.Instance.PlayGuildSound(eGuildSounds.guide34);
     }
@@ -1223,7 +1223,7 @@ public class GuideCanvas : MonoBehaviour {
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         // Saves 82 from step 79, so a reload after the purchase resumes at the gift steps.
         mSendPtoto.value = 82;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
 
         MainAudioSources.Instance.PlayGuildSound(eGuildSounds.guide47);
     }
@@ -1291,7 +1291,7 @@ public class GuideCanvas : MonoBehaviour {
         //保存完成步数
         CTS_SaveNewbie mSendPtoto = new CTS_SaveNewbie();
         mSendPtoto.value = 210;
-        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, 3, 16, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(mSendPtoto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
 
         //开启换女孩按钮
         MainBtnsCtr.Instance.ChangeGirlBtnScript.gameObject.SetActive(true);

@@ -102,7 +102,7 @@ public class ItemButton : MonoBehaviour
                 proto.item_index = item_index;
                 // For both gold and gems the server is sent only the menu and item indexes, not a
                 // price.
-                ManagerScript.Instance.m_ClientNetwork.Send(proto, 11, 1);
+                ManagerScript.Instance.m_ClientNetwork.Send(proto, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_ShopBuy);
 
                 MainAudioSources.Instance.PlayEffectSound(eButtons.buy);
             }
@@ -122,7 +122,7 @@ public class ItemButton : MonoBehaviour
                 ProtoShop.CTS_ShopBuy proto = new ProtoShop.CTS_ShopBuy();
                 proto.menu_index = menu_index;
                 proto.item_index = item_index;
-                ManagerScript.Instance.m_ClientNetwork.Send(proto, 11, 1);
+                ManagerScript.Instance.m_ClientNetwork.Send(proto, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_ShopBuy);
 
                 MainAudioSources.Instance.PlayEffectSound(eButtons.buy);
             }

@@ -80,7 +80,7 @@ public class LoginButton : MonoBehaviour
             msg_cts_login.password = string.Empty;
 
             // 发送登陆
-            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, 2, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_Login_Request, false);
             //-------------------------------------------//
         }
 
@@ -153,7 +153,7 @@ public class LoginButton : MonoBehaviour
             msg_cts_login.password = m_Password;
 
             // 发送登陆
-            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, 2, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_Login_Request, false);
             //-------------------------------------------//
         }
     }

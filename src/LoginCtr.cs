@@ -207,7 +207,7 @@ public class LoginCtr : MonoBehaviour
                 msg_cts_login.password = m_Password;
             }
 
-            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, 2, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(msg_cts_login, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_Login_Request, false);
         }
         else
         {

@@ -115,7 +115,7 @@ public class ManagerScript : MonoBehaviour
     void Heartbeat()
     {
         CTS_Heartbeat ctshb = new CTS_Heartbeat();
-        m_ClientNetwork.Send(ctshb, 2, 0, false);
+        m_ClientNetwork.Send(ctshb, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_Heartbeat, false);
     }
 
     /// <summary>
@@ -156,7 +156,7 @@ public class ManagerScript : MonoBehaviour
             ctslogin.ticket = (uint)PlayerPrefs.GetInt("ticket");
             ctslogin.version = CurrentBundleVersion.bundle;
             ctslogin.password = string.Empty;
-            m_ClientNetwork.Send(ctslogin, 2, 1, false);
+            m_ClientNetwork.Send(ctslogin, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_Login_Request, false);
             Commons.Instance.ReconnectScript.ConnectSuccess();
             NetLinkerManager.Http_Get_Bytes_Sign("mails/props/send", null, null, 5);
         }

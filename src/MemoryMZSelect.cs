@@ -323,7 +323,7 @@ public class MemoryMZSelect : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         temp.girlid = (byte)(byGirlOrder + 1);
         temp.type = (byte)0;
 
-        ManagerScript.Instance.m_ClientNetwork.Send(temp, 11, 8);
+        ManagerScript.Instance.m_ClientNetwork.Send(temp, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_BuyGirl);
     }
 
     void GemUnlock()
@@ -339,7 +339,7 @@ public class MemoryMZSelect : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         temp.girlid = (byte)(byGirlOrder + 1);
         temp.type = (byte)1;
 
-        ManagerScript.Instance.m_ClientNetwork.Send(temp, 11, 8);
+        ManagerScript.Instance.m_ClientNetwork.Send(temp, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_BuyGirl);
     }
 
     IEnumerator NotEnGo()

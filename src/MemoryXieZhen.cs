@@ -112,7 +112,7 @@ public class MemoryXieZhen : MonoBehaviour
 			string[] temps = tempIcon.Split('_');
 			stcd.type = 2;
 			stcd.name = string.Format("{0}_{1}", temps[0], temps[1]);
-			ManagerScript.Instance.m_ClientNetwork.Send(stcd, 3, 14, false);
+			ManagerScript.Instance.m_ClientNetwork.Send(stcd, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath, false);
 			EventManager.OnEventCallBack callBack = null;
 			// Removes itself only on a matching download, so unrelated DownloadSuccess events
 			// leave it listening; a match is any substring hit on tempIcon.
@@ -206,7 +206,7 @@ public class MemoryXieZhen : MonoBehaviour
 				stcd.girlid = (ushort)(1001 + MemoryPanel.Instance.byNowGirlOrder);
 				stcd.type = 3;
 				stcd.id = (ushort)id;
-				ManagerScript.Instance.m_ClientNetwork.Send(stcd, 6, 6, false);
+				ManagerScript.Instance.m_ClientNetwork.Send(stcd, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_Collect, false);
 			}, null, true);
 		}
 		else

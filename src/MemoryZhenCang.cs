@@ -93,7 +93,7 @@ public class MemoryZhenCang : MonoBehaviour, RayInterface{
         tmp_msg.girlid = (ushort)(1001 + MemoryPanel.Instance.byNowGirlOrder);
         tmp_msg.type = 5;
         tmp_msg.id = (ushort)id;
-        ManagerScript.Instance.m_ClientNetwork.Send(tmp_msg, 6, 6);
+        ManagerScript.Instance.m_ClientNetwork.Send(tmp_msg, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_Collect);
 
         MemoryPanel.Instance.bUnLockSend = true;
 
@@ -297,7 +297,7 @@ public class MemoryZhenCang : MonoBehaviour, RayInterface{
             tmp.type = 1;
             // Requests only the first two "_" parts of the name.
             tmp.name = string.Format("{0}_{1}", temp[0], temp[1]);
-            ManagerScript.Instance.m_ClientNetwork.Send(tmp, 3, 14);
+            ManagerScript.Instance.m_ClientNetwork.Send(tmp, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath);
 
             //下载的部分回调处理
             Utility.EventManager.OnEventCallBack call = delegate(object[] obj)

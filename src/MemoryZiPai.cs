@@ -125,7 +125,7 @@ public class MemoryZiPai : MonoBehaviour, IPointerClickHandler
         ProtoMain.CTS_SetHead proto = new ProtoMain.CTS_SetHead();
         proto.type = (byte)(MemoryPanel.Instance.byNowGirlOrder + 1);
         proto.id = (byte)id;
-        ManagerScript.Instance.m_ClientNetwork.Send(proto, 3, 18);
+        ManagerScript.Instance.m_ClientNetwork.Send(proto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SetHead);
         MemoryPanel.Instance.MemoryZiPaisScript.bIsUpdateHead = true;
         MemoryPanel.Instance.MemoryZiPaisScript.SelectMemroyZiPaiScript = this;
     }

@@ -974,7 +974,7 @@ public class Mission : MonoBehaviour
         tStar.type = (byte) 0;
         tStar.num =(byte) ID;
 
-        ManagerScript.Instance.m_ClientNetwork.Send(tStar, 9, 3, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(tStar, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_FilishTask, false);
 
         //统计宝石消费
         TalkingDataCtr.Instance.PurchaseUse("任务立即完成", 1, Missions.iImmAddMissPay);
@@ -1033,7 +1033,7 @@ public class Mission : MonoBehaviour
         tStar.type = (byte)1;
         tStar.num = (byte)ID;
 
-        ManagerScript.Instance.m_ClientNetwork.Send(tStar, 9, 3, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(tStar, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_FilishTask, false);
 
         TalkingDataCtr.Instance.GuangGao();
     }

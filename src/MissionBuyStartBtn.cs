@@ -27,7 +27,7 @@ public class MissionBuyStartBtn : MonoBehaviour, IPointerClickHandler, IPointerD
         cTS_StartTask.num = MissionPanel.Instance.MissionBuyStartScript.SendID;
         // Sent without waiting for a reply; the dialog closes right after, whether the request
         // succeeds or not.
-        ManagerScript.Instance.m_ClientNetwork.Send(cTS_StartTask, 9, 1, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(cTS_StartTask, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_StartTask, false);
 
         // Reports the price saved by the last SetPrice call, not one computed here.
         TalkingDataCtr.Instance.PurchaseUse("任务额外次数", 1, Missions.iImmAddMissPay);

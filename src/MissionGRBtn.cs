@@ -65,7 +65,7 @@ public class MissionGRBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         {
             CTS_GetTask cTS_GetTask = new CTS_GetTask();
             cTS_GetTask.num = MissionScript.ID;
-            ManagerScript.Instance.m_ClientNetwork.Send(cTS_GetTask, 9, 5, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(cTS_GetTask, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_GetTask, false);
         }
         else
             MissionScript.WorkState();

@@ -56,7 +56,7 @@ public class MissionImBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 CTS_FilishTask cTS_FilishTask = new CTS_FilishTask();
                 cTS_FilishTask.type = 2;
                 cTS_FilishTask.num = MissionScript.ID;
-                ManagerScript.Instance.m_ClientNetwork.Send(cTS_FilishTask, 9, 3, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(cTS_FilishTask, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_FilishTask, false);
             }
             else
             {

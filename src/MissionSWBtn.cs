@@ -146,7 +146,7 @@ public class MissionSWBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             cTS_StartTask.type = 0;
             cTS_StartTask.num = MissionScript.ID;
 
-            ManagerScript.Instance.m_ClientNetwork.Send(cTS_StartTask, 9, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(cTS_StartTask, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_StartTask, false);
         }
     }
     void ResetAddMission()

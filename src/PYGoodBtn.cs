@@ -47,7 +47,7 @@ public class PYGoodBtn : MonoBehaviour{
 		ProtoFriend.CTS_FriendGood msg = new ProtoFriend.CTS_FriendGood ();
 		msg.day = FriendMessageScript.Day;
 		msg.girlid = FriendMessageScript.GirlID;
-		ManagerScript.Instance.m_ClientNetwork.Send(msg, 5, 3, false);
+		ManagerScript.Instance.m_ClientNetwork.Send(msg, (byte)Network_Cmd.Friend, (byte)Network_Friend.CTS_FriendGood, false);
 	}
 	
 	public bool CheckHasSend(){

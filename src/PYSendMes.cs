@@ -70,7 +70,7 @@ public class PYSendMes : MonoBehaviour {
 			// event records a cost of 1.
 			if(GameMain.m_RoleData.Gem >= 1){ //向服务器发送消息
 				ProtoFriend.CTS_FrRightNow msg = new ProtoFriend.CTS_FrRightNow ();
-				ManagerScript.Instance.m_ClientNetwork.Send(msg, 5, 5, false);
+				ManagerScript.Instance.m_ClientNetwork.Send(msg, (byte)Network_Cmd.Friend, (byte)Network_Friend.CTS_FrRightNow, false);
 				
 				TalkingDataCtr.Instance.PurchaseUse("朋友圈立即回复",1,2);
 				MainAudioSources.Instance.PlayEffectSound (eButtons.botton01);

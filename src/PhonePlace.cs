@@ -114,7 +114,7 @@ public class PhonePlace : MonoBehaviour
             ProtoDate.CTS_InviteGirl cTS_InviteGirl = new ProtoDate.CTS_InviteGirl();
             cTS_InviteGirl.type = 0;
             cTS_InviteGirl.placid = this.bySenceOrder;
-            ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, 6, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_InviteGirl, false);
             PhonePanel.Instance.byWitchPlace = this.bySenceOrder;
             PhonePlaceMainPanel.Instance.strAction = this.strPhoneCont;
             PhonePlaceMainPanel.Instance.byPlaceId = this.bySenceOrder;
@@ -150,7 +150,7 @@ public class PhonePlace : MonoBehaviour
             ProtoDate.CTS_InviteGirl cTS_InviteGirl = new ProtoDate.CTS_InviteGirl();
             cTS_InviteGirl.type = 1;
             cTS_InviteGirl.placid = this.bySenceOrder;
-            ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, 6, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(cTS_InviteGirl, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_InviteGirl, false);
             PhonePanel.Instance.byWitchPlace = this.bySenceOrder;
             PhonePlaceMainPanel.Instance.strAction = this.strPhoneCont;
             PhonePlaceMainPanel.Instance.byPlaceId = this.bySenceOrder;

@@ -223,7 +223,7 @@ public class PhonePlacePanel2 : MonoBehaviour {
 			}
 			CTS_GoStreet cts = new CTS_GoStreet();
 			cts.placeid = PhonePlaceMainPanel.Instance.byPlaceId;
-			ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)6, (byte)3);
+			ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Date, (byte)Network_Date.CTS_GoStreet);
 			break;
 		}
 		// The step is raised after the switch, so any step past 2 does nothing but play the sound.

@@ -52,7 +52,7 @@ public class ServerRes : MonoBehaviour {
             string[] SplitName = name.Split('_');
             _RoleDownLoadPath.type = (byte)1;
             _RoleDownLoadPath.name = SplitName[0] + "_" + SplitName[1];
-            ManagerScript.Instance.m_ClientNetwork.Send(_RoleDownLoadPath, 3, 14, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(_RoleDownLoadPath, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath, false);
             AlowType = 1;
         }
 
@@ -173,7 +173,7 @@ public class ServerRes : MonoBehaviour {
             _RoleDownLoadPath.type = (byte)2;
             // The photo name is sent whole, unlike the split movie name.
             _RoleDownLoadPath.name = name;
-            ManagerScript.Instance.m_ClientNetwork.Send(_RoleDownLoadPath, 3, 14, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(_RoleDownLoadPath, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath, false);
             AlowType = 1;
         }
         while (AlowType == 1)

@@ -57,7 +57,7 @@ public class SetName : MonoBehaviour
         ctspname.name = InputField_.text;
         // The checks run empty, then blocked words, then characters, and only a name that passes
         // all of them is sent.
-        ManagerScript.Instance.m_ClientNetwork.Send(ctspname, 2, 9);
+        ManagerScript.Instance.m_ClientNetwork.Send(ctspname, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_PlayerSetName);
     }
 
     /// <summary>

@@ -70,7 +70,7 @@ public class SettongHead : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             ProtoMain.CTS_SetHead proto = new ProtoMain.CTS_SetHead();
             proto.type = 0;
             proto.id = by_order;
-            ManagerScript.Instance.m_ClientNetwork.Send(proto, 3, 18);
+            ManagerScript.Instance.m_ClientNetwork.Send(proto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SetHead);
             SettingPanel.Instance.bIsSendHead = true;
             // The pending entry is remembered so that the reply can tell which avatar was asked
             // for.

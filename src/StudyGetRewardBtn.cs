@@ -73,7 +73,7 @@ public class StudyGetRewardBtn : MonoBehaviour, IPointerDownHandler, IPointerUpH
             StudyPanel.Instance._nowStudyMission = StudyMissionScript;
             ProtoStudy.CTS_GetStudy CSmsg = new ProtoStudy.CTS_GetStudy();
             CSmsg.num = StudyMissionScript.ID;
-            ManagerScript.Instance.m_ClientNetwork.Send(CSmsg, 8, 5, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(CSmsg, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_GetStudy, false);
         }
         
     }

@@ -57,7 +57,7 @@ public class StudyImmiBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 CTS_FilishStudy cts = new CTS_FilishStudy();
                 cts.type = 2;
                 cts.num = StudyMissionScript.ID;
-                ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)8, (byte)3, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(cts, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_FilishStudy, false);
             }
             else
             {

@@ -40,7 +40,7 @@ public class StudyNormalLearn : MonoBehaviour ,IPointerDownHandler, IPointerUpHa
             ProtoStudy.CTS_StartStudy temp = new ProtoStudy.CTS_StartStudy();
             temp.type = 0;
             temp.num = StudyPanel.Instance._nowStudyMission.ID;
-            ManagerScript.Instance.m_ClientNetwork.Send(temp, 8, 1, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(temp, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_StartStudy, false);
         }
         // The study window closes whether or not the request was sent.
         StudyPanel.Instance.TheStudyScript.gameObject.SetActive(false);

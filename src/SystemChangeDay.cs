@@ -65,7 +65,7 @@ public class SystemChangeDay : MonoBehaviour
             string[] m_Nemestr = m_movename.Split('_');
             m_DownloadInfo.type = 1;
             m_DownloadInfo.name = string.Format("{0}_{1}", m_Nemestr[0], m_Nemestr[1]);
-            ManagerScript.Instance.m_ClientNetwork.Send(m_DownloadInfo, (byte)3, (byte)14);
+            ManagerScript.Instance.m_ClientNetwork.Send(m_DownloadInfo, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_DownLoadPath);
 
             EventManager.OnEventCallBack callBack = null;
             callBack = (object[] obj) =>
@@ -171,7 +171,7 @@ public class SystemChangeDay : MonoBehaviour
             //请求换日请求
             CTS_ChangeDay buffer = new CTS_ChangeDay();
             buffer.select = 0;
-            ManagerScript.Instance.m_ClientNetwork.Send(buffer, (byte)3, (byte)5);
+            ManagerScript.Instance.m_ClientNetwork.Send(buffer, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_ChangeDay);
             TalkingDataCtr.Instance.DayCompleted(Commons.Instance.byGirlOrder, (GameMain.m_GirlInfo[Commons.Instance.byGirlOrder].Day).ToString());
             if (Commons.Instance.byGuideStep < 210)
             {

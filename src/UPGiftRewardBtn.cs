@@ -22,7 +22,7 @@ public class UPGiftRewardBtn : MonoBehaviour,IPointerClickHandler
 
         // The claim request goes out with no fields set, and the popup hides at once without
         // waiting for a reply.
-        ManagerScript.Instance.m_ClientNetwork.Send(proto, 3, 26, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(proto, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_UpdateGift, false);
 
         MainBtnsCtr.Instance.UPGiftPanelScript.gameObject.SetActive(false);
 

@@ -40,7 +40,7 @@ public class VipGetRewardBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         // The request carries the level number, one more than the zero-based page index. For
         // example, page 5 asks for level 6.
         prot.vip = (byte)(VipPanel.Instance.byLevel+1);
-        ManagerScript.Instance.m_ClientNetwork.Send(prot, 11, 3, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(prot, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_VipGift, false);
     }
 
     public void Click() {

@@ -41,7 +41,7 @@ public class VipUpRewardBtn : MonoBehaviour, IPointerClickHandler, IPointerDownH
         temp.vip = (byte)Commons.by_S_VIPLv;
         // This sends the gift request for the current VIP level without waiting for a reply, then
         // destroys the whole pop-up.
-        ManagerScript.Instance.m_ClientNetwork.Send(temp, (byte)11, (byte)3, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(temp, (byte)Network_Cmd.Shop, (byte)Network_Shop.CTS_VipGift, false);
         Destroy(VipUpCanvas.Instance.gameObject);
     }
 

@@ -47,7 +47,7 @@ public class WorkGetRwBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         {
             ProtoMain.CTS_SaveNewbie clientMsg = new ProtoMain.CTS_SaveNewbie();
             clientMsg.value = 73;
-            ManagerScript.Instance.m_ClientNetwork.Send(clientMsg, 3, 16, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(clientMsg, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
         }
         if (WorkPanel.Instance.bIsWorkBtn)
             return;
@@ -61,7 +61,7 @@ public class WorkGetRwBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             {
                 ProtoWork.CTS_PayWork msg = new ProtoWork.CTS_PayWork();
                 msg.num = WorkMissionScript.ID;
-                ManagerScript.Instance.m_ClientNetwork.Send(msg, 7, 7, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(msg, (byte)Network_Cmd.Work, (byte)Network_Work.CTS_PayWork, false);
             }
             else
             {

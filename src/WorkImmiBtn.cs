@@ -67,7 +67,7 @@ public class WorkImmiBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             Field.type = 2;
             Field.num = WorkMissionScript.ID;
 
-            ManagerScript.Instance.m_ClientNetwork.Send(Field, (byte)7, (byte)5, false);
+            ManagerScript.Instance.m_ClientNetwork.Send(Field, (byte)Network_Cmd.Work, (byte)Network_Work.CTS_FilishWork, false);
         }
         else
         {

@@ -52,7 +52,7 @@ public class WorkIntroBtn : MonoBehaviour , IPointerDownHandler, IPointerUpHandl
 	{
 		ProtoWork.CTS_OpenWork _Send = new ProtoWork.CTS_OpenWork();
 		_Send.num = WorkMissionScript.ID;
-		ManagerScript.Instance.m_ClientNetwork.Send(_Send, 7, 1, false);
+		ManagerScript.Instance.m_ClientNetwork.Send(_Send, (byte)Network_Cmd.Work, (byte)Network_Work.CTS_OpenWork, false);
 	}
 
 	private bool CompareBility(byte type, int value)

@@ -57,7 +57,7 @@ public class WorkStartBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
         ProtoWork.CTS_StartWork msg = new ProtoWork.CTS_StartWork();
         msg.num = WorkMissionScript.ID;
-        ManagerScript.Instance.m_ClientNetwork.Send(msg, 7, 3, false);
+        ManagerScript.Instance.m_ClientNetwork.Send(msg, (byte)Network_Cmd.Work, (byte)Network_Work.CTS_StartWork, false);
     }
 
     public void Cancel()

@@ -51,7 +51,7 @@ namespace ExecuteFunc
 
                 CTS_GirlInfo cti = new CTS_GirlInfo();
                 // Requests the girl list (2,4); its reply is handled by STC_GirlInfo.
-                ManagerScript.Instance.m_ClientNetwork.Send(cti, (byte)2, (byte)4, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(cti, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_GirlInfo, false);
 
                 // uid and ticket are cast to int for PlayerPrefs, so larger values wrap.
                 PlayerPrefs.SetInt("uid", (int)res.uid);
@@ -77,10 +77,10 @@ namespace ExecuteFunc
             else if (res.type == 7)
             {
                 CTS_GirlInfo cti = new CTS_GirlInfo();
-                ManagerScript.Instance.m_ClientNetwork.Send(cti, (byte)2, (byte)4, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(cti, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_GirlInfo, false);
                 CTS_PlayerInfo ti = new CTS_PlayerInfo();
                 ti.girlid = GameMain.m_GirlBinaryData.GirlId;
-                ManagerScript.Instance.m_ClientNetwork.Send(ti, (byte)2, (byte)6, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(ti, (byte)Network_Cmd.Login, (byte)Network_Login.CTS_PlayerInfo, false);
                 if (MainBtnsCtr.Instance != null) MainBtnsCtr.Instance.bChangeDayOut = false;
                 if (TimeCount.Instance != null) TimeCount.Instance.ReConnectChcek();
             }
@@ -136,7 +136,7 @@ namespace ExecuteFunc
                 Commons.Instance.byGuideStep = 23;
                 ProtoMain.CTS_SaveNewbie newbie = new ProtoMain.CTS_SaveNewbie();
                 newbie.value = 23;
-                ManagerScript.Instance.m_ClientNetwork.Send(newbie, (byte)3, (byte)16, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(newbie, (byte)Network_Cmd.Main, (byte)Network_Main.CTS_SaveNewbie, false);
             }
 
             if (GirlPanel.Instance != null) GirlPanel.Instance.CloseMask();

@@ -32,7 +32,7 @@ namespace ExecuteFunc
                 CTS_FilishStudy ctsMessage = new CTS_FilishStudy();
                 ctsMessage.type = 2;
                 ctsMessage.num = mess.num;
-                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)8, (byte)3, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)Network_Cmd.Study, (byte)Network_Study.CTS_FilishStudy, false);
             }
 
             if (StudyPanel.Instance.gameObject.activeSelf)

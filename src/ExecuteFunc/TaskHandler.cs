@@ -30,7 +30,7 @@ namespace ExecuteFunc
                 CTS_FilishTask ctsMessage = new CTS_FilishTask();
                 ctsMessage.type = 2;
                 ctsMessage.num = mess.num;
-                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)9, (byte)3, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)Network_Cmd.Task, (byte)Network_Task.CTS_FilishTask, false);
             }
 
 

@@ -75,7 +75,7 @@ namespace ExecuteFunc
                 ctsMessage.type = 2;
                 ctsMessage.num = mess.num;
 
-                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)7, (byte)5, false);
+                ManagerScript.Instance.m_ClientNetwork.Send(ctsMessage, (byte)Network_Cmd.Work, (byte)Network_Work.CTS_FilishWork, false);
             }
 
             for (int i = 0; i < WorkPanel.Instance.WorkMissionsScript.List_WMS.Count; i++)
