@@ -14,74 +14,74 @@ public class Handler {
 	/// odd request codes. Registering the same pair twice depends on RegisterCmd's own behaviour.
 	/// </summary>
 	public static void RegisterCmdMain() {
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.LoginResponse, 2, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_PlayerInfo, 2, 7);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_GirlInfo, 2, 5);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_GirlData, 2, 8);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_PlayerSetName, 2, 10);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_BackGirlInfo, 2, 12);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.LoginResponse, (byte)Network_Cmd.Login, (byte)Network_Login.STC_Login_Response);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_PlayerInfo, (byte)Network_Cmd.Login, (byte)Network_Login.STC_PlayerInfo);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_GirlInfo, (byte)Network_Cmd.Login, (byte)Network_Login.STC_GirlInfo);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_GirlData, (byte)Network_Cmd.Login, (byte)Network_Login.STC_GirlData);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_PlayerSetName, (byte)Network_Cmd.Login, (byte)Network_Login.STC_PlayerSetName);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.LoginHandler.STC_BackGirlInfo, (byte)Network_Cmd.Login, (byte)Network_Login.STC_BackGirlInfo);
 
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_ChangeDay, 3, 6);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_ServerTime, 3, 8);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGold, 3, 9);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGem, 3, 10);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateFeel, 3, 11);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateAttrValue, 3, 12);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateBag, 3, 13);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SaveNewbie, 3, 17);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SetHead, 3, 19);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_DownLoadPath, 3, 15);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_GiftCount, 3, 20);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SendBullet, 3, 22);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_BulletScreen, 3, 24);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateMoney, 3, 25);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGift, 3, 27);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_ChangeDay, (byte)Network_Cmd.Main, (byte)Network_Main.STC_ChangeDay);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_ServerTime, (byte)Network_Cmd.Main, (byte)Network_Main.STC_ServerTime);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGold, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateGold);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGem, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateGem);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateFeel, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateFeel);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateAttrValue, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateAttrValue);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateBag, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateBag);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SaveNewbie, (byte)Network_Cmd.Main, (byte)Network_Main.STC_SaveNewbie);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SetHead, (byte)Network_Cmd.Main, (byte)Network_Main.STC_SetHead);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_DownLoadPath, (byte)Network_Cmd.Main, (byte)Network_Main.STC_DownLoadPath);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_GiftCount, (byte)Network_Cmd.Main, (byte)Network_Main.STC_GiftCount);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_SendBullet, (byte)Network_Cmd.Main, (byte)Network_Main.STC_SendBullet);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_BulletScreen, (byte)Network_Cmd.Main, (byte)Network_Main.STC_BulletScreen);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateMoney, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateMoney);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MainHandler.STC_UpdateGift, (byte)Network_Cmd.Main, (byte)Network_Main.STC_UpdateGift);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WeiHandler.STC_WeiLiao, 4, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WeiHandler.STC_RightNow, 4, 4);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WeiHandler.STC_WeiLiao, (byte)Network_Cmd.Wei, (byte)Network_Wei.STC_WeiLiao);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WeiHandler.STC_RightNow, (byte)Network_Cmd.Wei, (byte)Network_Wei.STC_RightNow);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_Friend, 5, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_FriendGood, 5, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_FrRightNow, 5, 6);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_Friend, (byte)Network_Cmd.Friend, (byte)Network_Friend.STC_Friend);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_FriendGood, (byte)Network_Cmd.Friend, (byte)Network_Friend.STC_FriendGood);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.FriendHanlder.STC_FrRightNow, (byte)Network_Cmd.Friend, (byte)Network_Friend.STC_FrRightNow);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_InviteGirl, 6, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_GoStreet, 6, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_Collect, 6, 7);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_Calendar, 6, 9);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_InviteGirl, (byte)Network_Cmd.Date, (byte)Network_Date.STC_InviteGirl);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_GoStreet, (byte)Network_Cmd.Date, (byte)Network_Date.STC_GoStreet);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_Collect, (byte)Network_Cmd.Date, (byte)Network_Date.STC_Collect);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.DateHandler.STC_Calendar, (byte)Network_Cmd.Date, (byte)Network_Date.STC_Calendar);
 		
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_OpenWork, 7, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_StartWork, 7, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_FilishWork, 7, 6);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_PayWork, 7, 8);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_OpenWork, (byte)Network_Cmd.Work, (byte)Network_Work.STC_OpenWork);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_StartWork, (byte)Network_Cmd.Work, (byte)Network_Work.STC_StartWork);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_FilishWork, (byte)Network_Cmd.Work, (byte)Network_Work.STC_FilishWork);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.WorkHandler.STC_PayWork, (byte)Network_Cmd.Work, (byte)Network_Work.STC_PayWork);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_StartStudy, 8, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_FilishStudy, 8, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_GetStudy, 8, 6);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_StartStudy, (byte)Network_Cmd.Study, (byte)Network_Study.STC_StartStudy);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_FilishStudy, (byte)Network_Cmd.Study, (byte)Network_Study.STC_FilishStudy);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.StudyHanlder.STC_GetStudy, (byte)Network_Cmd.Study, (byte)Network_Study.STC_GetStudy);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_StartTask, 9, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_FilishTask, 9, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_GetTask, 9, 6);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_StartTask, (byte)Network_Cmd.Task, (byte)Network_Task.STC_StartTask);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_FilishTask, (byte)Network_Cmd.Task, (byte)Network_Task.STC_FilishTask);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.TaskHandler.STC_GetTask, (byte)Network_Cmd.Task, (byte)Network_Task.STC_GetTask);
 		
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_Use, 10, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_Sell, 10, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_PutOn, 10, 6);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_GetOff, 10, 8);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_Use, (byte)Network_Cmd.Bag, (byte)Network_Bag.STC_Use);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_Sell, (byte)Network_Cmd.Bag, (byte)Network_Bag.STC_Sell);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_PutOn, (byte)Network_Cmd.Bag, (byte)Network_Bag.STC_PutOn);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_GetOff, (byte)Network_Cmd.Bag, (byte)Network_Bag.STC_GetOff);
 		// Unlike the other bag replies, this one is a server push rather than an answer to a
 		// request, so its handler does not clear bSendMsg.
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_NotifyFudai, 10, 100);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.BagHandler.STC_NotifyFudai, (byte)Network_Cmd.Bag, (byte)Network_Bag.STC_NotifyFudai);
 		// 商城购买
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_ShopBuy, 11, 2);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_VipGift, 11, 4);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_BuyState, 11, 7);
-		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_BuyGril, 11, 9);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_ShopBuy, (byte)Network_Cmd.Shop, (byte)Network_Shop.STC_ShopBuy);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_VipGift, (byte)Network_Cmd.Shop, (byte)Network_Shop.STC_VipGift);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_BuyState, (byte)Network_Cmd.Shop, (byte)Network_Shop.STC_BuyState);
+		ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.ShopHandler.STC_BuyGril, (byte)Network_Cmd.Shop, (byte)Network_Shop.STC_BuyGirl);
         //签到相关
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.SignInHandler.STC_SignIn, 12, 2);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.SignInHandler.STC_SignIn, (byte)Network_Cmd.Signin, (byte)Network_Signin.STC_SignIn);
         // 邮件相关
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_GetMail, 13, 2);
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_MailRead, 13, 4);
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_GetMailItem, 13, 6);
-        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_NewMail, 13, 7);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_GetMail, (byte)Network_Cmd.Mail, (byte)Network_Mail.STC_GetMail);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_MailRead, (byte)Network_Cmd.Mail, (byte)Network_Mail.STC_MailRead);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_GetMailItem, (byte)Network_Cmd.Mail, (byte)Network_Mail.STC_GetMailItem);
+        ManagerScript.Instance.m_ClientNetwork.RegisterCmd(ExecuteFunc.MailHanlder.STC_NewMail, (byte)Network_Cmd.Mail, (byte)Network_Mail.STC_NewMail);
     }
 }
 
