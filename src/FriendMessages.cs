@@ -108,7 +108,8 @@ public class FriendMessages : MonoBehaviour {
 				iLoadDay--;
 			}
 
-			if(iLoadDay >= 0){
+			// Entry 0 (day 1) has no pass time, so it is skipped here as LoadHistory skips it.
+			if(iLoadDay > by_GirlFirstDay){
 				string name = string.Format("py_{0}_{1}_{2}",GameMain.m_GirlBinaryData.GirlId,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].path);
 				yield return StartCoroutine(LoadJson(name,GameMain.m_GirlBinaryData.Girl_pylist[iLoadDay].day));
 				iLoadDay--;

@@ -140,7 +140,8 @@ public class ChatFeedTests : IDisposable
 		Assert.DoesNotContain("FriendCircleCanvas", Run("click FeedReturn", "wait 2"));
 	}
 
-	// On day 5 the feed opens on the day's post; dragging back loads each day before it down to day 2.
+	// On day 5 the feed opens on the day's post; dragging back loads each day before it down to day 2. The
+	// unlocked second girl, on her first day, has no day before it: her feed opens empty.
 	[Fact]
 	public void OnALaterDayTheFeedLoadsBackToTheSecondDay()
 	{
@@ -151,11 +152,21 @@ public class ChatFeedTests : IDisposable
 				r.GirlData[0].Girl_pylist.Add(new PY_Data { day = day, path = "0" });
 				r.GirlData[0].PassTime.Add(1700000000u + day * 86400u);
 			}
+			r.Girls[1].Lock = 1;
 		});
 		Assert.Contains("\"新买的裙子。\"", Run("click PYBtn", "wait 3"));
 		string shown = Run("drag Feed 0 1000", "wait 1", "drag Feed 0 1000", "wait 1", "drag Feed 0 1000", "wait 1");
 		Assert.Contains("\"周末想去看海。\"", shown);
 		Assert.Contains("\"下雨天，适合画画。\"", shown);
+		Run("click FeedReturn", "wait 2", "click ChangeGirlBtn", "wait 5", "click Girl(Clone)#2", "wait 3", "click StartGameBtn", "wait 10",
+			"click YesButton", "wait 10", "click ConfirmButton", "wait 3");
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter error = Console.Error;
+		Console.SetError(log);
+		try { shown = Run("click PYBtn", "wait 3"); }
+		finally { Console.SetError(error); }
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Contains("Top texture \"1002_friend_top\"", shown);
 	}
 
 	[Fact]
