@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System;
 using System.Threading;
+using System.Threading.Tasks;
 using ProtoLogin;
 using ProtocolBuffer;
 using ProtocolBuffer.HotUpdate;
@@ -92,10 +93,19 @@ public class LoadAsset
 
        System.Net.WebResponse Response = null;
         bCanLoad = false;
+        // 异步请求，等待时不卡主线程；Timeout 只管同步请求，所以超时后自己中断
+        Task<System.Net.WebResponse> ResponseTask = Request.GetResponseAsync();
+        float fStartTime = Time.realtimeSinceStartup;
+        while (!ResponseTask.IsCompleted)
+        {
+            if (Time.realtimeSinceStartup - fStartTime > Request.Timeout / 1000f)
+                Request.Abort();
+            yield return null;
+        }
         try
         {
             // 获取网络资源响应信息
-            Response = Request.GetResponse();
+            Response = ResponseTask.Result;
             bCanLoad = true;
         }
         catch
@@ -141,9 +151,17 @@ public class LoadAsset
         }
 
         Response = null;
+        ResponseTask = Request.GetResponseAsync();
+        fStartTime = Time.realtimeSinceStartup;
+        while (!ResponseTask.IsCompleted)
+        {
+            if (Time.realtimeSinceStartup - fStartTime > Request.Timeout / 1000f)
+                Request.Abort();
+            yield return null;
+        }
         try
         {
-            Response = Request.GetResponse(); // 获取网络资源响应信息
+            Response = ResponseTask.Result; // 获取网络资源响应信息
             bCanLoad = true;
         }
         catch
@@ -177,12 +195,18 @@ public class LoadAsset
         byte[] nbytes = new byte[maxread_byte];
     
         int nReadSize = 0;
-        nReadSize = rs.Read(nbytes, 0, maxread_byte);
+        Task<int> ReadTask = rs.ReadAsync(nbytes, 0, maxread_byte); // 异步读，等待时不卡主线程
+        while (!ReadTask.IsCompleted)
+            yield return null;
+        nReadSize = ReadTask.Result;
       
         while (nReadSize > 0 && stop == 0)
         {
                 fs.Write(nbytes, 0, nReadSize); // 从开始写过去
-                nReadSize = rs.Read(nbytes, 0, maxread_byte);
+                ReadTask = rs.ReadAsync(nbytes, 0, maxread_byte);
+                while (!ReadTask.IsCompleted)
+                    yield return null;
+                nReadSize = ReadTask.Result;
                 Dic_Progress[m_LoadName].progress = (float)Math.Round((double)fs.Length / (double)(countLength + lStartPos),2 ); // 获取当前进度  已下载量除以总量
    
                 yield return null;  // 返回进度使用帧刷新
